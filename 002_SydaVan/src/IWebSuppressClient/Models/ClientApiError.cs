@@ -1,0 +1,10 @@
+namespace SydaVan.IWebSuppressClient.Models
+{
+    /// <summary>
+    /// Error body returned by the service, carrying a single message.
+    /// </summary>
+    public class ClientApiError
+    {
+        public string Message { get; set; }
+    }
+}

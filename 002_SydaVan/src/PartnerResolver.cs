@@ -1,0 +1,20 @@
+using SydaVan.SwiftCleanse.License;
+using SydaVan.Engine.Cleanse.Params;
+
+internal static class PartnerResolver
+{
+    internal static Partner GetPartner(string partner)
+    {
+        if (partner.IsEmpty()) return Partner.TheSydaVan;
+        var value = partner.ToNormalizedString();
+        switch (value)
+        {
+            case "wellelix":
+                return Partner.Wellelix;
+            case "torrario":
+                return Partner.TorraRio;
+            default:
+                return Partner.TheSydaVan;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SydaVan.Engine.Cleanse.Api.ApiMessages
+{
+    /// <summary>
+    /// Raised for each audit message produced during a run.
+    /// </summary>
+    public delegate void AuditMessageReceivedHandler(object sender, CysalinMessageEventArgs e);
+}

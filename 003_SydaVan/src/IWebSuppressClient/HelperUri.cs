@@ -1,0 +1,24 @@
+namespace SydaVan.IWebSuppressClient
+{
+    /// <summary>
+    /// Base addresses for each environment; the identity server host pairs with the API host of the
+    /// same environment.
+    /// </summary>
+    public static class HelperUri
+    {
+        public static readonly string BaseUriLive = @"https://ias.sydavan.net";
+        public static readonly string IdentityServerUrlLive = @"https://login.ias.sydavan.net";
+        public static readonly string BaseUriDev = @"https://dev-ias.sydavan.net";
+        public static readonly string IdentityServerUrlDev = @"https://dev-login.ias.sydavan.net";
+        public static readonly string BaseUriUAT = @"https://uat-ias.sydavan.net";
+        public static readonly string IdentityServerUrlUAT = @"https://uat-login.ias.sydavan.net";
+        /// <summary>
+        /// Scope requested from the identity server for API access.
+        /// </summary>
+        public static readonly string IdentityServerScope = @"ias_api";
+        /// <summary>
+        /// Path appended to the base address for API calls.
+        /// </summary>
+        public static readonly string ApiPath = @"/consumer-protect/v2";
+    }
+}

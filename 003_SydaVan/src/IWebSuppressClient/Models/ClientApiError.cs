@@ -1,0 +1,10 @@
+namespace SydaVan.IWebSuppressClient.Models
+{
+    /// <summary>
+    /// Error body returned by the API.
+    /// </summary>
+    public class ClientApiError
+    {
+        public string Message { get; set; }
+    }
+}
