@@ -104,14 +104,14 @@ namespace SydaVan.Engine.Cleanse.Params
 		/// </summary>
 		public String LimeLm ()
 		{
-			if (Server.Empty ())
+			if (Server.IsEmpty ())
 			{
 				return "";
 			}
 
-			string url = Port.Empty () ? Server : Server + ":" + Port;
+			string url = Port.IsEmpty () ? Server : Server + ":" + Port;
 
-			if (User.Empty () || Password.Empty ())
+			if (User.IsEmpty () || Password.IsEmpty ())
 			{
 				return url;
 			}
@@ -125,22 +125,22 @@ namespace SydaVan.Engine.Cleanse.Params
 		/// </summary>
 		public String WyUpdate ()
 		{
-			if (Server.Empty ())
+			if (Server.IsEmpty ())
 			{
 				return "";
 			}
 
 			String ret =
-				Port.Empty () ? "-proxy " + Server + " " :
+				Port.IsEmpty () ? "-proxy " + Server + " " :
 				"-proxy " + Server + ":" + Port + " ";
 
-			if (!User.Empty () && !Password.Empty ())
+			if (!User.IsEmpty () && !Password.IsEmpty ())
 			{
 				ret += "-PW " + Password + " -proxyUser " + User + " ";
 			}
 
 			// The domain switch is added even when no credentials are set.
-			if (!Domain.Empty ())
+			if (!Domain.IsEmpty ())
 			{
 				ret += "-proxyD " + Domain + " ";
 			}
@@ -153,15 +153,15 @@ namespace SydaVan.Engine.Cleanse.Params
 		/// </summary>
 		public System.Net.WebProxy HttpClientWebProxy ()
 		{
-			if (Server.Empty ())
+			if (Server.IsEmpty ())
 			{
 				return null;
 			}
 
 			// The null fallback never applies, because an empty server has already returned.
-			string address = Port.Empty () ? Server ?? "" : Server + ":" + Port;
+			string address = Port.IsEmpty () ? Server ?? "" : Server + ":" + Port;
 
-			if (User.Empty () || Password.Empty ())
+			if (User.IsEmpty () || Password.IsEmpty ())
 			{
 				return BasicClientWithProxies.MakeWebProxy (address, true, null);
 			}
@@ -188,7 +188,7 @@ namespace SydaVan.Engine.Cleanse.Params
 		/// </summary>
 		public string CommandLine ()
 		{
-			if (Server.Empty ())
+			if (Server.IsEmpty ())
 			{
 				return "";
 			}
@@ -201,7 +201,7 @@ namespace SydaVan.Engine.Cleanse.Params
 				s += " " + PROXYPORT + Port;
 			}
 
-			if (User.Empty () || Password.Empty ())
+			if (User.IsEmpty () || Password.IsEmpty ())
 			{
 				return s;
 			}
