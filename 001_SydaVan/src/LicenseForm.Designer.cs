@@ -291,7 +291,7 @@ internal partial class LicenseForm
         // 
         // picWorking
         // 
-        this.picWorking.BackgroundImage = global::SwiftCleanse.Properties.Resources.Computer___16_02_02___64x64x32;
+        this.picWorking.BackgroundImage = global::SydaVan.SwiftCleanse.Properties.Resources.Computer___16_02_02___64x64x32;
         this.picWorking.Image = null;
         this.picWorking.Location = new System.Drawing.Point(289, 8);
         this.picWorking.Name = "picWorking";

@@ -94,7 +94,7 @@ namespace SydaVan.SwiftCleanse.Updates
                     // else no enhancements
                     if (enhancements.Length > 0)
                     {
-                        richTextBoxEx2.AppendText(SydaVan.SwiftDataSync.Properties.Resources.newEnhancements);
+                        richTextBoxEx2.AppendText(Resources.newEnhancements);
 
                         // list the enhancements
                         foreach (string s in enhancements)
@@ -121,7 +121,7 @@ namespace SydaVan.SwiftCleanse.Updates
                     // else no known Issues
                     if (knownIssues.Length > 0)
                     {
-                        richTextBoxEx2.AppendText(SydaVan.SwiftDataSync.Properties.Resources.newKnownIssues);
+                        richTextBoxEx2.AppendText(Resources.newKnownIssues);
 
                         // List the Issues
                         foreach (string s in knownIssues)

@@ -106,5 +106,86 @@ namespace SydaVan.SwiftCleanse.Updates.Properties {
                 return ResourceManager.GetString("UpdateStatusPanel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Downloading the latest Cleanse Online installer.
+        /// </summary>
+        internal static string Downloading_Latest_Cleanse_Online_Installer {
+            get {
+                return ResourceManager.GetString("Downloading_Latest_Cleanse_Online_Installer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Installing the latest Cleanse Online installer.
+        /// </summary>
+        internal static string Installing_Latest_Cleanse_Online_Installer {
+            get {
+                return ResourceManager.GetString("Installing_Latest_Cleanse_Online_Installer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unpacking the latest Cleanse Online installer.
+        /// </summary>
+        internal static string Unpacking_Latest_Cleanse_Online_Installer {
+            get {
+                return ResourceManager.GetString("Unpacking_Latest_Cleanse_Online_Installer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Installation completed.
+        /// </summary>
+        internal static string Installation_completed {
+            get {
+                return ResourceManager.GetString("Installation_completed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unexpected error.
+        /// </summary>
+        internal static string Unexpected_error {
+            get {
+                return ResourceManager.GetString("Unexpected_error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The settings file has been overwritten.
+        /// </summary>
+        internal static string Settings_Is_Overwritten {
+            get {
+                return ResourceManager.GetString("Settings_Is_Overwritten", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Preparing the Cleanse resources.
+        /// </summary>
+        internal static string Preparing_Cleanse_Resources {
+            get {
+                return ResourceManager.GetString("Preparing_Cleanse_Resources", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Extracting the Cleanse resources.
+        /// </summary>
+        internal static string Extracting_Cleanse_Resources {
+            get {
+                return ResourceManager.GetString("Extracting_Cleanse_Resources", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Installing the Cleanse resources.
+        /// </summary>
+        internal static string Installing_Cleanse_Resources {
+            get {
+                return ResourceManager.GetString("Installing_Cleanse_Resources", resourceCulture);
+            }
+        }
     }
 }

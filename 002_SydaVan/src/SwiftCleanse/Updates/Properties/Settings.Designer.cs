@@ -192,5 +192,17 @@ namespace SydaVan.SwiftCleanse.Updates.Properties {
                 this["HttpUpdateLocation"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("dps_updates")]
+        public string DPS_Dir {
+            get {
+                return ((string)(this["DPS_Dir"]));
+            }
+            set {
+                this["DPS_Dir"] = value;
+            }
+        }
     }
 }
