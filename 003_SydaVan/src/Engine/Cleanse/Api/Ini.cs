@@ -4,7 +4,6 @@ using System.Text;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using SydaVan.SwiftCleanse.File;
-using SydaVan.SwiftCleanse.Helpers.Extensions;
 
 namespace SydaVan.Engine.Cleanse.Api
 {
