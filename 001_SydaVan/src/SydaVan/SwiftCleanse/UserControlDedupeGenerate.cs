@@ -147,7 +147,7 @@ namespace SydaVan.SwiftCleanse
         /// Raised on the engine's thread. ReportProgress hands the message to the UI thread, where
         /// BW_ProgressChanged can update the controls.
         /// </summary>
-        private void BW_Progress(object sender, CysalinMessageEventArgs message)
+        private void BW_Progress(object sender, AuditMessageEventArgs message)
         {
             _bwDedupe.ReportProgress(0, message);
         }
@@ -167,7 +167,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private void BW_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            var m = e.UserState as CysalinMessageEventArgs;
+            var m = e.UserState as AuditMessageEventArgs;
 
             if (m != null) 
             {
@@ -239,7 +239,7 @@ namespace SydaVan.SwiftCleanse
 
                 // Called directly so the final status uses the same timestamped log format as the
                 // engine's messages.
-                BW_ProgressChanged(this, new ProgressChangedEventArgs(100, new CysalinMessageEventArgs(msg)));
+                BW_ProgressChanged(this, new ProgressChangedEventArgs(100, new AuditMessageEventArgs(msg)));
                 
                 if (StartMonitorSwiftCore != null)
                 {

@@ -18,5 +18,15 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
             DatasetId = dataSetId;
             this.Address = address;
         }
+
+        /// <summary>
+        /// Shallow: the clone shares the same Address list.
+        /// </summary>
+        public NewAddressMatch Clone() {
+            NewAddressMatch r = new NewAddressMatch();
+            r.DatasetId = DatasetId;
+            r.Address = Address;
+            return r;
+        }
     }
 }

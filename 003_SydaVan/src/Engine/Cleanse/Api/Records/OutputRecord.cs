@@ -76,8 +76,6 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
                 r.SuppressMatches.Add(sm.Clone());
             }
             foreach (NewAddressMatch nam in NewAddressMatches) {
-                // NewAddressMatch defines no Clone, so this relies on one declared outside this
-                // class.
                 r.NewAddressMatches.Add(nam.Clone());
             }
             foreach (NewOccupierMatch nom in NewOccupierMatches) {
