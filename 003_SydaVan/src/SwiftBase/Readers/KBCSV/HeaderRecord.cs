@@ -1,9 +1,6 @@
 using NLog;
-using SydaVan.SwiftBase.Readers.KBCSV.PropagateDown;
 using SydaVan.SwiftBase.Readers.Exceptions;
 using SydaVan.SwiftBase.Readers;
-using SydaVan.Client.DataMaintenance.Common;
-using SydaVan.SwiftBase.DataDefinitions.People;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -128,7 +125,7 @@ namespace SydaVan.SwiftBase.Readers.KBCSV
             var result = new List<int>();
             foreach (var tc in this.Values)
             {
-                result.Add(sourceDataFields.GetFieldMappingForColumn(tc));
+                result.Add(sourceDataFields.FindIndex(f => string.Equals(f, tc, StringComparison.OrdinalIgnoreCase)));
             }
             return result;
         }
@@ -197,7 +194,7 @@ namespace SydaVan.SwiftBase.Readers.KBCSV
         {
             HeaderRecord result = null;
 
-            string[] columns = reader.ReadLine();
+            string[] columns = reader.ParseHeaderRecord();
             if (columns != null)
             {
                 result = new HeaderRecord(columns, readOnly: true);

@@ -1,10 +1,7 @@
 using NLog;
-using SydaVan.SwiftBase.Readers.KBCSV.PropagateDown;
 using SydaVan.SwiftBase.Writers;
 using SydaVan.SwiftBase.Readers.Exceptions;
 using SydaVan.SwiftBase.Readers;
-using SydaVan.Client.DataMaintenance.Common;
-using SydaVan.SwiftBase.DataDefinitions.People;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
