@@ -1,8 +1,6 @@
-using SydaVan.SwiftBase.DataDefinitions.Outputs;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using SydaVan.SwiftBase.DataDefinitions.Basics;
 using System.Xml.Serialization;
 using System.IO;
 using System.ComponentModel;
@@ -12,9 +10,6 @@ using System.Data.SqlClient;
 using System.Data.SQLite;
 using System.Text;
 using SydaVan.SwiftBase.DataDefinitions;
-using SydaVan.SwiftBase.Common.Farming;
-using PureDataPackageRunner;
-using SydaVan.SwiftBase.Common.Database;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
 
@@ -61,7 +56,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			string lookingFor = fieldName.ToUpper();
 			for (int i = 0; i < Count; i++)
 			{
-				if (lookingFor == this[i].FieldName.ToUpper())
+				if (lookingFor == this[i].name.ToUpper())
 					return i;
 			}
 			return -1;
@@ -77,7 +72,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			int position = 0;
 			foreach (FileDefinitionField field in this)
 			{
-				position += field.Length;
+				position += field.len;
 			}
 			StringBuilder line = new StringBuilder();
 			line.Append(position.ToString().PadLeft(6, '0'));
@@ -89,12 +84,12 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			position = 1;
 			foreach (FileDefinitionField field in this)
 			{
-				int length = field.Length;
-				line.Append(field.FieldName.PadRight(30, ' '));
+				int length = field.len;
+				line.Append(field.name.PadRight(30, ' '));
 				line.Append(",");
 				line.Append(position.ToString().PadLeft(6, '0'));
 				line.Append(",");
-				line.Append(field.Length.ToString().PadLeft(4, '0'));
+				line.Append(field.len.ToString().PadLeft(4, '0'));
 				line.Append(",");
 				position += length;
 			}
@@ -111,8 +106,8 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 				throw new Exception($"Different number of fields in the file definition ({lengthsToUse.Count} to {Count}");
 			for (int i = 0; i < Count; i++)
 			{
-				if ((this[i] as FileDefinitionField).Length < lengthsToUse[i])
-					(this[i] as FileDefinitionField).Length = lengthsToUse[i];
+				if ((this[i] as FileDefinitionField).len < lengthsToUse[i])
+					(this[i] as FileDefinitionField).len = lengthsToUse[i];
 			}
 		}
 
@@ -122,8 +117,8 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 				throw new Exception($"Different number of fields in the file definition ({lengthsToUse.Count} to {Count}");
 			for (int i = 0; i < Count; i++)
 			{
-				if ((this[i] as FileDefinitionField).Length < lengthsToUse[i])
-					(this[i] as FileDefinitionField).Length = lengthsToUse[i];
+				if ((this[i] as FileDefinitionField).len < lengthsToUse[i])
+					(this[i] as FileDefinitionField).len = lengthsToUse[i];
 			}
 		}
 
@@ -136,7 +131,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			int tl = 0;
 			foreach (FileDefinitionField field in this)
 			{
-				tl += field.Length;
+				tl += field.len;
 			}
 			return tl;
 		}
@@ -150,11 +145,11 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			if (Count == 0)
 				return "";
 			FileDefinitionField first = this[0] as FileDefinitionField;
-			string ans = $"{first.FieldName},{first.Length}";
+			string ans = $"{first.name},{first.len}";
 			for (int i = 1; i < Count; i++)
 			{
 				FileDefinitionField other = this[i] as FileDefinitionField;
-				ans = $"{ans}\n{other.FieldName},{other.Length}";
+				ans = $"{ans}\n{other.name},{other.len}";
 			}
 			return ans;
 		}

@@ -1,0 +1,48 @@
+using System;
+using SydaVan.SwiftBase.DataDefinitions.Inputs;
+
+namespace SydaVan.SwiftBase.DataDefinitions.Enums
+{
+    /// <summary>
+    /// Input file formats, held by name in AnalyserInputDefinition.format.
+    /// </summary>
+    public static class FileEnums
+    {
+        /// <summary>
+        /// The wizard's FileFormat list, in the same order and with the same values, followed by
+        /// the two database formats it lacks.
+        /// </summary>
+        public enum Format
+        {
+            NotDefined = 0,
+            TabDelimited,
+            CSVDelimited,
+            PipeDelimited,
+            FlatDelimited,
+            Delimited,
+            FlatFixed,
+            XLS,
+            DBF,
+            ICL,
+            Foxpro,
+            SQL,
+            CygnusDBF,
+            CygnusDataset,
+            Access,
+            Text,
+            Datastream,
+            XML,
+            MySQL,
+            SQLite
+        }
+
+        /// <summary>
+        /// The definition's format as its Format name, whatever the case it was saved in ("xml"
+        /// gives "XML"). The database names (SQL, MySQL, SQLite, XML) are also ODBCDataType names.
+        /// </summary>
+        public static string GetODBCType(AnalyserInputDefinition definition)
+        {
+            return ((Format)Enum.Parse(typeof(Format), definition.format, true)).ToString();
+        }
+    }
+}
