@@ -56,7 +56,7 @@ namespace SydaVan.SwiftBase.Readers
         {
             DataTable dt = new DataTable();
 
-            using (MySqlConnection conn = _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection()))
+            using (MySqlConnection conn = _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString))
             {
                 try
                 {
@@ -83,7 +83,7 @@ namespace SydaVan.SwiftBase.Readers
         private DataTable _FillDataTableStoredProc()
         {
             DataTable dt = new DataTable();
-            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
             MySqlCommand cm;
             try
             {
@@ -102,23 +102,23 @@ namespace SydaVan.SwiftBase.Readers
         }
 
         /// <summary>
-        /// Returns up to numrows rows as a preview. Table and View wrap ObjectName in a SELECT,
-        /// SqlStatment runs ObjectName as given, and StoredProc calls the procedure with the
+        /// Returns up to numrows rows as a preview. Table and View wrap ExtractionCriteria in a SELECT,
+        /// SqlStatment runs ExtractionCriteria as given, and StoredProc calls the procedure with the
         /// definition's parameters.
         /// </summary>
         public DataTable GetAsDataTable(int numrows)
         {
             DataTable dataTable = new DataTable();
             string query = "";
-            switch (_odbcDefinition.GetExtractionMode())
+            switch (_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
-                    query = "Select * From " + _odbcDefinition.ObjectName;
+                    query = "Select * From " + _odbcDefinition.ExtractionCriteria;
                     dataTable = _GetDataTable(query, numrows);
                     break;
                 case ODBCExtractionType.SqlStatment:
-                    dataTable = _GetDataTable(_odbcDefinition.ObjectName, numrows);
+                    dataTable = _GetDataTable(_odbcDefinition.ExtractionCriteria, numrows);
                     break;
                 case ODBCExtractionType.StoredProc:
                     dataTable = _GetDataTableStoredProc(numrows);
@@ -134,7 +134,7 @@ namespace SydaVan.SwiftBase.Readers
             // own command.
             if (dataTable.Rows.Count == 0 && dataTable.Columns.Count == 0)
             {
-                switch (_odbcDefinition.GetExtractionMode())
+                switch (_odbcDefinition.ExtractType)
                 {
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
@@ -161,7 +161,7 @@ namespace SydaVan.SwiftBase.Readers
             DataTable tempTable = new DataTable();
             try
             {
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
 
 
                 MySqlCommand cm = _CreateSPCommand();
@@ -193,7 +193,7 @@ namespace SydaVan.SwiftBase.Readers
             catch (Exception exception)
             {
 
-                throw new Exception("Failed to execute stored procedure " + _odbcDefinition.ObjectName + ": " + exception.Message);
+                throw new Exception("Failed to execute stored procedure " + _odbcDefinition.ExtractionCriteria + ": " + exception.Message);
             }
             finally
             {
@@ -214,7 +214,7 @@ namespace SydaVan.SwiftBase.Readers
             DataTable tempTable = new DataTable();
             try
             {
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
 
 
                 MySqlCommand cm = new MySqlCommand(query, _connection);
@@ -262,7 +262,7 @@ namespace SydaVan.SwiftBase.Readers
             MySqlDataReader DataReader = default;
             try
             {
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
 
                 MySqlCommand dataCommand = new MySqlCommand(sqlQuery, _connection);
 
@@ -288,14 +288,14 @@ namespace SydaVan.SwiftBase.Readers
             string query;
             try
             {
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
                 query = "";
-                switch (_odbcDefinition.GetExtractionMode())
+                switch (_odbcDefinition.ExtractType)
                 {
                     //we need to set the query type (table, view, SQLStatement or stored procedure)
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
-                        query = _odbcDefinition.ObjectName;
+                        query = _odbcDefinition.ExtractionCriteria;
 
                         // The @DateFrom and @DateTo markers are removed from a table or view name
                         // before it is put into the FROM clause.
@@ -306,7 +306,7 @@ namespace SydaVan.SwiftBase.Readers
                         _command = new MySqlCommand(query, _connection);
                         break;
                     case ODBCExtractionType.SqlStatment:
-                        query = _odbcDefinition.ObjectName;
+                        query = _odbcDefinition.ExtractionCriteria;
                         _command = new MySqlCommand(query, _connection);
                         break;
                     case ODBCExtractionType.StoredProc:
@@ -334,15 +334,15 @@ namespace SydaVan.SwiftBase.Readers
         /// <returns></returns>
         private MySqlCommand _CreateSPCommand()
         {
-            MySqlCommand result = new MySqlCommand(_odbcDefinition.ObjectName, _connection);
+            MySqlCommand result = new MySqlCommand(_odbcDefinition.ExtractionCriteria, _connection);
             result.CommandType = CommandType.StoredProcedure;
 
 
             foreach (ParameterDefinition parameterDefinition in _odbcDefinition.Parameters)
             {
                 MySqlParameter mySqlParameter = new MySqlParameter();
-                mySqlParameter.ParameterName = parameterDefinition.Name;
-                mySqlParameter.Value = parameterDefinition.Value;
+                mySqlParameter.ParameterName = parameterDefinition.ParameterName;
+                mySqlParameter.Value = parameterDefinition.ParameterValue;
                 result.Parameters.Add(mySqlParameter);
             }
             return result;
@@ -377,9 +377,9 @@ namespace SydaVan.SwiftBase.Readers
                 // not exceed the number of columns added above.
                 for (int i = 0; i < numrows && (dataRecord = ReadDataRecord()) != null; i++) {
                     DataRow dataRow = dataTable.NewRow();
-                    for (int j = 0; j < dataRecord.Fields.Count; j++)
+                    for (int j = 0; j < dataRecord.Values.Count; j++)
                     {
-                        dataRow[j] = dataRecord.Fields[j];
+                        dataRow[j] = dataRecord.Values[j];
                     }
                     dataTable.Rows.Add(dataRow);
                 }
@@ -479,16 +479,16 @@ namespace SydaVan.SwiftBase.Readers
             long result = 0;
             string query = "";
 
-            switch (_odbcDefinition.GetExtractionMode())
+            switch (_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
-                    query = "Select count(*) from " + _odbcDefinition.ObjectName;
+                    query = "Select count(*) from " + _odbcDefinition.ExtractionCriteria;
                     result = _GetTotalRecords(query);
                     break;
                 case ODBCExtractionType.SqlStatment:
                     // MySQL requires an alias on a derived table, hence the trailing "x".
-                    query = "SELECT count(*) FROM (" + _odbcDefinition.ObjectName + ") x";
+                    query = "SELECT count(*) FROM (" + _odbcDefinition.ExtractionCriteria + ") x";
                     result = _GetTotalRecords(query);
                     break;
                 case ODBCExtractionType.StoredProc:
@@ -536,7 +536,7 @@ namespace SydaVan.SwiftBase.Readers
             long result = 0;
             try
             {
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
 
                 _connection.Open();
 
@@ -563,7 +563,7 @@ namespace SydaVan.SwiftBase.Readers
         public List<string> GetFieldNames()
         {
             List<string> fieldNames = new List<string>();
-            switch (_odbcDefinition.GetExtractionMode())
+            switch (_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
@@ -590,9 +590,9 @@ namespace SydaVan.SwiftBase.Readers
             {
                 // Square brackets are stripped from the name before it is placed in SHOW CREATE
                 // PROC.
-                spName = _odbcDefinition.ObjectName.Replace("[", "");
+                spName = _odbcDefinition.ExtractionCriteria.Replace("[", "");
                 spName = spName.Replace("]", "");
-                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
                 MySqlCommand cm = _connection.CreateCommand();
                 cm.CommandText = "SHOW CREATE PROC " + spName;
                 _connection.Open();
@@ -670,7 +670,7 @@ namespace SydaVan.SwiftBase.Readers
             try
             {
                 if (_connection == null) {
-                    _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+                    _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
                 }
                 if((_connection.State == ConnectionState.Closed)) {
                     _mysqlDataReader = this.GetDataReader();
@@ -734,9 +734,9 @@ namespace SydaVan.SwiftBase.Readers
         public void CheckForUnicodeData()
         {
             UnicodeFieldResult ufr = UnicodeDataExists();
-            if (ufr.IsUnicodeFieldFound)
+            if (ufr.IsUnicode)
             {
-                string message = "Unicode content found, value: " + ufr.FieldValue + ".  See log file for more details.";
+                string message = "Unicode content found, value: " + ufr.FieldName + ".  See log file for more details.";
                 throw new Exception(message);
             }
         }
@@ -755,13 +755,13 @@ namespace SydaVan.SwiftBase.Readers
         public bool CheckSQLDataTypes(ref string errormsg)
         {
             bool result = true;
-            if (_odbcDefinition.GetExtractionMode() == ODBCExtractionType.SqlStatment)
+            if (_odbcDefinition.ExtractType == ODBCExtractionType.SqlStatment)
             {
                 errormsg = "The current extraction settings are set to use a select statement";
             }
             else
             {
-                errormsg = String.Format("The current extraction settings are set to use the object, \"{0}\"", _odbcDefinition.ObjectName);
+                errormsg = String.Format("The current extraction settings are set to use the object, \"{0}\"", _odbcDefinition.ExtractionCriteria);
             }
             _mysqlDataReader = this.GetDataReader();
             // {1} is the column name and {0} is its type, matching the argument order used below.
@@ -927,7 +927,7 @@ namespace SydaVan.SwiftBase.Readers
         {
             List<string> result = new List<string>();
 
-            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
             MySqlCommand cmd = _connection.CreateCommand();
 
             // Table lists every schema. StoredProc and View are limited to the definition's
@@ -938,10 +938,10 @@ namespace SydaVan.SwiftBase.Readers
                     cmd.CommandText = "SELECT * FROM information_schema.tables ORDER BY table_schema,table_name;";
                     break;
                 case ODBCExtractionType.StoredProc:
-                    cmd.CommandText = "SHOW PROCEDURE STATUS WHERE Db = '" + MySqlHelper.EscapeString(_odbcDefinition.GetDatabaseOrWarehouse()) + "'";
+                    cmd.CommandText = "SHOW PROCEDURE STATUS WHERE Db = '" + MySqlHelper.EscapeString(_odbcDefinition.DatabaseName) + "'";
                     break;
                 case ODBCExtractionType.View:
-                    cmd.CommandText = "SELECT * FROM information_schema.tables  where table_type = 'BASE TABLE' and table_schema = '" + MySqlHelper.EscapeString(_odbcDefinition.GetDatabaseOrWarehouse()) + "'";
+                    cmd.CommandText = "SELECT * FROM information_schema.tables  where table_type = 'BASE TABLE' and table_schema = '" + MySqlHelper.EscapeString(_odbcDefinition.DatabaseName) + "'";
                     break;
             }
 
@@ -971,11 +971,11 @@ namespace SydaVan.SwiftBase.Readers
         /// <returns></returns>
         public List<MySqlParameter> GetParameters()
         {
-            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
             _connection.Open();
 
             MySqlCommand cmd = _connection.CreateCommand();
-            cmd.CommandText = "SHOW PROCEDURE STATUS WHERE Name = '" + MySqlHelper.EscapeString(_odbcDefinition.ObjectName) + "'";
+            cmd.CommandText = "SHOW PROCEDURE STATUS WHERE Name = '" + MySqlHelper.EscapeString(_odbcDefinition.ExtractionCriteria) + "'";
 
             List<MySqlParameter> result = new List<MySqlParameter>();
             MySqlDataReader rdr = cmd.ExecuteReader();
@@ -1028,7 +1028,7 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public void TestConnection()
         {
-            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.GetConnection());
+            _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
             MySqlCommand cmd = _connection.CreateCommand();
             cmd.CommandText = "SELECT * FROM information_schema.tables ORDER BY table_schema,table_name;";
 

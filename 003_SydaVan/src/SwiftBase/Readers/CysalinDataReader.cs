@@ -64,10 +64,9 @@ namespace SydaVan.SwiftBase.Readers
                         // The header for database sources comes from the file definition's fields,
                         // in their listed order, not from the source itself.
                         _HeaderRecord = new HeaderRecord();
-                        foreach (FileDefinitionField field in fileDefinition.Fields)
+                        foreach (FileDefinitionField field in fileDefinition.fields)
                         {
-                            this._HeaderRecord.FieldNames.Add(field.FieldName);
-                            this._HeaderRecord.FieldTypes.Add(field.TxtReaderField.InternalFieldTypes);
+                            this._HeaderRecord.Values.Add(field.name);
                         }
                         break;
                     }
@@ -95,7 +94,7 @@ namespace SydaVan.SwiftBase.Readers
             switch (_ReaderType)
             {
                 case ReaderType.Text:
-                    processed = _Text.CurrentRecNo();
+                    processed = _Text.Current();
                     break;
                 case ReaderType.Odbc:
                     processed = _ODBC.Current();
@@ -236,7 +235,7 @@ namespace SydaVan.SwiftBase.Readers
                     // The row count filled in by the ODBC reader is discarded; callers get only
                     // the lengths.
                     numberRows = 0;
-                    fieldLengths = _ODBC.GetMaxFieldLengths(ref numberRows);
+                    fieldLengths = _ODBC.GetMaxFieldLengths(out numberRows);
                     break;
             }
 
@@ -247,8 +246,8 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public void CloseReader()
         {
-            // Text readers are closed while ODBC readers are disposed, so neither object should be
-            // used again after this call.
+            // Each underlying reader is closed; the text reader cannot be used again after this
+            // call, while the ODBC reader opens again from the start on its next read.
             switch (_ReaderType)
             {
                 case ReaderType.Text:
@@ -258,7 +257,7 @@ namespace SydaVan.SwiftBase.Readers
                     }
                 case ReaderType.Odbc:
                     {
-                        _ODBC.Dispose();
+                        _ODBC.CloseReader();
                         break;
                     }
             }
@@ -298,41 +297,15 @@ namespace SydaVan.SwiftBase.Readers
         /// <returns></returns>
         private ODBCDefinition GetODBCDefinition(string filePath, AnalyserInputDefinition fileDefinition)
         {
-            // WhereClause is given the same format-type string that FileType is parsed from.
+            // The definition's table is what the readers select from.
             var odbcDefinition = new ODBCDefinition
             {
-                ConnectionString = fileDefinition.ConnectString,
-                FileType = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), FileEnums.GetODBCType(fileDefinition), true),
-                NominalRowWidth = fileDefinition.RecordsPerBatch,
-                ExportType = (ODBCExtractionType)fileDefinition.InputType,
-                WhereClause = FileEnums.GetODBCType(fileDefinition),
-                FileName = filePath,
-                Delimiter = fileDefinition.GetTextDelimiter(),
-                RecordDelimiter = fileDefinition.RecordDelimiter,
-                QualifyChar = fileDefinition.QualifyChar,
-                PadChar = fileDefinition.PadChar
+                ConnectionString = fileDefinition.odbcConnectionString,
+                DataSourceType = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), FileEnums.GetODBCType(fileDefinition), true),
+                ExtractType = (ODBCExtractionType)fileDefinition.odbcExtractionType,
+                ExtractionCriteria = fileDefinition.table,
+                Filepath = filePath
             };
-
-            //Statements can arrive with semi-colon delimiters;
-            string[] statements = fileDefinition.ConnectString.Split(new char[] { ';' });
-            // Each "key=value" part of the connection string is checked; parts without "=" are
-            // skipped, and key matching ignores case. For "DSN=Sales;UID=x" only ODBC_DSN is set,
-            // to "Sales". A repeated key keeps its last value.
-            foreach (string statement in statements)
-            {
-                int pos = statement.IndexOf("=");
-                // Substring(0, pos) keeps the key as written, so "dsn =x" has key "dsn " and does
-                // not match.
-                if (pos != -1 && "dsn".Equals(statement.Substring(0, pos).ToLower()))
-                {
-                    // The value is taken unchanged, including any surrounding spaces.
-                    odbcDefinition.ODBC_DSN = statement.Substring(pos + 1);
-                }
-                else if (pos != -1 && "ds7".Equals(statement.Substring(0, pos).ToLower()))
-                {
-                    odbcDefinition.ODBC_DB2 = statement.Substring(pos + 1);
-                }
-            }
 
             return odbcDefinition;
         }

@@ -74,16 +74,16 @@ namespace SydaVan.SwiftBase.Readers
             fRecordElement = new List<string>();
             fParentRecordElements = new List<string>();
             fAllRecordElements = new List<string>();
-            foreach (XmlTableDefinition tableDefinition in _odbcDefinition.XmlTableDescriptions)
+            foreach (XmlTableDefinition tableDefinition in _odbcDefinition.XmlTables)
             {
-                fAllRecordElements.Add(tableDefinition.ElementPath);
-                if (tableDefinition.IsChildElement)
+                fAllRecordElements.Add(tableDefinition.TableName);
+                if (tableDefinition.Include)
                 {
-                    fRecordElement.Add(tableDefinition.ElementPath);
+                    fRecordElement.Add(tableDefinition.TableName);
                 }
                 else
                 {
-                    fParentRecordElements.Add(tableDefinition.ElementPath);
+                    fParentRecordElements.Add(tableDefinition.TableName);
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace SydaVan.SwiftBase.Readers
             bool store = true;
             bool isrecord = true;
             List<string> tmpFields = new List<string>();
-            XmlTextReader xmlReader = new XmlTextReader(_odbcDefinition.XmlDataDescription.FullPath);
+            XmlTextReader xmlReader = new XmlTextReader(_odbcDefinition.Filepath);
             xmlReader.DtdProcessing = DtdProcessing.Parse;
             xmlReader.XmlResolver = null;
             while (xmlReader.Read())
@@ -354,7 +354,7 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         private XmlTextReader CreateUnopenedReader()
         {
-            XmlTextReader tmpReader = new XmlTextReader(_odbcDefinition.XmlDataDescription.FullPath);
+            XmlTextReader tmpReader = new XmlTextReader(_odbcDefinition.Filepath);
             tmpReader.DtdProcessing = DtdProcessing.Parse;
             tmpReader.XmlResolver = null;
             fXmlReaderOpen = false;
@@ -532,7 +532,7 @@ namespace SydaVan.SwiftBase.Readers
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.XmlResolver = null;
                 settings.DtdProcessing = DtdProcessing.Parse;
-                XmlReader reader = XmlReader.Create(_odbcDefinition.XmlDataDescription.FullPath, settings);
+                XmlReader reader = XmlReader.Create(_odbcDefinition.Filepath, settings);
                 XmlSchemaSet Schemas = new XmlSchemaSet();
                 XmlSchemaInference inference = new XmlSchemaInference();
                 Schemas = inference.InferSchema(reader);
@@ -561,7 +561,7 @@ namespace SydaVan.SwiftBase.Readers
             }
             catch (Exception e)
             {
-                throw new Exception("An error has occurred processing the XML Schema defined by: " + _odbcDefinition.XmlDataDescription.FullPath + "\n" + e.Message);
+                throw new Exception("An error has occurred processing the XML Schema defined by: " + _odbcDefinition.Filepath + "\n" + e.Message);
             }
             return retval;
         }
@@ -569,7 +569,7 @@ namespace SydaVan.SwiftBase.Readers
 
         #region Batch conversion methods
         /// <summary>
-        /// Stops at the first field with any character above 255. The table name in the result is
+        /// Stops at the first field with any character above 255. The data type in the result is
         /// always empty.
         /// </summary>
         public UnicodeFieldResult UnicodeDataExists()
@@ -583,7 +583,7 @@ namespace SydaVan.SwiftBase.Readers
                     {
                         if (ContainsUnicodeCharacter(fieldValue.Value.ToString()))
                         {
-                            return new UnicodeFieldResult(true, "", fieldValue.Value);
+                            return new UnicodeFieldResult(true, "", fieldValue.Name);
                         }
                     }
                 }
@@ -599,9 +599,9 @@ namespace SydaVan.SwiftBase.Readers
         {
 
             UnicodeFieldResult unicodeResult = UnicodeDataExists();
-            if (unicodeResult.HasUnicodeField)
+            if (unicodeResult.IsUnicode)
             {
-                string error = $"The table {unicodeResult.TableName} indicates it contains Unicode data. Check the FetchingData ODBCDefinition";
+                string error = $"The table {unicodeResult.FieldName} indicates it contains Unicode data. Check the FetchingData ODBCDefinition";
                 throw new XmlException(error);
             }
         }

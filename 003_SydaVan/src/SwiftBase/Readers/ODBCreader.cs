@@ -7,13 +7,13 @@ namespace SydaVan.SwiftBase.Readers
 {
     /// <summary>
     /// Routes each request to the SQL Server, SQLite, XML or MySQL reader chosen by the
-    /// definition's FileType(). Unknown types return null, 0, true or do nothing; only
+    /// definition's DataSourceType. Unknown types return null, 0, true or do nothing; only
     /// UnicodeDataExists throws.
     /// </summary>
     public class ODBCreader
     {
         /// <summary>
-        /// Holds one open reader per source type; only the one matching FileType() is ever used.
+        /// Holds one open reader per source type; only the one matching DataSourceType is ever used.
         /// </summary>
         private ODBCDefinition _ODBCDefinition;
         private SqlReader _SQLReader;
@@ -56,20 +56,20 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public System.Data.DataTable GetAsDataTable(int numrows)
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    SqlReader sqlReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.GetAsDataTable(sqlReader, numrows);
+                    SqlReader sqlReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlReader.GetAsDataTable(numrows);
                 case ODBCDataType.SQLite:
-                    TSBSQLiteReader sqlite = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.GetAsDataTable(sqlite, numrows);
+                    TSBSQLiteReader sqlite = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlite.GetAsDataTable(numrows);
                 case ODBCDataType.Xml:
-                    CysalinXmlReader xml = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.GetAsDataTable(xml, numrows);
+                    CysalinXmlReader xml = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return xml.GetAsDataTable(numrows);
 				case ODBCDataType.MySQL:
-					CYSALINMySqlReader mySql = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.GetAsDataTable(mySql, numrows);
+					CYSALINMySqlReader mySql = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return mySql.GetAsDataTable(numrows);
 				default:
                     return null;
             }
@@ -80,23 +80,23 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public System.Collections.Generic.List<int> GetMaxFieldLengths(out long totalrecords)
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    SqlReader sqlReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.GetMaxFieldLengths(sqlReader, out totalrecords);
+                    SqlReader sqlReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlReader.GetMaxFieldLengths(out totalrecords);
 
                 case ODBCDataType.SQLite:
-                    TSBSQLiteReader sqlite = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.GetMaxFieldLengths(sqlite, out totalrecords);
+                    TSBSQLiteReader sqlite = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlite.GetMaxFieldLengths(out totalrecords);
 
                 case ODBCDataType.Xml:
-                    CysalinXmlReader xml = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.GetMaxFieldLengths(xml, out totalrecords);
+                    CysalinXmlReader xml = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return xml.GetMaxFieldLengths(out totalrecords);
 
 				case ODBCDataType.MySQL:
-					CYSALINMySqlReader mySql = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.GetMaxFieldLengths(mySql, out totalrecords);
+					CYSALINMySqlReader mySql = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return mySql.GetMaxFieldLengths(out totalrecords);
 
 				default:
                     // Out parameters must be assigned before returning.
@@ -111,16 +111,16 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public bool CheckSQLDataTypes(ref string errormsg)
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     // Built without the header record, unlike the other factory calls.
-                    SqlReader sqlReaderT = SqlReader.GetReaderForODBC(this._ODBCDefinition);
-                    return SqlReader.CheckSQLDataTypes( sqlReaderT, ref errormsg );
+                    SqlReader sqlReaderT = new SqlReader(this._ODBCDefinition);
+                    return sqlReaderT.CheckSQLDataTypes(ref errormsg);
 
 				case ODBCDataType.MySQL:
-					CYSALINMySqlReader mySqlReader = CYSALINMySqlReader.GetReaderForODBC(this._ODBCDefinition);
-					return CYSALINMySqlReader.CheckSQLDataTypes(mySqlReader, ref errormsg);
+					CYSALINMySqlReader mySqlReader = new CYSALINMySqlReader(this._ODBCDefinition);
+					return mySqlReader.CheckSQLDataTypes(ref errormsg);
 				default:
                     return true;
             }
@@ -131,23 +131,23 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public long GetTotalRecords()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    SqlReader sqlReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.GetTotalRecords( sqlReader );
+                    SqlReader sqlReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlReader.GetTotalRecords();
 
                 case ODBCDataType.SQLite:
-                    TSBSQLiteReader sqlite = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.GetTotalRecords(sqlite);
+                    TSBSQLiteReader sqlite = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlite.GetTotalRecords();
 
                 case ODBCDataType.Xml:
-                    CysalinXmlReader xml = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.GetTotalRecords(xml);
+                    CysalinXmlReader xml = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return xml.GetTotalRecords();
 
 				case ODBCDataType.MySQL:
-					CYSALINMySqlReader mySql = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.GetTotalRecords(mySql);
+					CYSALINMySqlReader mySql = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return mySql.GetTotalRecords();
 
 				default:
                     // Unknown source types report zero records.
@@ -160,23 +160,23 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public System.Collections.Generic.List<string> GetFieldNames()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    SqlReader sqlReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.GetFieldNames( sqlReader );
+                    SqlReader sqlReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sqlReader.GetFieldNames();
 
                 case ODBCDataType.SQLite:
-                    TSBSQLiteReader sql = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.GetFieldNames(sql);
+                    TSBSQLiteReader sql = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return sql.GetFieldNames();
 
                 case ODBCDataType.Xml:
-                    CysalinXmlReader xml = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.GetFieldNames(xml);
+                    CysalinXmlReader xml = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return xml.GetFieldNames();
 
 				case ODBCDataType.MySQL:
-					CYSALINMySqlReader mySql = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.GetFieldNames(mySql);
+					CYSALINMySqlReader mySql = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return mySql.GetFieldNames();
 				default:
                     return null;
             }
@@ -187,32 +187,32 @@ namespace SydaVan.SwiftBase.Readers
         {
             long currentRecordNumber = 0;
 
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     if (this._SQLReader != null)
                     {
-                        currentRecordNumber = SqlReader.Current(_SQLReader);
+                        currentRecordNumber = _SQLReader.Current;
                     }
                     break;
 
                 case ODBCDataType.SQLite:
                     if (this._SQLiteReader != null)
                     {
-                        currentRecordNumber = TSBSQLiteReader.Current(_SQLiteReader);
+                        currentRecordNumber = _SQLiteReader.Current;
                     }
                     break;
 
                 case ODBCDataType.Xml:
                     if (this._XmlReader != null)
                     {
-                        currentRecordNumber = CysalinXmlReader.Current(_XmlReader);
+                        currentRecordNumber = _XmlReader.Current;
                     }
                     break;
                 case ODBCDataType.MySQL:
 					if (this._mySQLReader != null)
 					{
-						currentRecordNumber = CYSALINMySqlReader.Current(_mySQLReader);
+						currentRecordNumber = _mySQLReader.Current;
 					}
 					break;
             }
@@ -226,22 +226,22 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public KBCSV.DataRecord First()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    this._SQLReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.First(this._SQLReader);
+                    this._SQLReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._SQLReader.First();
 
                 case ODBCDataType.SQLite:
-                    _SQLiteReader = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.First(this._SQLiteReader);
+                    _SQLiteReader = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._SQLiteReader.First();
 
                 case ODBCDataType.Xml:
-                    this._XmlReader = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.First(this._XmlReader);
+                    this._XmlReader = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._XmlReader.First();
                 case ODBCDataType.MySQL:
-					this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.First(this._mySQLReader);
+					this._mySQLReader = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return this._mySQLReader.First();
 
 				default:
                     return null;
@@ -254,39 +254,39 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public KBCSV.DataRecord Last()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
-                    this._SQLReader = SqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return SqlReader.Last(this._SQLReader);
+                    this._SQLReader = new SqlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._SQLReader.Last();
 
                 case ODBCDataType.SQLite:
-                    _SQLiteReader = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return TSBSQLiteReader.Last(this._SQLiteReader);
+                    _SQLiteReader = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._SQLiteReader.Last();
 
                 case ODBCDataType.Xml:
-                    this._XmlReader = CysalinXmlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                    return CysalinXmlReader.Last(this._XmlReader);
+                    this._XmlReader = new CysalinXmlReader(_ODBCDefinition, _CSVHeaderRecord);
+                    return this._XmlReader.Last();
                 case ODBCDataType.MySQL:
-					this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-					return CYSALINMySqlReader.Last(this._mySQLReader);
+					this._mySQLReader = new CYSALINMySqlReader(_ODBCDefinition, _CSVHeaderRecord);
+					return this._mySQLReader.Last();
 				default:
                     return null;
             }
         }
 
         /// <summary>
-        /// Closes only the reader for the current FileType() and nulls it so the next read opens
+        /// Closes only the reader for the current DataSourceType and nulls it so the next read opens
         /// again from the start.
         /// </summary>
         public void CloseReader()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     if (this._SQLReader != null)
                     {
-                        SqlReader.CloseReader(this._SQLReader);
+                        this._SQLReader.CloseReader();
                         this._SQLReader = null;
                     }
                     break;
@@ -294,7 +294,7 @@ namespace SydaVan.SwiftBase.Readers
                 case ODBCDataType.SQLite:
                     if (this._SQLiteReader != null)
                     {
-                        TSBSQLiteReader.CloseReader(_SQLiteReader);
+                        _SQLiteReader.CloseReader();
                         _SQLiteReader = null;
                     }
                     break;
@@ -302,14 +302,14 @@ namespace SydaVan.SwiftBase.Readers
                 case ODBCDataType.Xml:
                     if (this._XmlReader != null)
                     {
-                        CysalinXmlReader.CloseReader(this._XmlReader);
+                        this._XmlReader.CloseReader();
                         this._XmlReader = null;
                     }
                     break;
                 case ODBCDataType.MySQL:
 					if (this._mySQLReader != null)
 					{
-						CYSALINMySqlReader.CloseReader(_mySQLReader);
+						_mySQLReader.CloseReader();
 						_mySQLReader = null;
 					}
 		            break;
@@ -323,43 +323,43 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public KBCSV.DataRecord ReadDataRecord()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     // A null reader marks the start of iteration; CloseReader resets to this
                     // state.
                     if (this._SQLReader == null)
                     {
-                        this._SQLReader = SqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
-                        return SqlReader.First(this._SQLReader);
+                        this._SQLReader = new SqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
+                        return this._SQLReader.First();
                     }
                     else
                     {
-                        return SqlReader.Next(this._SQLReader);
+                        return this._SQLReader.ReadDataRecord();
                     }
 
                 case ODBCDataType.SQLite:
                     if (this._SQLiteReader == null)
                     {
-                        this._SQLiteReader = TSBSQLiteReader.GetReaderForODBC(_ODBCDefinition, _CSVHeaderRecord);
-                        return TSBSQLiteReader.First(this._SQLiteReader);
+                        this._SQLiteReader = new TSBSQLiteReader(_ODBCDefinition, _CSVHeaderRecord);
+                        return this._SQLiteReader.First();
                     }
                     else
                     {
-                        return TSBSQLiteReader.Next(this._SQLiteReader);
+                        return this._SQLiteReader.ReadDataRecord();
                     }
 
                 case ODBCDataType.Xml:
                     if (this._XmlReader == null)
-                        this._XmlReader = CysalinXmlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._XmlReader = new CysalinXmlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return CysalinXmlReader.ReadDataRecord(this._XmlReader);
+                    return this._XmlReader.ReadDataRecord();
 
                 case ODBCDataType.MySQL:
 					if (this._mySQLReader == null)
-						this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+						this._mySQLReader = new CYSALINMySqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-					return CYSALINMySqlReader.ReadDataRecord(this._mySQLReader);
+					return this._mySQLReader.ReadDataRecord();
 
                 default:
                     return null;
@@ -372,31 +372,31 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public KBCSV.DataRecord ReadRecordNumber(long recordNumber)
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     if (this._SQLReader == null)
-                        this._SQLReader = SqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._SQLReader = new SqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return SqlReader.ReadRecordNumber(this._SQLReader, recordNumber);
+                    return this._SQLReader.ReadRecordNumber(recordNumber);
 
                 case ODBCDataType.SQLite:
                     if (this._SQLiteReader == null)
-                        this._SQLiteReader = TSBSQLiteReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._SQLiteReader = new TSBSQLiteReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return TSBSQLiteReader.ReadRecordNumber(this._SQLiteReader, recordNumber);
+                    return this._SQLiteReader.ReadRecordNumber(recordNumber);
 
                 case ODBCDataType.Xml:
                     if (this._XmlReader == null)
-                        this._XmlReader = CysalinXmlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._XmlReader = new CysalinXmlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return CysalinXmlReader.ReadRecordNumber(this._XmlReader, recordNumber);
+                    return this._XmlReader.ReadRecordNumber(recordNumber);
 
 				case ODBCDataType.MySQL:
 					if (this._mySQLReader == null)
-						this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+						this._mySQLReader = new CYSALINMySqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-					return CYSALINMySqlReader.ReadRecordNumber(this._mySQLReader, recordNumber);
+					return this._mySQLReader.ReadRecordNumber(recordNumber);
 				default:
                     return null;
             }
@@ -407,29 +407,29 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public UnicodeFieldResult UnicodeDataExists()
         {
-            switch (_ODBCDefinition.FileType())
+            switch (_ODBCDefinition.DataSourceType)
             {
                 case ODBCDataType.SQL:
                     if (this._SQLReader == null)
-                        this._SQLReader = SqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._SQLReader = new SqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return SqlReader.UnicodeDataExists(this._SQLReader);
+                    return this._SQLReader.UnicodeDataExists();
 
 				case ODBCDataType.MySQL:
 					if (this._mySQLReader == null)
-						this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+						this._mySQLReader = new CYSALINMySqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-					return CYSALINMySqlReader.UnicodeDataExists(this._mySQLReader);
+					return this._mySQLReader.UnicodeDataExists();
 
 				case ODBCDataType.Xml:
                     if (this._XmlReader == null)
-                        this._XmlReader = CysalinXmlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+                        this._XmlReader = new CysalinXmlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                    return CysalinXmlReader.UnicodeDataExists(this._XmlReader);
+                    return this._XmlReader.UnicodeDataExists();
 
                 default:
                     // The message names the source type so the failing case can be seen.
-                    throw new System.NotImplementedException("ODBCReader.UnicodeDataExists() is not implemented for reading data of type '" + this._ODBCDefinition.FileType() + "'");
+                    throw new System.NotImplementedException("ODBCReader.UnicodeDataExists() is not implemented for reading data of type '" + this._ODBCDefinition.DataSourceType + "'");
             }
         }
 
@@ -441,28 +441,28 @@ namespace SydaVan.SwiftBase.Readers
         {
             if( this._CheckForUnicode )
             {
-                switch( _ODBCDefinition.FileType() )
+                switch( _ODBCDefinition.DataSourceType )
                 {
                     case ODBCDataType.SQL:
                         // Opens the stored reader when needed; it stays open for later reads.
                         if( this._SQLReader == null )
-                            this._SQLReader = SqlReader.GetReaderForODBC( this._ODBCDefinition, this._CSVHeaderRecord );
+                            this._SQLReader = new SqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                        SqlReader.CheckForUnicodeData( this._SQLReader );
+                        this._SQLReader.CheckForUnicodeData();
                         break;
 
 					case ODBCDataType.MySQL:
 						if (this._mySQLReader == null)
-							this._mySQLReader = CYSALINMySqlReader.GetReaderForODBC(this._ODBCDefinition, this._CSVHeaderRecord);
+							this._mySQLReader = new CYSALINMySqlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-						CYSALINMySqlReader.CheckForUnicodeData(this._mySQLReader);
+						this._mySQLReader.CheckForUnicodeData();
 						break;
 
 					case ODBCDataType.Xml:
                         if( this._XmlReader == null )
-                            this._XmlReader = CysalinXmlReader.GetReaderForODBC( this._ODBCDefinition, this._CSVHeaderRecord );
+                            this._XmlReader = new CysalinXmlReader(this._ODBCDefinition, this._CSVHeaderRecord);
 
-                        CysalinXmlReader.CheckForUnicodeData( this._XmlReader );
+                        this._XmlReader.CheckForUnicodeData();
                         break;
                 }
             }

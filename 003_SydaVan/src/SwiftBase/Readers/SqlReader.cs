@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using SydaVan.SwiftBase.Readers.CSV;
-using SydaVan.SwiftBase.Readers.Interfaces;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.ODBC;
 using SydaVan.SwiftBase.Readers.KBCSV;
@@ -251,7 +249,7 @@ namespace SydaVan.SwiftBase.Readers
                 foreach (ParameterDefinition parameter in SqlDB.GetParameterDefinitions(odbcDefinition))
                 {
                     SqlParameter InputParm = new SqlParameter();
-                InputParm.ParameterName = parameter.Name;
+                InputParm.ParameterName = parameter.ParameterName;
                 InputParm.Value = SqlDB.GetParameterValue(parameter);
                 sqlCmd.Parameters.Add(InputParm);
                 }
@@ -283,7 +281,7 @@ namespace SydaVan.SwiftBase.Readers
                     for (int j = 0; j < numrows && (recData = ReadDataRecord()) != null;)
                     {
                         var r = dataTable.NewRow();
-                        for (int i = 0; i < recData.FieldCount; i++)
+                        for (int i = 0; i < recData.Values.Count; i++)
                         {
                             r[i] = recData[i];
                         }
@@ -599,11 +597,11 @@ namespace SydaVan.SwiftBase.Readers
                                 {
                                     // The first column with a matching type name stops the scan,
                                     // so only that one field is reported.
-                                    return UnicodeFieldResult.Create(true, datatype, recReader.GetName(i));
+                                    return new UnicodeFieldResult(true, datatype, recReader.GetName(i));
                                 }
                         }
                     }
-                    return UnicodeFieldResult.Create(false);
+                    return new UnicodeFieldResult(false);
                 }
                 finally
                 {
@@ -634,7 +632,7 @@ namespace SydaVan.SwiftBase.Readers
                     uniData.DataType,
                     " UTF-8 data found may result in incorrect results"
                     });
-                    throw new UnicodeException(errMsg);
+                    throw new UnicodeDataException(errMsg);
                 }
             }
             /// <summary>

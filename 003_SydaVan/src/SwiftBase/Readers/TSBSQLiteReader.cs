@@ -40,24 +40,24 @@ namespace SydaVan.SwiftBase.Readers
             DataTable result = new DataTable();
 
             string fullsql = "";
-            switch (_odbcDefinition.ExtractionType)
+            switch (_odbcDefinition.ExtractType)
             {
-                case ODBCExtractionType.TableName:
-                case ODBCExtractionType.BuildTable:
+                case ODBCExtractionType.Table:
+                case ODBCExtractionType.View:
 
                     {
-                        // SQLText is put into the statement unchanged, so it must be a table or
+                        // ExtractionCriteria is put into the statement unchanged, so it must be a table or
                         // view name that is valid in SQLite syntax.
-                        fullsql = $"select * from {_odbcDefinition.SQLText} Limit {numrows}";
+                        fullsql = $"select * from {_odbcDefinition.ExtractionCriteria} Limit {numrows}";
                         result = GetDataTable(fullsql);
 
                     }
                     break;
                 case ODBCExtractionType.SqlStatment:
                     {
-                        // The limit is appended to the end of the statement, so SQLText must not
+                        // The limit is appended to the end of the statement, so ExtractionCriteria must not
                         // end with a semicolon or carry its own LIMIT clause.
-                        fullsql = $"{_odbcDefinition.SQLText} Limit {numrows}";
+                        fullsql = $"{_odbcDefinition.ExtractionCriteria} Limit {numrows}";
                         result = GetDataTable(fullsql);
 
                     }
@@ -81,14 +81,14 @@ namespace SydaVan.SwiftBase.Readers
         private DataTable GetAsDataTable(string sql)
         {
             DataTable result = new DataTable();
-            if (_odbcDefinition.ExtractionType == ODBCExtractionType.SqlStatment)
+            if (_odbcDefinition.ExtractType == ODBCExtractionType.SqlStatment)
             {
-                sql = _odbcDefinition.SQLText;
+                sql = _odbcDefinition.ExtractionCriteria;
             }
 
             // The using block disposes the shared _connection field, so any reader still open on
             // it stops working after this call.
-            using (_connection = new SQLiteConnection(_odbcDefinition.GetConnectString))
+            using (_connection = new SQLiteConnection(_odbcDefinition.ConnectionString))
             {
                 try
                 {
@@ -117,19 +117,19 @@ namespace SydaVan.SwiftBase.Readers
 
                 while (true)
                 {
-                    switch (_odbcDefinition.ExtractionType)
+                    switch (_odbcDefinition.ExtractType)
                     {
-                        case ODBCExtractionType.TableName:
-                        case ODBCExtractionType.BuildTable:
+                        case ODBCExtractionType.Table:
+                        case ODBCExtractionType.View:
 
                             {
-                                sql = $"select * from {_odbcDefinition.SQLText}";
+                                sql = $"select * from {_odbcDefinition.ExtractionCriteria}";
 
                             }
                             break;
                         case ODBCExtractionType.SqlStatment:
                             {
-                                sql = _odbcDefinition.SQLText;
+                                sql = _odbcDefinition.ExtractionCriteria;
 
                             }
                             break;
@@ -140,7 +140,7 @@ namespace SydaVan.SwiftBase.Readers
 
                     // Each call opens a new connection and stores it in _connection, replacing the
                     // earlier one without closing it.
-                    _connection = new SQLiteConnection(_odbcDefinition.GetConnectString);
+                    _connection = new SQLiteConnection(_odbcDefinition.ConnectionString);
                     cmd = new SQLiteCommand(sql, _connection);
                     _connection.Open();
                     rdr = cmd.ExecuteReader();
@@ -185,9 +185,9 @@ namespace SydaVan.SwiftBase.Readers
                 {
                     DataRow row = result.NewRow();
 
-                    for (int i = 0; i < curRecord.Fields.Count; i++)
+                    for (int i = 0; i < curRecord.Values.Count; i++)
                     {
-                        row[i] = curRecord.Fields[i];
+                        row[i] = curRecord.Values[i];
                     }
                     result.Rows.Add(row);
                 }
@@ -274,8 +274,8 @@ namespace SydaVan.SwiftBase.Readers
         public List<string> GetFieldNames()
         {
             List<string> result = new List<string>();
-            // The column names come from the columns of the table returned by GetSchemaTable.
-            var dt = GetSchemaTable(1);
+            // The column names come from the columns of a one-row preview.
+            var dt = GetAsDataTable(1);
             var enumerator = dt.Columns.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -475,7 +475,7 @@ namespace SydaVan.SwiftBase.Readers
 
                 // This connection is left open and is kept in _connection until another call
                 // replaces it.
-                _connection = new SQLiteConnection(_odbcDefinition.GetConnectString);
+                _connection = new SQLiteConnection(_odbcDefinition.ConnectionString);
                 var cmd = new SQLiteCommand(sql, _connection);
                 _connection.Open();
                 var rdr = cmd.ExecuteReader();
@@ -504,7 +504,7 @@ namespace SydaVan.SwiftBase.Readers
             {
                 var sql = "select name from sqlite_master where type = 'view'";
 
-                _connection = new SQLiteConnection(_odbcDefinition.GetConnectString);
+                _connection = new SQLiteConnection(_odbcDefinition.ConnectionString);
                 var cmd = new SQLiteCommand(sql, _connection);
                 _connection.Open();
                 var rdr = cmd.ExecuteReader();

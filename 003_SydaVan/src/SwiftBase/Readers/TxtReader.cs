@@ -60,44 +60,44 @@ namespace SydaVan.SwiftBase.Readers
         private void InitSeperator()
         {
             // Determine the seperator between fields
-            if ((string)fFileDefinition.FileType.Format.ToString() == FileEnums.Format.CSVDelimited.ToString())
+            if ((string)fFileDefinition.format.ToString() == FileEnums.Format.CSVDelimited.ToString())
             {
                 fSeperator = ',';
             }
             else
             {
-                if ((string)fFileDefinition.FileType.Format.ToString() == FileEnums.Format.PipeDelimited.ToString())
+                if ((string)fFileDefinition.format.ToString() == FileEnums.Format.PipeDelimited.ToString())
                 {
                     fSeperator = '|';
                 }
                 else
                 {
-                    if ((string)fFileDefinition.FileType.Format.ToString() == FileEnums.Format.TabDelimited.ToString())
+                    if ((string)fFileDefinition.format.ToString() == FileEnums.Format.TabDelimited.ToString())
                     {
                         fSeperator = (char)009;
                     }
                     else
                     {
-                        if ((string)fFileDefinition.FileType.Format.ToString() == FileEnums.Format.Delimited.ToString())
+                        if ((string)fFileDefinition.format.ToString() == FileEnums.Format.Delimited.ToString())
                         {
-                            if (fFileDefinition.FileType.Seperator.Length == 1)
+                            if (fFileDefinition.seperator.Length == 1)
                             {
-                                fSeperator = fFileDefinition.FileType.Seperator.Substring(0, 1)[0];
+                                fSeperator = fFileDefinition.seperator.Substring(0, 1)[0];
                             }
                             else
                             {
-                                throw new Exception("Seperator for Delimited file should be a single character and has been defined as " + fFileDefinition.FileType.Seperator);
+                                throw new Exception("Seperator for Delimited file should be a single character and has been defined as " + fFileDefinition.seperator);
                             }
                         }
                         else
                         {
-                            if ((string)fFileDefinition.FileType.Format.ToString() == FileEnums.Format.SQL.ToString())
+                            if ((string)fFileDefinition.format.ToString() == FileEnums.Format.SQL.ToString())
                             {
                                 fSeperator = '!';
                             }
                             else
                             {
-                                throw new Exception("InitSeperator(): Don't recognise file type " + fFileDefinition.FileType.Format);
+                                throw new Exception("InitSeperator(): Don't recognise file type " + fFileDefinition.format);
                             }
                         }
                     }
@@ -129,20 +129,14 @@ namespace SydaVan.SwiftBase.Readers
         {
             if (fKBFormat == KBFileFormat.Fxd)
             {
-                fFileReader = new CsvReader(fFileFullPath, fFileDefinition.FileType.MetaSuffix, KBFileFormat.Fxd);
+                fFileReader = new CsvReader(fFileFullPath, fFileDefinition.Encoding, KBFileFormat.Fxd);
             }
             else
             {
                 if (fKBFormat == KBFileFormat.Xsv)
                 {
-                    fFileReader = new CsvReader(fFileFullPath, fFileDefinition.FileType.MetaSuffix, KBFileFormat.Xsv);
-                    fFileReader.Seperator = fSeperator;
-                    fFileReader.HasHeaderRecord = fFileDefinition.FileType.HasHeaderRecord;
-                    if (fFileDefinition.FileType.HasHeaderRecord)
-                    {
-                        // Only the first configured header record number is used.
-                        fFileReader.HeaderRecordNumber = fFileDefinition.FileType.HeaderRecordNumber[0];
-                    }
+                    fFileReader = new CsvReader(fFileFullPath, fFileDefinition.Encoding, KBFileFormat.Xsv);
+                    fFileReader.ValueSeparator = fSeperator;
                 }
             }
 
@@ -184,13 +178,13 @@ namespace SydaVan.SwiftBase.Readers
             fFileFullPath = filePath;
             fFileDefinition = fileDefinition;
             fHeaderRecord = new HeaderRecord();
-            foreach (FileDefinitionField field in fFileDefinition.FieldDefinitions)
+            foreach (FileDefinitionField field in fFileDefinition.fields)
             {
-                fHeaderRecord.FieldNames.Add(field.StructureName);
-                fHeaderRecord.FieldLengths.Add(field.Length);
+                fHeaderRecord.Values.Add(field.name);
+                fHeaderRecord.Lengths.Add(field.len);
             }
 
-            if (fFileDefinition.FileType.Format.ToString() == "fixed_fld")
+            if (fFileDefinition.format == FileEnums.Format.FlatFixed.ToString())
             {
                 fKBFormat = KBFileFormat.Fxd;
                 // For fixed-width files the lengths come from the definition, and the file is
@@ -203,7 +197,7 @@ namespace SydaVan.SwiftBase.Readers
                 InitSeperator();
                 fImportedFromFile = false;
             }
-            fHeaderRecordDefined = fileDefinition.FileType.HasHeaderRecord;
+            fHeaderRecordDefined = fileDefinition.header_rec;
         }
 
         public DataRecord First()
@@ -278,16 +272,16 @@ namespace SydaVan.SwiftBase.Readers
             IList<int> retVal = null;
             if (fImportedFromFile)
             {
-                retVal = fHeaderRecord.FieldLengths;
+                retVal = fHeaderRecord.Lengths;
             }
             else
             {
                 if (fKBFormat == KBFileFormat.Xsv)
                 {
                     Boolean seekHeader = fHeaderRecordDefined;
-                    for (int i = 0; i < fHeaderRecord.FieldLengths.Count; i++)
+                    for (int i = 0; i < fHeaderRecord.Lengths.Count; i++)
                     {
-                        fHeaderRecord.FieldLengths[i] = 0;
+                        fHeaderRecord.Lengths[i] = 0;
                     }
                     OpenReader();
                     // Turns off record expansion so each row's real field count and raw lengths
@@ -300,24 +294,24 @@ namespace SydaVan.SwiftBase.Readers
                     }
                     while (aRecord != null)
                     {
-                        if (aRecord.Fields.Count > fHeaderRecord.FieldLengths.Count)
+                        if (aRecord.Values.Count > fHeaderRecord.Lengths.Count)
                         {
-                            while (aRecord.Fields.Count > fHeaderRecord.FieldLengths.Count)
+                            while (aRecord.Values.Count > fHeaderRecord.Lengths.Count)
                             {
-                                fHeaderRecord.FieldLengths.Add(0);
+                                fHeaderRecord.Lengths.Add(0);
                             }
                         }
-                        for (int i = 0; i < aRecord.Fields.Count; i++)
+                        for (int i = 0; i < aRecord.Values.Count; i++)
                         {
-                            int fieldlength = aRecord.Fields[i].Length;
-                            if (fieldlength > fHeaderRecord.FieldLengths[i])
+                            int fieldlength = aRecord.Values[i].Length;
+                            if (fieldlength > fHeaderRecord.Lengths[i])
                             {
-                                fHeaderRecord.FieldLengths[i] = fieldlength;
+                                fHeaderRecord.Lengths[i] = fieldlength;
                             }
                         }
                         aRecord = fFileReader.ReadDataRecord();
                     }
-                    retVal = fHeaderRecord.FieldLengths;
+                    retVal = fHeaderRecord.Lengths;
                 }
                 else
                 {
@@ -340,18 +334,18 @@ namespace SydaVan.SwiftBase.Readers
                 OpenReader();
             }
             DataTable retdt = new DataTable();
-            for (int i = 0; i < fHeaderRecord.FieldNames.Count; i++)
+            for (int i = 0; i < fHeaderRecord.Values.Count; i++)
             {
-                retdt.Columns.Add(fHeaderRecord.FieldNames[i]);
+                retdt.Columns.Add(fHeaderRecord.Values[i]);
             }
             ICollection<DataRecord> records = fFileReader.ReadDataRecords(n);
             foreach (DataRecord record in records)
             {
-                if (record.Fields.Count > retdt.Columns.Count)
+                if (record.Values.Count > retdt.Columns.Count)
                 {
-                    throw new InvalidOperationException(string.Format("Record has {0} fields but only {1} columns are defined", record.Fields.Count, retdt.Columns.Count));
+                    throw new InvalidOperationException(string.Format("Record has {0} fields but only {1} columns are defined", record.Values.Count, retdt.Columns.Count));
                 }
-                fill_tblFieldHeader(retdt, record.Fields);
+                fill_tblFieldHeader(retdt, record.Values);
             }
             return retdt;
         }
