@@ -22,22 +22,22 @@ public class CysalinAllFormatsOutputWriter
         // Each extra writer works on a clone, so changing its format or delimiter leaves the
         // caller's options and the first writer untouched.
         DataFileOptions outputOptions2 = outputOptions.Clone();
-        outputOptions2.OutputFileFormat = OutputFileFormat.Delimited;
+        outputOptions2.Format = OutputFileFormat.Delimited;
         // The pipe-delimited copy never quotes values, whatever the caller chose.
-        outputOptions2.Delimiter = "|";
-        outputOptions2.UseQuoteChar = false;
+        outputOptions2.FieldDelimiter = "|";
+        outputOptions2.EncloseField = false;
         _delimitedNoText = new CysalinOutputWriter(outputOptions2);
 
         DataFileOptions outputOptions3 = outputOptions.Clone();
-        outputOptions3.OutputFileFormat = OutputFileFormat.FixedWidth;
+        outputOptions3.Format = OutputFileFormat.FixedWidth;
         _fixedWidth = new CysalinOutputWriter(outputOptions3);
 
         DataFileOptions outputOptions4 = outputOptions.Clone();
-        outputOptions4.OutputFileFormat = OutputFileFormat.Xml;
+        outputOptions4.Format = OutputFileFormat.Xml;
         _xml = new CysalinOutputWriter(outputOptions4);
 
         DataFileOptions outputOptions5 = outputOptions.Clone();
-        outputOptions5.OutputFileFormat = OutputFileFormat.Sqlite;
+        outputOptions5.Format = OutputFileFormat.Sqlite;
         _sqlite = new CysalinOutputWriter(outputOptions5);
     }
 

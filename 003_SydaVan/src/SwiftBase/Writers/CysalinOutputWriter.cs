@@ -57,14 +57,14 @@ public class CysalinOutputWriter
     {
         OutputOptions = outputOptions;
 
-        outputOptions.OutputFields.ForEach(f => AppendField(f.Name, f.Length));
+        outputOptions.OutputFields.ForEach(f => AppendField(f.FieldName, f.Len));
     }
 
     #region Funcs for Delimited Format and FixedWidth Format
 
     private void WriteHeader()
     {
-        switch (OutputOptions.OutputFileFormat)
+        switch (OutputOptions.Format)
         {
             case OutputFileFormat.Delimited:
                 foreach (OutputField field in OutputOptions.OutputFields)
@@ -76,7 +76,7 @@ public class CysalinOutputWriter
                         _buffer.Append(_delimiter);
                     }
 
-                    _buffer.Append(field.Name);
+                    _buffer.Append(field.FieldName);
 
                     _currentColumn++;
                 }
@@ -91,7 +91,7 @@ public class CysalinOutputWriter
                 {
                     // Header names are cut or padded to the same widths as the data so the columns
                     // line up.
-                    _buffer.Append(SubstringOrPad(field.Name, _fieldLengths[_currentColumn]));
+                    _buffer.Append(SubstringOrPad(field.FieldName, _fieldLengths[_currentColumn]));
                     _currentColumn++;
                 }
 
@@ -113,7 +113,7 @@ public class CysalinOutputWriter
             throw new Exception($"OutputOptions is null.");
         }
 
-        _delimiter = OutputOptions.Delimiter;
+        _delimiter = OutputOptions.FieldDelimiter;
         // A tab delimiter is replaced with Consts.Delimiter here, so the tab checks in
         // AppendFieldValue only match if that constant is itself a tab.
         if (_delimiter == "\t")
@@ -125,12 +125,12 @@ public class CysalinOutputWriter
         // Reset so a header or first value never starts with a delimiter left from an earlier use.
         _currentColumn = 0;
 
-        switch (OutputOptions.OutputFileFormat)
+        switch (OutputOptions.Format)
         {
             case OutputFileFormat.Delimited:
                 _streamWriter = new StreamWriter(outputFile);
-                _delimiterFieldEncloser = OutputOptions.UseQuoteChar ? "\"" : "";
-                if (OutputOptions.UseHeader)
+                _delimiterFieldEncloser = OutputOptions.EncloseField ? "\"" : "";
+                if (OutputOptions.IncludeFieldHeaderRow)
                 {
                     WriteHeader();
                 }
@@ -140,7 +140,7 @@ public class CysalinOutputWriter
             case OutputFileFormat.FixedWidth:
                 _streamWriter = new StreamWriter(outputFile);
 
-                if (OutputOptions.UseHeader)
+                if (OutputOptions.IncludeFieldHeaderRow)
                 {
                     WriteHeader();
                 }
@@ -153,7 +153,7 @@ public class CysalinOutputWriter
                 _xmlWriter.WriteStartDocument();
                 // The root element is the table name plus "Set", e.g. table "Customer" gives
                 // "CustomerSet"; each record becomes a child "Data" element.
-                _xmlWriter.WriteStartElement($"{OutputOptions.Table}Set");
+                _xmlWriter.WriteStartElement($"{OutputOptions.SqlServerOptions.Table}Set");
 
                 break;
 
@@ -163,33 +163,35 @@ public class CysalinOutputWriter
                 {
                     System.IO.File.Delete(outputFile);
                 }
-                _sqLiteWriter = SQLiteWriter.Create(outputFile);
+                _sqLiteWriter = new SQLiteWriter(outputFile);
                 foreach (string f in _fieldNames)
                 {
                     _sqLiteWriter.AppendField(f);
                 }
-                _sqLiteWriter.WriteHeader();
+                _sqLiteWriter.WriteStart();
 
                 break;
 
             case OutputFileFormat.SqlServer:
-                _sqlServerWriter = SqlServerWriter.Create(OutputOptions.SqlServerConfig.ConnectionString);
-                _sqlServerWriter.Table = OutputOptions.Table;
-                _sqlServerWriter.CreateTable = OutputOptions.SqlServerCreateTable;
-                _sqlServerWriter.UseTwoPartNames = OutputOptions.UseTwoPartNames;
-                _sqlServerWriter.DefaultSchemaName = OutputOptions.DatabaseSchema;
+                // The writer creates the table, so it must not exist yet.
+                _sqlServerWriter = new SqlServerWriter(OutputOptions.SqlServerOptions.Database);
+                _sqlServerWriter.Server = OutputOptions.SqlServerOptions.Server;
+                _sqlServerWriter.UserId = OutputOptions.SqlServerOptions.UserId;
+                _sqlServerWriter.Password = OutputOptions.SqlServerOptions.Password;
+                _sqlServerWriter.Char = OutputOptions.SqlServerOptions.Char;
+                _sqlServerWriter.TableName = OutputOptions.SqlServerOptions.Table;
 
                 for (int i = 0; i < _fieldNames.Count; i++)
                 {
                     _sqlServerWriter.AppendField(_fieldNames[i], _fieldLengths[i]);
                 }
 
-                _sqlServerWriter.WriteHeader();
+                _sqlServerWriter.WriteStart();
                 break;
             
             case OutputFileFormat.None:
             default:
-                throw new Exception($"Not setup to use {OutputOptions.OutputFileFormat}");
+                throw new Exception($"Not setup to use {OutputOptions.Format}");
         }
     }
 
@@ -200,7 +202,7 @@ public class CysalinOutputWriter
             throw new Exception($"Close without Open in writer {OutputFile}.");
         }
 
-        switch (OutputOptions.OutputFileFormat)
+        switch (OutputOptions.Format)
         {
             case OutputFileFormat.Delimited:
                 _streamWriter.Close();
@@ -227,10 +229,10 @@ public class CysalinOutputWriter
                 break;
 
             case OutputFileFormat.None:
-                throw new Exception($"Not setup to Close with {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to Close with {OutputOptions.Format}.");
             
             default:
-                throw new Exception($"Not setup to Close with {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to Close with {OutputOptions.Format}.");
         }
 
         _isOpen = false;
@@ -272,7 +274,7 @@ public class CysalinOutputWriter
             throw new Exception($"Can't AppendFieldValue '{v}' when writer hasn't '{nameof(Open)}'.");
         }
 
-        switch (OutputOptions.OutputFileFormat)
+        switch (OutputOptions.Format)
         {
             case OutputFileFormat.Delimited:
 
@@ -324,10 +326,10 @@ public class CysalinOutputWriter
                 break;
 
             case OutputFileFormat.None:
-                throw new Exception($"Not setup to AppendFieldValue for {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to AppendFieldValue for {OutputOptions.Format}.");
             
             default:
-                throw new Exception($"Not setup to AppendFieldValue for {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to AppendFieldValue for {OutputOptions.Format}.");
         }
 
         _currentColumn++;
@@ -348,7 +350,7 @@ public class CysalinOutputWriter
             throw new Exception($"Can't Write to '{OutputFile}' when FieldCount is {_currentColumn} and should be {_fieldNames.Count}.");
         }
 
-        switch (OutputOptions.OutputFileFormat)
+        switch (OutputOptions.Format)
         {
             case OutputFileFormat.Delimited:
                 _streamWriter.WriteLine(_buffer.ToString());
@@ -377,10 +379,10 @@ public class CysalinOutputWriter
                 break;
 
             case OutputFileFormat.None:
-                throw new Exception($"Not setup to Write for {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to Write for {OutputOptions.Format}.");
             
             default:
-                throw new Exception($"Not setup to Write for {OutputOptions.OutputFileFormat}.");
+                throw new Exception($"Not setup to Write for {OutputOptions.Format}.");
         }
 
         _currentColumn = 0;

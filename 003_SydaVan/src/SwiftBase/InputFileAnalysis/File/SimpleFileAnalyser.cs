@@ -338,9 +338,9 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
 
             // Resets any maxima already present so that a reused HeaderRecord does not carry
             // lengths over from an earlier pass.
-            for (var i = 0; i < reader.HeaderRecord.MaxFieldLengths.Count; i++)
+            for (var i = 0; i < reader.HeaderRecord.Lengths.Count; i++)
             {
-                reader.HeaderRecord.MaxFieldLengths[i] = 0;
+                reader.HeaderRecord.Lengths[i] = 0;
             }
 
             reader.ThrowExceptionUnicodeData = true;
@@ -354,18 +354,18 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
 
                 // Widens the per-field maxima whenever a record has more fields than any record
                 // seen so far, so ragged rows never index out of range.
-                while (dataRecord.Values.Count > reader.HeaderRecord.MaxFieldLengths.Count)
+                while (dataRecord.Values.Count > reader.HeaderRecord.Lengths.Count)
                 {
-                    reader.HeaderRecord.MaxFieldLengths.Add(0);
+                    reader.HeaderRecord.Lengths.Add(0);
                 }
 
                 for (var i = 0; i < dataRecord.Values.Count; i++)
                 {
                     var size = dataRecord.Values[i].Length;
                     
-                    if (size > reader.HeaderRecord.MaxFieldLengths[i])
+                    if (size > reader.HeaderRecord.Lengths[i])
                     {
-                        reader.HeaderRecord.MaxFieldLengths[i] = size;
+                        reader.HeaderRecord.Lengths[i] = size;
                     }
                 }
 
@@ -391,7 +391,7 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
             // reader yields one as data.
             records = lineCount;
 
-            return reader.HeaderRecord.MaxFieldLengths;
+            return reader.HeaderRecord.Lengths;
         }
 
         public long GetTotalRecords(CsvReader reader, KBFileFormat fileformat)
@@ -513,7 +513,7 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
                 // A fixed-width file is treated as one unnamed field that spans the full record
                 // length.
                 reader.HeaderRecord.Values.Add("");
-                reader.HeaderRecord.MaxFieldLengths.Add(RecordLength);
+                reader.HeaderRecord.Lengths.Add(RecordLength);
                 MaximumFieldLenghts = new List<int>();
                 MaximumFieldLenghts.Add(RecordLength);
 
@@ -533,8 +533,8 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
                 var reader = new CsvReader(_reader)
                 {
                     Qualified = Qualified,
-                    Qualifier = Qualifier,
-                    FieldSeperator = FieldSeperator
+                    ValuesQualifier = Qualifier,
+                    ValueSeparator = FieldSeperator
                 };
                 reader.HeaderRecord = new HeaderRecord();
 
@@ -561,8 +561,8 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
                         reader = new CsvReader(_reader)
                         {
                             Qualified = Qualified,
-                            Qualifier = Qualifier,
-                            FieldSeperator = FieldSeperator
+                            ValuesQualifier = Qualifier,
+                            ValueSeparator = FieldSeperator
                         };
                         reader.HeaderRecord = new HeaderRecord();
                         MaximumFieldLenghts = GetMaxFieldLengths(reader, out totalRecords);

@@ -42,16 +42,16 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
                 float probability;
                 // The detected encoding and its probability are passed on in the result, so
                 // callers can judge how far to trust the decoding.
-                Encoding encToUse = EncodingParams.DetectFileEncoding(p, out probability);
+                Encoding encToUse = EncodingDetector.DetectEncoding(p, out probability);
 
                 var analyser = new SimpleFileAnalyser(p, encToUse);
 
                 analyser.CheckForUnicode = _checkForUnicode;
                 analyser.Analyse();
 
-                sstruct = new SomeStruct(ID, analyser.MaximumFieldLenghts, analyser.RecordLength,
-                    analyser.HeaderRecord, analyser.FileFormat, analyser.TotalRecords, analyser.FieldSeperator,
-                    analyser.Qualifier, analyser._possibleDelimiters, encToUse, probability,
+                sstruct = new SomeStruct(ID, analyser.MaximumFieldLenghts, analyser.FileFormat,
+                    analyser.TotalRecords, analyser.FieldSeperator, analyser.Qualified, analyser.Qualifier,
+                    analyser.RecordLength, analyser.HeaderRecord, encToUse, probability,
                     false);
 
                 // The reader is closed only on success. When any analysis exception propagates to

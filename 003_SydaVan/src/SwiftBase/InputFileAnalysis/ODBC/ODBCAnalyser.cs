@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
+using SydaVan.SwiftBase.DataDefinitions.Enums;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.ODBC;
 using SydaVan.SwiftBase.Readers;
@@ -45,21 +46,19 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.ODBC
             v_odbcDefinition = ODBCDefinitionDerivedFromObject(definition);
             var hr = new HeaderRecord();
             var ODBC = new ODBCreader(v_odbcDefinition, hr);
-            ODBC.Close();
+            ODBC.CloseReader();
         }
 
         /// <summary>
-        /// Only DBF, TXT, CSV and SQL sources are measured; any other type leaves
+        /// Only dBase and SQL sources are measured; any other type leaves
         /// MaximumFieldLengths and FieldNames unset, so RecordLength would then fail on a null
         /// list.
         /// </summary>
         public void Analyse()
         {
-            switch (v_odbcDefinition.wHatNot)
+            switch (v_odbcDefinition.DataSourceType)
             {
-                case ODBCDataType.DBF:
-                case ODBCDataType.TXT:
-                case ODBCDataType.CSV:
+                case ODBCDataType.dBase:
                 case ODBCDataType.SQL:
                     {
                         var hr = new HeaderRecord();
@@ -79,9 +78,9 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.ODBC
                                 throw new System.IO.IOException("User Cancelled");
                             }
 
-                            // The backing field is passed by ref, so the reader may overwrite the
+                            // The backing field is passed as out, so the reader overwrites the
                             // record count measured just above.
-                            MaximumFieldLengths = ODBC.GetMaxFieldSizesAcrossTable(ref this.totalRecords);
+                            MaximumFieldLengths = ODBC.GetMaxFieldLengths(out this.totalRecords);
                             FieldNames = ODBC.GetFieldNames();
                             // The limit is on the number of fields, not their combined length: 656
                             // fields throw, 655 pass.
@@ -103,9 +102,9 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.ODBC
                             }
                         }
                         finally {
-                            // The reader is disposed even when a limit exception or cancellation
+                            // The reader is closed even when a limit exception or cancellation
                             // is thrown.
-                            ODBC.Dispose();
+                            ODBC.CloseReader();
                         }
                     }
                     break;
@@ -176,16 +175,12 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.ODBC
         private ODBCDefinition ODBCDefinitionDerivedFromObject(AnalyserInputDefinition definition)
         {
             var odbcDefn = new ODBCDefinition();
-            odbcDefn.Path = definition.InputPath;
-            // Matching is by enum name ignoring case, so DataType's name must exist in
-            // ODBCDataType.
-            odbcDefn.wHatNot = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), definition.DataType.ToString(), true);
+            odbcDefn.Filepath = definition.filepath;
+            // Matching is by enum name ignoring case, so the definition's format name must exist
+            // in ODBCDataType.
+            odbcDefn.DataSourceType = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), FileEnums.GetODBCType(definition), true);
 
-            odbcDefn.Delimiter = definition.Delimiter;
-            odbcDefn.ExtractionType = (ODBCExtractionType)definition.ExtractionType;
-            odbcDefn.InferTotalRecords = definition.InferTotalRecords;
-            odbcDefn.SkipDataRowsStart = definition.SkipRecords;
-            odbcDefn.HasFieldNamesInFirstRow = definition.HasFieldNamesInFirstRow;
+            odbcDefn.ExtractType = (ODBCExtractionType)definition.odbcExtractionType;
 
             return odbcDefn;
         }

@@ -44,13 +44,13 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.ODBC
 
                 var analyser = new OdbcAnalyser(v_odbcDefinition);
                 analyser.Analyse();
-                var hr = new HeaderRecord();
+                var hr = new HeaderRecord(analyser.FieldNames);
 
                 q = new SomeStruct(
                     ID,
-                    analyser.MaximumFieldLengths, analyser.FieldNames, analyser.RecordLength,
-                    ' ', false, ' ', analyser.FileFormat,
-                    hr, encoding, KB_FloatCancelled, Convert.ToInt32(analyser.TotalRecords)
+                    analyser.MaximumFieldLengths, analyser.FileFormat, analyser.TotalRecords,
+                    ' ', false, ' ', analyser.RecordLength,
+                    hr, encoding, KB_FloatCancelled, false
                     );
             }
             catch (MaximumFieldLengthExceededException e)
