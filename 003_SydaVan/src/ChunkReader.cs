@@ -39,7 +39,7 @@ class ChunkReader : IChunkReader
             CurrentInputIndex++;
             CurrentInputProgress = 0;
             CurrentInputName = fileAlias.Name;
-            inputFiles.Add(new FileCount { Name = fileAlias.FilePath, Records = 0 });
+            inputFiles.Add(new FileCount { FilePath = fileAlias.FilePath, Records = 0 });
         }
     }
 
