@@ -3,8 +3,6 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using SydaVan.SwiftCleanse.File;
-using SydaVan.SwiftCleanse.Helpers.Extensions;
 
 namespace SydaVan.Engine.Cleanse.Api
 {
