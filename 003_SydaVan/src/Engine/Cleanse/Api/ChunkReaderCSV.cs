@@ -40,7 +40,7 @@ namespace SydaVan.Engine.Cleanse.Api
             // Open must run before Chunks(); the file is read as UTF-8 with '|' between fields and
             // a header row is required.
             _r = new SydaVan.SwiftBase.Readers.KBCSV.CsvReader(_fileName, Encoding.UTF8);
-            _r.SetDelimiter('|');
+            _r.ValueSeparator = '|';
             int idx = 0;
             foreach (string name in _r.ReadHeaderRecord().Values)
             {
