@@ -127,6 +127,7 @@ namespace SydaVan.Tests
 
             var reader = new ODBCreader(definition);
             Assert.Equal(2, reader.GetTotalRecords());
+            Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
             reader.CloseReader();
         }

@@ -565,8 +565,7 @@ namespace SydaVan.SwiftBase.Readers
             List<string> fieldNames = new List<string>();
             switch (_odbcDefinition.ExtractType)
             {
-                case ODBCExtractionType.Table:
-                case ODBCExtractionType.View:
+                case ODBCExtractionType.StoredProc:
                     fieldNames = _GetFieldNamesStoredProc();
                     break;
                 default:
