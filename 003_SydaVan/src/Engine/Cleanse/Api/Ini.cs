@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using SydaVan.SwiftCleanse.File;
 
 namespace SydaVan.Engine.Cleanse.Api
 {
