@@ -21,5 +21,10 @@ namespace SydaVan.IWebSuppressClient.Models
         /// Proposed duration to wait before attempting to access the result
         /// </summary>
         public int WaitDuration { get; set; }
+
+        /// <summary>
+        /// Tokens left on the account after this chunk; -1 when the service does not say
+        /// </summary>
+        public int TokensRemaining { get; set; }
     }
 }

@@ -98,7 +98,7 @@ namespace SydaVan.WebSuppressClient.Authentication
 
             return new AuthenticateResponse
             {
-                Result    = tokenResponse.IsError ? AuthenticationResult.Error : AuthenticationResult.Authenticated,
+                Result    = tokenResponse.IsError ? AuthenticationResult.ErrorAtGetToken : AuthenticationResult.Authenticated,
                 Error     = error,
                 AccessToken = tokenResponse.AccessToken,
                 ExpiresIn = tokenResponse.ExpiresIn
@@ -126,9 +126,9 @@ namespace SydaVan.WebSuppressClient.Authentication
 
                 var error = await JsonSerializer.DeserializeAsync<ClientApiError>(stream, jsonOptions);
 
-                if (error is not null && error.Messages is not null)
+                if (error is not null && error.Message is not null)
                 {
-                    httpErrorMessage = $"{httpErrorMessage} - {error}";
+                    httpErrorMessage = $"{httpErrorMessage} - {error.Message}";
                 }
             }
             catch

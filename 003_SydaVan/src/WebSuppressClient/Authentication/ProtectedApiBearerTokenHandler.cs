@@ -31,7 +31,7 @@ namespace SydaVan.WebSuppressClient.Authentication
 
             // The timer calls ExecuteBearerTimer on every tick, so renewal runs in the background
             // independently of requests.
-            _bearerTimer.Setup(ExecuteBearerTimer);
+            _bearerTimer.Callback = ExecuteBearerTimer;
         }
 
         private static string _GetLogRefreshAttemptsCount(bool authenticatedAfterInitialSetup)
@@ -77,7 +77,7 @@ namespace SydaVan.WebSuppressClient.Authentication
 
                 // Renewal delay is Percentage of the lifetime, e.g. 3600 s at 80 percent gives
                 // 2,880,000 ms, so the token is renewed before it expires.
-                var refreshTimeout = (int)(TimeSpan.FromSeconds(response.ExpiresIn).TotalMilliseconds * _options.Percentage / 100d);
+                var refreshTimeout = (int)(TimeSpan.FromSeconds(response.ExpiresIn).TotalMilliseconds * _options.PercentageOfTokenDuration / 100d);
 
                 _logger.LogInformation($"Authentication success. Renewal: {now.AddMilliseconds(refreshTimeout)}");
 
@@ -88,7 +88,7 @@ namespace SydaVan.WebSuppressClient.Authentication
 
                 // The timer is only rescheduled after a successful login; a failed one leaves its
                 // previous schedule in place.
-                _bearerTimer.Refresh(refreshTimeout);
+                _bearerTimer.Start(refreshTimeout);
             }
             return response;
         }
@@ -104,13 +104,13 @@ namespace SydaVan.WebSuppressClient.Authentication
                 if (_authenticateResponse.Result != AuthenticationResult.Authenticated)
                     return _authenticateResponse;
 
-                _authenticateResponse.UsageCount = _authenticateResponse.UsageCount + 1;
+                _authenticateResponse.Count = _authenticateResponse.Count + 1;
                 return _authenticateResponse;
             }
 
-            // Up to RetryCount attempts; if RetryCount is zero or less, no attempt runs and
+            // Up to AuthenticationAttempts attempts; if it is zero or less, no attempt runs and
             // _authenticateResponse keeps its previous value, which is null before any login.
-            for (var refreshAttemptsCount = 0; refreshAttemptsCount < _options.RetryCount; refreshAttemptsCount++)
+            for (var refreshAttemptsCount = 0; refreshAttemptsCount < _options.AuthenticationAttempts; refreshAttemptsCount++)
             {
                 _logger.LogInformation($"{DateTime.UtcNow}: authentication attempt {refreshAttemptsCount}");
                 _authenticateResponse = await Authenticate();

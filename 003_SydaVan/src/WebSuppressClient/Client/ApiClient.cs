@@ -118,7 +118,7 @@ namespace SydaVan.WebSuppressClient.Client
 			ChunkRequest chunkRequestForPost = new ChunkRequest()
 			{
 				JobId = jobId,
-				ChunkItemList = chunkRequestPersonList
+				People = chunkRequestPersonList
 			};
 
 			ApiResponse? response = await PostChunkResponseAsync(jobId, chunkRequestForPost);
@@ -127,7 +127,7 @@ namespace SydaVan.WebSuppressClient.Client
 				return null;
 			}
 
-			if (response.Object == null)
+			if (response.Data == null)
 			{
 				return null;
 			}
@@ -135,7 +135,7 @@ namespace SydaVan.WebSuppressClient.Client
 			// An Ok response from PostChunkResponseAsync always holds a PostChunkResult here.
 			// Error responses, such as ContentMissing, still hold the raw string from
 			// PostApiResponse and would fail this cast.
-			return ((PostChunkResult)response.Object).ReportUri;
+			return ((PostChunkResult)response.Data).ReportUri;
 		}
 
 		#endregion
@@ -156,7 +156,7 @@ namespace SydaVan.WebSuppressClient.Client
 			if (retryAfterMilliseconds == FaultyChunkRetryValue)
 			{
 				_logger.LogError($"PollForChunkReport got 409 conflict---- reportUri: {reportUri} probably encountered a 'bad' chunk");
-				return new ApiResponse { HttpResult = ApiResult.FaultyChunk, Http = response };
+				return new ApiResponse { Result = ApiResult.FaultyChunk, ResponseMessage = response };
 			}
 
 			// Stop looping when the service no longer sends a retry value
@@ -165,7 +165,7 @@ namespace SydaVan.WebSuppressClient.Client
 				if (cancelToken.IsCancellationRequested)
 				{
 					_logger.LogError($"PollForChunkReport loop cancellation request reportUri: {reportUri}");
-					return new ApiResponse { HttpResult = ApiResult.CancellationRequest, Http = response };
+					return new ApiResponse { Result = ApiResult.CancellationRequest, ResponseMessage = response };
 				}
 
 				_logger.LogInformation($"PollForChunkReport still good retryAfterMilliseconds: {retryAfterMilliseconds} report reportUri: {reportUri}");
@@ -182,7 +182,7 @@ namespace SydaVan.WebSuppressClient.Client
 				if (retryAfterMilliseconds == FaultyChunkRetryValue)
 				{
 					_logger.LogError($"PollForChunkReport got 409 conflict---- reportUri: {reportUri} probably encountered a 'bad' chunk");
-					return new ApiResponse { HttpResult = ApiResult.FaultyChunk, Http = response };
+					return new ApiResponse { Result = ApiResult.FaultyChunk, ResponseMessage = response };
 				}
 			}
 
@@ -206,7 +206,7 @@ namespace SydaVan.WebSuppressClient.Client
 			if (retryAfterMilliseconds == FaultyChunkRetryValue)
 			{
 				_logger.LogError($"PollForChunkResults got 409 conflict --- downloadUri: {downloadUri} probably encountered a 'bad' chunk");
-				return new ApiResponse { HttpResult = ApiResult.FaultyChunk, Http = response };
+				return new ApiResponse { Result = ApiResult.FaultyChunk, ResponseMessage = response };
 			}
 
 			// Stop looping when the service no longer sends a retry value
@@ -215,7 +215,7 @@ namespace SydaVan.WebSuppressClient.Client
 				if (cancelToken.IsCancellationRequested)
 				{
 					_logger.LogError($"PollForChunkResults loop cancellation request downloadUri: {downloadUri}");
-					return new ApiResponse { HttpResult = ApiResult.CancellationRequest, Http = response };
+					return new ApiResponse { Result = ApiResult.CancellationRequest, ResponseMessage = response };
 				}
 
 				_logger.LogInformation($"PollForDownloadUriResponseAsync still good retryAfterMilliseconds: {retryAfterMilliseconds} report downloadUri: {downloadUri}");
@@ -227,7 +227,7 @@ namespace SydaVan.WebSuppressClient.Client
 				if (retryAfterMilliseconds == FaultyChunkRetryValue)
 				{
 					_logger.LogError($"PollForChunkResults got 409 conflict --- downloadUri: {downloadUri} probably encountered a 'bad' chunk");
-					return new ApiResponse { HttpResult = ApiResult.FaultyChunk, Http = response };
+					return new ApiResponse { Result = ApiResult.FaultyChunk, ResponseMessage = response };
 				}
 			}
 
@@ -270,7 +270,7 @@ namespace SydaVan.WebSuppressClient.Client
 			ApiResponse api = await PollForChunkReportResponseAsync(reportUri, cancelToken);
 			// The cast returns null for every non-Ok result, so callers cannot tell a cancel, a
 			// faulty chunk and an HTTP error apart here. Use the Response variant for the status.
-			return (ChunkReportResponse?)api.Object;
+			return (ChunkReportResponse?)api.Data;
 		}
 
 		/// <summary>
@@ -279,7 +279,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<ChunkDownloadResponse?> PollForChunkResultsAsync(Uri downloadUri, CancellationToken cancelToken)
 		{
 			ApiResponse api = await PollForChunkResultsResponseAsync(downloadUri, cancelToken);
-			return (ChunkDownloadResponse?)api.Object;
+			return (ChunkDownloadResponse?)api.Data;
 		}
 		#endregion
 
@@ -305,9 +305,8 @@ namespace SydaVan.WebSuppressClient.Client
 				ClientApiError? clientApiError = await JsonSerializer.DeserializeAsync<ClientApiError>(stream, serializationOptions);
 				if (clientApiError?.Message != null)
 				{
-					// The extra text is only appended when Message is present, and what is
-					// appended is Details.
-					errorPrefix = errorPrefix + " - " + clientApiError.Details;
+					// The extra text is only appended when Message is present.
+					errorPrefix = errorPrefix + " - " + clientApiError.Message;
 				}
 			}
 			catch (Exception)
@@ -322,7 +321,7 @@ namespace SydaVan.WebSuppressClient.Client
 		{
 			if (response == null)
 			{
-				return new ApiResponse { HttpResult = ApiResult.HttpResponseIsNull };
+				return new ApiResponse { Result = ApiResult.HttpResponseIsNull };
 			}
 
 			if (response.IsSuccessStatusCode)
@@ -336,12 +335,12 @@ namespace SydaVan.WebSuppressClient.Client
 					// request bodies are written with Newtonsoft in GetHttpContent. The models
 					// must map the same way under both serializers.
 					T value = await JsonSerializer.DeserializeAsync<T>(stream, serializationOptions);
-					return new ApiResponse { HttpResult = ApiResult.Ok, Object = value, Http = response };
+					return new ApiResponse { Result = ApiResult.Ok, Data = value, ResponseMessage = response };
 				}
 				catch (Exception ex)
 				{
 					_logger.LogError($"An error occurred is a SerializationException - {ex}");
-					return new ApiResponse { HttpResult = ApiResult.SerializationError, Exception = ex, Http = response };
+					return new ApiResponse { Result = ApiResult.SerializationError, SerializationException = ex, ResponseMessage = response };
 				}
 			}
 
@@ -351,11 +350,11 @@ namespace SydaVan.WebSuppressClient.Client
 			// HttpResponseIsNotSuccess.
 			if (response.StatusCode == HttpStatusCode.Unauthorized)
 			{
-				return new ApiResponse { HttpResult = ApiResult.AuthenticationError, ErrorMessage = errorMessage, Http = response };
+				return new ApiResponse { Result = ApiResult.AuthenticationError, HttpErrorMessage = errorMessage, ResponseMessage = response };
 			}
 
 			// default 
-			return new ApiResponse { HttpResult = ApiResult.HttpResponseIsNotSuccess, ErrorMessage = errorMessage, Http = response };
+			return new ApiResponse { Result = ApiResult.HttpResponseIsNotSuccess, HttpErrorMessage = errorMessage, ResponseMessage = response };
 		}
 
 		/// <summary>
@@ -383,28 +382,28 @@ namespace SydaVan.WebSuppressClient.Client
 		/// </summary>
 		public async Task<ApiResponse> PutApiResponse<T>(string uri, object postData, string errorPrefix)
 		{
-			// Unlike CommonApiResponse, a successful PUT body is never read, so Object always
+			// Unlike CommonApiResponse, a successful PUT body is never read, so Data always
 			// stays null on success.
 			var response = await _httpClient.PutAsync(uri, GetHttpContent(postData));
 			if (response == null)
 			{
-				return new ApiResponse { HttpResult = ApiResult.HttpResponseIsNull };
+				return new ApiResponse { Result = ApiResult.HttpResponseIsNull };
 			}
 
 			if (response.IsSuccessStatusCode)
 			{
-				return new ApiResponse { HttpResult = ApiResult.Ok, Http = response };
+				return new ApiResponse { Result = ApiResult.Ok, ResponseMessage = response };
 			}
 
 			string errorMessage = await ReadClientErrorAsync(response, errorPrefix);
 
 			if (response.StatusCode == HttpStatusCode.Unauthorized)
 			{
-				return new ApiResponse { HttpResult = ApiResult.AuthenticationError, ErrorMessage = errorMessage, Http = response };
+				return new ApiResponse { Result = ApiResult.AuthenticationError, HttpErrorMessage = errorMessage, ResponseMessage = response };
 			}
 
 			// default 
-			return new ApiResponse { HttpResult = ApiResult.HttpResponseIsNotSuccess, ErrorMessage = errorMessage, Http = response };
+			return new ApiResponse { Result = ApiResult.HttpResponseIsNotSuccess, HttpErrorMessage = errorMessage, ResponseMessage = response };
 		}
 
 		public static StringContent GetHttpContent(object jobRequest)
@@ -423,7 +422,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<List<DatasetResponse>?> GetDataSetListAsync()
 		{
 			ApiResponse apiResponse = await GetDataSetListResponseAsync();
-			return (List<DatasetResponse>?)apiResponse.Object;
+			return (List<DatasetResponse>?)apiResponse.Data;
 		}
 
 		public async Task<ApiResponse> GetDataSetOptionsResponseAsync(string? errorPrefix = null)
@@ -434,7 +433,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<DatasetOptionsResponse?> GetDataSetOptionsAsync()
 		{
 			ApiResponse apiResponse = await GetDataSetOptionsResponseAsync();
-			return (DatasetOptionsResponse?)apiResponse.Object;
+			return (DatasetOptionsResponse?)apiResponse.Data;
 		}
 
 		public async Task<ApiResponse> GetStatsResponseAsync(string? errorPrefix = null)
@@ -445,7 +444,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<StatsResponse?> GetStatsAsync()
 		{
 			ApiResponse apiResponse = await GetStatsResponseAsync(null);
-			return (StatsResponse?)apiResponse.Object;
+			return (StatsResponse?)apiResponse.Data;
 		}
 
 		/// <summary>
@@ -471,9 +470,9 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<ChunkResponse> GetChunkAsync(Guid chunkId)
 		{
 			var jobApiResponse = await GetApiResponse<ChunkResponse>($"{BatchVersion}/chunk/{chunkId}", "");
-			// On any failure Object is null, and the cast then returns null despite the
+			// On any failure Data is null, and the cast then returns null despite the
 			// non-nullable return type.
-			return (ChunkResponse)jobApiResponse.Object!;
+			return (ChunkResponse)jobApiResponse.Data!;
 		}
 
 		/// <summary>
@@ -481,48 +480,45 @@ namespace SydaVan.WebSuppressClient.Client
 		/// </summary>
 		public async Task<ApiResponse?> PostChunkResponseAsync(Guid jobId, ChunkRequest chunkRequest)
 		{
-			// The job id in these logs comes from the first item of the list. An empty
-			// ChunkItemList throws here, before the try, so the exception reaches the caller
-			// instead of returning null.
-			_logger.LogInformation($"SWIFTAPIPostChunkAsync starting thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}");
+			_logger.LogInformation($"SWIFTAPIPostChunkAsync starting thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}");
 
 			try
 			{
-				_logger.LogInformation($"SWIFTAPIPostChunkAsync POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}");
+				_logger.LogInformation($"SWIFTAPIPostChunkAsync POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}");
 
 				// The body is read as a JSON string holding the new chunk id.
 				var response = await PostApiResponse<string>(BatchVersion + "/chunks", chunkRequest, "");
-				if (response.HttpResult != ApiResult.Ok)
+				if (response.Result != ApiResult.Ok)
 				{
 					return response;
 				}
 
-				_logger.LogInformation($"response from POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}");
+				_logger.LogInformation($"response from POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}");
 
 				// A success reply with an empty id is turned into ContentMissing. The Http
 				// response stays attached for the caller.
-				if (String.IsNullOrWhiteSpace((string?)response.Object))
+				if (String.IsNullOrWhiteSpace((string?)response.Data))
 				{
-					string errorText = await ReadClientErrorAsync(response.Http!,
-						$"chunk request response content missing thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}");
+					string errorText = await ReadClientErrorAsync(response.ResponseMessage!,
+						$"chunk request response content missing thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}");
 					_logger.LogInformation(errorText);
-					response.HttpResult = ApiResult.ContentMissing;
+					response.Result = ApiResult.ContentMissing;
 					return response;
 				}
 
-				_logger.LogInformation($"chunk request response complete thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}");
+				_logger.LogInformation($"chunk request response complete thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}");
 
 				// Any remaining double quotes are stripped before parsing. Guid.Parse throws on
 				// anything else, and the general catch then turns that into a null return.
-				string fullContent = ((string)response.Object!).Replace(@"""", "");
-				_logger.LogInformation($"POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId} chunk request Id: {fullContent}");
+				string fullContent = ((string)response.Data!).Replace(@"""", "");
+				_logger.LogInformation($"POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId} chunk request Id: {fullContent}");
 
 				// The report uri comes from the Location header. It can be null even on success,
 				// and then PostChunkResult carries a null ReportUri.
-				Uri? reportUri = response.Http!.Headers.Location;
-				_logger.LogInformation($"Chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId} report uri: {reportUri}");
+				Uri? reportUri = response.ResponseMessage!.Headers.Location;
+				_logger.LogInformation($"Chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId} report uri: {reportUri}");
 
-				response.Object = new PostChunkResult()
+				response.Data = new PostChunkResult()
 				{
 					ChunkId = Guid.Parse(fullContent),
 					ReportUri = reportUri,
@@ -537,7 +533,7 @@ namespace SydaVan.WebSuppressClient.Client
 				// timeout.
 				if (!tce.CancellationToken.IsCancellationRequested)
 				{
-					_logger.LogError($"Failed to POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId} - the request timed out");
+					_logger.LogError($"Failed to POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId} - the request timed out");
 				}
 				else
 				{
@@ -549,11 +545,11 @@ namespace SydaVan.WebSuppressClient.Client
 						e = e.InnerException;
 					}
 
-					_logger.LogError($"SWIFTAPIClient:PostChunkAsync cancel token requested thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId} {message}");
+					_logger.LogError($"SWIFTAPIClient:PostChunkAsync cancel token requested thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId} {message}");
 				}
 
 				// Null, not an ApiResponse, marks an exception path. Callers must check for null
-				// before reading HttpResult.
+				// before reading Result.
 				return null;
 			}
 			catch (Exception ex)
@@ -566,7 +562,7 @@ namespace SydaVan.WebSuppressClient.Client
 					e = e.InnerException;
 				}
 
-				_logger.LogError($"Failed to POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.ChunkItemList[0].JobId}: {message}");
+				_logger.LogError($"Failed to POST chunk request thread: {Thread.CurrentThread.ManagedThreadId} jobId: {chunkRequest.JobId}: {message}");
 
 				return null;
 			}
@@ -576,7 +572,7 @@ namespace SydaVan.WebSuppressClient.Client
 		{
 			var response = await PostChunkResponseAsync(jobId, chunkRequest);
 
-			return (PostChunkResult?)response?.Object;
+			return (PostChunkResult?)response?.Data;
 		}
 	
 		/// <summary>
@@ -587,22 +583,22 @@ namespace SydaVan.WebSuppressClient.Client
 			ApiResponse response = await PostApiResponse<string>(BatchVersion + "/jobs/", jobCreateRequest, "");
 			string jobIdString = "";
 
-			// A failed call with a body keeps that body as a string in Object. Only a null Object
+			// A failed call with a body keeps that body as a string in Data. Only a null Data
 			// becomes Guid.Empty, and only an Ok reply is parsed into a Guid.
-			if (response.Object == null)
+			if (response.Data == null)
 			{
-				response.Object = Guid.Empty;
+				response.Data = Guid.Empty;
 			}
-			else if (response.HttpResult == ApiResult.Ok)
+			else if (response.Result == ApiResult.Ok)
 			{
-				jobIdString = ((string)response.Object).Replace(@"""", "");
-				response.Object = Guid.Parse(jobIdString);
+				jobIdString = ((string)response.Data).Replace(@"""", "");
+				response.Data = Guid.Parse(jobIdString);
 			}
 
 			// Http is dereferenced without a check. PostApiResponse always sets it, because the
 			// null-response branch of CommonApiResponse is not reachable from there.
-			_logger.LogInformation($"Returned status code: {(int)response.Http!.StatusCode}");
-			_logger.LogInformation($"Returned HTTP result: {response.Http!.Headers.Location}");
+			_logger.LogInformation($"Returned status code: {(int)response.ResponseMessage!.StatusCode}");
+			_logger.LogInformation($"Returned HTTP result: {response.ResponseMessage!.Headers.Location}");
 
 			_logger.LogInformation("job request job id as string = " + jobIdString);
 			return response;
@@ -614,9 +610,9 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<Guid> CreateJobAsync(JobRequest jobCreateRequest)
 		{
 			ApiResponse apiResponse = await CreateJobResponseAsync(jobCreateRequest);
-			// The unboxing cast to Guid throws InvalidCastException when Object was left as a
+			// The unboxing cast to Guid throws InvalidCastException when Data was left as a
 			// non-Guid string by a failed call.
-			return (Guid)apiResponse.Object!;
+			return (Guid)apiResponse.Data!;
 		}
 
 		/// <summary>
@@ -625,7 +621,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<JobResponse?> GetJobAsync(Guid jobId)
 		{
 			ApiResponse? api = await GetJobResponseAsync(jobId, null);
-			return (JobResponse?)api.Object;
+			return (JobResponse?)api.Data;
 		}
 
 		/// <summary>
@@ -643,7 +639,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<List<Guid>?> GetJobChunkListAsync(Guid jobId)
 		{
 			ApiResponse? apiResponse = await GetJobChunkListResponseAsync(jobId);
-			return (List<Guid>?)apiResponse.Object;
+			return (List<Guid>?)apiResponse.Data;
 		}
 
 		/// <summary>
@@ -661,7 +657,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<List<Guid>?> GetJobDownloadListAsync(Guid jobId)
 		{
 			ApiResponse apiResponse = await GetJobDownloadListResponseAsync(jobId);
-			return (List<Guid>?)apiResponse.Object;
+			return (List<Guid>?)apiResponse.Data;
 		}
 
 		/// <summary>
@@ -678,7 +674,7 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<List<Guid>?> GetUserJobCountsBatchAsync()
 		{
 			ApiResponse apiResponse = await GetUserJobCountsBatchResponseAsync();
-			return (List<Guid>?)apiResponse.Object;
+			return (List<Guid>?)apiResponse.Data;
 		}
 
 		/// <summary>
@@ -695,12 +691,12 @@ namespace SydaVan.WebSuppressClient.Client
 		public async Task<ApiResult> PutJobAsync(JobRequest jobRequest, Guid jobId)
 		{
 			ApiResponse response = await PutJobResponseAsync(jobRequest, jobId);
-			if (response.HttpResult != ApiResult.Ok)
+			if (response.Result != ApiResult.Ok)
 			{
-				_logger.LogError("PutJobAsync failed: " + response.ErrorMessage);
+				_logger.LogError("PutJobAsync failed: " + response.HttpErrorMessage);
 			}
 
-			return response.HttpResult;
+			return response.Result;
 		}
 		#endregion
 	}

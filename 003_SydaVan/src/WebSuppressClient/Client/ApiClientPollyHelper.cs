@@ -45,12 +45,12 @@ namespace SydaVan.WebSuppressClient.Client
 
                             var error = await JsonSerializer.DeserializeAsync<ClientApiError>(stream, jsonOptions);
 
-                            if (error?.Messages is not null)
+                            if (error?.Message is not null)
                             {
                                 // Appends the server's message text to the reason phrase so it
                                 // shows up in the final failure; any read or parse failure leaves
                                 // the phrase unchanged.
-                                result.Result.ReasonPhrase += " :: " + error.Messages;
+                                result.Result.ReasonPhrase += " :: " + error.Message;
                             }
                         }
                         catch {}
