@@ -1,7 +1,4 @@
 #define DIAG3
-using SydaVan.Engine.Cleanse.Fuzzy;
-using SydaVan.TripleDES;
-using SydaVan.Versions;
 using System;
 using System.Collections.Concurrent;
 using System.Data.SqlClient;
@@ -9,8 +6,6 @@ using System.Net;
 using System.Threading.Tasks.Dataflow;
 using System.Security.Cryptography;
 using SydaVan.SwiftBase.DataDefinitions.FileFormatWizard;
-using SydaVan.SwiftBase.Helpers;
-using SydaVan.XmlHelpers;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Extensions.Http;
 using System.Net.Http;
@@ -33,9 +28,9 @@ internal static class ApiClientFactory {
     private static IHostBuilder CreateHostBuilder(ClientCredentialsTokenRequest tokenCache) => Host.CreateDefaultBuilder()
         .ConfigureServices((_, services) => {
         services.AddLogging(builder => builder.AddNLog());
-        // One retry with an 80 sleep duration for authentication, separate from the HTTP retry
-        // policy.
-        services.AddSingleton<AuthenticateOptions>(new AuthenticateOptions { RetryCount = 1, SleepDuration = 80 });
+        // One sign-in attempt per request, and the token is renewed at 80 percent of its lifetime;
+        // separate from the HTTP retry policy.
+        services.AddSingleton<AuthenticateOptions>(new AuthenticateOptions { AuthenticationAttempts = 1, PercentageOfTokenDuration = 80 });
         services.AddSingleton(tokenCache);
         services.AddHttpClient<IIdentityServerClient, IdentityServerClient>(client => {});
         services.AddSingleton<IAuthenticateTimer, LiveAuthenticateTimer>();
@@ -51,7 +46,7 @@ internal static class ApiClientFactory {
                         client.BaseAddress = EndPoint;
                     })
                 .AddHttpMessageHandler<ProtectedApiBearerTokenHandler>()
-                .AddPolicyHandler(HttpRetry.CreateRetryPolicy());
+                .AddPolicyHandler(ApiClientPollyHelper.GetStandardHttpPollyPolicy());
         });
 
 
@@ -87,6 +82,11 @@ internal static class ApiClientFactory {
         }
 
         IHostBuilder builder = CreateHostBuilder(tokenCache);
+        if (proxy != null) {
+            // The sign-in and the API calls both go out through the proxy.
+            builder.ConfigureServices((_, services) => services.ConfigureAll<HttpClientFactoryOptions>(options =>
+                options.HttpMessageHandlerBuilderActions.Add(handlers => handlers.PrimaryHandler = new HttpClientHandler { Proxy = proxy })));
+        }
 
         // Must come after CreateHostBuilder, since it adds to that builder before Build.
         switch (EndPoint) {

@@ -1,3 +1,5 @@
+using SydaVan.Engine.Cleanse.Api.Properties;
+
 namespace SydaVan.IWebSuppressClient
 {
     /// <summary>
@@ -20,5 +22,22 @@ namespace SydaVan.IWebSuppressClient
         /// Path appended to the base address for API calls.
         /// </summary>
         public static readonly string ApiPath = @"/consumer-protect/v2";
+
+        /// <summary>
+        /// Identity server of the environment; Live and UAT come from the engine settings, whose
+        /// defaults are the addresses above.
+        /// </summary>
+        public static string IdentityServerUri(ServiceEndPoint endPoint)
+        {
+            switch (endPoint)
+            {
+                case ServiceEndPoint.Live:
+                    return Settings.Default.LiveAuthenticationService;
+                case ServiceEndPoint.UAT:
+                    return Settings.Default.UATAuthenticationService;
+                default:
+                    return IdentityServerUrlDev;
+            }
+        }
     }
 }

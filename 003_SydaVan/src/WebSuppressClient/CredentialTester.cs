@@ -10,6 +10,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Polly;
+using SydaVan.Engine.Cleanse.Api.Properties;
 
 namespace SydaVan.WebSuppressClient
 {
@@ -198,17 +199,17 @@ namespace SydaVan.WebSuppressClient
                 
                 if (!isServiceUpAndRunning)
                 {
-                    return new CredentialTesterResult(CredentialTesterResultCode.ServiceDownOrUnreachable);
+                    return new CredentialTesterResult(CredentialTesterResultCode.ServiceUnavailable);
                 }
                 
-                var discoveryUri = HelperUri.IdentityServerUri;
+                var discoveryUri = HelperUri.IdentityServerUri(endPoint);
                 // The secret is masked here so it never reaches the diagnostic log file.
                 WriteDiagnosticLog("Test() -> GetToken()", $"discoveryUri={discoveryUri}, clientId={clientId}, clientSecret=***");
                 var tokenResponse = await this.GetToken(this.client, discoveryUri, clientId, clientSecret);
                 // A null tokenResponse throws here, and the catch below reports UnknownError with
-                // the exception text. A null result means the service is available and the
+                // the exception text. Authenticated means the service is available and the
                 // credentials were accepted.
-                var result = tokenResponse.IsError ? new CredentialTesterResult(CredentialTesterResultCode.UnknownError, tokenResponse.ErrorDescription) : null;
+                var result = tokenResponse.IsError ? new CredentialTesterResult(CredentialTesterResultCode.UnknownError, tokenResponse.ErrorDescription) : new CredentialTesterResult(CredentialTesterResultCode.Authenticated);
 
                 return result;
 
@@ -352,7 +353,7 @@ namespace SydaVan.WebSuppressClient
                 switch (endPoint)
                 {
                     case ServiceEndPoint.Live:
-                        url = HelperUri.BaseUriLive;
+                        url = Settings.Default.LiveSwiftService;
                         break;
 
                     case ServiceEndPoint.Dev:
@@ -360,7 +361,7 @@ namespace SydaVan.WebSuppressClient
                         break;
 
                     case ServiceEndPoint.UAT:
-                        url = HelperUri.BaseUriUAT;
+                        url = Settings.Default.UatSwiftService;
                         break;
 
                     default:

@@ -9,6 +9,7 @@ namespace SydaVan.WebSuppressClient
         WebInitialisationError,
         MultipleErrors,
         SecurityConfigFileNotValid,
-        Authenticated
+        Authenticated,
+        UnknownError
     }
 }

@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// The tests build the web client through the internal ApiClientFactory and point the internal
+// engine settings at the local service stand-in.
+[assembly: InternalsVisibleTo("SydaVan.Tests")]
