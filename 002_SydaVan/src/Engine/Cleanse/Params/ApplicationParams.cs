@@ -64,8 +64,8 @@ namespace SydaVan.Engine.Cleanse.Params
         }
 
         /// <summary>
-        /// When Healthcheck is set, only the job type is reported, even if JobType is CLEANSE. Hits
-        /// Only appears only for cleanse jobs.
+        /// When Healthcheck is set, only the job type is reported, even if JobType is Flag. Hits
+        /// Only appears only for flag jobs.
         /// </summary>
         public Dictionary<string, string> OptionsGroup1ToDictionary( )
         {
@@ -75,7 +75,7 @@ namespace SydaVan.Engine.Cleanse.Params
                 healthCheckResult[ "Job Type" ] = "Health Check";
                 return healthCheckResult;
             }
-            else if ( this.JobType == JobType.CLEANSE )
+            else if ( this.JobType == JobType.Flag )
             {
                 Dictionary<string, string> @result = new Dictionary<string, string>( );
                 @result[ "Job Type" ] = this.JobType.ToString( );

@@ -76,8 +76,8 @@ namespace SydaVan.Engine.Cleanse.Params
 
 			return new JobRequest
 			{
-				ClientName = userOptions.Output.ClientName (),
-				JobRef = userOptions.Output.JobRef (),
+				ClientName = userOptions.Output.Project.Client,
+				JobRef = userOptions.Output.Project.Id,
 				JobType = userOptions.Params.JobType.ToString (),
 				DataSets = datasetRequests
 			};

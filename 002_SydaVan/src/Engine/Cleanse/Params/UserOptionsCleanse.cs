@@ -1,4 +1,3 @@
-using SydaVan.Apis.Util;
 using SydaVan.BasicApi;
 using SydaVan.BasicApiClientWithProxies;
 using SydaVan.IWebSuppressClient;
@@ -60,8 +59,8 @@ namespace SydaVan.Engine.Cleanse.Params
 
 			return new JobRequest
 			{
-				ClientName = Output.ClientName (),
-				JobRef = Output.JobRef (),
+				ClientName = Output.Project.Client,
+				JobRef = Output.Project.Id,
 				JobType = Params.JobType.ToString (),
 				DataSets = datasetRequests
 			};
