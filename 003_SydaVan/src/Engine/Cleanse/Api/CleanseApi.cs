@@ -26,6 +26,7 @@ namespace SydaVan.Engine.Cleanse.Api
     using System.Reflection;
     using System.Threading.Tasks;
     using System.Xml;
+    using WebSuppressClient;
     using WebSuppressClient.Client;
 
     /// <summary>
@@ -161,12 +162,12 @@ namespace SydaVan.Engine.Cleanse.Api
         public static ApiMessages.AuditMessageReceivedHandler AuditMessageReceived
         {
             get { return m_auditMessageReceived; }
-            // Also forwarded to ApiMessageHub so that messages raised outside this class reach the
+            // Also forwarded to ProcessMessages so that messages raised outside this class reach the
             // same handler.
             set
             {
                 m_auditMessageReceived = value;
-                ApiMessageHub.AuditMessageReceived = value;
+                ProcessMessages.AuditMessageReceived = value;
             }
         }
 
@@ -176,7 +177,7 @@ namespace SydaVan.Engine.Cleanse.Api
             set
             {
                 m_cleanseCancelled = value;
-                ApiMessageHub.CleanseCancelled = value;
+                ProcessMessages.CleanseCancelled = value;
             }
         }
 
@@ -186,7 +187,7 @@ namespace SydaVan.Engine.Cleanse.Api
             set
             {
                 m_projectProgress = value;
-                ApiMessageHub.ProjectProgress = value;
+                ProcessMessages.DisplayProjectProgress = value;
             }
         }
 
@@ -196,7 +197,7 @@ namespace SydaVan.Engine.Cleanse.Api
             set
             {
                 m_outputProgress = value;
-                ApiMessageHub.OutputProgress = value;
+                ProcessMessages.DisplayOutputProgress = value;
             }
         }
 
@@ -300,7 +301,7 @@ namespace SydaVan.Engine.Cleanse.Api
             try
             {
                 LogInfo(ResourceStrings.Get(18437));
-                WebHelper = new ApiClient(service, clientId, clientSecret, proxy);
+                WebHelper = ApiClientFactory.CreateApiClient(service, clientId, clientSecret, proxy);
                 return CleanseExitCode.Success;
             }
             catch (Exception ex)
@@ -356,7 +357,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     return;
                 }
                 m_outputPath = permissions.DevClientId;
-                m_dataPath = permissions.DevClientId;
+                m_dataPath = permissions.DevSecret;
             }
         }
 
@@ -962,7 +963,7 @@ namespace SydaVan.Engine.Cleanse.Api
             // service status check below.
             await WebHelper.GetDatasets();
             LogInfo(ResourceStrings.Get(34905));
-            if (!await new ServiceStatusClient(null, proxy).IsServiceAvailable(m_serviceEnd))
+            if (!await new ServiceMonitor(null, proxy).IsServiceAvailable(m_serviceEnd))
             {
                 LogError(ResourceStrings.Get(35780), null);
                 m_exitCode = CleanseExitCode.ServiceUnavailable;
