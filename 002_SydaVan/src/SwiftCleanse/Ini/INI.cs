@@ -86,7 +86,7 @@ namespace SydaVan.SwiftCleanse.Ini
 			// from a relative path.
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -103,7 +103,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -117,7 +117,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -131,7 +131,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -145,7 +145,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -160,7 +160,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -174,7 +174,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -188,7 +188,7 @@ namespace SydaVan.SwiftCleanse.Ini
 		{
 			string appDataFolder = ApplicationParams.AppDataFolder ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}
@@ -205,7 +205,7 @@ namespace SydaVan.SwiftCleanse.Ini
 			// Here the path is normalised before the empty check, unlike in the other accessors.
 			string iniPath = appDataFolder.NormaliseFilePath ();
 
-			if (appDataFolder.Empty ())
+			if (appDataFolder.IsEmpty ())
 			{
 				throw SoftwareException.InvalidSecurity ("Could not identify the ProgramData folder.");
 			}

@@ -1168,7 +1168,7 @@ namespace SydaVan.SwiftCleanse.Updates
                     DownloadFileType dt = (DownloadFileType)Enum.Parse(typeof(DownloadFileType), fileType, true);
                     if ((bool)row.Cells[colDownload].Value)
                     {
-                        if (systemSettings.ResourceUpdates == Engine.Cleanse.Params.Enums.ResourceUpdateSource.HTTP)
+                        if (systemSettings.ResourceUpdates == Engine.Cleanse.Params.Enums.ResourceUpdateSource.Live)
                         {
                             DownloadFile(row, dt);
                         }
@@ -1934,7 +1934,7 @@ namespace SydaVan.SwiftCleanse.Updates
                         row.Cells[colAction].Value = StringTable.Get(9679);
                         AcquireLock();
 
-                        if (systemSettings.ResourceUpdates == Engine.Cleanse.Params.Enums.ResourceUpdateSource.HTTP)
+                        if (systemSettings.ResourceUpdates == Engine.Cleanse.Params.Enums.ResourceUpdateSource.Live)
                         {
                             DownloadFile(row, dt);
                             return;
