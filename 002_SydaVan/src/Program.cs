@@ -111,7 +111,7 @@ internal static partial class Program
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1(_LogDirPath, l_Settingdir, l_Settings));
+            Application.Run(new Form1(l_Settingdir, _LogDirPath, l_Settings));
             return;
         }
         if (l_SilentCheck)
