@@ -1,5 +1,6 @@
 using SydaVan.SwiftCleanse.License;
 using SydaVan.Engine.Cleanse.Params;
+using SydaVan.BasicApi;
 
 internal static class PartnerResolver
 {

@@ -2,7 +2,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using SydaVan.Engine.Cleanse;
 using SydaVan.Engine.Cleanse.Params;
-using SydaVan.Swift;
 using SydaVan.SwiftCleanse;
 using SydaVan.SwiftCleanse.License;
 using System;

@@ -4,6 +4,7 @@ using System.Xml.XPath;
 using System.Windows.Forms;
 using wyDay.TurboActivate;
 using SydaVan.Engine.Cleanse.Params;
+using SydaVan.BasicApi;
 
 namespace SydaVan.SwiftCleanse.License
 {

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using SydaVan.SwiftCleanse.UpdateHelper;
 using SydaVan.Engine.Cleanse.Params;
-using SydaVan.Engine.Cleanse.Lime.License;
 
 namespace SydaVan.SwiftCleanse.License
 {
