@@ -187,7 +187,7 @@ namespace SydaVan.SwiftCleanse.License
 
         private void HandleBtnActivateClick(object sender, EventArgs e)
         {
-            if (btnActivate.Text == BTN_SAVE_REQUEST)
+            if (btnActivate.Text != BTN_SAVE_REQUEST)
             {
                 ActivateOnline(false);
             }

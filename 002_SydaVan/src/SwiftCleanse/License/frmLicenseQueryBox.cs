@@ -123,7 +123,7 @@ namespace SydaVan.SwiftCleanse.License
             }
             if (_cleanseLimeLmLicense.Permissions.DaysLeft < 0)
             {
-                MessageBox.Show(string.Format("License has expired and is running on a grace period.  There are {0} days left before the license expires completely.  Please contact your software development provider.", _cleanseLimeLmLicense.Permissions.Expires.ToShortDateString(), _cleanseLimeLmLicense.Permissions.GracePeriod),
+                MessageBox.Show(string.Format("License has expired and is running on a grace period.  There are {1} days left before the license expires completely.  Please contact your software development provider.", _cleanseLimeLmLicense.Permissions.Expires.ToShortDateString(), _cleanseLimeLmLicense.Permissions.GracePeriod),
                 _titleBar, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
             }
