@@ -4,6 +4,7 @@ namespace SydaVan.Engine.Cleanse.Params {
     /// </summary>
     public enum LicenceType {
         Activate,
-        Float
+        Float,
+        None
     }
 }

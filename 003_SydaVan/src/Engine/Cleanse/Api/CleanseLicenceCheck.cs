@@ -4,7 +4,6 @@ using SydaVan.Engine.Cleanse.Params;
 using SydaVan.Engine.Cleanse.Api.ApiMessages;
 using NLog;
 using NLog.Fluent;
-using SydaVan.SwiftCleanse.SystemCommon.Configuration;
 
 namespace SydaVan.Engine.Cleanse.Api
 {
@@ -42,7 +41,7 @@ namespace SydaVan.Engine.Cleanse.Api
 			CleanseExitCode exitcode = LicenceCheck();
 			if (exitcode == CleanseExitCode.Success && cmd)
 			{
-				if (!permissions.HasFlag(CleansePermissions.Automation))
+				if (!permissions.Cmd)
 					exitcode = CleanseExitCode.AutomationNotLicensed;
 			}
 			return exitcode;
@@ -67,14 +66,14 @@ namespace SydaVan.Engine.Cleanse.Api
 			try
 			{
 				CreateLicense(_datfile);
-				if (_cleanselicense.IsLeased())
+				if (_cleanselicense.TurboFloat.HasLease())
 				{
 					// Cleanse WEB is running full licence?
 					try
 					{
-						_cleanselicense.Read(_datfile);
-						permissions = _cleanselicense.Permissions();
-						if (permissions.IsLicenceExpired())
+						_cleanselicense.GetLease(_datfile);
+						permissions = _cleanselicense.Permissions;
+						if (permissions.LicenceExpired)
 						{
 							AuditMessage("LicenceExpired");
 							return CleanseExitCode.LicenseExpired;
@@ -86,32 +85,32 @@ namespace SydaVan.Engine.Cleanse.Api
 						return CleanseExitCode.NoLease;
 					}
 				}
-				else if (_cleanselicense.IsFloatLicense())
+				else if (_cleanselicense.IsFloating)
 				{
 					// Cleanse CMD is licenced?
-					permissions = _cleanselicense.Permissions();
-					if (permissions.IsLicenceExpired())
+					permissions = _cleanselicense.Permissions;
+					if (permissions.LicenceExpired)
 					{
 						AuditMessage("LicenceExpired");
 						return CleanseExitCode.LicenseExpired;
 					}
-					else if (_cleanselicense.Permissions() == null)
+					else if (_cleanselicense.Permissions == null)
 					{
 						AuditMessage("Unlicensed");
 						return CleanseExitCode.Unlicensed;
 					}
-					else if (!_cleanselicense.GenuinityCheck())
+					else if (!_cleanselicense.IsGenuine)
 					{
 						AuditMessage("Licence invalid!");
 						return CleanseExitCode.LicenseNotGenuine;
 					}
 				}
-				else if (permissions.IsLicenceExpired())
+				else if (permissions.LicenceExpired)
 				{
 					AuditMessage("LicenceExpired");
 					return CleanseExitCode.LicenseExpired;
 				}
-				else if (_sSettings.LicenceType == LicenceType.None)
+				else if (_sSettings.LmLicenceType == LicenceType.None)
 				{
 					AuditMessage("Un-Licensed OLP version");
 					return CleanseExitCode.Unlicensed;
@@ -145,8 +144,8 @@ namespace SydaVan.Engine.Cleanse.Api
 		{
 			if (_cleanselicense == null)
 			{
-				bool licenceIsFloat = _sSettings.LicenceType == LicenceType.Float;
-				_cleanselicense = CleanseLimeLmLicense.CreateLicense(licenceIsFloat, _sSettings.ActivationId, _sSettings.LicenseServer, licenceKey);
+				bool licenceIsFloat = _sSettings.LmLicenceType == LicenceType.Float;
+				_cleanselicense = new CleanseLimeLmLicense(licenceIsFloat, _sSettings.ActivatedOffline, _sSettings.Proxy, licenceKey);
 			}
 		}
 	}
