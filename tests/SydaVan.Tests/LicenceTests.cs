@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NLog;
+using SydaVan.Engine.Cleanse.Api;
+using SydaVan.Engine.Cleanse.Params;
+using SydaVan.SwiftCleanse.License;
+using Xunit;
+
+namespace SydaVan.Tests
+{
+    // The licence server stand-in (stubs/wyDay) refuses everything; these tests follow the user's
+    // side of each refusal through the real forms.
+    public class LicenceTests
+    {
+        [Fact]
+        public void EmptyProductKeyIsCaughtByTheFormBeforeAnyCall()
+        {
+            using (var dialogs = new ModalDialogs())
+            using (frmActivate form = ShowActivateForm())
+            {
+                string status = Find<Label>(form, "lblActivationStatus").Text;
+
+                Find<Button>(form, "btnActivate").PerformClick();
+                Find<Button>(form, "btnDeactivate").PerformClick();
+
+                Assert.Equal(new[] { "An application error occurred. ", "Enter a product key." }, dialogs.Messages);
+                Assert.Equal(0, dialogs.FileDialogs);
+                Assert.Equal(status, Find<Label>(form, "lblActivationStatus").Text);
+            }
+        }
+
+        [Fact]
+        public void RefusedOnlineActivationIsReportedAsNotActivated()
+        {
+            using (var dialogs = new ModalDialogs())
+            using (frmActivate form = ShowActivateForm())
+            {
+                Find<TextBox>(form, "txtProdKey").Text = "AAAA-BBBB-CCCC-DDDD";
+                Find<Button>(form, "btnActivate").PerformClick();
+
+                Assert.Equal(new[] { "An application error occurred. " }, dialogs.Messages);
+                Assert.Equal("An application error occurred. ", Find<Label>(form, "lblActivationStatus").Text);
+                Assert.Equal(LicenseStatus.Unlicensed, form.ActivateLicenseStatus);
+                Assert.False(form.LimeLmLicense.IsActivated);
+            }
+        }
+
+        [Fact(Skip = "stubs/wyDay: TurboActivate.CheckAndSavePKey refuses every key, and frmActivate writes the request only after it accepts one")]
+        public void OfflineActivationWritesTheRequestFile()
+        {
+            string folder = TestFolder.Create();
+            using (var dialogs = new ModalDialogs())
+            using (frmActivate form = ShowActivateForm())
+            {
+                Component<SaveFileDialog>(form, "saveFileDialog1").InitialDirectory = folder;
+                Find<TextBox>(form, "txtProdKey").Text = "AAAA-BBBB";
+                Find<Button>(form, "btnDeactivate").PerformClick();
+
+                Assert.Equal(1, dialogs.FileDialogs);
+                string request = Path.Combine(folder, "ActivationRequest_AAAA-BBBB.xml");
+                Assert.True(File.Exists(request), string.Join(" | ", dialogs.Messages));
+            }
+        }
+
+        [Fact]
+        public void RefusedResponseFileIsReportedAsActivationFailed()
+        {
+            string folder = TestFolder.Create();
+            File.WriteAllText(Path.Combine(folder, "response.xml"), "<ActivationResponse />");
+            using (var dialogs = new ModalDialogs())
+            using (frmActivate form = ShowActivateForm())
+            {
+                OpenFileDialog open = Component<OpenFileDialog>(form, "openFileDialog1");
+                open.InitialDirectory = folder;
+                open.FileName = "response.xml";
+                Find<Button>(form, "btnOpen").PerformClick();
+
+                Assert.Equal(1, dialogs.FileDialogs);
+                Assert.StartsWith("Failed to activate from the response file:", Assert.Single(dialogs.Messages));
+                Assert.Equal("Activation failed.", Find<Label>(form, "lblActivationStatus").Text);
+                Assert.Equal(LicenseStatus.Unlicensed, form.ActivateLicenseStatus);
+            }
+        }
+
+        [Fact]
+        public void FloatingServerIsSavedAndTheLeaseIsRefused()
+        {
+            using (var dialogs = new ModalDialogs())
+            {
+                using (var form = new FrmConfigServer(null, new ProxySettings(), (s, t) => { }))
+                {
+                    form.Show();
+                    Find<TextBox>(form, "txtServer").Text = "127.0.0.1";
+                    Find<TextBox>(form, "txtPort").Text = "16500";
+                    Find<Button>(form, "btnGetLease").PerformClick();
+
+                    Assert.Equal("Could not connect to the licence server.\n\nThere are no free leases on the licence server.", Assert.Single(dialogs.Messages));
+                    Assert.Equal("There are no free leases on the licence server.", Find<Label>(form, "lbStatus").Text);
+                    Assert.Equal(LicenseStatus.Unlicensed, form.FloatLicenseStatus);
+                }
+
+                // A new dialog reads the server back from the licence library's system settings.
+                using (var form = new FrmConfigServer(null, new ProxySettings(), (s, t) => { }))
+                {
+                    Assert.Equal("127.0.0.1", Find<TextBox>(form, "txtServer").Text);
+                    Assert.Equal("16500", Find<TextBox>(form, "txtPort").Text);
+                    Assert.Null(form.Permissions);
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(LicenceType.Activate)]
+        [InlineData(LicenceType.Float)]
+        public void CommandLineCheckReturnsTheLicenceExitCode(LicenceType licenceType)
+        {
+            var check = new CleanseLicenceCheck(Path.Combine(TestFolder.Create(), "Licence.dat"));
+            var audit = new List<string>();
+            check.AuditMessageReceived += (sender, e) => audit.Add(e.Message);
+
+            var settings = new CleanseSystemSettings { LmLicenceType = licenceType };
+            CleanseExitCode code = check.IsLicensed(LogManager.GetLogger("LicenceTests"), settings, true);
+
+            Assert.Equal(CleanseExitCode.Unlicensed, code);
+            Assert.Equal(30, (int)code);
+            Assert.StartsWith("Unlicensed", Assert.Single(audit));
+        }
+
+        private static frmActivate ShowActivateForm()
+        {
+            var proxy = new ProxySettings();
+            string datPath = Path.Combine(TestFolder.Create(), "Licence.dat");
+            var form = new frmActivate(new CleanseLimeLmLicense(false, false, proxy, datPath), proxy, (s, t) => { });
+            form.Show();
+            return form;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static T Component<T>(Form form, string field)
+        {
+            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// Answers the modal dialogs that the forms open on this thread, as a user would: a message
+        /// box is read and confirmed, a file dialog is accepted with the name it offers.
+        /// </summary>
+        private sealed class ModalDialogs : IDisposable
+        {
+            private readonly Timer _timer = new Timer { Interval = 50 };
+            private readonly HashSet<Form> _answered = new HashSet<Form>();
+
+            public List<string> Messages { get; } = new List<string>();
+
+            public int FileDialogs { get; private set; }
+
+            public ModalDialogs()
+            {
+                _timer.Tick += (sender, e) => Answer();
+                _timer.Start();
+            }
+
+            private void Answer()
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && _answered.Add(f)).ToArray())
+                {
+                    if (dialog.GetType().Name == "MessageBoxForm")
+                    {
+                        // Mono draws the message itself and keeps its text in this field.
+                        Messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
+                        dialog.DialogResult = DialogResult.OK;
+                    }
+                    else if (dialog.GetType().Name == "DialogForm")
+                    {
+                        FileDialogs++;
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Dispose();
+            }
+        }
+    }
+}
