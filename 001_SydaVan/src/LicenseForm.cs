@@ -135,7 +135,7 @@ internal partial class LicenseForm : Office2007Form
             // CoreSettings may be null when this setter runs, so it is only updated when present.
             if (CoreSettings != null)
             {
-                CoreSettings.Endpoint = _eServer;
+                CoreSettings.Service = _eServer;
             }
         }
     }
@@ -158,7 +158,7 @@ internal partial class LicenseForm : Office2007Form
 
     /// <summary>
     /// Fields and CoreSettings are set before the ServiceEndPoint setter runs, so that setter can
-    /// pass the endpoint on to CoreSettings. oLicence must not be null, because its LicenceInfo is
+    /// pass the endpoint on to CoreSettings. oLicence must not be null, because its Permissions are
     /// read below.
     /// </summary>
     public LicenseForm(ref CleanseSystemSettings oSettings, frmSwiftCoreSettings oCoreSettings, string strFirstInfo, string strSecondInfo, ServiceEndPoint eServer, CleanseLimeLmLicense oLicence, string strClientId, string strClientPassword, LicenceTypeCallback pPartitionsProcessed_Callback)
@@ -182,8 +182,8 @@ internal partial class LicenseForm : Office2007Form
         SecondInfoText = strSecondInfo;
         ServiceEndPoint = eServer;
 
-        // A null LicenceInfo means there is no licence; otherwise expiry details are shown.
-        if (_oLicence.LicenceInfo == null)
+        // Null Permissions mean there is no licence; otherwise expiry details are shown.
+        if (_oLicence.Permissions == null)
         {
             DisplayNoLicence();
         }
@@ -384,28 +384,28 @@ internal partial class LicenseForm : Office2007Form
 
     private void btnShowSysSettings_Click(object sender, EventArgs e)
     {
-        // Standalone licences go through activation with the product key; all other types go
+        // Activation licences go through activation, with the offline flag; all other types go
         // through server configuration. After either dialog closes, its licence info and status
         // are copied back whatever way it was closed, so cancelling can clear the licence.
-        if (_oSettings.LicenceType == LicenceType.Standalone)
+        if (_oSettings.LmLicenceType == LicenceType.Activate)
         {
-            frmActivate oActivate = new frmActivate(_oLicence, _oSettings.LicenceSettings, _pPartitionsProcessed_Callback);
-            oActivate.ProductKey = _oSettings.ProductKey;
+            frmActivate oActivate = new frmActivate(_oLicence, _oSettings.Proxy, _pPartitionsProcessed_Callback);
+            oActivate.ActivatedOffline = _oSettings.ActivatedOffline;
             oActivate.ShowDialog();
-            _oSettings.ProductKey = oActivate.ProductKey;
-            _oLicence.LicenceInfo = oActivate.LicenceInfo;
-            _eStatus = oActivate.Status;
+            _oSettings.ActivatedOffline = oActivate.ActivatedOffline;
+            _oLicence.Permissions = oActivate.Permissions;
+            _eStatus = oActivate.ActivateLicenseStatus;
         }
         else
         {
-            FrmConfigServer oConfigServer = new FrmConfigServer(_oLicence, _oSettings.LicenceSettings, _pPartitionsProcessed_Callback);
+            FrmConfigServer oConfigServer = new FrmConfigServer(_oLicence, _oSettings.Proxy, _pPartitionsProcessed_Callback);
             oConfigServer.ShowDialog();
-            _oLicence.LicenceInfo = oConfigServer.LicenceInfo;
-            _eStatus = oConfigServer.Status;
+            _oLicence.Permissions = oConfigServer.Permissions;
+            _eStatus = oConfigServer.FloatLicenseStatus;
         }
 
-        // Refreshes the display from whatever LicenceInfo the dialog left behind.
-        if (_oLicence.LicenceInfo == null)
+        // Refreshes the display from whatever Permissions the dialog left behind.
+        if (_oLicence.Permissions == null)
         {
             DisplayNoLicence();
         }
@@ -418,33 +418,33 @@ internal partial class LicenseForm : Office2007Form
     private void DisplayLicenceDetails()
     {
         lblCredentialsStatus.Text = StringTable.LookupString(29392);
-        lblCredentialsClient.Text = _oLicence.LicenceInfo.ToString();
+        lblCredentialsClient.Text = _oLicence.Permissions.ToString();
 
         // Before the expiry date the normal expiry text and numeric status are shown. On the
         // expiry day itself the comparison is false, so that day falls through to the grace-period
         // branch below.
-        if (DateTime.Now.Date < _oLicence.LicenceInfo.ExpiryDate.Date)
+        if (DateTime.Now.Date < _oLicence.Permissions.Expires.Date)
         {
-            lblCredentialsServer.Text = string.Format(StringTable.LookupString(30258), _oLicence.LicenceInfo.ExpiryDate.ToString(StringTable.LookupString(2556)), (int)_oLicence.LicenceInfo.Status);
+            lblCredentialsServer.Text = string.Format(StringTable.LookupString(30258), _oLicence.Permissions.Expires.ToString(StringTable.LookupString(2556)), (int)_eStatus);
             return;
         }
 
         // More than 7 days past expiry, the expired text is appended to whatever the label already
         // holds rather than replacing it.
-        if (DateTime.Now.Date > _oLicence.LicenceInfo.ExpiryDate.AddDays(7).Date)
+        if (DateTime.Now.Date > _oLicence.Permissions.Expires.AddDays(7).Date)
         {
-            lblCredentialsServer.Text = lblCredentialsServer.Text + StringTable.LookupString(2893) + _oLicence.LicenceInfo.ExpiryDate.ToString(StringTable.LookupString(2556));
+            lblCredentialsServer.Text = lblCredentialsServer.Text + StringTable.LookupString(2893) + _oLicence.Permissions.Expires.ToString(StringTable.LookupString(2556));
             return;
         }
 
         // Days left in a 7-day grace period after expiry. For example, with expiry on the 10th and
         // today the 12th, 17 minus 12 gives 5 days.
-        TimeSpan tsRemaining = _oLicence.LicenceInfo.ExpiryDate.AddDays(7) - DateTime.Now.Date;
+        TimeSpan tsRemaining = _oLicence.Permissions.Expires.AddDays(7) - DateTime.Now.Date;
         // Within the grace period the label turns red. The other branches never reset ForeColor,
         // so it stays red once set.
         lblCredentialsServer.ForeColor = Color.Red;
         lblCredentialsServer.Text = StringTable.LookupString(2893)
-            + _oLicence.LicenceInfo.ExpiryDate.ToString(StringTable.LookupString(2556))
+            + _oLicence.Permissions.Expires.ToString(StringTable.LookupString(2556))
             + StringTable.LookupString(2576)
             + tsRemaining.Days.ToString()
             + StringTable.LookupString(4059);
@@ -487,7 +487,7 @@ internal partial class LicenseForm : Office2007Form
     {
         // Uses the id and password given to the constructor, not the text shown in the client
         // settings labels.
-        return await this.CredentialTester.TestAsync(_eServer, _strClientId, _strClientPassword);
+        return await this.CredentialTester.Test(_eServer, _strClientId, _strClientPassword);
     }
 
     /// <summary>
