@@ -56,10 +56,13 @@ namespace wyDay.TurboActivate
             return 0;
         }
 
-        /// <summary>No product key is valid, so none is saved.</summary>
+        /// <summary>
+        /// Saving a key activates nothing: any non-empty key is taken, so that the user can write an
+        /// offline activation request, which nothing will ever answer.
+        /// </summary>
         public bool CheckAndSavePKey(string productKey, TA_Flags flags)
         {
-            return false;
+            return !string.IsNullOrEmpty(productKey);
         }
 
         public string GetPKey()
