@@ -290,6 +290,7 @@ namespace SydaVan.SwiftCleanse.Updates
             downloadBaseAddress = StringTable.Get(18560);
             Form1.settingsDirectory = settingsDirectory;
             Form1.systemSettings = systemSettings;
+            this.silentCheckFlag = silentCheck;
 
             InitializeComponent();
 
