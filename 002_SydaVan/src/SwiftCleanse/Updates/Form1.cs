@@ -2349,7 +2349,7 @@ namespace SydaVan.SwiftCleanse.Updates
         /// <returns><c>true</c> if downloads may start.</returns>
         private static bool IsDownloadAvailable()
         {
-            return !File.Exists(Locking.LockFile());
+            return !File.Exists(Locking.SSResourcesLockFile());
         }
 
         /// <summary>
