@@ -501,7 +501,7 @@ namespace SydaVan.SwiftCleanse
                 }
 
                 process.StartInfo.Arguments = UpdateCommandParser.SILENTCHECK;
-                process.StartInfo.Arguments = process.StartInfo.Arguments + _systemSettings.ProxySettings.ToCommandLine();
+                process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.ProxySettings.ToCommandLine();
                 process.EnableRaisingEvents = true;
                 if (process.Start()) {
                     process.WaitForExit();
@@ -607,7 +607,7 @@ namespace SydaVan.SwiftCleanse
             var process = new Process();
             process.StartInfo.FileName = _updaterPath;
             process.StartInfo.Arguments = UpdateCommandParser.ShowMessageIfAlreadyRunning;
-            process.StartInfo.Arguments = process.StartInfo.Arguments + _systemSettings.ProxySettings.ToCommandLine();
+            process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.ProxySettings.ToCommandLine();
             process.Start();
         }
 
