@@ -55,7 +55,6 @@ namespace SydaVan.Tests
             string folder = CopyExample();
             string archive = Path.Combine(folder, "share", "reports.7z");
             string xsl = Path.Combine(folder, "xsl");
-            Directory.CreateDirectory(xsl);
             var downloader = new LocalDownLoader(Guid.NewGuid());
             object result = null;
             var done = new ManualResetEventSlim();
