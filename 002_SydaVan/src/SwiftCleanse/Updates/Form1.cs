@@ -290,6 +290,7 @@ namespace SydaVan.SwiftCleanse.Updates
             downloadBaseAddress = StringTable.Get(18560);
             Form1.settingsDirectory = settingsDirectory;
             Form1.systemSettings = systemSettings;
+            this.silentCheckFlag = silentCheck;
 
             InitializeComponent();
 
@@ -2348,7 +2349,7 @@ namespace SydaVan.SwiftCleanse.Updates
         /// <returns><c>true</c> if downloads may start.</returns>
         private static bool IsDownloadAvailable()
         {
-            return !File.Exists(Locking.LockFile());
+            return !File.Exists(Locking.SSResourcesLockFile());
         }
 
         /// <summary>
