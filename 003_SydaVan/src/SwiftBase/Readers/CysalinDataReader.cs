@@ -176,6 +176,23 @@ namespace SydaVan.SwiftBase.Readers
             return record;
         }
         /// <summary>
+        /// Opens a text source at its start; a database source opens on its first read.
+        /// </summary>
+        public void Open()
+        {
+            if (_ReaderType == ReaderType.Text)
+            {
+                _Text.OpenReader();
+            }
+        }
+        /// <summary>
+        /// The next record; the first one when none has been read yet.
+        /// </summary>
+        public DataRecord ReadNext()
+        {
+            return Current() < 1 ? First() : ReadDataRecord();
+        }
+        /// <summary>
         /// Read a specific record number
         /// </summary>
         /// <param name="recordNumber"></param>

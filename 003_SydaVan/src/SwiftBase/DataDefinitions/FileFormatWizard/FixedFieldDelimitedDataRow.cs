@@ -11,14 +11,14 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
         public event PropertyChangedEventHandler PropertyChanged;
         public string Field
         {
-            get { return field; }
+            get { return this.field; }
             set
             {
                 // Only a real change raises the event. Assigning the same value leaves listeners
                 // silent.
-                if (field != value)
+                if (this.field != value)
                 {
-                    field = value;
+                    this.field = value;
                     if (PropertyChanged != null)
                     {
                         PropertyChanged(this, new PropertyChangedEventArgs("Field"));
@@ -43,7 +43,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
             }
         }
 
-        public int Len
+        public int Length
         {
             get { return len; }
             set
@@ -53,8 +53,6 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
                     len = value;
                     if (PropertyChanged != null)
                     {
-                        // The event reports the name "Length", not "Len". A listener that filters
-                        // on the property name "Len" will never see this change.
                         PropertyChanged(this, new PropertyChangedEventArgs("Length"));
                     }
                 }
@@ -77,7 +75,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
             }
         }
 
-        public string Data
+        public string SampleData
         {
             get { return data; }
             set
@@ -87,7 +85,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
                     data = value;
                     if (PropertyChanged != null)
                     {
-                        PropertyChanged(this, new PropertyChangedEventArgs("Data"));
+                        PropertyChanged(this, new PropertyChangedEventArgs("SampleData"));
                     }
                 }
             }

@@ -312,6 +312,16 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
             set { _encodingConfidence = value; }
         }
 
+        /// <summary>
+        /// The file format wizard's settings: the character that starts the comment lines before
+        /// the data (PreambleRows, set when PreambleRowsPresentFlag), the part of the file sampled,
+        /// and whether the user changed the format the analysis found.
+        /// </summary>
+        public string PreambleRows { get; set; }
+        public bool PreambleRowsPresentFlag { get; set; }
+        public float SampleFraction { get; set; }
+        public bool FormatChanged { get; set; }
+
         #endregion
 
         /// <summary>

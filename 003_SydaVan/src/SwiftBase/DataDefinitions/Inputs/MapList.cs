@@ -51,6 +51,14 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 		}
 
 		/// <summary>
+		/// The number of roles mapped to a source field.
+		/// </summary>
+		public int FieldsMapped
+		{
+			get { return _maps.Count(m => !string.IsNullOrEmpty(m.SourceField)); }
+		}
+
+		/// <summary>
 		/// Mapped source columns in address-line order, skipping roles that are absent or mapped to
 		/// "". A null SourceField is not skipped.
 		/// </summary>
@@ -540,6 +548,51 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 				if (!ml.MapHasAddressFields())
 					return false;
 			}
+			return true;
+		}
+
+		/// <summary>
+		/// Adds the mappings of one more file to the list, for the checks that follow;
+		/// ClearMappings takes them out again.
+		/// </summary>
+		public static void SetMappings(List<MapList> mappingList, MapList mappings)
+		{
+			mappingList.Add(mappings);
+		}
+
+		public static void ClearMappings(List<MapList> mappingList, MapList mappings)
+		{
+			mappingList.Remove(mappings);
+		}
+
+		/// <summary>
+		/// Every file must map at least one address line.
+		/// </summary>
+		public static bool MappingValidOutAddressField(List<MapList> mappingList, out string issue)
+		{
+			issue = MapsHaveAddressFields(mappingList) ? "" : "No address field has been mapped: map at least one address line.";
+			return issue == "";
+		}
+
+		/// <summary>
+		/// The maps of this product hold no country, tax id or banking role, so there is nothing
+		/// to check for them.
+		/// </summary>
+		public static bool MappingValidCountryField(List<MapList> mappingList, out string issue)
+		{
+			issue = "";
+			return true;
+		}
+
+		public static bool MappingValidTaxIDField(List<MapList> mappingList, out string issue)
+		{
+			issue = "";
+			return true;
+		}
+
+		public static bool MappingValidOutBankingField(List<MapList> mappingList, out string issue)
+		{
+			issue = "";
 			return true;
 		}
 

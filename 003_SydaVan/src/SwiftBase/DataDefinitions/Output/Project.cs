@@ -41,6 +41,14 @@ namespace SydaVan.SwiftBase.DataDefinitions.Output
         }
 
         /// <summary>
+        /// The names the report template, the report and the output of the current WIP are saved
+        /// under.
+        /// </summary>
+        public string TemplateFilename { get; set; }
+        public string ReportFilename { get; set; }
+        public string OutputFilename { get; set; }
+
+        /// <summary>
         /// Copies the three string values; strings are immutable, so the clone is independent.
         /// </summary>
         public Project Clone()

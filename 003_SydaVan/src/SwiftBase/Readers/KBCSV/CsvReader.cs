@@ -70,6 +70,13 @@ namespace SydaVan.SwiftBase.Readers.KBCSV
         public bool SkipEmptyRecords { get; set; }
 
         /// <summary>
+        /// With HasHeader, the lines that start with HeaderCharacterOfCommentLines are comment
+        /// lines and are not returned as records.
+        /// </summary>
+        public bool HasHeader { get; set; }
+        public char HeaderCharacterOfCommentLines { get; set; }
+
+        /// <summary>
         /// A record with fewer values than the header has fields is padded with empty values.
         /// </summary>
         public bool ExpandOutputRecords { get; set; }
@@ -121,7 +128,7 @@ namespace SydaVan.SwiftBase.Readers.KBCSV
         {
             bool wasEmpty = !this.PassedFirstRecord;
             string[] values = this.ParseRecord(this.HeaderRecord);
-            while (values != null && this.SkipEmptyRecords && values.Length == 1 && values[0].Length == 0)
+            while (values != null && ((this.SkipEmptyRecords && values.Length == 1 && values[0].Length == 0) || (this.HasHeader && values[0].StartsWith(this.HeaderCharacterOfCommentLines.ToString()))))
             {
                 values = this.ParseRecord(this.HeaderRecord);
             }
