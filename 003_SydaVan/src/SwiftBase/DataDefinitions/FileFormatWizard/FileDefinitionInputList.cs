@@ -104,7 +104,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
             if (theDefinition.inputs[0] != null)
             {
                //fileDefinition desc
-                Format fmt = (Format)Enum.Parse(typeof(Format), theDefinition.inputs[0].Format.ToString());
+                Format fmt = (Format)Enum.Parse(typeof(Format), theDefinition.inputs[0].format);
                 // Converting the format to text and parsing it back as FileEnums.Format ties the
                 // two enums together by member name. A name missing from Format makes Enum.Parse
                 // throw.
@@ -116,36 +116,34 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
 
                     case Format.TabDelimited:
                         retval.Add("File Definition", "Tab Delimited Format");
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     case Format.CSVDelimited:
                         retval.Add("File Definition", "Comma Delimited Format");
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     case Format.PipeDelimited:
                         retval.Add("File Definition", "Pipe Delimited Format");
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     case Format.FlatDelimited:
                         retval.Add("File Definition", "Flat Delimited File");
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     case Format.Delimited:
                         retval.Add("File Definition", "Delimited File");
-                        // The delimiter is cast to char, so it is treated as a character code. For
-                        // example, 124 is shown as "|".
-                        retval.Add("Delimiter", Convert.ToString((char)theDefinition.inputs[0].Delimiter));
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("Delimiter", theDefinition.inputs[0].seperator);
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     // FlatFixed is reported as not defined, but it still adds the first-row flag.
                     case Format.FlatFixed:
                         retval.Add("File Definition", "File Format Not Defined");
-                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                        retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                         break;
 
                     default:
@@ -159,7 +157,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
                 // key would throw, because Dictionary keys must be unique.
                 retval.Add("Fieldnames ->", "");
                 int count = 0;
-                foreach (FileDefinitionField field in theDefinition.inputs[0].FileDefinitionFields)
+                foreach (FileDefinitionField field in theDefinition.inputs[0].fields)
                 {
                     count++;
              
@@ -167,11 +165,11 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
                     {
                         // For flat files the entry is padded to three characters, so field 7 is
                         // shown as "7   -  surname".
-                        retval.Add(count.ToString(), count.ToString().PadRight(3, ' ') + " -  " + field.FieldName);
+                        retval.Add(count.ToString(), count.ToString().PadRight(3, ' ') + " -  " + field.name);
                     }
                     else
                     {
-                        retval.Add(count.ToString(), field.FieldName);
+                        retval.Add(count.ToString(), field.name);
                     }
                 }
             }
@@ -186,7 +184,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
         {
             Dictionary<string, string> retval = new Dictionary<string, string>();
 
-            Format fmt = (Format)Enum.Parse(typeof(Format), theDefinition.inputs[0].Format.ToString());
+            Format fmt = (Format)Enum.Parse(typeof(Format), theDefinition.inputs[0].format);
             switch (fmt)
             {
                 case Format.NotDefined:
@@ -195,33 +193,33 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
 
                 case Format.TabDelimited:
                     retval.Add("Input File Format", "Tab Delimited");
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 case Format.CSVDelimited:
                     retval.Add("Input File Format", "Comma Delimited");
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 case Format.PipeDelimited:
                     retval.Add("Input File Format", "Pipe Delimited");
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 case Format.FlatDelimited:
                     retval.Add("Input File Format", "Flat Delimited");
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 case Format.Delimited:
                     retval.Add("Input File Format", "Delimited");
-                    retval.Add("Delimiter", Convert.ToString((char)theDefinition.inputs[0].Delimiter));
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("Delimiter", theDefinition.inputs[0].seperator);
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 case Format.FlatFixed:
                     retval.Add("Input File Format", "Not Defined");
-                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].IsFirstRowFieldNames ? "TRUE" : "FALSE");
+                    retval.Add("First Row is Fieldnames", theDefinition.inputs[0].header_rec ? "TRUE" : "FALSE");
                     break;
 
                 default:

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using SydaVan.SwiftBase.Helpers;
 
 namespace SydaVan.SwiftBase.Winforms.Dialogs
 {

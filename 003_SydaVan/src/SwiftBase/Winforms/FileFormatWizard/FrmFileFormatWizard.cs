@@ -12,6 +12,7 @@ using DevComponents.Editors;
 using SydaVan.SwiftBase.DataDefinitions.Enums;
 using SydaVan.SwiftBase.DataDefinitions.FileFormatWizard;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
+using SydaVan.SwiftBase.Helpers;
 using SydaVan.SwiftBase.Readers;
 
 namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
@@ -83,13 +84,13 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             mvarFieldsPage = wpFields;
             mvarMappingsPage = wpMappings;
 
-            ucSelectPage.CodingChangingHandler = new ucEncodingSelector.CodingChanging(CodingChanging);
-            ucSelectPage.CodingChangedHandler = new ucEncodingSelector.CodingChanged(CodingChanged);
+            ucSelectPage.Changing = new ucEncodingSelector.CodingChanging(CodingChanging);
+            ucSelectPage.Changed = new ucEncodingSelector.CodingChanged(CodingChanged);
 
             // Overrides the designer's 20 sample rows so the delimited page reads the same 1000
             // rows as the sample grid.
-            ucXsvField.SampleRows = PROB_NUMROWS;
-            ucXsvField.Chars = mvarAllValidChars;
+            ucXsvField.SampleSize = PROB_NUMROWS;
+            ucXsvField.AllowedChars = mvarAllValidChars;
             mvarSender = sender;
             SetHelpCategory();
         }
@@ -130,7 +131,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 if (mapping != null)
                 {
-                    ucMapping.DataItems.AddRange(mapping);
+                    ucMapping.AllExistingMappings.Add(mapping);
                 }
             }
         }
@@ -142,7 +143,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (ucMapping != null)
             {
-                ucMapping.DataItems.Clear();
+                ucMapping.AllExistingMappings.Clear();
             }
         }
 
@@ -158,8 +159,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             set
             {
                 mvarAddressFields = value;
-                mvarOfficialAddressFields = OfficialAddressFields.ConstructOfficialAddressFields(mvarAddressFields);
-                ucMapping.AddressFields = mvarOfficialAddressFields;
+                mvarOfficialAddressFields = new OfficialAddressFields(mvarAddressFields);
+                ucMapping.OfficialAddressFieldList = mvarOfficialAddressFields;
             }
         }
 
@@ -324,22 +325,22 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // the results back through GetMaps and InputDefiniton.
             MapList Maps = SWIFT.TelAppTools.Utilities.Copy(maps);
             AnalyserInputDefinition Definition = SWIFT.TelAppTools.Utilities.Copy(definition);
-            ucMapping.SetMenu(mvarFilePath, Definition, Maps);
+            ucMapping.SetupMappingObjects(mvarFilePath, Definition, Maps);
 
             // Only Items[0] is ever used. A later call replaces it instead of adding a second
             // definition.
             if (mctrAnalyser == null)
             {
                 mctrAnalyser = new FileDefinitionInputList();
-                mctrAnalyser.Items.Add(Definition);
+                mctrAnalyser.inputs.Add(Definition);
             }
             else
             {
-                mctrAnalyser.Items[0] = Definition;
+                mctrAnalyser.inputs[0] = Definition;
             }
             // Parsing ignores case. A format string that is not a member name makes Enum.Parse
             // throw, and the definition has already been stored by then.
-            mvarFormat = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), mctrAnalyser.Items[0].Format, true);
+            mvarFormat = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), mctrAnalyser.inputs[0].format, true);
 
             switch (mvarFormat)
             {
@@ -357,22 +358,22 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     break;
             }
 
-            ucSelectPage.Encoding = Definition.Encoding;
+            ucSelectPage.SelectEncoding(Definition.Encoding);
 
-            CysalinDataReader Reader = CysalinReader.FromDefinition(mvarFilePath, Definition);
+            CysalinDataReader Reader = new CysalinDataReader(mvarFilePath, Definition);
             try
             {
                 // The sample is read once here and kept in mvarDataSample, because the database
                 // summary page reuses it. LoadSample then reads the file a second time for the
                 // grid.
-                mvarDataSample = Reader.ToTable(PROB_NUMROWS);
+                mvarDataSample = Reader.GetAsDataTable(PROB_NUMROWS);
                 dgSample.DataSource = mvarDataSample;
                 DisplaySample(Definition);
             }
             finally
             {
                 // The reader is closed even when reading or displaying the sample throws.
-                Reader.Close();
+                Reader.CloseReader();
             }
         }
 
@@ -450,16 +451,16 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="definition"></param>
         private void LoadSample(AnalyserInputDefinition definition)
         {
-            CysalinDataReader Reader = CysalinReader.FromDefinition(mvarFilePath, definition);
+            CysalinDataReader Reader = new CysalinDataReader(mvarFilePath, definition);
             try
             {
-                DataTable dt = Reader.ToTable(PROB_NUMROWS);
+                DataTable dt = Reader.GetAsDataTable(PROB_NUMROWS);
                 dgSample.DataSource = dt;
                 dgSample.RowHeadersVisible = false;
             }
             finally
             {
-                Reader.Close();
+                Reader.CloseReader();
             }
         }
 
@@ -480,14 +481,14 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// </summary>
         public MapList GetMaps()
         {
-            return ucMapping.GetMapCollection<MapList>();
+            return ucMapping.GetMappings();
         }
 
         public AnalyserInputDefinition InputDefiniton
         {
             get
             {
-                return mctrAnalyser.Items[0];
+                return mctrAnalyser.inputs[0];
             }
         }
 
@@ -501,7 +502,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// </summary>
         private void LoadFieldNames()
         {
-            chkHeaderRow.Checked = mctrAnalyser.Items[0].HeaderRow;
+            chkHeaderRow.Checked = mctrAnalyser.inputs[0].header_rec;
             try
             {
                 dgData.DataSource = null;
@@ -509,14 +510,14 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 mvarFieldNames.Clear();
                 // One record per definition field, in order. ApplyFieldNames writes the names back
                 // by the same position.
-                foreach (FileDefinitionField field in mctrAnalyser.Items[0].Fields)
+                foreach (FileDefinitionField field in mctrAnalyser.inputs[0].fields)
                 {
-                    mvarFieldNames.Add(new FieldNameRecord("", field.Name));
+                    mvarFieldNames.Add(new FieldNameRecord("", field.name));
                 }
                 // Each visit to the page opens a new reader on the navigator. The navigator is
                 // released only when the form closes.
-                cysalinNavigator1.DataReader = CysalinReader.FromDefinition(mvarFilePath, mctrAnalyser.Items[0]);
-                cysalinNavigator1.MoveFirst();
+                cysalinNavigator1.SetTheFileReader(new CysalinDataReader(mvarFilePath, mctrAnalyser.inputs[0]));
+                cysalinNavigator1.GoFirst();
             }
             catch (Exception exc)
             {
@@ -535,19 +536,19 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             // A null record (past either end of the file) keeps the previous sample values but
             // still rebinds the grid.
-            if (e.Record != null)
+            if (e.Row != null)
             {
                 for (int i = 0; i < mvarFieldNames.Count; i++)
                 {
                     // Records shorter than the field list show blank samples for the missing
                     // trailing fields.
-                    if (i < e.Record.ItemArray.Length)
+                    if (i < e.Row.Values.Count)
                     {
-                        mvarFieldNames[i].SampleValue = Convert.ToString(e.Record.ItemArray[i]);
+                        mvarFieldNames[i].Data = Convert.ToString(e.Row.Values[i]);
                     }
                     else
                     {
-                        mvarFieldNames[i].SampleValue = "";
+                        mvarFieldNames[i].Data = "";
                     }
                 }
             }
@@ -690,25 +691,25 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// </summary>
         private void ApplyFieldNames()
         {
-            mctrAnalyser.Items[0].HeaderRow = chkHeaderRow.Checked;
+            mctrAnalyser.inputs[0].header_rec = chkHeaderRow.Checked;
             if (IsVariableFieldDelimitedFormat(mvarFormat))
             {
                 Cursor previousCursor = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    if (mctrAnalyser.Items.Count > 0)
+                    if (mctrAnalyser.inputs.Count > 0)
                     {
                         // The counter only advances while a record exists, so extra definition
                         // fields keep their old names instead of failing.
                         int i = 0;
-                        foreach (FileDefinitionField field in mctrAnalyser.Items[0].Fields)
+                        foreach (FileDefinitionField field in mctrAnalyser.inputs[0].fields)
                         {
                             if (mvarFieldNames.Count > i)
                             {
-                                if (field.Name != mvarFieldNames[i].FieldName)
+                                if (field.name != mvarFieldNames[i].FieldName)
                                 {
-                                    field.Name = mvarFieldNames[i].FieldName;
+                                    field.name = mvarFieldNames[i].FieldName;
                                 }
                                 i++;
                             }
@@ -729,11 +730,11 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     // The fixed-width branch indexes mvarFieldNames without a length check. It
                     // relies on LoadFieldNames having built one record per definition field.
                     int i = 0;
-                    foreach (FileDefinitionField field in mctrAnalyser.Items[0].Fields)
+                    foreach (FileDefinitionField field in mctrAnalyser.inputs[0].fields)
                     {
-                        if (field.Name != mvarFieldNames[i].FieldName)
+                        if (field.name != mvarFieldNames[i].FieldName)
                         {
-                            field.Name = mvarFieldNames[i].FieldName;
+                            field.name = mvarFieldNames[i].FieldName;
                         }
                         i++;
                     }
@@ -911,7 +912,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             string strFError;
 
             // validate the maps:
-            if (!ucMapping.IsValid(out strFError))
+            if (!ucMapping.DefintionOK(out strFError))
             {
                 MessageBox.Show(strFError, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
@@ -971,7 +972,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 if (!string.IsNullOrEmpty(mvarFilePath))
                 {
-                    ucFixedField.LoadDefinition(mvarFilePath, mctrAnalyser.Items[0]);
+                    ucFixedField.SetInputFileDefinition(mvarFilePath, mctrAnalyser.inputs[0]);
                 }
             }
         }
@@ -982,7 +983,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 if (!string.IsNullOrEmpty(mvarFilePath))
                 {
-                    ucXsvField.LoadDefinition(mvarFilePath, mctrAnalyser.Items[0]);
+                    ucXsvField.SetInputFileDefinition(mvarFilePath, mctrAnalyser.inputs[0]);
                 }
             }
         }
@@ -999,10 +1000,10 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     if (mvarIsObjectMap)
                     {
                         MapList Maps = GetMaps();
-                        ucMapping.SetMenu(mvarFilePath, mctrAnalyser.Items[0], Maps);
+                        ucMapping.SetupMappingObjects(mvarFilePath, mctrAnalyser.inputs[0], Maps);
                         return;
                     }
-                    ucMapping.SetMenu(mvarFilePath, mctrAnalyser.Items[0], ucMapping.GetMapCollection<MapList>());
+                    ucMapping.SetupMappingObjects(mvarFilePath, mctrAnalyser.inputs[0], ucMapping.GetMappings());
                 }
             }
         }
@@ -1011,11 +1012,11 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             MapList Maps = GetMaps();
             // Each name option is enabled only when its token is mapped to a non-empty field name.
-            ucOptionsTemplate.HasTitle = Maps.GetMap(MapList.TitleToken).FieldName != "";
-            ucOptionsTemplate.HasForename = Maps.GetMap(MapList.ForenameToken).FieldName != "";
-            ucOptionsTemplate.HasSurname = Maps.GetMap(MapList.SurnameToken).FieldName != "";
-            ucOptionsTemplate.HasAffix = Maps.GetMap(MapList.AffixToken).FieldName != "";
-            ucOptionsTemplate.HasName = Maps.GetMap(MapList.NameToken).FieldName != "";
+            ucOptionsTemplate.HasTitle = (Maps[MapList.TitleToken]?.SourceField ?? "") != "";
+            ucOptionsTemplate.HasForename = (Maps[MapList.ForenameToken]?.SourceField ?? "") != "";
+            ucOptionsTemplate.HasSurname = (Maps[MapList.SurnameToken]?.SourceField ?? "") != "";
+            ucOptionsTemplate.HasAffix = (Maps[MapList.AffixToken]?.SourceField ?? "") != "";
+            ucOptionsTemplate.HasName = (Maps[MapList.NameToken]?.SourceField ?? "") != "";
             ucOptionsTemplate.Initialise();
             ucOptionsTemplate.ApplyDefaults();
         }
@@ -1061,7 +1062,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 // This runs only when UserDefinedFieldNames was set, and it dereferences
                 // _InputSettings, so InputSettings must be assigned before the format radio
                 // buttons change.
-                MapMethod mappingMethod = _InputSettings.MappingMethod;
+                MapMethod mappingMethod = _InputSettings.MapMethod;
                 if (mappingMethod != MapMethod.Manual)
                 {
                     if (mappingMethod == MapMethod.Automatic)
@@ -1122,13 +1123,13 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // FormatChanged is set when the radio state disagrees with whether the stored format
             // is Delimited or CSVDelimited. Tab and pipe formats count as not delimited in this
             // comparison, even though IsVariableFieldDelimitedFormat treats them as variable.
-            string strFormat = mctrAnalyser.Items[0].Format;
+            string strFormat = mctrAnalyser.inputs[0].format;
             // This compares against FileFormat names, while SetBaseFormatObjects parses the same
             // string as FileEnums.Format.
             bool blnDelimited = strFormat == FileFormat.Delimited.ToString() || strFormat == FileFormat.CSVDelimited.ToString();
             if (blnDelimited != rbVariableFieldDelimited.Checked)
             {
-                mctrAnalyser.Items[0].FormatChanged = true;
+                mctrAnalyser.inputs[0].FormatChanged = true;
             }
         }
 
@@ -1162,7 +1163,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // Invalid delimiter settings only beep. The error text is not shown.
             if (e.OldPage == wpDelimited && e.NewPage == wpFields)
             {
-                if (!ucXsvField.IsValid(out strError))
+                if (!ucXsvField.DefinitionOK(out strError))
                 {
                     e.Cancel = true;
                     System.Media.SystemSounds.Beep.Play();
@@ -1198,7 +1199,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             }
             else if (e.OldPage == wpMappings && e.NewPage == wpProperties)
             {
-                if (!ucMapping.IsValid(out strError))
+                if (!ucMapping.DefintionOK(out strError))
                 {
                     e.Cancel = true;
                     MessageBox.Show(strError, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -1236,7 +1237,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     try
                     {
                         ApplyFieldNames();
-                        if (!ucMapping.HasRequiredMaps(out strError))
+                        if (!ucMapping.UserDefintionOK(out strError))
                         {
                             e.Cancel = true;
                             MessageBox.Show(strError, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -1379,12 +1380,12 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
         public void AddNameMaps()
         {
-            ucMapping.AddNameMaps();
+            ucMapping.AddNameFields();
         }
 
         public void AddAddressMaps()
         {
-            ucMapping.AddAddressMaps();
+            ucMapping.AddAddressFields();
         }
 
         /// <summary>
@@ -1456,7 +1457,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 // Also writes _InputSettings, so InputSettings must be set before the combo's
                 // index changes, including through the AddressMethod setter.
-                _InputSettings.MappingMethod = MapMethod.Manual;
+                _InputSettings.MapMethod = MapMethod.Manual;
                 if (fwiFileFormat.WizardPages.IndexOf(mvarMappingsPage) == -1)
                 {
                     // Wizard pages start as FileFormat, Delimited/Fixed, Fields, Mappings,
@@ -1476,7 +1477,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             }
             else
             {
-                _InputSettings.MappingMethod = MapMethod.Automatic;
+                _InputSettings.MapMethod = MapMethod.Automatic;
                 if (fwiFileFormat.WizardPages.IndexOf(mvarMappingsPage) != -1)
                 {
                     fwiFileFormat.WizardPages.Remove(mvarMappingsPage);
@@ -1490,11 +1491,11 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="enc"></param>
         private void ApplyEncoding(Encoding enc)
         {
-            mctrAnalyser.Items[0].Encoding = enc;
+            mctrAnalyser.inputs[0].Encoding = enc;
             // A sample fraction of 1 means the reload after an encoding change reads from the full
             // fraction, not a partial one.
-            mctrAnalyser.Items[0].SampleFraction = 1f;
-            LoadSample(mctrAnalyser.Items[0]);
+            mctrAnalyser.inputs[0].SampleFraction = 1f;
+            LoadSample(mctrAnalyser.inputs[0]);
         }
 
         public void CodingChanged(System.Text.EncodingInfo newCoding)
@@ -1617,9 +1618,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             // Releases the reader held by the navigator and the resources held by the other
             // controls when the form closes.
-            cysalinNavigator1.Release();
-            ucFixedField.Release();
-            ucMapping.Release();
+            cysalinNavigator1.CloseReader();
+            ucFixedField.CloseReader();
+            ucMapping.CloseReader();
         }
 
         public bool ForceNameOption
@@ -1915,8 +1916,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // ucSelectPage
             // 
             this.ucSelectPage.BackColor = Color.Transparent;
-            this.ucSelectPage.CodingChangedHandler = null;
-            this.ucSelectPage.CodingChangingHandler = null;
+            this.ucSelectPage.Changed = null;
+            this.ucSelectPage.Changing = null;
             this.ucSelectPage.Location = new Point(64, 30);
             this.ucSelectPage.Name = ResourceStrings.Get(46026);
             this.ucSelectPage.Size = new Size(450, 26);
@@ -1985,7 +1986,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             this.ucXsvField.Location = new Point(0, 0);
             this.ucXsvField.Margin = new System.Windows.Forms.Padding(4);
             this.ucXsvField.Name = ResourceStrings.Get(48814);
-            this.ucXsvField.SampleRows = 20;
+            this.ucXsvField.SampleSize = 20;
             this.ucXsvField.Size = new Size(592, 465);
             this.ucXsvField.TabIndex = 0;
             // 

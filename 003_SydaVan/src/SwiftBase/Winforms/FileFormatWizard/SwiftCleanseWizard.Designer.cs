@@ -46,7 +46,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             if (fileReader == null) {
                 return;
             }
-            fileReader.Close();
+            fileReader.CloseReader();
         }
 
         public KBCSV.DataRecord CurrentRecord {
@@ -84,7 +84,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         }
 
         public void OpenDataFileReader(string filePath, string xmlDefinition) {
-            fileReader = new StandardReader(filePath, new SydaVan.SwiftBase.Readers.CYSALINDefinition(System.Text.Encoding.UTF8.GetBytes(xmlDefinition)));
+            fileReader = new CysalinDataReader(filePath, SydaVan.SwiftBase.DataDefinitions.Inputs.AnalyserInputDefinition.FromXmlString(xmlDefinition));
         }
 
 
@@ -101,13 +101,13 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="e"></param>
         private void btSBtnBack_Click(object sender, System.EventArgs e) {
 
-            currentRecord = fileReader.ReadPrevious();
+            currentRecord = fileReader.ReadRecordNumber(fileReader.Current() - 1);
             if (currentRecord == null) {
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.AtTheStartOfTheFile);
             } else {
-                tbRecord.Text = fileReader.CurrentRecordNumber.ToString();
+                tbRecord.Text = fileReader.Current().ToString();
             }
-            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.CurrentRecordNumber, currentRecord));
+            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.Current(), currentRecord));
         }
 
         /// <summary>
@@ -118,8 +118,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         private void btSBtnFwd_Click(object sender, System.EventArgs e) {
 
             currentRecord = fileReader.ReadNext();
-            tbRecord.Text = fileReader.CurrentRecordNumber.ToString();
-            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.CurrentRecordNumber, currentRecord));
+            tbRecord.Text = fileReader.Current().ToString();
+            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.Current(), currentRecord));
         }
 
         /// <summary>
@@ -128,22 +128,22 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void btSBtnFirst_Click(object sender, System.EventArgs e) {
-            long working = fileReader.CurrentRecordNumber;
+            long working = fileReader.Current();
 
             if (working <= 1) {
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.AtTheStartOfTheFile);
                 return;
             }
-            currentRecord = fileReader.GoRecord(working - 1);
+            currentRecord = fileReader.ReadRecordNumber(working - 1);
             if (currentRecord == null) {
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.AtTheStartOfTheFile);
                 return;
 
             } else {
-                tbRecord.Text = fileReader.CurrentRecordNumber.ToString();
+                tbRecord.Text = fileReader.Current().ToString();
             }
 
-            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.CurrentRecordNumber, currentRecord));
+            OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.Current(), currentRecord));
 
         }
 
@@ -154,11 +154,11 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="recordNumber"></param>
         /// <returns></returns>
         KBCSV.DataRecord JumpPressed(long recordNumber) {
-            currentRecord = fileReader.GoRecord(recordNumber);
-            if (fileReader.CurrentRecordNumber != recordNumber) {
-                System.Windows.Forms.MessageBox.Show(Properties.Resources.CouldNotFindRecord + fileReader.CurrentRecordNumber.ToString());
+            currentRecord = fileReader.ReadRecordNumber(recordNumber);
+            if (fileReader.Current() != recordNumber) {
+                System.Windows.Forms.MessageBox.Show(Properties.Resources.CouldNotFindRecord + fileReader.Current().ToString());
             }
-            tbRecord.Text = fileReader.CurrentRecordNumber.ToString();
+            tbRecord.Text = fileReader.Current().ToString();
             return currentRecord;
         }
 
@@ -171,9 +171,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (fileReader != null)
             {
-                currentRecord = fileReader.ReadLast();
-                tbRecord.Text = fileReader.CurrentRecordNumber.ToString();
-                OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.CurrentRecordNumber, currentRecord));
+                currentRecord = fileReader.Last();
+                tbRecord.Text = fileReader.Current().ToString();
+                OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.Current(), currentRecord));
             }
         }
 
@@ -209,7 +209,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     return;
                 }
                 currentRecord = JumpPressed(counter);
-                OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.CurrentRecordNumber, currentRecord));
+                OnNavigatedEvent(new CysalinNavigatedEventArgs(fileReader.Current(), currentRecord));
             }
 
         }

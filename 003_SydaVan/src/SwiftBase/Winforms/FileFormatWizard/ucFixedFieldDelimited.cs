@@ -111,22 +111,22 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 				int start = 1;
 				int index = 0;
 
-				foreach ( FileDefinitionField field in _InputFileDefinition.FileDefinitionFields )
+				foreach ( FileDefinitionField field in _InputFileDefinition.fields )
 				{
 					FixedFieldDelimitedDataRow dr;
 
 					if ( displayData )
 					{
-						dr = new FixedFieldDelimitedDataRow( field.Name, start, field.Length, "|", record.Values[ index ] );
+						dr = new FixedFieldDelimitedDataRow( field.name, start, field.len, "|", record.Values[ index ] );
 					}
 					else
 					{
-						dr = new FixedFieldDelimitedDataRow( field.Name, start, field.Length, "|", "" );
+						dr = new FixedFieldDelimitedDataRow( field.name, start, field.len, "|", "" );
 					}
 
 					index++;
 
-					start += field.Length;
+					start += field.len;
 					_Dt.Add( dr );
 				}
 
@@ -167,8 +167,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 				dgvData.Rows.Clear();
 
 				CysalinDataReader reader = new CysalinDataReader( _FilePath, _InputFileDefinition );
-				cysalinNavigator1.SetNavigatableObject( reader );
-				cysalinNavigator1.ShowFirstActiveRecord();
+				cysalinNavigator1.SetTheFileReader( reader );
+				cysalinNavigator1.GoFirst();
 
 				DisplayRecord( cysalinNavigator1.CurrentRecord, true );
 			}
@@ -407,29 +407,29 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 			{
 				// The definition is rebuilt from the grid rows in order. Field start positions are
 				// not stored here, only lengths, so the row order defines the layout.
-				_InputFileDefinition.FileDefinitionFields.Clear();
+				_InputFileDefinition.fields.Clear();
 
 				foreach ( FixedFieldDelimitedDataRow row in _Dt )
 				{
 					FileDefinitionField field = new FileDefinitionField();
-					field.Name = row.Field;
-					field.Description = row.Field;
-					field.Length = row.Length;
-					_InputFileDefinition.FileDefinitionFields.Add( field );
+					field.name = row.Field;
+					field.originalName = row.Field;
+					field.len = row.Length;
+					_InputFileDefinition.fields.Add( field );
 				}
 
 				// The record position is read before the reader is replaced so that the new
 				// reader, built from the changed layout, reopens on the same record.
-				long position = cysalinNavigator1.NavigatableObject.CurrentPosition;
+				long position = cysalinNavigator1.GetTheFileReader().Current();
 
 				CysalinDataReader reader = new CysalinDataReader( _FilePath, _InputFileDefinition );
 				reader.Open();
-				reader.GoToPosition( position );
+				reader.ReadRecordNumber( position );
 
 				// The old reader is closed only after the new one has opened and been positioned.
 				// An exception thrown before this point leaves the previous reader in place.
 				cysalinNavigator1.CloseReader();
-				cysalinNavigator1.SetNavigatableObject( reader );
+				cysalinNavigator1.SetTheFileReader( reader );
 			}
 			catch ( Exception ex )
 			{
@@ -549,7 +549,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
 		void cysalinNavigator1_OnNavigated( object sender, CysalinNavigatedEventArgs e )
 		{
-			DisplayData( e.Record );
+			DisplayData( e.Row );
 		}
 
 		void dgvData_CellValidating( object sender, DataGridViewCellValidatingEventArgs e )
@@ -897,7 +897,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 			cysalinNavigator1.Name = "cysalinNavigator1";
 			cysalinNavigator1.Size = new Size( 421, 44 );
 			cysalinNavigator1.TabIndex = 8;
-			cysalinNavigator1.OnNavigated += cysalinNavigator1_OnNavigated;
+			cysalinNavigator1.Navigated += cysalinNavigator1_OnNavigated;
 			// 
 			// btnAddFields
 			// 

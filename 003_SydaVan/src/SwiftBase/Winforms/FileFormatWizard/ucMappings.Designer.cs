@@ -193,7 +193,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             cysalinNavigator.Name = "ucsCYSALINNavigator1";
             cysalinNavigator.Size = new System.Drawing.Size(375, 44);
             cysalinNavigator.TabIndex = 3;
-            cysalinNavigator.CYSALINFieldNavigated += new NavigatedEventHandler(cysalinNavigator_CYSALINFieldNavigated);
+            cysalinNavigator.Navigated += new NavigatedEventHandler(cysalinNavigator_CYSALINFieldNavigated);
             // 
             // btnRemoveSelected
             // 

@@ -76,6 +76,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
         public List<MapList> AllExistingMappings => existingMappings;
 
+        public string OptionsName { get; set; }
+
         public string ProgramName
         {
             get => sProgram;
@@ -117,7 +119,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 // Map names that no longer appear in the file's headings are blanked first, so the
                 // load below does not report them as missing data file fields.
-                TestMappings(definition.Headings, InsuredMappings.Maps);
+                TestMappings(definition.fields, InsuredMappings.Maps);
                 SetFilePath(filePath, definition, InsuredMappings.Maps);
             }
 
@@ -127,10 +129,10 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             foreach (Map m in maps)
             {
-                if (m.DataName != "")
+                if (m.SourceField != "")
                 {
-                    if (hdgs.IndexOf(m.DataName) == -1)
-                        m.DataName = "";
+                    if (hdgs.FindFieldByName(m.SourceField) == -1)
+                        m.SourceField = "";
                 }
             }
         }
@@ -146,32 +148,32 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             if (definition == null)
                 return;
 
-            if (definition.FileFormat != null)
+            if (definition.format != null)
             {
                 // The data list and reader are filled only for pass-through formats or SQL and
                 // MySQL row creation. Otherwise the data list is left empty.
-                if ((definition.FileFormat.PassThrough()) ||
-                    ((definition.RowCreateByMethod == DataDefinitions.Enums.FileEnums.Format.SQL.ToString()) ||
-                    (definition.RowCreateByMethod == DataDefinitions.Enums.FileEnums.Format.MySQL.ToString())))
+                if ((definition.format.PassThrough()) ||
+                    ((definition.format == DataDefinitions.Enums.FileEnums.Format.SQL.ToString()) ||
+                    (definition.format == DataDefinitions.Enums.FileEnums.Format.MySQL.ToString())))
                 {
                     // The previous reader is disposed before it is replaced, so switching files
                     // does not leave it open.
-                    DataReader?.Dispose();
+                    DataReader?.CloseReader();
 
-                    DataReader = filePath.FileDataReader(definition);
+                    DataReader = new CysalinDataReader(filePath, definition);
 
                     // The data list rows follow heading order, and the navigator fills preview
                     // values by the same position.
-                    for (int i = 0; i < definition.Headings.Count(); i++)
+                    for (int i = 0; i < definition.fields.Count; i++)
                     {
-                        ListViewItem allCoreFields = new ListViewItem(definition.Headings[i].DataHeading);
+                        ListViewItem allCoreFields = new ListViewItem(definition.fields[i].name);
                         allCoreFields.SubItems.Add("");
                         lvDataFields.Items.Add(allCoreFields);
                     }
-                    cysalinNavigator.SetDataReader(DataReader);
+                    cysalinNavigator.SetTheFileReader(DataReader);
                     // The navigator is pointed at the new reader and moved to the first record, so
                     // the data list shows that record's values.
-                    cysalinNavigator.MoveFirst();
+                    cysalinNavigator.GoFirst();
                 }
             }
         }
@@ -183,7 +185,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
         private void cysalinNavigator_CYSALINFieldNavigated(object sender, CysalinNavigatedEventArgs e)
         {
-            if (e.Record != null)
+            if (e.Row != null)
             {
                 int n = 0;
                 while (n < lvDataFields.Items.Count)
@@ -194,10 +196,10 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     // A record can hold fewer values than the file has columns. Columns past the
                     // end are blanked, along with the preview value of any Swift field mapped to
                     // them.
-                    if (n < e.Record.ItemFieldNames.Count)
+                    if (n < e.Row.Values.Count)
                     {
                         // load the new Insured Data value
-                        string t = e.Record.ItemFieldNames[n].Trim();
+                        string t = e.Row.Values[n].Trim();
                         lvDataFields.Items[n].SubItems[1].Text = t;
                     }
                     else
@@ -402,7 +404,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     // Only address lines 1 to 9 are auto-mapped. For example, with the prefix
                     // "Address", a column that yields line 3 maps to the address prefix token plus
                     // "3".
-                    int lineNumber = source.SubItems[0].Text.AddressLineNumber(AddressFieldPrefix);
+                    int lineNumber = MapList.AddressFieldIndex(source.SubItems[0].Text, AddressFieldPrefix);
                     if (lineNumber > 0 && lineNumber < 10)
                         mapToSwiftField(source, MapList.AddressPrefixToken + lineNumber.ToString());
                 }
@@ -486,7 +488,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 string officialName = "";
                 if (_dtOfficalFields != null)
-                    officialName = _dtOfficalFields.OfficialFieldName(item.SubItems[0].Text);
+                    officialName = _dtOfficalFields.GetOfficialName(item.SubItems[0].Text);
                 InsuredMappings.Maps.Add(new Map(item.SubItems[1].Text, item.SubItems[0].Text, item.SubItems[2].Text, officialName));
             }
         }
@@ -508,20 +510,20 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
             foreach (Map map in maps)
             {
-                int index = findNodeForSwiftField(map.SwiftFieldName);
+                int index = findNodeForSwiftField(map.AddressField);
                 if (index != -1)
                 {
                     ListViewItem target = lvSwiftFields.Items[index];
-                    target.SubItems[1].Text = map.DataName;
-                    target.SubItems[2].Text = map.DataValue;
+                    target.SubItems[1].Text = map.SourceField;
+                    target.SubItems[2].Text = map.ExampleData;
                     // The mapped image is set only when a data name exists. A preview value is
                     // still copied for unmapped rows.
-                    if (map.DataName != "")
+                    if (map.SourceField != "")
                     {
                         target.ImageIndex = TargetMappedImage;
-                        int sourceIndex = findNodeForDataField(map.DataName);
+                        int sourceIndex = findNodeForDataField(map.SourceField);
                         if (sourceIndex == -1)
-                            MessageBox.Show("Unable to find the data file field " + map.DataName);
+                            MessageBox.Show("Unable to find the data file field " + map.SourceField);
                         else
                             lvDataFields.Items[sourceIndex].ImageIndex = SourceMappedImage;
                     }
@@ -531,7 +533,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
         public void CloseReader()
         {
-            DataReader?.Dispose();
+            DataReader?.CloseReader();
         }
 
         public bool DefintionOK(out string issue)
@@ -671,8 +673,13 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 lvSwiftFields.Items.RemoveAt(fieldIndex);
         }
 
+        /// <summary>
+        /// Adds the address lines, address_1 to address_10, after the rows already listed.
+        /// </summary>
         public void AddAddressFields()
         {
+            for (int line = 1; line <= 10; line++)
+                addInputMapCore(MapList.AddressPrefixToken + line, lvSwiftFields.Items.Count);
         }
 
         private enum MappingColumn

@@ -166,32 +166,32 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // The format is stored as the enum member's name. Matching is an exact string compare
             // against that name. A format matching none of the four branches leaves every option
             // unchanged.
-            if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.TabDelimited).ToString()).Equals((this._inputFileDefinition.Format)))
+            if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.TabDelimited).ToString()).Equals((this._inputFileDefinition.format)))
             {
                 this.radTabDelimiter.CheckedChanged -= this.radTabDelimiter_CheckedChanged;
                 this.radTabDelimiter.Checked         = true;
                 this.radTabDelimiter.CheckedChanged += this.radTabDelimiter_CheckedChanged;
             }
-            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.CSVDelimited).ToString()).Equals((this._inputFileDefinition.Format)))
+            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.CSVDelimited).ToString()).Equals((this._inputFileDefinition.format)))
             {
                 this.radCommaDelimited.CheckedChanged -= this.radCommaDelimited_CheckedChanged;
                 this.radCommaDelimited.Checked         = true;
                 this.radCommaDelimited.CheckedChanged += this.radCommaDelimited_CheckedChanged;
             }
-            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.PipeDelimited).ToString()).Equals((this._inputFileDefinition.Format)))
+            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.PipeDelimited).ToString()).Equals((this._inputFileDefinition.format)))
             {
                 this.radPipeDelimiter.CheckedChanged -= this.radPipeDelimiter_CheckedChanged;
                 this.radPipeDelimiter.Checked         = true;
                 this.radPipeDelimiter.CheckedChanged += this.radPipeDelimiter_CheckedChanged;
             }
-            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.Delimited).ToString()).Equals((this._inputFileDefinition.Format)))
+            else if (((SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.Delimited).ToString()).Equals((this._inputFileDefinition.format)))
             {
                 this.rbOtherDelimiter.CheckedChanged -= this.rbOtherDelimiter_CheckedChanged;
                 // Both handlers are detached because setting Checked and then Text would each
                 // reload the grid. They are reattached only after both values are in place.
                 this.txtOtherDeliimiter.TextChanged  -= this.txtOtherDeliimiter_TextChanged;
                 this.rbOtherDelimiter.Checked         = true;
-                this.txtOtherDeliimiter.Text          = this._inputFileDefinition.FieldDelimiter;
+                this.txtOtherDeliimiter.Text          = this._inputFileDefinition.seperator;
                 this.rbOtherDelimiter.CheckedChanged += this.rbOtherDelimiter_CheckedChanged;
                 this.txtOtherDeliimiter.TextChanged  += this.txtOtherDeliimiter_TextChanged;
             }
@@ -290,7 +290,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 return;
             }
 
-            SydaVan.SwiftBase.Readers.KBCSV.CsvReader delimitedFileParser = new SydaVan.SwiftBase.Readers.KBCSV.CsvReader(this._inputFilePath, this._inputFileDefinition.FileEncoding);
+            SydaVan.SwiftBase.Readers.KBCSV.CsvReader delimitedFileParser = new SydaVan.SwiftBase.Readers.KBCSV.CsvReader(this._inputFilePath, this._inputFileDefinition.Encoding);
             try
             {
                 delimitedFileParser.ValueSeparator = this.GetActualFieldDelimiter();
@@ -307,13 +307,13 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
                 System.Data.DataTable dataTable = new System.Data.DataTable();
                 // add a column for each field
-                for (int pos = 0; (pos < this._inputFileDefinition.FieldDefinitions.Count); pos++)
+                for (int pos = 0; (pos < this._inputFileDefinition.fields.Count); pos++)
                 {
-                    dataTable.Columns.Add((this._inputFileDefinition.FieldDefinitions[pos]).FieldName);
+                    dataTable.Columns.Add((this._inputFileDefinition.fields[pos]).name);
                 }
 
                 // now add rows as long as there are some and we are not passed the record sample size check limit
-                foreach (SydaVan.SwiftBase.Readers.KBCSV.DataRecord dataRecord in delimitedFileParser.Take(this._sampleSize))
+                foreach (SydaVan.SwiftBase.Readers.KBCSV.DataRecord dataRecord in delimitedFileParser.ReadDataRecords(this._sampleSize))
                 {
                     if (dataRecord != null)
                     {
@@ -348,7 +348,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 // The loader is given the sample size, so the spreadsheet preview is bounded the
                 // same way as the delimited one.
-                System.Data.DataTable dataTable = SydaVan.SwiftBase.Readers.CysalinDataLoader.CreateDataTableFromReader(reader, this._sampleSize);
+                System.Data.DataTable dataTable = reader.GetAsDataTable(this._sampleSize);
 
                 this.dgFileStructure.ReadOnly = false;
                 this.dgFileStructure.DataSource = dataTable;
@@ -357,7 +357,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             finally
             {
                 // The reader is closed in finally whether or not the table load succeeds.
-                reader.Close();
+                reader.CloseReader();
             }
         }
 
@@ -365,14 +365,14 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (this.rbOtherDelimiter.Checked)
             {
-                this._inputFileDefinition.Format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.Delimited.ToString();
+                this._inputFileDefinition.format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.Delimited.ToString();
                 // The delimiter text is stored even when empty. The grid is reloaded only once
                 // there is a character to split on.
-                this._inputFileDefinition.FieldDelimiter = this.txtOtherDeliimiter.Text;
+                this._inputFileDefinition.seperator = this.txtOtherDeliimiter.Text;
                 if ((this.txtOtherDeliimiter.Text != ""))
                 {
-                    this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-                    this.SetDataGridViewFromFileStructure();
+                    this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+                    this.LoadXsvFieldDelimitedFileDefinition();
                 }
             }
         }
@@ -381,11 +381,11 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             // This handler also runs on Leave. Leaving the box reloads the grid again with the
             // same non-empty text.
-            this._inputFileDefinition.FieldDelimiter = this.txtOtherDeliimiter.Text;
+            this._inputFileDefinition.seperator = this.txtOtherDeliimiter.Text;
             if ((this.txtOtherDeliimiter.Text != ""))
             {
-                this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-                this.SetDataGridViewFromFileStructure();
+                this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+                this.LoadXsvFieldDelimitedFileDefinition();
             }
         }
 
@@ -393,9 +393,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (this.radTabDelimiter.Checked)
             {
-                this._inputFileDefinition.Format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.TabDelimited.ToString();
-                this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-                this.SetDataGridViewFromFileStructure();
+                this._inputFileDefinition.format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.TabDelimited.ToString();
+                this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+                this.LoadXsvFieldDelimitedFileDefinition();
             }
         }
 
@@ -403,9 +403,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (this.radPipeDelimiter.Checked)
             {
-                this._inputFileDefinition.Format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.PipeDelimited.ToString();
-                this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-                this.SetDataGridViewFromFileStructure();
+                this._inputFileDefinition.format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.PipeDelimited.ToString();
+                this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+                this.LoadXsvFieldDelimitedFileDefinition();
             }
         }
 
@@ -413,15 +413,15 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         {
             if (this.radCommaDelimited.Checked)
             {
-                this._inputFileDefinition.Format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.CSVDelimited.ToString();
-                this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-                this.SetDataGridViewFromFileStructure();
+                this._inputFileDefinition.format = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.CSVDelimited.ToString();
+                this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+                this.LoadXsvFieldDelimitedFileDefinition();
             }
         }
 
         private System.Collections.Generic.IList<int> GetActualFieldLimits(SydaVan.SwiftBase.DataDefinitions.Inputs.AnalyserInputDefinition inputFileDefinition)
         {
-            SydaVan.SwiftBase.Readers.KBCSV.CsvReader delimitedFileParser = new SydaVan.SwiftBase.Readers.KBCSV.CsvReader(this._inputFilePath, inputFileDefinition.FileEncoding);
+            SydaVan.SwiftBase.Readers.KBCSV.CsvReader delimitedFileParser = new SydaVan.SwiftBase.Readers.KBCSV.CsvReader(this._inputFilePath, inputFileDefinition.Encoding);
             long endPosition = default(long);
             try
             {
@@ -432,8 +432,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     delimitedFileParser.HeaderCharacterOfCommentLines = this._inputFileDefinition.PreambleRows[0];
                 }
 
-                // endPosition is passed by reference, but its result is not used after the call.
-                return SydaVan.SwiftBase.File.FileUtilities.AnalyseFileFor(new System.IO.StreamReader(this._inputFilePath, inputFileDefinition.FileEncoding), delimitedFileParser, ref endPosition);
+                // The record count comes back in endPosition, but it is not used after the call.
+                return new SydaVan.SwiftBase.InputFileAnalysis.File.SimpleFileAnalyser(new System.IO.StreamReader(this._inputFilePath, inputFileDefinition.Encoding)).GetMaxFieldLengths(delimitedFileParser, out endPosition);
             }
             finally
             {
@@ -453,17 +453,17 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
                 // Existing field definitions are discarded before the rebuild, so the new list
                 // holds exactly one entry per detected limit.
-                this._inputFileDefinition.FieldDefinitions.Clear();
+                this._inputFileDefinition.fields.Clear();
 
                 for (int loop = 0; (loop < fieldLimits.Count); loop++)
                 {
                     SydaVan.SwiftBase.DataDefinitions.Inputs.FileDefinitionField fileDefinitionField = new SydaVan.SwiftBase.DataDefinitions.Inputs.FileDefinitionField();
                     // Names are 1-based. Loop index 0 gives "Field_1", and index 4 gives
                     // "Field_5". Each description repeats its name.
-                    fileDefinitionField.FieldName = "Field_" + ((loop + 1)).ToString();
-                    fileDefinitionField.FieldWidth = fieldLimits[loop];
-                    fileDefinitionField.FieldDescription = fileDefinitionField.FieldName;
-                    this._inputFileDefinition.FieldDefinitions.Add(fileDefinitionField);
+                    fileDefinitionField.name = "Field_" + ((loop + 1)).ToString();
+                    fileDefinitionField.len = fieldLimits[loop];
+                    fileDefinitionField.originalName = fileDefinitionField.name;
+                    this._inputFileDefinition.fields.Add(fileDefinitionField);
                 }
             }
 
@@ -479,8 +479,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // The flag is true whenever the box is non-empty. Clearing the box turns comment-line
             // handling off for the next reload.
             this._inputFileDefinition.PreambleRowsPresentFlag = ((this.txtPreambleRows.Text == "") == false);
-            this.LoadDataGridViewWithFileDefinition(this._inputFileDefinition);
-            this.SetDataGridViewFromFileStructure();
+            this.BuildFileDefinitionFieldsFromLimits(this._inputFileDefinition);
+            this.LoadXsvFieldDelimitedFileDefinition();
         }
 
         private void dgFileStructure_CellPainting(object sender, System.Windows.Forms.DataGridViewCellPaintingEventArgs e)
