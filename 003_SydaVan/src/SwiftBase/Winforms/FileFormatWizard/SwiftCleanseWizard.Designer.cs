@@ -123,7 +123,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         }
 
         /// <summary>
-        /// Step back one record
+        /// First Record
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -134,7 +134,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.AtTheStartOfTheFile);
                 return;
             }
-            currentRecord = fileReader.ReadRecordNumber(working - 1);
+            currentRecord = fileReader.ReadRecordNumber(1);
             if (currentRecord == null) {
                 System.Windows.Forms.MessageBox.Show(Properties.Resources.AtTheStartOfTheFile);
                 return;
@@ -286,7 +286,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             this.btSBtnBack.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btSBtnBack.TabIndex = 3;
             this.btSBtnBack.Tooltip = "Previous Record";
-            this.btSBtnBack.Click += new System.EventHandler(this.btSBtnFwd_Click);
+            this.btSBtnBack.Click += new System.EventHandler(this.btSBtnBack_Click);
             // 
             // btSBtnFwd
             // 
@@ -300,7 +300,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             this.btSBtnFwd.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btSBtnFwd.TabIndex = 2;
             this.btSBtnFwd.Tooltip = "Next Record";
-            this.btSBtnFwd.Click += new System.EventHandler(this.btSBtnBack_Click);
+            this.btSBtnFwd.Click += new System.EventHandler(this.btSBtnFwd_Click);
             // 
             // btSBtnFirst
             // 
