@@ -1196,6 +1196,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     e.Cancel = true;
                     return;
                 }
+                // The mappings page lists the definition's fields, so the names go into it first.
+                ApplyFieldNames();
             }
             else if (e.OldPage == wpMappings && e.NewPage == wpProperties)
             {
@@ -1230,8 +1232,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     e.Cancel = true;
                 }
 
-                // Field names are written into the definition only on the Fields to Properties
-                // path. Required maps are checked after that write.
+                // Field names are written into the definition on leaving the fields page, and the
+                // required maps are checked after that write.
                 if (!e.Cancel)
                 {
                     try
