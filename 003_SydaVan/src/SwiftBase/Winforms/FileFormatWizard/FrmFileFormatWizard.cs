@@ -354,6 +354,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     rbVariableFieldDelimited.Checked = true;
                     break;
                 case FileEnums.Format.FlatDelimited:
+                case FileEnums.Format.FlatFixed:
                     rbFixedFieldDelimited.Checked = true;
                     break;
             }
