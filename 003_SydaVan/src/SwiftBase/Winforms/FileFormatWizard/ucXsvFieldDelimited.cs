@@ -196,9 +196,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 this.txtOtherDeliimiter.TextChanged  += this.txtOtherDeliimiter_TextChanged;
             }
 
-            // The option controls are set with their handlers detached, so no grid reload happens
-            // here. Refresh only repaints the control.
-            this.Refresh();
+            // The option controls are set with their handlers detached, so the grid is loaded
+            // once here, with the definition's own fields.
+            this.LoadXsvFieldDelimitedFileDefinition();
         }
 
         public bool DefinitionOK(out string reasonWhyNot)
