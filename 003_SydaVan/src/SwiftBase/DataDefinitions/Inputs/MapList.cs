@@ -564,6 +564,14 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			MapList ml = mr;
 			return ml;
 		}
+
+		/// <summary>
+		/// Each map is copied, so the copy shares no map with this list.
+		/// </summary>
+		public MapList Clone()
+		{
+			return new MapList(_maps.Select(m => new Map(m.SourceField, m.AddressField, m.ExampleData, m.OfficialName)).ToList());
+		}
 	}
 	[Serializable()]
 	[Browsable(true)]
