@@ -30,7 +30,7 @@ internal static class CleanseFormBinder
 	{
 		foreach (CleanseDataset dataset in datasets.Datasets)
 		{
-			if (dataset.Name.Equals(name))
+			if (dataset.Code.Equals(name))
 			{
 				return dataset;
 			}
@@ -44,12 +44,12 @@ internal static class CleanseFormBinder
 		List<CheckBoxX> checkedCheckboxes = new List<CheckBoxX>();
 		foreach (CleanseDataset dataset in datasets.Datasets)
 		{
-			CheckBoxX datasetCheckboxFromGroupPanel = GetDatasetCheckboxFromGroupPanel(groupPanel, dataset.Name);
+			CheckBoxX datasetCheckboxFromGroupPanel = GetDatasetCheckboxFromGroupPanel(groupPanel, dataset.Code);
 			if (datasetCheckboxFromGroupPanel == null)
 			{
 				// Every selected dataset must have a checkbox with the same Name, or the sync
 				// stops here.
-				throw new System.Exception("Cannot find dataset: " + dataset.Name);
+				throw new System.Exception("Cannot find dataset: " + dataset.Code);
 			}
 			datasetCheckboxFromGroupPanel.Checked = true;
 			checkedCheckboxes.Add(datasetCheckboxFromGroupPanel);
@@ -112,7 +112,7 @@ internal static class CleanseFormBinder
 				// uint.MaxValue (4294967295).
 				uint datatype = (uint)dataTypes.IndexOf(key);
 				MatchLevel level = getSelectedMatchLevel(groupPanel.Controls, key);
-				datasets.Datasets.Add(new CleanseDataset(cbox.Text, key, datatype, level));
+				datasets.Datasets.Add(new CleanseDataset(cbox.Text, key, (int)datatype, level));
 				continue;
 			}
 			else
@@ -122,11 +122,11 @@ internal static class CleanseFormBinder
 					MatchLevel level = getSelectedMatchLevel(groupPanel.Controls, key);
 					foreach (CleanseDataset dataset in datasets.Datasets)
 					{
-						if(!dataset.Name.Equals(key)) continue;
+						if(!dataset.Code.Equals(key)) continue;
 						// Only the first entry with this name whose level differs is updated.
-						if (dataset.MatchLevel != level)
+						if (dataset.Level != level)
 						{
-							dataset.MatchLevel = level;
+							dataset.Level = level;
 							break;
 						}
 					}
@@ -135,7 +135,7 @@ internal static class CleanseFormBinder
 				{
 					foreach (CleanseDataset dataset in datasets.Datasets)
 					{
-						if (dataset.Name.Equals(key))
+						if (dataset.Code.Equals(key))
 						{
 							// Break right after Remove so the foreach never moves on over the
 							// changed list.
@@ -176,7 +176,7 @@ internal static class CleanseFormBinder
 
 			ComboBoxEx cbox = control as ComboBoxEx;
 			if(cbox == null) continue;
-			string phrase = EnumHelper.GetDescriptionFromValue(level);
+			string phrase = level.GetDescription();
 
 			SetSelectedIndex(cbox, phrase);
 		}

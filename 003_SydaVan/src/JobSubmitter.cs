@@ -12,16 +12,16 @@ internal class JobSubmitter
 	private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
 	/// <summary>
-	/// Joins word values with ", ", for example "A", "B", "C" gives "A, B, C". An empty list gives
+	/// Joins dataset ids with ", ", for example "A", "B", "C" gives "A, B, C". An empty list gives
 	/// "". A null list throws.
 	/// </summary>
 	private static string JoinWords(List<DataSetRequestResponse> datasetRequests)
 	{
 		if (datasetRequests.Count == 0)
 			return "";
-		string words = datasetRequests[0].word;
+		string words = datasetRequests[0].DataSetId;
 		for (int i = 1; i < datasetRequests.Count; i++)
-			words = words + ", " + datasetRequests[i].word;
+			words = words + ", " + datasetRequests[i].DataSetId;
 		return words;
 	}
 
@@ -34,15 +34,14 @@ internal class JobSubmitter
 	/// <param name="fromfile"></param>
 	public static void LogJobRequest(string filename, Guid line, JobRequest jobrequest, bool fromfile)
 	{
-		// The log labels do not match the fields: JobId shows transactionCode and Word shows
-		// clientAccount.
-		logger.Debug("File={0}, GUID={1}, JobId '{2}' and Word={3}", filename, line, jobrequest.transactionCode, jobrequest.clientAccount);
-		logger.Trace("jobrequest: {0}", JoinWords(jobrequest.datasetRequests));
+		// The log labels do not match the fields: JobId shows JobType and Word shows ClientName.
+		logger.Debug("File={0}, GUID={1}, JobId '{2}' and Word={3}", filename, line, jobrequest.JobType, jobrequest.ClientName);
+		logger.Trace("jobrequest: {0}", JoinWords(jobrequest.DataSets));
 
 		if (fromfile)
 			logger.Info("Request caller Tag: {0}");
 		else
-			logger.Trace("Request caller object JobId: {0}", jobrequest.reportRequired);
+			logger.Trace("Request caller object JobId: {0}", jobrequest.JobRef);
 	}
 
 	/// <summary>
@@ -57,7 +56,7 @@ internal class JobSubmitter
 		// reach SubmitJobAsync.
 		try
 		{
-			var result = await helper.Send(request);
+			var result = await helper.CreateNewJobAsync(request);
 			return result;
 		}
 		catch (ApplicationException ex)
@@ -75,19 +74,18 @@ internal class JobSubmitter
 	public static JobRequest CloneJobRequest(JobRequest job)
 	{
 		var clone = new JobRequest();
-		clone.transactionCode = job.transactionCode;
-		clone.clientAccount = job.clientAccount;
-		clone.reportRequired = job.reportRequired;
-		// A new job id is always assigned by the service, so a clone must not reuse the source id.
-		clone.jobId = Guid.Empty; // TWS always gets a new one assigned
+		clone.JobType = job.JobType;
+		clone.ClientName = job.ClientName;
+		clone.JobRef = job.JobRef;
+		// The service assigns every job its id when it is created, so a request carries none.
+		clone.DataSets = new List<DataSetRequestResponse>();
 
-		foreach (var request in job.datasetRequests)
+		foreach (var request in job.DataSets)
 		{
-			List<DataSetRequestResponse> datasetRequests = clone.datasetRequests;
+			List<DataSetRequestResponse> datasetRequests = clone.DataSets;
 			DataSetRequestResponse dataSetRequestResponse = new DataSetRequestResponse();
-			dataSetRequestResponse.word = request.word;
-			dataSetRequestResponse.words = request.words;
-			dataSetRequestResponse.matchLevel = request.matchLevel;
+			dataSetRequestResponse.DataSetId = request.DataSetId;
+			dataSetRequestResponse.MatchLevel = request.MatchLevel;
 			DataSetRequestResponse datasetRequest = dataSetRequestResponse;
 			datasetRequests.Add(datasetRequest);
 		}
@@ -122,16 +120,16 @@ internal class JobSubmitter
 	{
 		JobRequest clone = CloneJobRequest(jobrequest);
 
-		clone.clientAccount = clone.clientAccount + direction;
+		clone.ClientName = clone.ClientName + direction;
 
 		int i = 0;
 		// The index only advances when nothing is removed, so the entry moved into slot i is still
-		// checked. Datasets whose word matches no wordCode are dropped.
-		while (i < clone.datasetRequests.Count)
+		// checked. Datasets whose id matches no dataset code are dropped.
+		while (i < clone.DataSets.Count)
 		{
-			string datasetName = clone.datasetRequests[i].word;
-			if (csDataset.FirstOrDefault(a => a.wordCode == datasetName) == null)
-				clone.datasetRequests.RemoveAt(i);
+			string datasetName = clone.DataSets[i].DataSetId;
+			if (csDataset.FirstOrDefault(a => a.Code == datasetName) == null)
+				clone.DataSets.RemoveAt(i);
 			else
 				i++;
 		}
