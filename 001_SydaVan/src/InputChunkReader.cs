@@ -7,30 +7,26 @@ using SydaVan.SwiftBase;
 using SydaVan.Engine.Cleanse.Api;
 using SydaVan.Engine.Cleanse.Api.ApiMessages;
 using SydaVan.Engine.Cleanse.Api.Records;
-using SydaVan.Engine.Cleanse.Components;
 using SydaVan.Engine.Cleanse.Params;
-using SydaVan.SwiftBase.Data;
 using SydaVan.SwiftBase.DataDefinitions;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
-using SydaVan.SwiftBase.DataDefinitions.Streams;
 using SydaVan.SwiftBase.Readers.KBCSV;
 using SydaVan.SwiftBase.Readers;
-using SydaVan.SwiftBase.DataDefinitions.Outputs;
 using ParseNameFrom = SydaVan.SwiftBase.DataDefinitions.FileFormatWizard.ParseNameFrom;
 using SydaVan.Engine.Cleanse;
 
 /// <summary>
 /// Splits mapped input files into fixed-size chunks of OutputRecord. Records run on across file
-/// boundaries, so one chunk can hold rows from two files; InputIndex on each record says which file
+/// boundaries, so one chunk can hold rows from two files; InputFileIndex on each record says which file
 /// it came from.
 /// </summary>
 internal class InputChunkReader : IChunkReader
 {
-    private List<InputDataFileCleanse> inputs;
-    private List<int> sequenceFilter;
+    internal List<InputDataFileCleanse> inputs;
+    internal List<int> sequenceFilter;
     private List<string> fieldIds;
-    private List<List<int>> addrIndexes = new List<List<int>>();
-    private List<List<int>> nameIndexes = new List<List<int>>();
+    internal List<List<int>> addrIndexes = new List<List<int>>();
+    internal List<List<int>> nameIndexes = new List<List<int>>();
     private int chunkSize;
     private int chunksYielded;
     private int chunksBuilt;
@@ -123,17 +119,17 @@ internal class InputChunkReader : IChunkReader
             // position.
             foreach (InputDataFileCleanse inputFile in this.inputs)
             {
-                CysalinDataReader reader = CysalinDataReader.Unpack(Path.Combine(inputFile.GetInputFile().DirectoryName, inputFile.GetInputFile().Name), inputFile.GetMap());
-                header.Add(reader.GetPrologue());
-                maps.Add(inputFile.GetMapList());
-                this.CurrentInputName = Path.Combine(inputFile.GetInputFile().DirectoryName, inputFile.GetInputFile().Name);
+                CysalinDataReader reader = new CysalinDataReader(Path.Combine(inputFile.FileDetails.Path, inputFile.FileDetails.FileName), inputFile.Definition);
+                header.AccomodateHeader(reader.HeaderRecord);
+                maps.Add(inputFile.Mapping);
+                this.CurrentInputName = Path.Combine(inputFile.FileDetails.Path, inputFile.FileDetails.FileName);
                 FileCount fileCount = new FileCount(Path.GetFileName(this.CurrentInputName), 0, Path.GetFullPath(this.CurrentInputName));
                 this.InputFiles.Add(fileCount);
             }
             // The field ids come from all maps together, so every file gets an address index list
             // of the same length and in the same order. A field a file lacks gets -1 from
             // GetFieldIndex.
-            this.fieldIds = maps.GetFieldIds();
+            this.fieldIds = MapList.GetAddressFields(maps);
 
             for (int i = 0; i < this.inputs.Count; i++)
             {
@@ -143,40 +139,40 @@ internal class InputChunkReader : IChunkReader
                 List<int> addrFieldIndexes = new List<int>();
                 foreach (string id in this.fieldIds)
                 {
-                    addrFieldIndexes.Add(inputFile.GetMap().GetFieldIndex(id));
+                    addrFieldIndexes.Add(inputFile.Definition.fields.FindFieldByName(id));
                 }
                 this.addrIndexes.Add(addrFieldIndexes);
 
                 List<int> nameFieldIndexes = new List<int>();
-                switch (FileFormat.GetParseNameFrom(inputFile.GetFileFormat()))
+                switch (inputFile.ParserNameFieldOptions.SourceOfName)
                 {
                     case ParseNameFrom.NameField:
                         // The name field is looked up across all maps, while the TFSX case below
                         // uses only this file's own map.
-                        string nameField = maps.GetFieldName(MapList.NameToken);
-                        int nameIndex = inputFile.GetMap().GetFieldIndex(nameField);
+                        string nameField = MapList.GetField(maps, MapList.NameToken);
+                        int nameIndex = inputFile.Definition.fields.FindFieldByName(nameField);
                         nameFieldIndexes.Add(nameIndex);
                         break;
                     // Four indexes are always added in the order title, forename, surname, affix;
-                    // FormatName receives the name parts in that order.
+                    // OutputName holds the name parts in that order.
                     case ParseNameFrom.TFSXFields:
-                        string titleField = map.GetFieldName(MapList.TitleToken);
-                        string forenameField = map.GetFieldName(MapList.ForenameToken);
-                        string surnameField = map.GetFieldName(MapList.SurnameToken);
-                        string affixField = map.GetFieldName(MapList.AffixToken);
-                        nameFieldIndexes.Add(inputFile.GetMap().GetFieldIndex(titleField));
-                        nameFieldIndexes.Add(inputFile.GetMap().GetFieldIndex(forenameField));
-                        nameFieldIndexes.Add(inputFile.GetMap().GetFieldIndex(surnameField));
-                        nameFieldIndexes.Add(inputFile.GetMap().GetFieldIndex(affixField));
+                        string titleField = map.GetField(MapList.TitleToken);
+                        string forenameField = map.GetField(MapList.ForenameToken);
+                        string surnameField = map.GetField(MapList.SurnameToken);
+                        string affixField = map.GetField(MapList.AffixToken);
+                        nameFieldIndexes.Add(inputFile.Definition.fields.FindFieldByName(titleField));
+                        nameFieldIndexes.Add(inputFile.Definition.fields.FindFieldByName(forenameField));
+                        nameFieldIndexes.Add(inputFile.Definition.fields.FindFieldByName(surnameField));
+                        nameFieldIndexes.Add(inputFile.Definition.fields.FindFieldByName(affixField));
                         break;
                     default:
-                        throw new Exception($"{FileFormat.GetParseNameFrom(inputFile.GetFileFormat())} is not a known ParseNameFrom type");
+                        throw new Exception($"{inputFile.ParserNameFieldOptions.SourceOfName} is not a known ParseNameFrom type");
                 }
                 this.nameIndexes.Add(nameFieldIndexes);
             }
             // This runs after all the indexes are built, so a field conflict is reported only once
             // every file has been read.
-            if (!maps.CheckMapsEqual(out conflict))
+            if (!MapList.CrossCheckAddress(maps, out conflict))
             {
                 throw new Exception($"Stopping: {CleanseExitCode.FieldConflict}");
             }
@@ -224,18 +220,18 @@ internal class InputChunkReader : IChunkReader
             this.currentInputIndex++;
             this.currentInputProgress = 0;
 
-            this.CurrentInputName = Path.Combine(input.GetInputFile().DirectoryName, input.GetInputFile().Name);
+            this.CurrentInputName = Path.Combine(input.FileDetails.Path, input.FileDetails.FileName);
             FileCount fileCount = this.InputFiles[this.currentInputIndex];
-            CysalinDataReader reader = CysalinDataReader.Unpack(this.currentInputName, input.GetMap());
-            DataRecord record = reader.GetFirstRecord();
+            CysalinDataReader reader = new CysalinDataReader(this.currentInputName, input.Definition);
+            DataRecord record = reader.First();
             // With a header, the first record read is the header row and is skipped.
-            if (input.GetMap().HasHeader)
+            if (input.Definition.header_rec)
             {
-                record = reader.GetNextRecord();
+                record = reader.ReadDataRecord();
             }
             while (record != null)
             {
-                // totalInputProgress runs across all files, so RecordNumber is unique for the
+                // totalInputProgress runs across all files, so URN is unique for the
                 // whole job, not for each file.
                 this.totalInputProgress++;
                 this.currentInputProgress++;
@@ -244,17 +240,17 @@ internal class InputChunkReader : IChunkReader
                 {
                     outputRecord = new OutputRecord();
 
-                    outputRecord.Narrative = $"Record:{this.totalInputProgress}";
-                    outputRecord.RecordNumber = this.totalInputProgress;
-                    outputRecord.InputData = record.InputData.ToArray();
-                    outputRecord.InputIndex = this.currentInputIndex;
+                    outputRecord.URNString = $"Record:{this.totalInputProgress}";
+                    outputRecord.URN = this.totalInputProgress;
+                    outputRecord.InputData = record.Values.ToArray();
+                    outputRecord.InputFileIndex = this.currentInputIndex;
 
                     outputRecord.AddrIndexes = this.addrIndexes[this.currentInputIndex];
                     outputRecord.NameIndexes = this.nameIndexes[this.currentInputIndex];
-                    outputRecord.SourceOfName = FileFormat.GetParseNameFrom(this.inputs[this.currentInputIndex].GetFileFormat());
+                    outputRecord.SourceOfName = this.inputs[this.currentInputIndex].ParserNameFieldOptions.SourceOfName;
                 }
 
-                outputRecord.Sequence = outputRecord.GetSequenceKey();
+                outputRecord.Sequence = outputRecord.URN;
 
                 outputRecord.OutputAddress = new string[outputRecord.AddrIndexes.Count];
                 try
@@ -286,7 +282,7 @@ internal class InputChunkReader : IChunkReader
                 {
                     foreach (int index in outputRecord.NameIndexes)
                     {
-                        // Here -1 gives null, which FormatName receives; any nulls left in its
+                        // Here -1 gives null, and any nulls left in the
                         // output are then set to empty strings.
                         nameParts.Add(index == -1 ? null : outputRecord.InputData[index]);
                     }
@@ -295,7 +291,7 @@ internal class InputChunkReader : IChunkReader
                 {
                     throw new Exception("Problem in Name.Project");
                 }
-                outputRecord.OutputName = DataFormatter.FormatName(nameParts);
+                outputRecord.OutputName = nameParts.ToArray();
                 for (int i = 0; i < outputRecord.OutputName.Length; i++)
                 {
                     if (outputRecord.OutputName[i] == null)
@@ -308,26 +304,26 @@ internal class InputChunkReader : IChunkReader
                 if (recordsInChunk == this.chunkSize)
                 {
                     this.chunksBuilt++;
-                    if (this.sequenceFilter == null || this.sequenceFilter.IndexOf(chunk.GetSequence(0)) != -1)
+                    if (this.sequenceFilter == null || this.sequenceFilter.IndexOf(chunk[0].Sequence) != -1)
                     {
                         this.chunksYielded++;
                         yield return chunk;
                     }
 
                     chunk = new IOChunk();
-                    chunk.Insert(outputRecord);
+                    chunk.Add(outputRecord);
                     recordsInChunk = 1;
                 }
                 else
                 {
-                    chunk.Insert(outputRecord);
+                    chunk.Add(outputRecord);
                     recordsInChunk++;
                 }
 
-                record = reader.GetNextRecord();
+                record = reader.ReadDataRecord();
                 fileCount.Records = this.currentInputProgress;
             }
-            reader.Close();
+            reader.CloseReader();
             fileCount.Records = this.currentInputProgress;
         }
 
@@ -335,7 +331,7 @@ internal class InputChunkReader : IChunkReader
         if (recordsInChunk > 0)
         {
             this.chunksBuilt++;
-            if (this.sequenceFilter == null || this.sequenceFilter.IndexOf(chunk.GetSequence(0)) != -1)
+            if (this.sequenceFilter == null || this.sequenceFilter.IndexOf(chunk[0].Sequence) != -1)
             {
                 this.chunksYielded++;
                 yield return chunk;

@@ -13,8 +13,8 @@ class ChunkReader : IChunkReader
 
     public string GetFilterValue(FilterTarget filterTarget, OutputRecord record) => filterTarget switch
     {
-        FilterTarget.NewAddressDatasetId => record.NewAddresses.Any() ? record.NewAddresses.First().DatasetId.ToString() : "",
-        FilterTarget.NewOccupierDatasetId => record.NewOccupiers.Any() ? record.NewOccupiers.First().DatasetId.ToString() : "",
+        FilterTarget.NewAddressDatasetId => record.NewAddressMatches.Any() ? record.NewAddressMatches.First().DatasetId.ToString() : "",
+        FilterTarget.NewOccupierDatasetId => record.NewOccupierMatches.Any() ? record.NewOccupierMatches.First().DatasetId.ToString() : "",
         FilterTarget.SuppressDatasetId => record.SuppressMatches.Any() ? record.SuppressMatches.First().DatasetId.ToString() :
                                           record.AttributeMatches.Any() ? record.AttributeMatches.First().DatasetId.ToString() : "",
         _ => throw new ArgumentException("Invalid filter target")
@@ -38,8 +38,8 @@ class ChunkReader : IChunkReader
         {
             CurrentInputIndex++;
             CurrentInputProgress = 0;
-            CurrentInputName = fileAlias.Name;
-            inputFiles.Add(new FileCount { FilePath = fileAlias.FilePath, Records = 0 });
+            CurrentInputName = fileAlias.Filename;
+            inputFiles.Add(new FileCount { FilePath = fileAlias.Filename, Records = 0 });
         }
     }
 
@@ -102,7 +102,7 @@ class ChunkReader : IChunkReader
         {
             CurrentInputIndex++;
             CurrentInputProgress = 0;
-            CurrentInputName = inputFile.Name;
+            CurrentInputName = inputFile.Filename;
             var fileCounts = inputFiles[CurrentInputIndex];
             using var fstr = File.OpenRead(CurrentInputName);
             while (fstr.Position < fstr.Length)
@@ -116,19 +116,19 @@ class ChunkReader : IChunkReader
                 // Perform user-defined filter condition on the input record
                 if (filter != null)
                 {
-                    var filterFieldValue = GetFilterValue(filter.FilterTarget, input);
+                    var filterFieldValue = GetFilterValue(filter.Target, input);
                     // Include keeps only records whose value equals Match, and Exclude drops them.
                     // A record with no dataset compares as an empty string.
-                    if (filterFieldValue != filter.Match && filter.Action == FilterAction.Include ||
-                        filterFieldValue == filter.Match && filter.Action == FilterAction.Exclude)
+                    if (filterFieldValue != filter.FieldValue && filter.Action == FilterAction.Include ||
+                        filterFieldValue == filter.FieldValue && filter.Action == FilterAction.Exclude)
                         continue;
                 }
 
                 // Numbers come from the overall read count, which also counts dropped records, so
                 // kept records can have gaps in their numbering; numbering runs on across files
                 // without restarting.
-                input.Id = TotalInputProgress.ToString();
-                input.RecordNumber = TotalInputProgress;
+                input.URNString = TotalInputProgress.ToString();
+                input.URN = TotalInputProgress;
                 // Until the file ends, this is the number of records read up to the last kept one,
                 // dropped ones included. At the end it becomes the full read count.
                 fileCounts.Records = CurrentInputProgress;

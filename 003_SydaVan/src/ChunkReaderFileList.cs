@@ -60,29 +60,29 @@ partial class ChunkReaderFileList : IChunkReader
         {
             CurrentInputIndex++;
             CurrentInputProgress = 0;
-            CurrentInputName = Path.Combine(idf.File.Folder, idf.File.Name);
+            CurrentInputName = Path.Combine(idf.FileDetails.Path, idf.FileDetails.FileName);
             FileCount fileCount = InputFiles[CurrentInputIndex];
-            CysalinDataReader reader = new CysalinDataReader(CurrentInputName, idf.Format);
-            SydaVan.SwiftBase.Readers.KBCSV.DataRecord dr = reader.ReadFirstRecord();
+            CysalinDataReader reader = new CysalinDataReader(CurrentInputName, idf.Definition);
+            SydaVan.SwiftBase.Readers.KBCSV.DataRecord dr = reader.First();
             // With a header row the first record read is the header, so it is skipped before any
             // data record is counted.
-            if (idf.Format.HasHeader)
-                dr = reader.ReadNextRecord();
+            if (idf.Definition.header_rec)
+                dr = reader.ReadDataRecord();
             while (dr != null)
             {
                 TotalInputProgress++;
                 CurrentInputProgress++;
                 OutputRecord r = new OutputRecord();
-                // RecordIndex and RecordCount keep counting across files; CurrentInputProgress
+                // URNString and URN keep counting across files; CurrentInputProgress
                 // restarts at zero for each file.
-                r.RecordIndex = string.Format("{0}", TotalInputProgress);
-                r.RecordCount = TotalInputProgress;
+                r.URNString = string.Format("{0}", TotalInputProgress);
+                r.URN = TotalInputProgress;
                 r.InputData = dr.Values.ToArray();
-                r.InputFile = CurrentInputIndex;
+                r.InputFileIndex = CurrentInputIndex;
                 r.AddrIndexes = _addrCols[CurrentInputIndex];
                 r.NameIndexes = _nameCols[CurrentInputIndex];
-                r.SourceOfName = _input[CurrentInputIndex].Format.ParseNameFrom;
-                r.Sequence = r.RecordCount;
+                r.SourceOfName = _input[CurrentInputIndex].ParserNameFieldOptions.SourceOfName;
+                r.Sequence = r.URN;
 
                 r.OutputAddress = new string[r.AddrIndexes.Count];
                 try
@@ -141,10 +141,10 @@ partial class ChunkReaderFileList : IChunkReader
                 }
                 c.Add(r);
                 recordsWriten++;
-                dr = reader.ReadNextRecord();
+                dr = reader.ReadDataRecord();
                 fileCount.Records = CurrentInputProgress;
             }
-            reader.Close();
+            reader.CloseReader();
             // Records is stored again after the loop so a file with no data records still records
             // zero.
             fileCount.Records = CurrentInputProgress;

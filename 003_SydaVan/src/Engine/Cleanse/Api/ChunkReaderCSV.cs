@@ -81,7 +81,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 TotalInputProgress++;
                 CurrentInputProgress++;
-                // Filtered-out records still count toward progress, so RecordIndex can skip
+                // Filtered-out records still count toward progress, so URNString can skip
                 // numbers.
                 if (_filter != null)
                 {
@@ -94,10 +94,10 @@ namespace SydaVan.Engine.Cleanse.Api
                         continue;
                 }
                 OutputRecord r = new OutputRecord();
-                r.RecordIndex = TotalInputProgress.ToString();
-                r.RecordCount = TotalInputProgress;
+                r.URNString = TotalInputProgress.ToString();
+                r.URN = TotalInputProgress;
                 r.InputData = dr.Values.ToArray();
-                r.InputFile = CurrentInputIndex;
+                r.InputFileIndex = CurrentInputIndex;
                 // Every record shares the same index lists, so changing one record's lists changes
                 // them all.
                 r.AddrIndexes = _addrIndexes;

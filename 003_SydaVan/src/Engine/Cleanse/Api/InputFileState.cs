@@ -52,10 +52,10 @@ namespace SydaVan.Engine.Cleanse.Api
 		/// </summary>
 		public InputFileState(IChunkReader chunkReader)
 		{
-			NumberFiles = chunkReader.InputFileCount;
-			Index = chunkReader.CurrentFileIndex;
-			Description = chunkReader.CurrentFileDescription;
-			Progress = chunkReader.CurrentFileProgress;
+			NumberFiles = chunkReader.NumberOfInputFiles;
+			Index = chunkReader.CurrentInputIndex;
+			Description = chunkReader.CurrentInputName;
+			Progress = chunkReader.CurrentInputProgress;
 		}
 	}
 }

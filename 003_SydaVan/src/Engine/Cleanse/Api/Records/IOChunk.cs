@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System;
+using System.IO;
+using ProtoBuf;
 
 namespace SydaVan.Engine.Cleanse.Api.Records {
     /// <summary>
@@ -25,6 +27,19 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
         }
 
         public int Count => TList.Count;
+
+        /// <summary>
+        /// The records serialized as the record files hold them, so a chunk read twice from the same
+        /// input gives the same bytes.
+        /// </summary>
+        public byte[] BinaryValue() {
+            using (MemoryStream stream = new MemoryStream()) {
+                foreach (OutputRecord record in TList) {
+                    Serializer.SerializeWithLengthPrefix(stream, record, PrefixStyle.Base128, 1);
+                }
+                return stream.ToArray();
+            }
+        }
 
         public IEnumerator<OutputRecord> GetEnumerator() {
             return TList.GetEnumerator();

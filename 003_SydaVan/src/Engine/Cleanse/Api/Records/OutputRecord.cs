@@ -41,7 +41,7 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
         [ProtoMember(14)]
         public string[] OutputAddress;
         [ProtoMember(15)]
-        public string Sequence;
+        public int Sequence;
 
         public OutputRecord() {
         }
@@ -166,33 +166,33 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
         internal IWebSuppressClient.Models.ChunkRequestPerson ToRequestPerson() {
             try {
                 var r = new IWebSuppressClient.Models.ChunkRequestPerson {
-                    URN = URN,
+                    CustomerUrn = URNString,
                 };
 
                 // The loop always runs once; break is used only to leave after the single-element
                 // case.
                 while (true) {
                     if (this.OutputName.Length == 1) {
-                        r.SurName = this.OutputName[0];
+                        r.Surname = this.OutputName[0];
                         break;
                     }
                     switch (this.SourceOfName) {
                         case ParseNameFrom.NameField:
                             // A parsed name field keeps its surname at position 2, so OutputName
                             // needs at least three elements here.
-                            r.SurName = this.OutputName[2];
+                            r.Surname = this.OutputName[2];
                             break;
                         case ParseNameFrom.TFSXFields:
                             // Each part is sent only when its input column exists, leaving absent
                             // parts null in the request.
                             if (NameIndexes[0] != -1) {
-                                r.FirstName = this.OutputName[0];
+                                r.Forename1 = this.OutputName[0];
                             }
                             if (NameIndexes[1] != -1) {
-                                r.Initial = this.OutputName[1];
+                                r.Forename2 = this.OutputName[1];
                             }
                             if (NameIndexes[2] != -1) {
-                                r.SurName = this.OutputName[2];
+                                r.Surname = this.OutputName[2];
                             }
                             break;
                         default:
@@ -203,15 +203,15 @@ namespace SydaVan.Engine.Cleanse.Api.Records {
 
                 // At most nine address lines are sent; any beyond the ninth are dropped.
                 if (OutputAddress != null) {
-                    if (OutputAddress.Length > 0) { r.Address_1 = OutputAddress[0]; }
-                    if (OutputAddress.Length > 1) { r.Address_2 = OutputAddress[1]; }
-                    if (OutputAddress.Length > 2) { r.Address_3 = OutputAddress[2]; }
-                    if (OutputAddress.Length > 3) { r.Address_4 = OutputAddress[3]; }
-                    if (OutputAddress.Length > 4) { r.Address_5 = OutputAddress[4]; }
-                    if (OutputAddress.Length > 5) { r.Address_6 = OutputAddress[5]; }
-                    if (OutputAddress.Length > 6) { r.Address_7 = OutputAddress[6]; }
-                    if (OutputAddress.Length > 7) { r.Address_8 = OutputAddress[7]; }
-                    if (OutputAddress.Length > 8) { r.Address_9 = OutputAddress[8]; }
+                    if (OutputAddress.Length > 0) { r.Address1 = OutputAddress[0]; }
+                    if (OutputAddress.Length > 1) { r.Address2 = OutputAddress[1]; }
+                    if (OutputAddress.Length > 2) { r.Address3 = OutputAddress[2]; }
+                    if (OutputAddress.Length > 3) { r.Address4 = OutputAddress[3]; }
+                    if (OutputAddress.Length > 4) { r.Address5 = OutputAddress[4]; }
+                    if (OutputAddress.Length > 5) { r.Address6 = OutputAddress[5]; }
+                    if (OutputAddress.Length > 6) { r.Address7 = OutputAddress[6]; }
+                    if (OutputAddress.Length > 7) { r.Address8 = OutputAddress[7]; }
+                    if (OutputAddress.Length > 8) { r.Address9 = OutputAddress[8]; }
                 }
 
 
