@@ -46,7 +46,7 @@ namespace SydaVan.Engine.Cleanse.Api
 			// the call cannot cause a null call.
 			ApiMessages.CleanseCancelledHandler del = CleanseCancelled;
 			if (del is not null)
-				del(ref cancel);
+				del(out cancel);
 			return cancel;
 		}
 		public static void AuditMessageReceivedInfo(string message)
