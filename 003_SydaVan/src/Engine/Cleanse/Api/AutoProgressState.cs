@@ -55,7 +55,7 @@ namespace SydaVan.Engine.Cleanse.Api
 		{
 			SentChunks = chunkPoster.SentChunks;
 			OutputChunks = chunkPoster.OutputChunks;
-			TotalInputProgress = chunkPoster.TotalInputProgress;
+			TotalInputProgress = chunkPoster.CurrentInputProgress;
 			OutputCount = chunkPoster.OutputCount;
 			SuppressMatches = chunkPoster.SuppressMatches;
 		}

@@ -45,7 +45,7 @@ namespace SydaVan.Engine.Cleanse.Api
         /// Static, so every instance shares one status; a cancel or exception recorded by any post
         /// stops all running passes.
         /// </summary>
-        public static ProcessStatus ProcessingStatus { get; set; } = ProcessStatus.CreateNew();
+        public static ProcessStatus ProcessingStatus { get; set; } = new ProcessStatus();
 
         public int OutputChunks
         {
@@ -92,11 +92,11 @@ namespace SydaVan.Engine.Cleanse.Api
         private void ReportProjectProgress(IChunkReader chunkReader)
         {
             if (chunkReader == null) return;
-            if (chunkReader.Count == 0) return;
+            if (chunkReader.TotalInputProgress == 0) return;
             var projectProgressEventArgs = new ProjectProgressEventArgs();
             projectProgressEventArgs.Index = _projectIndex;
             projectProgressEventArgs.Name = _projectName;
-            projectProgressEventArgs.TargetRecordCount = chunkReader.Count;
+            projectProgressEventArgs.TargetRecordCount = chunkReader.TotalInputProgress;
             // Counts chunks sent, while TargetRecordCount above counts records, so the two figures
             // are in different units.
             projectProgressEventArgs.CurrentRecordCount = SentChunks;
@@ -105,7 +105,7 @@ namespace SydaVan.Engine.Cleanse.Api
             var eventArgs = projectProgressEventArgs;
 
             Log.Info(eventArgs.ToString());
-            var handler = ProjectProgressGlobal.ProgressGlobal;
+            var handler = ProcessMessages.DisplayProjectProgress;
             handler?.Invoke(eventArgs);
         }
 
@@ -116,7 +116,7 @@ namespace SydaVan.Engine.Cleanse.Api
             _projectIndex = projectIndex;
             _projectName = projectName;
 
-            ProcessingStatus.Update(ProcessEnum.InProgressPosting);
+            ProcessingStatus.Status = ProcessEnum.InProgressPosting;
 
             var failureCount = 0;
 
@@ -131,7 +131,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     // once the user cancels.
                     if (GlobalCancellationTokenSource.Ct.IsCancellationRequested)
                     {
-                        ProcessingStatus.Update(ProcessEnum.UserCancelled);
+                        ProcessingStatus.Status = ProcessEnum.UserCancelled;
                     }
 
                     if (ProcessingStatus.Status != ProcessEnum.InProgressPosting)
@@ -139,7 +139,7 @@ namespace SydaVan.Engine.Cleanse.Api
                         return null;
                     }
 
-                    var result1 = await webHelper.SendSuppression(jobId, chunK.AsChunkDto());
+                    var result1 = await webHelper.PostChunkAsync(jobId, OutputRecord.ToRequestPersonsFromChunk(chunK));
                     if (result1 == null)
                     {
                         // Shared with the drain loop below, which stops waiting as soon as this is
@@ -151,7 +151,8 @@ namespace SydaVan.Engine.Cleanse.Api
 
                     // The first record's Urn keys the result, so the final sort gives chunk order.
                     // This expects a chunk with at least one record.
-                    var postResult = new PostResult(result1, chunK[0].Urn, chunK.Count);
+                    var postResult = new PostResult(result1, chunK[0].URN, chunK.Count);
+                    postResult.Md5 = RestClient.ReportClient.ComputeMd5Checksum(chunK.BinaryValue());
                     Interlocked.Add(ref _totalChunkPosts, 1);
                     Log.Warn($"postChunk {Thread.CurrentThread.ManagedThreadId} {result1} completed chunks: {_totalChunkPosts}");
                     // Reads SentChunks after the increment, so with several threads a multiple of
@@ -162,9 +163,9 @@ namespace SydaVan.Engine.Cleanse.Api
                 }
                 catch (ApplicationException oe)
                 {
-                    ProcessingStatus.Update(ProcessEnum.Exception);
-                    ProcessingStatus.SetException(oe);
-                    SydaVan.DataUI.Order.OrderLogger.Error($"OUCH {oe}", oe);
+                    ProcessingStatus.Status = ProcessEnum.Exception;
+                    ProcessingStatus.ExceptionClass = oe;
+                    Log.Error(oe, $"OUCH {oe}");
                     return null;
                 }
             }
@@ -196,7 +197,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     {
                         if (GlobalCancellationTokenSource.Ct.IsCancellationRequested)
                         {
-                            ProcessingStatus.Update(ProcessEnum.UserCancelled);
+                            ProcessingStatus.Status = ProcessEnum.UserCancelled;
                         }
 
                         if (ProcessingStatus.Status != ProcessEnum.InProgressPosting)
@@ -211,7 +212,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     if (!await transformBlock.SendAsync(chunk))
                     {
                         Interlocked.Add(ref errorCount, 1);
-                        SydaVan.DataUI.Order.OrderLogger.Error($"input thread reports: {chunk[0].Urn} was not chunked!", null);
+                        Log.Error($"input thread reports: {chunk[0].URN} was not chunked!");
                         break;
                     }
 
@@ -219,8 +220,8 @@ namespace SydaVan.Engine.Cleanse.Api
                     Interlocked.Add(ref _currentInputProgress, chunk.Count);
                     // Overwritten with the reader's totals on each chunk, not summed, so the last
                     // values the reader gives win.
-                    Interlocked.Exchange(ref _completedChunks, chunkReader.GetTotalChunks());
-                    Interlocked.Exchange(ref _suppressCount, chunkReader.GetTotalRecordCount());
+                    Interlocked.Exchange(ref _completedChunks, chunkReader.ChunksYielded);
+                    Interlocked.Exchange(ref _suppressCount, chunkReader.TotalInputProgress);
                 }
 
                 Log.Info("input thread reports: Done posting");
@@ -249,9 +250,9 @@ namespace SydaVan.Engine.Cleanse.Api
 
                 // Catches an input loop that stopped early without a cancel or refused send, so a
                 // short pass never reports success.
-                if (chunkReader.TotalChunks() != checkMatchCount)
+                if (chunkReader.ChunksYielded != checkMatchCount)
                 {
-                    Console.WriteLine($"ERROR: dataflow got {chunkReader.TotalChunks()} pieces, we think we posted {checkMatchCount}");
+                    Console.WriteLine($"ERROR: dataflow got {chunkReader.ChunksYielded} pieces, we think we posted {checkMatchCount}");
                     return new PostChunksResult()
                     {
                         ExitCode = PostChunksEnum.ChunkAuditError,
@@ -260,18 +261,18 @@ namespace SydaVan.Engine.Cleanse.Api
                     };
                 }
 
-                Console.WriteLine($"completed {chunkReader.TotalChunks()} chunks...");
+                Console.WriteLine($"completed {chunkReader.ChunksYielded} chunks...");
 
                 // Polls every 15 seconds until each chunk has either a result in buf or a counted
                 // failure. Any failure ends the wait at once, so a slow chunk can still be
                 // running.
-                while (buf.Count + failureCount < chunkReader.TotalChunks())
+                while (buf.Count + failureCount < chunkReader.ChunksYielded)
                 {
                     if (failureCount > 0) break;
-                    Console.WriteLine($"waiting for buffer to drain its last {chunkReader.TotalChunks() - buf.Count} posts");
+                    Console.WriteLine($"waiting for buffer to drain its last {chunkReader.ChunksYielded - buf.Count} posts");
                     if (GlobalCancellationTokenSource.Ct.IsCancellationRequested)
                     {
-                        ProcessingStatus.Update(ProcessEnum.UserCancelled);
+                        ProcessingStatus.Status = ProcessEnum.UserCancelled;
                     }
 
                     if (ProcessingStatus.Status != ProcessEnum.InProgressPosting)
@@ -310,13 +311,13 @@ namespace SydaVan.Engine.Cleanse.Api
 
                 await transformBlock.Completion;
 
-                Log.Info($"input thread reports: Confirm {chunkReader.TotalChunks()} {buf.Count}");
+                Log.Info($"input thread reports: Confirm {chunkReader.ChunksYielded} {buf.Count}");
 
                 // Null results from PostChunk are also counted in buf, so this check does not tell
                 // sent chunks from skipped ones.
-                if (buf.Count != chunkReader.TotalChunks())
+                if (buf.Count != chunkReader.ChunksYielded)
                 {
-                    SydaVan.DataUI.Order.OrderLogger.Error("something went wrong with web chunk posts: completed count differs from actual chunk count", null);
+                    Log.Error("something went wrong with web chunk posts: completed count differs from actual chunk count");
                     return new PostChunksResult()
                     {
                         ExitCode = PostChunksEnum.ChunkAuditError,
@@ -327,7 +328,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
                 var urns = new ConcurrentBag<PostResult>();
 
-                for (var i = 0; i < chunkReader.TotalChunks(); i++)
+                for (var i = 0; i < chunkReader.ChunksYielded; i++)
                 {
                     // Receives exactly TotalChunks items; the check above makes sure that many are
                     // already buffered, so this does not wait.
@@ -341,7 +342,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 // service fails the pass here.
                 if (SentChunks != checkMatchCount)
                 {
-                    SydaVan.DataUI.Order.OrderLogger.Error("BleedingEdgeException: posted chunks differ from the chunks this pass was meant to do", null);
+                    Log.Error("BleedingEdgeException: posted chunks differ from the chunks this pass was meant to do");
 
                     return new PostChunksResult()
                     {

@@ -15,7 +15,7 @@ namespace SydaVan.Engine.Cleanse.Api
 			{
 				int total = 0;
 				foreach (var result in ReportUri)
-					total = total + result.RecordsReceived;
+					total = total + result.Count;
 				return total;
 			}
 		}

@@ -26,6 +26,7 @@ namespace SydaVan.Engine.Cleanse.Api
         private Uri _uri;
         private int _startUrn;
         private int _count;
+        private string _md5;
 
         public Uri Uri
         {
@@ -43,6 +44,16 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             get { return _count; }
             set { _count = value; }
+        }
+
+        /// <summary>
+        /// The MD5 checksum of the chunk as it was posted, to check the chunk read again for its
+        /// results.
+        /// </summary>
+        public string Md5
+        {
+            get { return _md5; }
+            set { _md5 = value; }
         }
     }
 }
