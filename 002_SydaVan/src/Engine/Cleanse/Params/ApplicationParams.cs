@@ -25,6 +25,9 @@ namespace SydaVan.Engine.Cleanse.Params
         [DisplayName("Hits Only")]
         public bool HitsOnly { get; set; }
 
+        [DisplayName("Export Enabled")]
+        public bool ExportEnabled { get; set; }
+
         [DisplayName( "Deceased Data" )]
         public CleanseDatasets DeceasedDatasets { get; set; } = new CleanseDatasets( );
 
@@ -45,6 +48,7 @@ namespace SydaVan.Engine.Cleanse.Params
                 JobType = this.JobType,
                 Healthcheck = this.Healthcheck,
                 HitsOnly = this.HitsOnly,
+                ExportEnabled = this.ExportEnabled,
                 DeceasedDatasets = this.DeceasedDatasets.DeepCopy( ),
                 MoverDatasets = this.MoverDatasets.DeepCopy( ),
                 RelocationDatasets = this.RelocationDatasets.DeepCopy( )

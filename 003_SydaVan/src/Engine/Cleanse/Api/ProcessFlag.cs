@@ -13,7 +13,6 @@ using System.Threading.Tasks.Dataflow;
 using IWebSuppress = SydaVan.IWebSuppressClient.IHelper;
 using SC = SydaVan.Engine.Cleanse.Params;
 using WM = SydaVan.IWebSuppressClient.Models;
-using CS = SydaVan.Engine.Cleanse.Http.Api.Responses;
 using System.Diagnostics;
 using PLI = ProcessLoggerInfo;
 using System.IO;
@@ -92,15 +91,15 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 return;
             }
-            if (_chunkReader.TotalRecords() == 0)
+            if (_chunkReader.TotalInputProgress == 0)
             {
                 return;
             }
             SydaVan.Engine.Cleanse.Api.ApiMessages.ProjectProgressEventArgs eventArgs = new();
             eventArgs.ProjectIndex = this.ProjectIndex;
             eventArgs.ProjectName = this.ProjectName;
-            eventArgs.InputRecords = _chunkReader.TotalRecords();
-            eventArgs.SentRecords = this.PostStats.Total;
+            eventArgs.InputRecords = _chunkReader.TotalInputProgress;
+            eventArgs.SentRecords = this.PostStats.TotalInput;
             eventArgs.OutputRecords = _outputChunks;
             eventArgs.Messages = new List<FileCount>();
             ProjectProgressEventArgs progress2Args = eventArgs;
@@ -124,7 +123,7 @@ namespace SydaVan.Engine.Cleanse.Api
             _logger.Info(progress2Args.ToString());
 
             // Copy the handler to a local first so the null check and the call use the same value.
-            SydaVan.Engine.Cleanse.Api.ApiMessages.ProjectProgressHandler? wrapOnProgressHandler = ProjectProgress.Handler;
+            SydaVan.Engine.Cleanse.Api.ApiMessages.ProjectProgressHandler? wrapOnProgressHandler = ProcessMessages.DisplayProjectProgress;
             if (wrapOnProgressHandler == null)
             {
                 return;
@@ -137,31 +136,32 @@ namespace SydaVan.Engine.Cleanse.Api
             try
             {
                 ProcessingStatus.Status = ProcessEnum.InProgressPosting;
-                _promogressStage.PopulateDatasets(_pass);
-                this._promogressStage.Suppressing(SuppressStage.SendingChunks);
+                _promogressStage.Pass = _pass;
+                this._promogressStage.Stage = SuppressStage.SendingChunks;
                 this._chunkReader = chunkReader;
-                ProjectReference = await this._webHelper.CreateSuppressAsync(_options);
+                ProjectReference = await this._webHelper.CreateNewJobAsync(_options);
                 // An empty reference means the suppression job could not be created, so nothing is
                 // posted.
                 if (ProjectReference == Guid.Empty)
                 {
                     ProcessingStatus.Status = ProcessEnum.ApplicationError;
-                    ProcessingStatus.Message = SC.Language.PluginErrorCodeConnect;
+                    ProcessingStatus.ErrorMessage = SC.Language.PluginErrorCodeConnect;
                     return ProcessingStatus;
                 }
                 Debug.WriteLine($"projectReference is {ProjectReference}");
-                _logger.Debug(PLI.ProcessLog(366), this.ProjectReference, _options, JsonSerializer.Serialize(this._userOptions.ApplicationParams));
+                _logger.Debug(PLI.ProcessLog(366), this.ProjectReference, _options, JsonSerializer.Serialize(this._userOptions.Params));
                 this._sendingTime = new ProcessDuration(DateTime.Now);
-                PostStats = new PostStats();
-                PostProcess = null;
+                PostStats = new PostStats(0, 0, 0);
+                PostProcess = new PostChunks();
                 // The first progress report comes after 20 seconds, then one every 20 seconds. The
                 // field is static, so every instance shares the same timer.
                 _timer = new Timer(Progress_InProgress, null, 20000, 20000);
 
                 // == PROCESS WORK
-                PostChunksResult postResult = await PostChunks.PostDataSetAsync(this.PostStats, this._webHelper, this.ProjectReference, this._chunkReader, this._parallel, this._pass, this.ProjectIndex, this.ProjectName);
+                PostChunksResult postResult = await PostProcess.Post(this._webHelper, this.ProjectReference, this._chunkReader, this._parallel, this._pass, this.ProjectIndex, this.ProjectName);
                 this._sendingTime.EndTime = DateTime.Now;
-                if (postResult.ExitCode != PostChunksEnum.Ok)
+                PostStats = PostProcess.GetPostedStats();
+                if (postResult.ExitCode != PostChunksEnum.FinishedOk)
                 {
                     _logger.Error(PLI.ProcessLog(PLI.PostDataSetAsyncExitCode, postResult.ExitCode));
                     // Stop progress reports before returning, on every exit path.
@@ -174,22 +174,21 @@ namespace SydaVan.Engine.Cleanse.Api
                     else
                     {
                         ProcessingStatus.Status = ProcessEnum.ApplicationError;
-                        ProcessingStatus.Message = postResult.ExitCode.ToString();
+                        ProcessingStatus.ErrorMessage = postResult.ExitCode.ToString();
                     }
                     return ProcessingStatus;
                 }
-                this._promogressStage.Suppressing(SuppressStage.ReceivingChunks);
+                this._promogressStage.Stage = SuppressStage.ReceivingChunks;
 
                 this._retrieveTime = new ProcessDuration(DateTime.Now);
-                // The new-occupier count comes from the post stage first. Retrieval then adds to
-                // it.
-                this.NewOccupierMatches = PostStats.NewOccupierCounter();
+                // The post stage finds no new occupiers, so retrieval counts them from zero.
+                this.NewOccupierMatches = 0;
 
-                Debug.WriteLine(PLI.ProcessLog(366, this.PostStats.Total, this._sendingTime.Duration));
+                Debug.WriteLine(PLI.ProcessLog(366, this.PostStats.TotalInput, this._sendingTime.Duration));
                 ProcessingStatus.Status = ProcessEnum.InProgressRetrieving;
 
                 _logger.Debug(SC.Language.PreviousSuppression);
-                await this.ProcessFlagPost(this._webHelper, this._chunkReader, postResult.ReportUri, this._userOptions.ApplicationParams);
+                await this.ProcessFlagPost(this._webHelper, this._chunkReader, postResult.ReportUri, this._userOptions.Params);
                 this._retrieveTime.EndTime = DateTime.Now;
                 _logger.Debug(string.Format(SC.Language.ProcessState, ProcessingStatus.Status));
                 _timer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -216,7 +215,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 _timer?.Change(Timeout.Infinite, Timeout.Infinite);
                 PostProcess = null;
                 ProcessingStatus.Status = ProcessEnum.ApplicationError;
-                ProcessingStatus.Message = err.Message;
+                ProcessingStatus.ErrorMessage = err.Message;
                 return ProcessingStatus;
             }
         }
@@ -245,7 +244,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     {
                         // Each chunk checks for cancellation before downloading, and cancels the
                         // shared token so downloads still in flight are abandoned.
-                        if (SC.ApplicationParams.WasCancelled())
+                        if (ProcessMessages.RefreshUserCancelledProcessing())
                         {
                             this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
                         }
@@ -259,10 +258,10 @@ namespace SydaVan.Engine.Cleanse.Api
                             // stoppedCount.
                             return null;
                         }
-                        Uri chunkUri = await webHelper.GetChunkUriAsync(chunk.ChunkReference);
+                        Uri chunkUri = await webHelper.DownloadUriFromReportUri(chunk.ReportUri);
                         try
                         {
-                            WM.ChunkDownloadResponse response = await webHelper.DownloadChunkAsync(chunkUri, cancelSource.Token);
+                            WM.ChunkDownloadResponse response = await webHelper.PollForChunkResultsAsync(chunkUri, cancelSource.Token);
                             // A null response means the chunk was not found. The text after the
                             // last separator in the URI is logged as the chunk name, and the chunk
                             // is counted as missing.
@@ -279,12 +278,12 @@ namespace SydaVan.Engine.Cleanse.Api
                             foreach (OutputRecord record in chunk)
                             {
                                 bool found = false;
-                                foreach (WM.ChunkDownloadPersonMatchesResponse match in response.Matches)
+                                foreach (WM.ChunkDownloadPersonMatchesResponse match in response.PersonMatches)
                                 {
-                                    if (record.Id == match.Id)
+                                    if (record.URNString == match.CustomerUrn)
                                     {
                                         found = true;
-                                        if (match.DataSets == null)
+                                        if (match.Datasets == null)
                                         {
                                             Interlocked.Increment(ref matchesWithoutDatasets);
                                         }
@@ -292,40 +291,40 @@ namespace SydaVan.Engine.Cleanse.Api
                                         {
                                             Interlocked.Increment(ref matchesWithDatasets);
                                         }
-                                        List<WM.ChunkDownloadDataSetsResponse> dataSets = match.DataSets;
+                                        List<WM.ChunkDownloadDataSetsResponse> dataSets = match.Datasets;
                                         if (dataSets != null && dataSets.Count > 0)
                                         {
-                                            foreach (WM.ChunkDownloadDataSetsResponse dataSet in match.DataSets)
+                                            foreach (WM.ChunkDownloadDataSetsResponse dataSet in match.Datasets)
                                             {
                                                 // A dataset without key values is a plain
                                                 // suppression: it records the dataset name and bumps
                                                 // the suppression counter.
-                                                if (dataSet.KeyValues == null || dataSet.KeyValues.Count == 0)
+                                                if (dataSet.Attributes == null || dataSet.Attributes.Count == 0)
                                                 {
-                                                    record.SuppressMatches.Add(new SuppressMatch(dataSet.Name));
+                                                    record.SuppressMatches.Add(new SuppressMatch(dataSet.DatasetId));
                                                     Interlocked.Increment(ref this._suppressMatches);
                                                 }
                                                 else
                                                 {
                                                     bool occupierFound = false;
                                                     bool addressFound = false;
-                                                    foreach (WM.ChunkDownloadKeyValueResponse keyValue in dataSet.KeyValues)
+                                                    foreach (WM.ChunkDownloadKeyValueResponse keyValue in dataSet.Attributes)
                                                     {
-                                                        _logger.Debug(string.Concat(new string[] { PLI.ProcessLog(42599), dataSet.Name, PLI.ProcessLog(43459), keyValue.Key, PLI.ProcessLog(43470), string.Join(PLI.ProcessLog(43465), keyValue.Values) }));
+                                                        _logger.Debug(string.Concat(new string[] { PLI.ProcessLog(42599), dataSet.DatasetId, PLI.ProcessLog(43459), keyValue.Key, PLI.ProcessLog(43470), string.Join(PLI.ProcessLog(43465), keyValue.Value) }));
                                                         if (keyValue.Key == PLI.ProcessLog(43472))
                                                         {
                                                             Interlocked.Increment(ref this._newAddressMatches);
                                                             // Null entries in the new-address values become
                                                             // empty strings before they are stored on the
                                                             // record.
-                                                            for (int i = 0; i < keyValue.Values.Count; i++)
+                                                            for (int i = 0; i < keyValue.Value.Count; i++)
                                                             {
-                                                                if (keyValue.Values[i] == null)
+                                                                if (keyValue.Value[i] == null)
                                                                 {
-                                                                    keyValue.Values[i] = "";
+                                                                    keyValue.Value[i] = "";
                                                                 }
                                                             }
-                                                            record.NewAddressMatches.Add(new NewAddressMatch(dataSet.Name, keyValue.Values));
+                                                            record.NewAddressMatches.Add(new NewAddressMatch(dataSet.DatasetId, keyValue.Value));
                                                             addressFound = true;
                                                             // One dataset may report a new address or a new
                                                             // occupier, never both. The exception is caught
@@ -339,7 +338,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                                         else if (keyValue.Key == PLI.ProcessLog(44359))
                                                         {
                                                             Interlocked.Increment(ref this._newOccupierMatches);
-                                                            record.NewOccupierMatches.Add(new NewOccupierMatch(dataSet.Name, keyValue.Values));
+                                                            record.NewOccupierMatches.Add(new NewOccupierMatch(dataSet.DatasetId, keyValue.Value));
                                                             occupierFound = true;
                                                             // This is the same rule as for the address branch,
                                                             // seen from the occupier side.
@@ -353,16 +352,16 @@ namespace SydaVan.Engine.Cleanse.Api
                                                             // An attribute key not listed in the system
                                                             // attribute fields is still stored, but a warning is
                                                             // logged.
-                                                            if (SC.SystemFields.AttributeFields.Find(field => field.Name.ToLower() == keyValue.Key.ToLower()) == null)
+                                                            if (SC.SystemFields.AttributeFields.Find(field => field.FieldName.ToLower() == keyValue.Key.ToLower()) == null)
                                                             {
-                                                                _logger.Warn(PLI.ProcessLog(47359, keyValue.Key, keyValue.Values));
+                                                                _logger.Warn(PLI.ProcessLog(47359, keyValue.Key, keyValue.Value));
                                                             }
-                                                            record.AttributeMatches.Add(new AttributeMatch(dataSet.Name, keyValue.Key, keyValue.Values));
+                                                            record.AttributeMatches.Add(new AttributeMatch(dataSet.DatasetId, keyValue.Key, keyValue.Value));
                                                             // Comments on an attribute are stored as a second
                                                             // attribute whose key carries a suffix.
-                                                            if (keyValue.Comments != null && keyValue.Comments.Count > 0)
+                                                            if (keyValue.Format != null && keyValue.Format.Count > 0)
                                                             {
-                                                                record.AttributeMatches.Add(new AttributeMatch(dataSet.Name, keyValue.Key + PLI.ProcessLog(48404), keyValue.Comments));
+                                                                record.AttributeMatches.Add(new AttributeMatch(dataSet.DatasetId, keyValue.Key + PLI.ProcessLog(48404), keyValue.Format));
                                                             }
                                                         }
                                                     }
@@ -398,7 +397,7 @@ namespace SydaVan.Engine.Cleanse.Api
                         catch (ApplicationException appErr)
                         {
                             this.ProcessingStatus.Status = ProcessEnum.Exception;
-                            this.ProcessingStatus.Exception = appErr;
+                            this.ProcessingStatus.ExceptionClass = appErr;
                             _logger.Error(appErr, PLI.ProcessLog(48419, appErr));
                             Interlocked.Increment(ref errorCount);
                             return null;
@@ -413,40 +412,40 @@ namespace SydaVan.Engine.Cleanse.Api
                     chunkSender.LinkTo(outputBlock, new DataflowLinkOptions { PropagateCompletion = true });
 
                     int sentChunks = 0;
-                    foreach (IOChunk chunk in chunkReader.ReadChunks())
+                    foreach (IOChunk chunk in chunkReader.Chunks())
                     {
                         // Chunks must come back in the same order they were posted. BatchAddress
                         // is indexed by the count of chunks sent, so the first record of each
-                        // chunk must carry that entry's ReferenceId. On a mismatch, sending stops
+                        // chunk must carry that entry's StartUrn. On a mismatch, sending stops
                         // and both sequences are dumped to the debug output.
-                        if (chunk[0].ReferenceId != BatchAddress[sentChunks].ReferenceId)
+                        if (chunk[0].URN != BatchAddress[sentChunks].StartUrn)
                         {
                             this.ProcessingStatus.Status = ProcessEnum.ApplicationError;
-                            this.ProcessingStatus.Message = SC.Language.WrongPostSequence;
+                            this.ProcessingStatus.ErrorMessage = SC.Language.WrongPostSequence;
                             _logger.Error(SC.Language.PostSequenceFailed);
-                            Debug.WriteLine(PLI.ProcessLog(432, chunk[0].ReferenceId, chunk, BatchAddress[sentChunks].ReferenceId, BatchAddress[sentChunks].AttributeRecords));
-                            var chunkReader1 = chunkReader.ReadChunks().GetEnumerator();
+                            Debug.WriteLine(PLI.ProcessLog(432, chunk[0].URN, chunk, BatchAddress[sentChunks].StartUrn, BatchAddress[sentChunks].Count));
+                            var chunkReader1 = chunkReader.Chunks().GetEnumerator();
                             while (chunkReader1.MoveNext())
                             {
                                 var c1 = chunkReader1.Current;
-                                Debug.WriteLine(PLI.ProcessLog(465, c1[0].ReferenceId, c1));
+                                Debug.WriteLine(PLI.ProcessLog(465, c1[0].URN, c1));
                             }
                             var list1 = BatchAddress.GetEnumerator();
                             while (list1.MoveNext())
                             {
                                 var b1 = list1.Current;
-                                Debug.WriteLine(PLI.ProcessLog(469, b1.ReferenceId, b1.AttributeRecords));
+                                Debug.WriteLine(PLI.ProcessLog(469, b1.StartUrn, b1.Count));
                             }
                             break;
                         }
-                        // Extra fields returned by the post step are added to the chunk before it
-                        // is queued for download.
-                        chunk.AddRange(BatchAddress[sentChunks].ExtraFields);
+                        // The chunk takes the report URI its post returned before it is queued for
+                        // download.
+                        chunk.ReportUri = BatchAddress[sentChunks].Uri;
                         // SendAsync waits while the transform block holds its bounded capacity,
                         // which throttles reading to the download rate.
                         await DataflowBlock.SendAsync(chunkSender, chunk);
                         sentChunks++;
-                        if (SC.ApplicationParams.WasCancelled())
+                        if (ProcessMessages.RefreshUserCancelledProcessing())
                         {
                             this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
                         }
@@ -476,7 +475,7 @@ namespace SydaVan.Engine.Cleanse.Api
                         {
                             Debug.WriteLine(PLI.ProcessLog(249, remain));
                         }
-                        if (SC.ApplicationParams.WasCancelled())
+                        if (ProcessMessages.RefreshUserCancelledProcessing())
                         {
                             this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
                         }
@@ -509,13 +508,13 @@ namespace SydaVan.Engine.Cleanse.Api
                         _logger.Error(PLI.ProcessLog(45608), innerErr.Message);
                     }
                     this.ProcessingStatus.Status = ProcessEnum.Exception;
-                    this.ProcessingStatus.Message = PLI.ProcessLog(46575);
+                    this.ProcessingStatus.ErrorMessage = PLI.ProcessLog(46575);
                 }
                 catch (Exception err)
                 {
                     _logger.Error(PLI.ProcessLog(560), err.Message);
                     this.ProcessingStatus.Status = ProcessEnum.Exception;
-                    this.ProcessingStatus.Message = err.Message;
+                    this.ProcessingStatus.ErrorMessage = err.Message;
                 }
             });
 
@@ -536,17 +535,17 @@ namespace SydaVan.Engine.Cleanse.Api
                 Interlocked.Exchange(ref this._outputChunks, 0);
                 // Every configured dataset starts at zero, so datasets without any match still
                 // appear in the report.
-                foreach (SC.CleanseDataset dataset in appParams.SuppressDatasets.Datasets)
+                foreach (SC.CleanseDataset dataset in appParams.DeceasedDatasets.Datasets)
                 {
-                    _reportStrings[dataset.Name] = 0;
+                    _reportStrings.Counts[dataset.Code] = 0;
                 }
                 foreach (SC.CleanseDataset dataset in appParams.MoverDatasets.Datasets)
                 {
-                    _reportStrings[dataset.Name] = 0;
+                    _reportStrings.Counts[dataset.Code] = 0;
                 }
-                foreach (SC.CleanseDataset dataset in appParams.AttributeDatasets.Datasets)
+                foreach (SC.CleanseDataset dataset in appParams.RelocationDatasets.Datasets)
                 {
-                    _reportStrings[dataset.Name] = 0;
+                    _reportStrings.Counts[dataset.Code] = 0;
                 }
                 FileStream outputStream = File.Create(this._outputFile);
                 try
@@ -581,26 +580,26 @@ namespace SydaVan.Engine.Cleanse.Api
                             // Only the first attribute match of a record is counted in the report.
                             if (record.AttributeMatches.Any())
                             {
-                                _reportStrings.Increment(record.AttributeMatches[0].Value);
+                                _reportStrings.Add(record.AttributeMatches[0].DatasetId);
                             }
                             if (record.SuppressMatches.Any())
                             {
-                                _reportStrings.Increment(record.SuppressMatches[0].Id);
+                                _reportStrings.Add(record.SuppressMatches[0].DatasetId);
                             }
                             if (record.NewAddressMatches.Any())
                             {
-                                _reportStrings.Increment(record.NewAddressMatches[0].Id);
+                                _reportStrings.Add(record.NewAddressMatches[0].DatasetId);
                             }
                             if (record.NewOccupierMatches.Any())
                             {
-                                _reportStrings.Increment(record.NewOccupierMatches[0].Id);
+                                _reportStrings.Add(record.NewOccupierMatches[0].DatasetId);
                             }
                             // Records are written as length-prefixed protobuf messages with a
                             // Base128 prefix and field number 1, so a reader can stream them one
                             // at a time.
                             Serializer.SerializeWithLengthPrefix(outputStream, record, PrefixStyle.Base128, 1);
                             _logger.Debug("");
-                            _logger.Debug(PLI.ProcessLog(43300), record.Id, record.Name, record.Address);
+                            _logger.Debug(PLI.ProcessLog(43300), record.URNString, record.Fullname(), record.Address());
                             // This checks suppression and attribute matches only; address and
                             // occupier matches are logged below.
                             if (record.SuppressMatches.Count + record.AttributeMatches.Count == 0)
@@ -612,11 +611,11 @@ namespace SydaVan.Engine.Cleanse.Api
                                 _logger.Debug(PLI.ProcessLog(43204), 1);
                                 foreach (SuppressMatch suppressMatch in record.SuppressMatches)
                                 {
-                                    _logger.Debug(PLI.ProcessLog(43217), suppressMatch.Id);
+                                    _logger.Debug(PLI.ProcessLog(43217), suppressMatch.DatasetId);
                                 }
                                 if (record.AttributeMatches.Any())
                                 {
-                                    _logger.Debug(PLI.ProcessLog(43217), record.AttributeMatches[0].Value);
+                                    _logger.Debug(PLI.ProcessLog(43217), record.AttributeMatches[0].DatasetId);
                                 }
                             }
                             if (record.NewAddressMatches.Count == 0)
@@ -628,7 +627,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                 _logger.Debug(PLI.ProcessLog(44322), record.NewAddressMatches.Count);
                                 foreach (NewAddressMatch addressMatch in record.NewAddressMatches)
                                 {
-                                    _logger.Debug(PLI.ProcessLog(47546), addressMatch.Id);
+                                    _logger.Debug(PLI.ProcessLog(47546), addressMatch.DatasetId);
                                 }
                             }
                             if (record.NewOccupierMatches.Count == 0)
@@ -640,7 +639,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                 _logger.Debug(PLI.ProcessLog(47131), record.NewOccupierMatches.Count);
                                 foreach (NewOccupierMatch occupierMatch in record.NewOccupierMatches)
                                 {
-                                    _logger.Debug(PLI.ProcessLog(48023), occupierMatch.Id);
+                                    _logger.Debug(PLI.ProcessLog(48023), occupierMatch.DatasetId);
                                 }
                             }
                         }
@@ -660,8 +659,8 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 _logger.Error(err, PLI.ProcessLog(47807) + err.Message);
                 ProcessingStatus.Status = ProcessEnum.Exception;
-                ProcessingStatus.Message = err.Message;
-                ProcessingStatus.Exception = err;
+                ProcessingStatus.ErrorMessage = err.Message;
+                ProcessingStatus.ExceptionClass = err;
             }
         }
     }

@@ -14,10 +14,10 @@ using System.Threading.Tasks.Dataflow;
 
 public class ProcessHealthCheck : IProcess {
     /// <summary>
-    /// The status object is shared. Worker lambdas in HealthCheck write its Reason concurrently,
+    /// The status object is shared. Worker lambdas in HealthCheck write its Status concurrently,
     /// and any change away from InProgressRetrieving acts as the stop signal for retrieval.
     /// </summary>
-    private ProcessStatus processingStatus = ProcessStatus.Pending;
+    private ProcessStatus processingStatus = new ProcessStatus();
     private readonly bool multiplePasses;
     private Guid projectReference;
     private readonly bool dropSuppressions;
@@ -145,7 +145,7 @@ public class ProcessHealthCheck : IProcess {
 
     /// <summary>
     /// Builds a progress snapshot and sends it to the log and the global progress handler. It does
-    /// nothing until a reader with a nonzero MaxItems exists. It runs on timer threads as well as
+    /// nothing until a reader with a nonzero TotalInputProgress exists. It runs on timer threads as well as
     /// directly, so the counts it reads may be mid-update.
     /// </summary>
     private void MessageTimerHandler(object state) {
@@ -153,15 +153,15 @@ public class ProcessHealthCheck : IProcess {
             return;
         }
 
-        if (this.chunkReader.MaxItems == 0) {
+        if (this.chunkReader.TotalInputProgress == 0) {
             return;
         }
 
         ProjectProgressEventArgs e = new ProjectProgressEventArgs();
         e.ProjectId = this.ProjectIndex;
         e.ProjectName = this.ProjectName;
-        e.MaxCount = this.chunkReader.MaxItems;
-        e.NChunks = this.postChunks?.NChunks ?? 0;
+        e.MaxCount = this.chunkReader.TotalInputProgress;
+        e.NChunks = this.postChunks?.SentChunks ?? 0;
         e.Value = this.reportsReceived;
         e.Messages = new List<FileCount>();
         ProjectProgressEventArgs message = e;
@@ -179,7 +179,7 @@ public class ProcessHealthCheck : IProcess {
                 new FileCount("No match", this.NoMatches, null));
 
         ProcessHealthCheck.logger.Info(message.ToString());
-        ProjectProgressHandler handler = ProgressEvents.ProjectProgressHandler;
+        ProjectProgressHandler handler = ProcessMessages.DisplayProjectProgress;
         if (handler == null) {
             return;
         }
@@ -189,17 +189,17 @@ public class ProcessHealthCheck : IProcess {
 
     public async Task<ProcessStatus> RunProcess(IChunkReader chunkReader) {
         try {
-            this.ProcessingStatus.Reason = ProcessEnum.InProgressPosting;
-            this.processingStage.ChunkSize = this.ChunkSize;
+            this.ProcessingStatus.Status = ProcessEnum.InProgressPosting;
+            this.processingStage.Pass = this.DataSetsInPass;
             this.processingStage.Stage = SuppressStage.SendingChunks;
             this.chunkReader = chunkReader;
-            this.ProjectReference = await this.webHelper.CreateProject(this.jobRequest);
+            this.ProjectReference = await this.webHelper.CreateNewJobAsync(this.jobRequest);
             // An empty Guid means no project was created. The method returns before the timer or
             // any posting starts.
             if (this.ProjectReference == Guid.Empty) {
-                this.ProcessingStatus.Reason = ProcessEnum.ApplicationError;
-                this.ProcessingStatus.Add(
-                    "ApiError: the server did not return a project reference.");
+                this.ProcessingStatus.Status = ProcessEnum.ApplicationError;
+                this.ProcessingStatus.ErrorMessage =
+                    "ApiError: the server did not return a project reference.";
                 return this.ProcessingStatus;
             }
 
@@ -210,8 +210,8 @@ public class ProcessHealthCheck : IProcess {
                 "Create project",
                 this.ProjectReference,
                 this.jobRequest,
-                this.userOptions.ProcessOptions.ToString());
-            this.postingDuration = ProcessDuration.Start(DateTimeOffset.UtcNow);
+                this.userOptions.Params.ToString());
+            this.postingDuration = new ProcessDuration(DateTime.UtcNow);
             this.postChunks = new PostChunks();
             // Sends an immediate first progress report so listeners don't wait 20 seconds for the
             // first timer tick.
@@ -219,48 +219,48 @@ public class ProcessHealthCheck : IProcess {
             // The timer is held in a static field, so a second concurrent instance would replace
             // it. Each exit path stops it with Change(-1, -1) and sends a final report itself.
             ProcessHealthCheck.messageTimer = new Timer(this.MessageTimerHandler, null, 20000, 20000);
-            PostChunksResult exitCode = await this.postChunks.ProcessChunks(
+            PostChunksResult exitCode = await this.postChunks.Post(
                 this.webHelper,
                 this.ProjectReference,
                 this.chunkReader,
                 this.parallel,
-                this.ChunkSize,
+                this.DataSetsInPass,
                 this.ProjectIndex,
                 this.ProjectName);
-            this.postingDuration.EndTime = DateTimeOffset.UtcNow;
+            this.postingDuration.EndTime = DateTime.UtcNow;
             // Any non-Ok posting result ends the run before retrieval. Only UserCancelled is kept
             // apart from application errors.
-            if (exitCode.ExitCode != PostChunksEnum.Ok) {
+            if (exitCode.ExitCode != PostChunksEnum.FinishedOk) {
                 CleanseLog.Error(string.Format("Can't process chunks: error {0}", exitCode.ExitCode), null);
                 ProcessHealthCheck.messageTimer.Change(-1, -1);
                 this.MessageTimerHandler(null);
                 if (exitCode.ExitCode == PostChunksEnum.UserCancelled)
-                    this.ProcessingStatus.Reason = ProcessEnum.UserCancelled;
+                    this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
                 else {
-                    this.ProcessingStatus.Reason = ProcessEnum.ApplicationError;
-                    this.ProcessingStatus.Add(exitCode.ExitCode.ToString());
+                    this.ProcessingStatus.Status = ProcessEnum.ApplicationError;
+                    this.ProcessingStatus.ErrorMessage = exitCode.ExitCode.ToString();
                 }
                 return this.ProcessingStatus;
             }
 
             this.processingStage.Stage = SuppressStage.ReceivingChunks;
-            this.retrievingDuration = ProcessDuration.Start(DateTimeOffset.UtcNow);
-            this.postStats = PostStats.GetNew(this.postChunks);
+            this.retrievingDuration = new ProcessDuration(DateTime.UtcNow);
+            this.postStats = this.postChunks.GetPostedStats();
             CleanseLog.Info(string.Format(
                 "Chunking completed - {0} posted in {1}",
-                this.postChunks.NChunks,
+                this.postChunks.SentChunks,
                 this.postingDuration.Duration));
-            this.ProcessingStatus.Reason = ProcessEnum.InProgressRetrieving;
+            this.ProcessingStatus.Status = ProcessEnum.InProgressRetrieving;
             ProcessHealthCheck.logger.Trace("Starting HealthCheck");
             await this.HealthCheck(chunkReader, exitCode.ReportUri);
-            this.retrievingDuration.EndTime = DateTimeOffset.UtcNow;
-            ProcessHealthCheck.logger.Trace(string.Format("Reporting: {0}", this.ProcessingStatus.Reason));
+            this.retrievingDuration.EndTime = DateTime.UtcNow;
+            ProcessHealthCheck.logger.Trace(string.Format("Reporting: {0}", this.ProcessingStatus.Status));
             ProcessHealthCheck.messageTimer.Change(-1, -1);
             // HealthCheck changes the status only on cancel or error. A reason still at
             // InProgressRetrieving therefore means retrieval ran to the end, and it becomes
             // FinishedOk.
-            if (this.ProcessingStatus.Reason == ProcessEnum.InProgressRetrieving)
-                this.ProcessingStatus.Reason = ProcessEnum.FinishedOk;
+            if (this.ProcessingStatus.Status == ProcessEnum.InProgressRetrieving)
+                this.ProcessingStatus.Status = ProcessEnum.FinishedOk;
             return this.ProcessingStatus;
         }
         catch (Exception) {
@@ -284,8 +284,8 @@ public class ProcessHealthCheck : IProcess {
             while (await resultBlock.OutputAvailableAsync()) {
                 ChunkReportResponse chunk = await resultBlock.ReceiveAsync();
                 if (chunk != null) {
-                    foreach (ChunkReportDatasetResponse responseDataset in chunk.Datasets) {
-                        this.ReportSummary.Add(responseDataset.DatasetName, responseDataset.Matches);
+                    foreach (ChunkReportDatasetResponse responseDataset in chunk.DatasetMatches) {
+                        this.ReportSummary.AddCount(responseDataset.DatasetId, responseDataset.Quantity);
                     }
                 }
             }
@@ -315,44 +315,44 @@ public class ProcessHealthCheck : IProcess {
                             // leaves InProgressRetrieving, every later item short-circuits without
                             // calling the server.
                             if (SessionHasExpired.Check())
-                                this.ProcessingStatus.Reason = ProcessEnum.UserCancelled;
-                            if (this.ProcessingStatus.Reason != ProcessEnum.InProgressRetrieving) {
+                                this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
+                            if (this.ProcessingStatus.Status != ProcessEnum.InProgressRetrieving) {
                                 // Cancelling the shared token also aborts GetChunkReport calls
                                 // already running on other workers.
                                 cancellationSource.Cancel();
-                                CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Reason));
+                                CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Status));
                                 Interlocked.Add(ref receivedCancelled, 1);
                                 return (ChunkReportResponse)null;
                             }
 
                             try {
-                                ChunkReportResponse chunkReport = await this.webHelper.GetChunkReport(
-                                    chunkAddress.ReportUri,
+                                ChunkReportResponse chunkReport = await this.webHelper.PollForChunkReportAsync(
+                                    chunkAddress.Uri,
                                     cancellationSource.Token);
                                 if (chunkReport == null) {
-                                    int separator = chunkAddress.ReportUri.ToString().LastIndexOf("/", StringComparison.Ordinal);
-                                    string chunkName = chunkAddress.ReportUri.ToString().Substring(separator + 1);
+                                    int separator = chunkAddress.Uri.ToString().LastIndexOf("/", StringComparison.Ordinal);
+                                    string chunkName = chunkAddress.Uri.ToString().Substring(separator + 1);
                                     CleanseLog.Info("Null response from server - " + chunkName);
                                     Interlocked.Add(ref receivedNull, 1);
                                     return (ChunkReportResponse)null;
                                 }
 
-                                foreach (ChunkReportDatasetResponse respDataset in chunkReport.Datasets) {
+                                foreach (ChunkReportDatasetResponse respDataset in chunkReport.DatasetMatches) {
                                     // Each dataset name is counted in the first matching group
                                     // only, checked in the order new occupier, new address, then
                                     // drop. A name that is in none of the groups adds to no
                                     // counter. All three CleanseDatasets must be set before
                                     // HealthCheck runs, or this lookup throws.
-                                    if (this.NewOccupierDataSets.Datasets.FirstOrDefault(a => a.DatasetName == respDataset.DatasetName) != null)
-                                        Interlocked.Add(ref this.newOccupierMatches, respDataset.Matches);
+                                    if (this.NewOccupierDataSets.Datasets.FirstOrDefault(a => a.Code == respDataset.DatasetId) != null)
+                                        Interlocked.Add(ref this.newOccupierMatches, respDataset.Quantity);
                                     else if (
                                         this.NewAddressDataSets.Datasets.FirstOrDefault(
-                                            a => a.DatasetName == respDataset.DatasetName) != null)
-                                        Interlocked.Add(ref this.newAddressMatches, respDataset.Matches);
+                                            a => a.Code == respDataset.DatasetId) != null)
+                                        Interlocked.Add(ref this.newAddressMatches, respDataset.Quantity);
                                     else if (
                                         this.DropDataSets.Datasets.FirstOrDefault(
-                                            a => a.DatasetName == respDataset.DatasetName) != null)
-                                        Interlocked.Add(ref this.suppressMatches, respDataset.Matches);
+                                            a => a.Code == respDataset.DatasetId) != null)
+                                        Interlocked.Add(ref this.suppressMatches, respDataset.Quantity);
                                 }
 
                                 // This uses a plain increment, not Interlocked, even though up to
@@ -362,8 +362,8 @@ public class ProcessHealthCheck : IProcess {
                                 return chunkReport;
                             }
                             catch (ApplicationException ex) {
-                                this.ProcessingStatus.Reason = ProcessEnum.Exception;
-                                this.ProcessingStatus.Add(ex);
+                                this.ProcessingStatus.Status = ProcessEnum.Exception;
+                                this.ProcessingStatus.ExceptionClass = ex;
                                 CleanseLog.Error(string.Format("ApiException: {0}", ex), ex);
                                 Interlocked.Add(ref receivedErrorResponses, 1);
                                 return (ChunkReportResponse)null;
@@ -383,10 +383,10 @@ public class ProcessHealthCheck : IProcess {
                         // The status is checked after each send, so at most one further item is
                         // queued after a cancel.
                         if (SessionHasExpired.Check())
-                            this.ProcessingStatus.Reason = ProcessEnum.UserCancelled;
-                        if (this.ProcessingStatus.Reason != ProcessEnum.InProgressRetrieving) {
+                            this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
+                        if (this.ProcessingStatus.Status != ProcessEnum.InProgressRetrieving) {
                             cancellationSource.Cancel();
-                            CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Reason));
+                            CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Status));
                             break;
                         }
                     }
@@ -398,10 +398,10 @@ public class ProcessHealthCheck : IProcess {
                     // sent, 2 cancelled and 1 error, the loop ends once results holds 37 items.
                     while (results.Count < sent - receivedCancelled - receivedErrorResponses) {
                         int num1 = sent - results.Count - receivedCancelled - receivedErrorResponses;
-                        if (this.ProcessingStatus.Reason != ProcessEnum.InProgressRetrieving)
+                        if (this.ProcessingStatus.Status != ProcessEnum.InProgressRetrieving)
                             CleanseLog.Info(string.Format(
                                 "Cancelling ({0}) with {1} chunks still to be reported.",
-                                this.ProcessingStatus.Reason,
+                                this.ProcessingStatus.Status,
                                 num1));
                         else
                             CleanseLog.Info(string.Format(
@@ -409,10 +409,10 @@ public class ProcessHealthCheck : IProcess {
                                 num1));
 
                         if (SessionHasExpired.Check())
-                            this.ProcessingStatus.Reason = ProcessEnum.UserCancelled;
-                        if (this.ProcessingStatus.Reason != ProcessEnum.InProgressRetrieving) {
+                            this.ProcessingStatus.Status = ProcessEnum.UserCancelled;
+                        if (this.ProcessingStatus.Status != ProcessEnum.InProgressRetrieving) {
                             cancellationSource.Cancel();
-                            CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Reason));
+                            CleanseLog.Info(string.Format("Completed early, status: {0}.", this.ProcessingStatus.Status));
                             break;
                         }
 
@@ -441,13 +441,13 @@ public class ProcessHealthCheck : IProcess {
                         ProcessHealthCheck.logger.Error("Non-null response, chunk number query contained ''{0}'", inner.Message);
                     }
 
-                    this.ProcessingStatus.Reason = ProcessEnum.Exception;
-                    this.ProcessingStatus.Add("Oops - sending the query contained an unexpected error.");
+                    this.ProcessingStatus.Status = ProcessEnum.Exception;
+                    this.ProcessingStatus.ErrorMessage = "Oops - sending the query contained an unexpected error.";
                 }
                 catch (Exception ex) {
                     ProcessHealthCheck.logger.Error("Unexpected error when sending {0}", ex.Message);
-                    this.ProcessingStatus.Reason = ProcessEnum.Exception;
-                    this.ProcessingStatus.Add(ex.Message);
+                    this.ProcessingStatus.Status = ProcessEnum.Exception;
+                    this.ProcessingStatus.ErrorMessage = ex.Message;
                 }
             });
 

@@ -46,7 +46,7 @@ namespace SydaVan.Engine.Cleanse.Api
       StringCounter stringCounter = new StringCounter();
       foreach (var entry in StringCounter.Counts)
       {
-        if (DropDataSets.Datasets.FirstOrDefault(e => e.Name == entry.Key) != null) stringCounter.Counts.Add(entry.Key, entry.Value);
+        if (DropDataSets.Datasets.FirstOrDefault(e => e.Code == entry.Key) != null) stringCounter.Counts.Add(entry.Key, entry.Value);
       }
 
       return stringCounter;
@@ -156,19 +156,19 @@ namespace SydaVan.Engine.Cleanse.Api
       if (_chunkReader is null)
         return;
 
-      if (_chunkReader.ChunksRead == 0)
+      if (_chunkReader.ChunksYielded == 0)
         return;
 
-      var args = new ProjectProgressEventArgs { ProjectIndex = ProjectIndex, ProjectName = ProjectName, ChunksRead = _chunkReader.ChunksRead, ChunksToSend = _postChunks.Chunks, ChunksWritten = _chunksWritten };
+      var args = new ProjectProgressEventArgs { ProjectIndex = ProjectIndex, ProjectName = ProjectName, ChunksRead = _chunkReader.ChunksYielded, ChunksToSend = _postChunks.SentChunks, ChunksWritten = _chunksWritten };
 
-      if (_newOccupierMatches > 0) args.AddMatch(SuppressStage.NewOccupier, _newOccupierMatches);
-      if (_newAddressMatches > 0) args.AddMatch(SuppressStage.NewAddress, _newAddressMatches);
-      if (_suppressMatches > 0) args.AddMatch(SuppressStage.Suppression, _suppressMatches);
-      if (_noMatches > 0) args.AddMatch(SuppressStage.NoMatch, _noMatches);
+      if (_newOccupierMatches > 0) args.Messages.Add(new FileCount("New occupier", _newOccupierMatches, null));
+      if (_newAddressMatches > 0) args.Messages.Add(new FileCount("New address", _newAddressMatches, null));
+      if (_suppressMatches > 0) args.Messages.Add(new FileCount("Suppressed", _suppressMatches, null));
+      if (_noMatches > 0) args.Messages.Add(new FileCount("No match", _noMatches, null));
 
       Logger.Info(args.ToString());
 
-      var progressCallback = ProjectProgressCallbackAccessor.GetProjectProgressCallback();
+      var progressCallback = ProcessMessages.DisplayProjectProgress;
 
       switch (progressCallback)
       {
@@ -189,24 +189,24 @@ namespace SydaVan.Engine.Cleanse.Api
       try
       {
         ProcessingStatus.Status = ProcessEnum.InProgressPosting;
-        ProcessStage.ChangeTo(DatasetsInPass);
-        ProcessStage.ChangeTo(SuppressStage.SendingChunks);
+        ProcessStage.Pass = DatasetsInPass;
+        ProcessStage.Stage = SuppressStage.SendingChunks;
         _chunkReader = chunkReader;
-        ProjectReference = await _webHelper.StartJob(_options);
+        ProjectReference = await _webHelper.CreateNewJobAsync(_options);
 
-        // An empty GUID from StartJob means the job was not created, so posting is never
+        // An empty GUID from CreateNewJobAsync means the job was not created, so posting is never
         // attempted.
         if (ProjectReference == Guid.Empty)
         {
           ProcessingStatus.Status = ProcessEnum.ApplicationError;
-          ProcessingStatus.AddToLog(nameof(ProjectReference));
+          ProcessingStatus.ErrorMessage = nameof(ProjectReference);
           return ProcessingStatus;
         }
 
         FileLog.Instance.Log(string.Format("Started job... {0}", ProjectReference));
 
-        Logging.LogMetadata("Post details", ProjectReference, _options, _userOptions.ApplicationParams.ExportEnabled);
-        _postDuration = ProcessDuration.FromDateTime(DateTime.Now);
+        Logging.LogMetadata("Post details", ProjectReference, _options, _userOptions.Params.ExportEnabled);
+        _postDuration = new ProcessDuration(DateTime.Now);
 
         _postChunks = new PostChunks();
         DropDataSets = null;
@@ -214,11 +214,11 @@ namespace SydaVan.Engine.Cleanse.Api
         // every exit path below.
         _timer = new Timer(UpdateProgress, null, 20_000, 20_000);
 
-        var postChunksState = await _postChunks.PostDatasets(_webHelper, ProjectReference, _chunkReader, _parallel, DatasetsInPass, ProjectIndex, ProjectName);
+        var postChunksState = await _postChunks.Post(_webHelper, ProjectReference, _chunkReader, _parallel, DatasetsInPass, ProjectIndex, ProjectName);
 
         _postDuration.EndTime = DateTime.Now;
 
-        if (postChunksState.ExitCode != PostChunksEnum.Complete)
+        if (postChunksState.ExitCode != PostChunksEnum.FinishedOk)
         {
           FileLog.Instance.Log(string.Format("The posting of chunks failed {0}", postChunksState.ExitCode), null);
           _ = _timer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -231,20 +231,20 @@ namespace SydaVan.Engine.Cleanse.Api
           else
           {
             ProcessingStatus.Status = ProcessEnum.ApplicationError;
-            ProcessingStatus.AddToLog(postChunksState.ExitCode.ToString());
+            ProcessingStatus.ErrorMessage = postChunksState.ExitCode.ToString();
           }
 
           return ProcessingStatus;
         }
 
-        ProcessStage.ChangeTo(SuppressStage.ReceivingChunks);
+        ProcessStage.Stage = SuppressStage.ReceivingChunks;
 
-        _retrieveDuration = ProcessDuration.FromDateTime(DateTime.Now);
+        _retrieveDuration = new ProcessDuration(DateTime.Now);
 
-        FileLog.Instance.Log(string.Format("Post duration: {1}; chunks: {0}.", _postChunks.Chunks, ProcessDuration.Duration(_postDuration)));
+        FileLog.Instance.Log(string.Format("Post duration: {1}; chunks: {0}.", _postChunks.SentChunks, _postDuration.Duration));
         ProcessingStatus.Status = ProcessEnum.InProgressRetrieving;
         Logger.Trace("Started Retrieve...");
-        await RetrieveDatasets(_webHelper, _chunkReader, postChunksState.ReportUri, _userOptions.ApplicationParams);
+        await RetrieveDatasets(_webHelper, _chunkReader, postChunksState.ReportUri, _userOptions.Params);
 
         _retrieveDuration.EndTime = DateTime.Now;
 
@@ -286,9 +286,9 @@ namespace SydaVan.Engine.Cleanse.Api
           if (chunkReportResponse is null)
             continue;
 
-          foreach (ChunkReportDatasetResponse chunkReportDatasetResponse in chunkReportResponse.Datasets)
+          foreach (ChunkReportDatasetResponse chunkReportDatasetResponse in chunkReportResponse.DatasetMatches)
           {
-            StringCounter.Add(chunkReportDatasetResponse.Name, chunkReportDatasetResponse.Count);
+            StringCounter.AddCount(chunkReportDatasetResponse.DatasetId, chunkReportDatasetResponse.Quantity);
           }
         }
       }
@@ -324,61 +324,61 @@ namespace SydaVan.Engine.Cleanse.Api
 
               // A record should carry at most one match of each kind. A second one throws, and the
               // catch below records it as a status Exception.
-              if (record.Suppresses.Count > 1)
+              if (record.SuppressMatches.Count > 1)
                 throw new Exception("More than one suppression match for record.");
 
-              if (record.NewAddresses.Count > 1)
+              if (record.NewAddressMatches.Count > 1)
                 throw new Exception("More than one new address match for record.");
 
-              if (record.NewOccupiers.Count > 1)
+              if (record.NewOccupierMatches.Count > 1)
                 throw new Exception("More than one new occupier match for record.");
 
               Serializer.SerializeWithLengthPrefix(outputStream, record, PrefixStyle.Base128, 1);
 
               Logger.Debug("");
-              Logger.Debug("Record {0} {1} {2}", record.Key, record.Name, record.Address);
+              Logger.Debug("Record {0} {1} {2}", record.URNString, record.Fullname(), record.Address());
 
-              if (record.Suppresses.Count + record.Attributes.Count == 0)
+              if (record.SuppressMatches.Count + record.AttributeMatches.Count == 0)
               {
                 Logger.Debug("No suppressions.");
               }
               else
               {
                 Logger.Debug("Suppressions: {0}", 1);
-                foreach (SuppressMatch suppressMatch in record.Suppresses)
+                foreach (SuppressMatch suppressMatch in record.SuppressMatches)
                 {
-                  Logger.Debug("Suppression: {0}", suppressMatch.Id);
+                  Logger.Debug("Suppression: {0}", suppressMatch.DatasetId);
                 }
 
-                if (record.Attributes.Any())
+                if (record.AttributeMatches.Any())
                 {
-                  Logger.Debug("Suppression: {0}", record.Attributes[0].Value);
+                  Logger.Debug("Suppression: {0}", record.AttributeMatches[0].DatasetId);
                 }
               }
 
-              if (record.NewAddresses.Count == 0)
+              if (record.NewAddressMatches.Count == 0)
               {
                 Logger.Debug("No new addresses.");
               }
               else
               {
-                Logger.Debug("New addresses: {0}", record.NewAddresses.Count);
-                foreach (NewAddressMatch newAddressMatch in record.NewAddresses)
+                Logger.Debug("New addresses: {0}", record.NewAddressMatches.Count);
+                foreach (NewAddressMatch newAddressMatch in record.NewAddressMatches)
                 {
-                  Logger.Debug("New address: {0}", newAddressMatch.Id);
+                  Logger.Debug("New address: {0}", newAddressMatch.DatasetId);
                 }
               }
 
-              if (record.NewOccupiers.Count == 0)
+              if (record.NewOccupierMatches.Count == 0)
               {
                 Logger.Debug("No new occupiers.");
               }
               else
               {
-                Logger.Debug("New occupiers: {0}", record.NewOccupiers.Count);
-                foreach (NewOccupierMatch newOccupierMatch in record.NewOccupiers)
+                Logger.Debug("New occupiers: {0}", record.NewOccupierMatches.Count);
+                foreach (NewOccupierMatch newOccupierMatch in record.NewOccupierMatches)
                 {
-                  Logger.Debug("New occupier: {0}", newOccupierMatch.Id);
+                  Logger.Debug("New occupier: {0}", newOccupierMatch.DatasetId);
                 }
               }
             }
@@ -399,11 +399,11 @@ namespace SydaVan.Engine.Cleanse.Api
       {
         FileLog.Instance.Log($"ProcessSuppress exception creating outputfile {exception.Message}", exception);
         ProcessingStatus.Status = ProcessEnum.Exception;
-        ProcessingStatus.AddToLog(exception.Message);
+        ProcessingStatus.ErrorMessage = exception.Message;
       }
     }
 
-    private async Task RetrieveDatasets(IHelper webHelper, IChunkReader chunkReader, List<PostResult> postResults, ApplicationParams applicationParams)
+    private async Task RetrieveDatasets(IHelper webHelper, IChunkReader chunkReader, List<PostResult> postResults, Params.ApplicationParams applicationParams)
     {
       var skippedCount = 0;
       var missingReportCount = 0;
@@ -455,19 +455,19 @@ namespace SydaVan.Engine.Cleanse.Api
                              return null;
                            }
 
-                           var fileName = chunk.FileName.Substring(chunk.FileName.IndexOf("chunk_", StringComparison.Ordinal) + 1);
+                           var fileName = chunk.ReportUri.ToString().Substring(chunk.ReportUri.ToString().IndexOf("chunk_", StringComparison.Ordinal) + 1);
 
                            try
                            {
                              // The report is forwarded before the download. A chunk whose download
                              // then fails has still had its dataset counts added to the summary.
-                             ChunkReportResponse report = await webHelper.AsyncSuppressReportData(chunk.FileName, cancellationTokenSource.Token);
+                             ChunkReportResponse report = await webHelper.PollForChunkReportAsync(chunk.ReportUri, cancellationTokenSource.Token);
 
                              await reportData.SendAsync(report);
 
-                             Uri downloadUri = await webHelper.AsyncSuppressDownloadUri(chunk.FileName);
+                             Uri downloadUri = await webHelper.DownloadUriFromReportUri(chunk.ReportUri);
 
-                             ChunkDownloadResponse chunkResult = await webHelper.AsyncSuppressDownloadData(downloadUri, cancellationTokenSource.Token);
+                             ChunkDownloadResponse chunkResult = await webHelper.PollForChunkResultsAsync(downloadUri, cancellationTokenSource.Token);
 
                              if (chunkResult is null)
                              {
@@ -489,7 +489,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
                                foreach (ChunkDownloadPersonMatchesResponse chunkPersonResponse in chunkResult.PersonMatches)
                                {
-                                 if (record.Key != chunkPersonResponse.Key)
+                                 if (record.URNString != chunkPersonResponse.CustomerUrn)
                                  {
                                    continue;
                                  }
@@ -508,18 +508,18 @@ namespace SydaVan.Engine.Cleanse.Api
                                      // A dataset with no system fields counts as a suppression.
                                      // The record is then left out of the output and counted once
                                      // per such dataset.
-                                     if (dataSet.SystemField == null || dataSet.SystemField.Count == 0)
+                                     if (dataSet.Attributes == null || dataSet.Attributes.Count == 0)
                                      {
-                                       record.Suppresses.Add(new SuppressMatch(dataSet.Key));
+                                       record.SuppressMatches.Add(new SuppressMatch(dataSet.DatasetId));
                                        Interlocked.Increment(ref _suppressMatches);
                                        Interlocked.Increment(ref resultsCount);
                                        suppressed = true;
                                        continue;
                                      }
 
-                                     foreach (ChunkDownloadKeyValueResponse systemFieldName in dataSet.SystemField)
+                                     foreach (ChunkDownloadKeyValueResponse systemFieldName in dataSet.Attributes)
                                      {
-                                       Logger.Trace($"Logging out system field... {dataSet.Key}, {systemFieldName.Key}, {systemFieldName.Value}");
+                                       Logger.Trace($"Logging out system field... {dataSet.DatasetId}, {systemFieldName.Key}, {systemFieldName.Value}");
 
                                        // A single dataset may carry a new-address result or a
                                        // new-occupier result but not both. Seeing both throws, and
@@ -528,7 +528,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                        {
                                          case "$$$nm_matchnewaddress":
                                            Interlocked.Increment(ref _newAddressMatches);
-                                           record.NewAddresses.Add(new NewAddressMatch(dataSet.Key, systemFieldName.Value));
+                                           record.NewAddressMatches.Add(new NewAddressMatch(dataSet.DatasetId, systemFieldName.Value));
                                            newAddMatched = true;
                                            if (newOccMatched)
                                            {
@@ -538,7 +538,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                            break;
                                          case "$$$nm_matchnewoccupier":
                                            Interlocked.Increment(ref _newOccupierMatches);
-                                           record.NewOccupiers.Add(new NewOccupierMatch(dataSet.Key, systemFieldName.Value));
+                                           record.NewOccupierMatches.Add(new NewOccupierMatch(dataSet.DatasetId, systemFieldName.Value));
                                            newOccMatched = true;
 
                                            if (newAddMatched)
@@ -590,7 +590,7 @@ namespace SydaVan.Engine.Cleanse.Api
                            catch (ApplicationException exception)
                            {
                              ProcessingStatus.Status = ProcessEnum.Exception;
-                             ProcessingStatus.AddToLog(e: exception);
+                             ProcessingStatus.ExceptionClass = exception;
                              FileLog.Instance.Log(string.Format("Exception downloading chunk {0}", exception), exception);
                              // failedChunkCount is incremented without Interlocked even though
                              // chunks run in parallel, unlike the other counters here.
@@ -605,21 +605,21 @@ namespace SydaVan.Engine.Cleanse.Api
 
                          int recordsRead = 0;
 
-                         foreach (IOChunk ioChunk in chunkReader.ReadChunks())
+                         foreach (IOChunk ioChunk in chunkReader.Chunks())
                          {
                            // Chunks are re-read from the source in the order they were posted.
                            // postResults is indexed by position, so the checksum confirms each
-                           // chunk matches what was sent before its posted file name is attached.
+                           // chunk matches what was sent before its report URI is attached.
                            if (ReportClient.ComputeMd5Checksum(ioChunk.BinaryValue()) !=
                                postResults[recordsRead].Md5)
                            {
                              ProcessingStatus.Status = ProcessEnum.ApplicationError;
-                             ProcessingStatus.AddToLog("Chunk hash differs from the report.");
+                             ProcessingStatus.ErrorMessage = "Chunk hash differs from the report.";
                              FileLog.Instance.Log("Chunk hash differs from the report.", null);
                              break;
                            }
 
-                           ioChunk.FileName = postResults[recordsRead].FileName;
+                           ioChunk.ReportUri = postResults[recordsRead].Uri;
 
                            _ = await chunkDataSource.SendAsync(ioChunk);
 
@@ -707,13 +707,13 @@ namespace SydaVan.Engine.Cleanse.Api
                          }
 
                          ProcessingStatus.Status = ProcessEnum.Exception;
-                         ProcessingStatus.AddToLog("Exception downloading report.");
+                         ProcessingStatus.ErrorMessage = "Exception downloading report.";
                        }
                        catch (Exception exception)
                        {
                          Logger.Error("ProcessSuppress generic exception received from HttpClient {0}", exception.Message);
                          ProcessingStatus.Status = ProcessEnum.Exception;
-                         ProcessingStatus.AddToLog(exception.Message);
+                         ProcessingStatus.ErrorMessage = exception.Message;
                        }
                      });
 
