@@ -127,6 +127,11 @@ namespace SydaVan.SwiftBase.DataDefinitions.Output
         }
 
         public SqlOutputOptions SqlServerOptions { get; set; } = new SqlOutputOptions();
+
+        /// <summary>
+        /// The style of a delimited output, which gives its file extension.
+        /// </summary>
+        public DelimitedFileFormat DelimitedFormat { get; set; }
         #endregion
         
         /// <summary>
@@ -147,6 +152,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Output
             retItem.InputFilenameAsFileRoot = InputFilenameAsFileRoot;
             retItem.EncloseField = EncloseField;
             retItem.SqlServerOptions = SqlServerOptions.Clone();
+            retItem.DelimitedFormat = DelimitedFormat;
 
             foreach (OutputField f in OutputFields)
             {
