@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace SydaVan.Engine.Cleanse.Params
@@ -76,6 +77,22 @@ namespace SydaVan.Engine.Cleanse.Params
 			{
 				xs.Serialize (xmltw, theDefinition);
 				xmltw.Close ();
+			}
+		}
+
+		/// <summary>
+		/// Throws when the file is not a job file: not XML, or XML with another root element.
+		/// </summary>
+		public static void Validate (string filename)
+		{
+			XmlSerializer xs = new XmlSerializer (typeof (UserOptionsCleanse));
+
+			using (XmlReader reader = XmlReader.Create (filename))
+			{
+				if (!xs.CanDeserialize (reader))
+				{
+					throw new InvalidDataException (filename + " is not a job file");
+				}
 			}
 		}
 

@@ -1,7 +1,7 @@
 namespace SydaVan.Engine.Cleanse.Api
 {
     using Cleanse.Api.ApiMessages;
-    using Cleanse.Api.Exceptions;
+    using SwiftBase.InputFileAnalysis.Exceptions;
     using Cleanse.Api.Records;
     using Cleanse.PdfGenerator;
     using IWebSuppressClient;
@@ -58,8 +58,8 @@ namespace SydaVan.Engine.Cleanse.Api
         private static CleanseSystemSettings m_systemSettings;
 
         private static ProcessStatus m_processingStatus = new ProcessStatus();
-        private static StringCounter m_swiftSuppressedCounters = StringCounter.Create();
-        private static readonly StringCounter m_swiftReportCounters = StringCounter.Create();
+        private static StringCounter m_swiftSuppressedCounters = new StringCounter();
+        private static readonly StringCounter m_swiftReportCounters = new StringCounter();
         /// <summary>
         /// Records per chunk read from the input files in the main pass. The relocation and
         /// suppression passes read chunks of 200 instead.
@@ -256,12 +256,12 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 return;
             }
-            CleanseLimeLmLicense licence = licenceCheck.Licence;
+            CleanseLimeLmLicense licence = licenceCheck.CleanseLicence;
             if (licence == null)
             {
                 return;
             }
-            licence.ReleaseLease();
+            licence.DropLease();
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 return CleanseExitCode.Success;
             }
             m_cleanseLicenceCheck = new CleanseLicenceCheck(Path.Combine(ExePath, ResourceStrings.Get(18408)));
-            CleanseExitCode exitCode = m_cleanseLicenceCheck.Check(NLogger, systemSettings, true);
+            CleanseExitCode exitCode = m_cleanseLicenceCheck.IsLicensed(NLogger, systemSettings, true);
             if (exitCode != CleanseExitCode.Success)
             {
                 LogError(ResourceStrings.Get(18250), null);
@@ -285,7 +285,7 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             // Credentials and endpoint are set only after a successful check, so m_serviceEnd and
             // the client id and secret stay unset when the licence fails.
-            SetServiceCredentials(m_cleanseLicenceCheck.Licence.Permissions, systemSettings.ServiceEndPoint);
+            SetServiceCredentials(m_cleanseLicenceCheck.CleanseLicence.Permissions, systemSettings.Service);
             m_cloudPermissionsRequestMade = true;
             return CleanseExitCode.Success;
         }
@@ -330,33 +330,33 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static void SetServiceCredentials(CleansePermissions permissions, IWebSuppressClient.ServiceEndPoint serviceEndPoint)
         {
-            m_outputPath = permissions.ClientId;
-            m_dataPath = permissions.ClientSecret;
+            m_outputPath = permissions.ProductionClientID;
+            m_dataPath = permissions.ProductionSecret;
             m_serviceEnd = serviceEndPoint;
             // A UAT request without AllowTestServices falls back to Live with the Live credentials
             // already set above.
             if (serviceEndPoint == IWebSuppressClient.ServiceEndPoint.UAT)
             {
-                if (!permissions.AllowTestServices)
+                if (!permissions.SuperUser)
                 {
                     LogInfo(ResourceStrings.Get(62768));
                     m_serviceEnd = IWebSuppressClient.ServiceEndPoint.Live;
                     return;
                 }
-                m_outputPath = permissions.UatClientId;
-                m_dataPath = permissions.UatClientSecret;
+                m_outputPath = permissions.UatClientID;
+                m_dataPath = permissions.UatSecret;
                 return;
             }
             // A Dev request without AllowTestServices also falls back to Live.
             if (serviceEndPoint == IWebSuppressClient.ServiceEndPoint.Dev)
             {
-                if (!permissions.AllowTestServices)
+                if (!permissions.SuperUser)
                 {
                     LogInfo(ResourceStrings.Get(62715));
                     m_serviceEnd = IWebSuppressClient.ServiceEndPoint.Live;
                     return;
                 }
-                m_outputPath = permissions.DevClientId;
+                m_outputPath = permissions.DevClientID;
                 m_dataPath = permissions.DevSecret;
             }
         }
@@ -369,7 +369,7 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             try
             {
-                return await helper.GetDatasets();
+                return await helper.GetDatasetList();
             }
             catch (ApplicationException ex)
             {
@@ -380,7 +380,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
         public static async Task<List<DatasetResponse>> DataLists()
         {
-            return await ((ApiClient)(object)WebHelper).GetDatasets();
+            return await ((ApiClient)(object)WebHelper).GetDatasetList();
         }
 
         public static async Task<DatasetOptionsResponse> GetCanSetDataSetHierarchy()
@@ -422,7 +422,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 throw new ArgumentNullException(ResourceStrings.Get(23460));
             }
-            return Path.ChangeExtension(OutputFilename(outputOptions, outputDirectory), ResourceStrings.Get(23928));
+            return Path.ChangeExtension(ProcessOutput.OutputFilename(outputOptions, outputDirectory), ResourceStrings.Get(23928));
         }
 
         /// <summary>
@@ -435,22 +435,22 @@ namespace SydaVan.Engine.Cleanse.Api
             string extension = "";
             try
             {
-                extension = Path.GetExtension(outputOptions.DataFileOptions.FileRoot);
+                extension = Path.GetExtension(outputOptions.OutputOptions.FileRoot);
                 if (!string.IsNullOrEmpty(extension))
                 {
-                    return Path.Combine(outputOptions.DataFileOptions.OutputDirectory, outputOptions.DataFileOptions.FileRoot);
+                    return Path.Combine(outputOptions.OutputOptions.Folder, outputOptions.OutputOptions.FileRoot);
                 }
-                extension = FileExtension(outputOptions);
+                extension = ProcessOutput.Extension(outputOptions);
                 if (string.IsNullOrEmpty(extension))
                 {
-                    NLogger.Error(string.Format(ResourceStrings.Get(23827), outputOptions.DataFileOptions.Format, outputOptions.DataFileOptions.OutputDirectory, outputOptions.DataFileOptions.FileRoot));
-                    throw new Exception(string.Format(ResourceStrings.Get(23805), outputOptions.DataFileOptions.Format));
+                    NLogger.Error(string.Format(ResourceStrings.Get(23827), outputOptions.OutputOptions.Format, outputOptions.OutputOptions.Folder, outputOptions.OutputOptions.FileRoot));
+                    throw new Exception(string.Format(ResourceStrings.Get(23805), outputOptions.OutputOptions.Format));
                 }
-                return Path.Combine(outputOptions.DataFileOptions.OutputDirectory, outputOptions.DataFileOptions.FileRoot + ResourceStrings.Get(24526) + extension);
+                return Path.Combine(outputOptions.OutputOptions.Folder, outputOptions.OutputOptions.FileRoot + ResourceStrings.Get(24526) + extension);
             }
             catch (Exception ex)
             {
-                NLogger.Error(ex, string.Format(ResourceStrings.Get(24532), outputOptions.DataFileOptions.Format, outputOptions.DataFileOptions.OutputDirectory, outputOptions.DataFileOptions.FileRoot, extension));
+                NLogger.Error(ex, string.Format(ResourceStrings.Get(24532), outputOptions.OutputOptions.Format, outputOptions.OutputOptions.Folder, outputOptions.OutputOptions.FileRoot, extension));
                 throw;
             }
         }
@@ -461,7 +461,7 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static CleanseExitCode CheckSqlOutput(Output outputOptions)
         {
-            var connection = outputOptions.DataFileOptions.Connection;
+            var connection = outputOptions.OutputOptions.SqlServerOptions;
             if (string.IsNullOrEmpty(connection.Server))
             {
                 LogError(ResourceStrings.Get(41433), null);
@@ -481,15 +481,15 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 SqlServerWriter writer = new SqlServerWriter(connection.Database);
                 writer.Server = connection.Server;
-                writer.User = connection.User;
+                writer.UserId = connection.UserId;
                 writer.Password = connection.Password;
                 // Any failure while connecting or querying, including in TableExists, is reported
                 // as a connection error.
-                SqlConnection sqlConnection = new SqlConnection(writer.ConnectionString);
+                SqlConnection sqlConnection = new SqlConnection(writer.ConnectionString());
                 sqlConnection.Open();
                 try
                 {
-                    if (TableExists(sqlConnection, connection.Table))
+                    if (SwiftBase.Readers.SqlCeExtentions.TableExists(sqlConnection, connection.Table))
                     {
                         LogError(ResourceStrings.Get(45918) + connection.Table + ResourceStrings.Get(46883) + connection.Database + ResourceStrings.Get(46911), null);
                         return CleanseExitCode.SqlTableAlreadyExists;
@@ -512,17 +512,17 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             // These are exact comparisons with "", so a null FileRoot or OutputDirectory passes
             // this check.
-            if (outputOptions.DataFileOptions.FileRoot == "")
+            if (outputOptions.OutputOptions.FileRoot == "")
             {
                 LogError(ResourceStrings.Get(47315), null);
                 return CleanseExitCode.FileRootNotDefined;
             }
-            if (outputOptions.DataFileOptions.OutputDirectory == "")
+            if (outputOptions.OutputOptions.Folder == "")
             {
                 LogError(ResourceStrings.Get(33519), null);
                 return CleanseExitCode.OutputFolderNotDefined;
             }
-            if (outputOptions.DataFileOptions.Format == OutputFileFormat.Delimited && outputOptions.DataFileOptions.Delimiter == "")
+            if (outputOptions.OutputOptions.Format == OutputFileFormat.Delimited && outputOptions.OutputOptions.FieldDelimiter == "")
             {
                 LogError(ResourceStrings.Get(34323), null);
                 return CleanseExitCode.DelimiterNotDefined;
@@ -541,17 +541,17 @@ namespace SydaVan.Engine.Cleanse.Api
                 LogError(ResourceStrings.Get(35051), null);
                 return CleanseExitCode.OutputParametersNotDefined;
             }
-            if (outputOptions.DataFileOptions.Format == OutputFileFormat.Undefined)
+            if (outputOptions.OutputOptions.Format == OutputFileFormat.None)
             {
                 LogError(ResourceStrings.Get(34953), null);
                 return CleanseExitCode.OutputFormatNotDefined;
             }
-            if (outputOptions.DataFileOptions.Fields.Count == 0)
+            if (outputOptions.OutputOptions.OutputFields.Count == 0)
             {
                 LogError(ResourceStrings.Get(35431), null);
                 return CleanseExitCode.ZeroOutputFieldsDefined;
             }
-            if (outputOptions.DataFileOptions.Format == OutputFileFormat.SqlServer)
+            if (outputOptions.OutputOptions.Format == OutputFileFormat.SqlServer)
             {
                 return CheckSqlOutput(outputOptions);
             }
@@ -560,7 +560,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
         private static CleanseExitCode CheckUserOptions(UserOptionsCleanse userOptions)
         {
-            CleanseExitCode exitCode = CheckInputFiles(userOptions.InputFiles);
+            CleanseExitCode exitCode = CheckInputFiles(userOptions.Inputs);
             if (exitCode == CleanseExitCode.Success)
             {
                 exitCode = CheckOutput(userOptions.Output);
@@ -582,11 +582,11 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             foreach (InputDataFileCleanse inputFile in inputFiles)
             {
-                string filePath = Path.Combine(inputFile.File.Directory, inputFile.File.FileName);
+                string filePath = Path.Combine(inputFile.FileDetails.Path, inputFile.FileDetails.FileName);
                 fileCount++;
-                if (inputFile.InputDefinition.Format == ResourceStrings.Get(35367))
+                if (inputFile.Definition.format == ResourceStrings.Get(35367))
                 {
-                    using (SqlConnection connection = new SqlConnection(inputFile.InputDefinition.ConnectionString))
+                    using (SqlConnection connection = new SqlConnection(inputFile.Definition.odbcConnectionString))
                     {
                         try
                         {
@@ -602,7 +602,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     }
                 }
                 // One format is exempt from the file-existence check.
-                if (inputFile.InputDefinition.Format != ResourceStrings.Get(36737) && !File.Exists(filePath))
+                if (inputFile.Definition.format != ResourceStrings.Get(36737) && !File.Exists(filePath))
                 {
                     LogError(ResourceStrings.Get(37109) + filePath + ResourceStrings.Get(37116), null);
                     return CleanseExitCode.InputFileMissing;
@@ -635,7 +635,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 return true;
             }
-            if (kBFileFormat == KBFileFormat.Csv && IsDelimitedFormat(fileDefinitionFormat))
+            if (kBFileFormat == KBFileFormat.Xsv && IsDelimitedFormat(fileDefinitionFormat))
             {
                 return true;
             }
@@ -651,11 +651,11 @@ namespace SydaVan.Engine.Cleanse.Api
             FileEnums.Format format;
             try
             {
-                format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), inputDefinition.Format);
+                format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), inputDefinition.format);
             }
             catch
             {
-                LogError(ResourceStrings.Get(40372) + filePath + ResourceStrings.Get(40305) + inputDefinition.Format, null);
+                LogError(ResourceStrings.Get(40372) + filePath + ResourceStrings.Get(40305) + inputDefinition.format, null);
                 return false;
             }
             switch (format)
@@ -737,7 +737,7 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             for (int index = 1; index <= SystemFields.SwiftAddressFields; index++)
             {
-                if (!ContainsField(outputFields, string.Format(ResourceStrings.Get(61112), SystemFields.SwiftAddress, index)))
+                if (!ContainsField(outputFields, string.Format(ResourceStrings.Get(61112), SystemFields.AddressRoot, index)))
                 {
                     return false;
                 }
@@ -751,11 +751,11 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static bool HasDatasetFields(SystemField systemField, List<CleanseDataset> datasets)
         {
-            string[] datasetNames = systemField.Datasets;
+            string[] datasetNames = systemField.DataSets;
             for (int index = 0; index < datasetNames.Length; index++)
             {
                 string datasetName = datasetNames[index];
-                if (datasets.Find(dataset => dataset.Name == datasetName) != null && !ContainsField(m_userOptions.Output.DataFileOptions.Fields, systemField.Name))
+                if (datasets.Find(dataset => dataset.Code == datasetName) != null && !ContainsField(m_userOptions.Output.OutputOptions.OutputFields, systemField.FieldName))
                 {
                     return false;
                 }
@@ -769,12 +769,12 @@ namespace SydaVan.Engine.Cleanse.Api
 
         public static void ResetCounters()
         {
-            ProcessingStatus.Reset();
+            ProcessingStatus.BeginPosting();
             SwiftCorePasses.Clear();
             m_parallel = 0;
             m_outputRecords = 0;
-            m_swiftSuppressedCounters.Clear();
-            m_swiftReportCounters.Clear();
+            m_swiftSuppressedCounters.Reset();
+            m_swiftReportCounters.Reset();
         }
 
         /// <summary>
@@ -785,10 +785,10 @@ namespace SydaVan.Engine.Cleanse.Api
         private static async Task<IProcess> ProcessRun(List<FileAlias> inputFiles, JobRequest jobRequest, CleanseDatasets dropDatasetsList, UserOptionsCleanse userOptions, List<List<int>> projectIndexes, int parallelCount, List<FileAlias> outputFiles, int projectIndex, CleanseDatasets newOccupierDatasets, CleanseDatasets newAddressDatasets, CleanseDatasets dropDatasets)
         {
             IProcess process = GetProcess(WebHelper, jobRequest, userOptions, DatasetsInPass.Suppression, parallelCount, ChunkSize, m_suppressPassFile, projectIndex, ResourceStrings.Get(18202), newOccupierDatasets, newAddressDatasets, dropDatasets);
-            process.Datasets = dropDatasetsList;
+            process.DropDataSets = dropDatasetsList;
             ChunkReader reader = new ChunkReader(inputFiles, null, 200);
-            ProcessStatus status = await process.Run(reader);
-            SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(19381), process.JobId, jobRequest.Datasets));
+            ProcessStatus status = await process.RunProcess(reader);
+            SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(19381), process.ProjectReference, jobRequest.DataSets));
             if (status.Status == ProcessEnum.FinishedOk)
             {
                 // The incremented index is only used for progress reporting; the caller's
@@ -796,16 +796,16 @@ namespace SydaVan.Engine.Cleanse.Api
                 projectIndex++;
                 OutputProgressEventArgs progress = new OutputProgressEventArgs();
                 progress.Project = projectIndex;
-                if (userOptions.Datasets.JobType == JobType.Suppress)
+                if (userOptions.Params.JobType == JobType.Suppress)
                 {
                     outputFiles.Add(new FileAlias(m_suppressPassFile, ResourceStrings.Get(19042)));
                 }
-                else if (userOptions.Datasets.JobType == JobType.Cleanse)
+                else if (userOptions.Params.JobType == JobType.Flag)
                 {
                     outputFiles.Add(new FileAlias(m_suppressPassFile, ResourceStrings.Get(20605)));
                 }
-                bool flag = userOptions.Datasets.JobType == JobType.Flag;
-                WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Datasets.HitsOnly, JobType.Flag, projectIndexes, userOptions.Output.DataFileOptions, flag, projectIndex);
+                bool flag = userOptions.Params.JobType == JobType.Flag;
+                WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Params.HitsOnly, JobType.Flag, projectIndexes, userOptions.Output.OutputOptions, flag, projectIndex);
             }
             return process;
         }
@@ -816,17 +816,17 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         public static IProcess GetProcess(IHelper webHelper, JobRequest options, UserOptionsCleanse userOptions, DatasetsInPass all, int parallel, int chunkSize, string outputFile, int projectIndex, string description, CleanseDatasets newOccupierDatasets, CleanseDatasets newAddressDatasets, CleanseDatasets dropDatasets)
         {
-            if (userOptions.Datasets.HealthCheck)
+            if (userOptions.Params.Healthcheck)
             {
                 ProcessHealthCheck healthCheck = new ProcessHealthCheck(WebHelper, options, userOptions, DatasetsInPass.All, parallel, ChunkSize, m_outputAudit, 0, description);
-                healthCheck.DropDatasets = dropDatasets;
-                healthCheck.NewAddressDatasets = newAddressDatasets;
-                healthCheck.NewOccupierDatasets = newOccupierDatasets;
+                healthCheck.DropDataSets = dropDatasets;
+                healthCheck.NewAddressDataSets = newAddressDatasets;
+                healthCheck.NewOccupierDataSets = newOccupierDatasets;
                 return healthCheck;
             }
-            JobType jobType = userOptions.Datasets.JobType;
+            JobType jobType = userOptions.Params.JobType;
             // A Cleanse job runs ProcessFlag. Any job type other than Cleanse or Suppress throws.
-            if (jobType == JobType.Cleanse)
+            if (jobType == JobType.Flag)
             {
                 return new ProcessFlag(webHelper, options, userOptions, all, parallel, outputFile, projectIndex, description);
             }
@@ -834,7 +834,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 return new ProcessSuppress(webHelper, options, userOptions, all, parallel, chunkSize, outputFile, projectIndex, description);
             }
-            throw new Exception(string.Format(ResourceStrings.Get(61071), userOptions.Datasets.JobType));
+            throw new Exception(string.Format(ResourceStrings.Get(61071), userOptions.Params.JobType));
         }
 
         /// <summary>
@@ -846,7 +846,7 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             // Every temporary and report path is built from the output file path without its
             // extension, so all of them sit next to the output file.
-            m_downloadPath = OutputFilename(userOptions.Output, systemSettings.Directories.OutputDirectory);
+            m_downloadPath = ProcessOutput.OutputFilename(userOptions.Output, systemSettings.Directories.DataOutput);
             string basePath = Path.Combine(Path.GetDirectoryName(m_downloadPath), Path.GetFileNameWithoutExtension(m_downloadPath));
             m_outputAudit = basePath + ResourceStrings.Get(18229);
             m_outputXml = basePath + ResourceStrings.Get(18145);
@@ -862,7 +862,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 // The log file is redirected before any validation, so the messages from the
                 // checks below go to the job's own log.
-                SetLogFilename(LogFilename(userOptions.Output, systemSettings.Directories.OutputDirectory));
+                SetLogFilename(LogFilename(userOptions.Output, systemSettings.Directories.DataOutput));
             }
             catch (Exception)
             {
@@ -876,14 +876,14 @@ namespace SydaVan.Engine.Cleanse.Api
             ResetCounters();
             ProcessingStatus.Status = ProcessEnum.InProgressPosting;
             // HitsOnly is only allowed for Cleanse jobs.
-            if (userOptions.Datasets.JobType != JobType.Cleanse && userOptions.Datasets.HitsOnly)
+            if (userOptions.Params.JobType != JobType.Flag && userOptions.Params.HitsOnly)
             {
                 LogError(ResourceStrings.Get(45969), null);
                 m_exitCode = CleanseExitCode.InvalidHitsOnly;
                 NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                 return m_exitCode;
             }
-            if (HasInvalidFileNameChars(userOptions.Output.DataFileOptions.FileRoot))
+            if (HasInvalidFileNameChars(userOptions.Output.OutputOptions.FileRoot))
             {
                 LogError(ResourceStrings.Get(46014), null);
                 m_exitCode = CleanseExitCode.InvalidCharacterInFileRoot;
@@ -897,7 +897,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                 return m_exitCode;
             }
-            if (!PassesWhiteList(userOptions.Output.Project.JobRef))
+            if (!PassesWhiteList(userOptions.Output.Project.Id))
             {
                 LogError(ResourceStrings.Get(46711), null);
                 m_exitCode = CleanseExitCode.InvalidCharacterInJobRef;
@@ -936,7 +936,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)licenceExitCode));
                     return licenceExitCode;
                 }
-                partner = m_cleanseLicenceCheck.Licence.Permissions.Partner;
+                partner = m_cleanseLicenceCheck.CleanseLicence.Permissions.Partner;
                 partnerName = partner.ToString();
             }
             if (m_serviceEnd == IWebSuppressClient.ServiceEndPoint.Dev)
@@ -948,7 +948,7 @@ namespace SydaVan.Engine.Cleanse.Api
             int parallel = systemSettings.Parallel > 0 ? systemSettings.Parallel : Environment.ProcessorCount;
             LogInfo(string.Format(ResourceStrings.Get(34659), parallel));
             m_processDuration = new ProcessDuration(DateTime.Now);
-            WebProxy proxy = m_systemSettings.ProxySettings.CreateProxy();
+            WebProxy proxy = m_systemSettings.Proxy.HttpClientWebProxy();
             if (WebHelper == null)
             {
                 m_exitCode = InitialisedHelper(m_serviceEnd, m_outputPath, m_dataPath, proxy);
@@ -961,7 +961,7 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             // The result of this call is discarded. A failure here throws out of Run before the
             // service status check below.
-            await WebHelper.GetDatasets();
+            await WebHelper.GetDatasetList();
             LogInfo(ResourceStrings.Get(34905));
             if (!await new ServiceMonitor(null, proxy).IsServiceAvailable(m_serviceEnd))
             {
@@ -972,7 +972,7 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             LogInfo(ResourceStrings.Get(35675));
             // At least one attribute, suppression or relocation dataset must be selected.
-            if (userOptions.Datasets.AttributeDatasets.Items.Count == 0 && userOptions.Datasets.SuppressionDatasets.Items.Count == 0 && userOptions.Datasets.RelocationDatasets.Items.Count == 0)
+            if (userOptions.Params.MoverDatasets.Datasets.Count == 0 && userOptions.Params.DeceasedDatasets.Datasets.Count == 0 && userOptions.Params.RelocationDatasets.Datasets.Count == 0)
             {
                 LogError(ResourceStrings.Get(35709), null);
                 m_exitCode = CleanseExitCode.DataSetsError;
@@ -985,7 +985,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)CleanseExitCode.ListError));
                 return CleanseExitCode.ListError;
             }
-            string datasetError = ValidateDatasets(userOptions.Datasets, m_cloudDatasets);
+            string datasetError = ServiceDataSets.VerifyAgainstServiceDataSetList(userOptions.Params, m_cloudDatasets);
             if (!string.IsNullOrEmpty(datasetError))
             {
                 LogError(ResourceStrings.Get(35604) + datasetError, null);
@@ -994,12 +994,12 @@ namespace SydaVan.Engine.Cleanse.Api
                 return m_exitCode;
             }
             LogInfo(ResourceStrings.Get(36469));
-            JobRequest jobRequest = CreateJobRequest(userOptions);
+            JobRequest jobRequest = ServiceDataSets.AsJobRequest(userOptions);
             // The hierarchy is validated locally only when the service reports that it cannot set
             // the hierarchy itself.
-            if (!(await GetCanSetDataSetHierarchy()).CanSetHierarchy)
+            if (!(await GetCanSetDataSetHierarchy()).CanSetDataSetHierarchy)
             {
-                string hierarchyError = ValidateHierarchy(jobRequest.Datasets, m_cloudDatasets);
+                string hierarchyError = ServiceDataSets.VerifySequence(jobRequest.DataSets, m_cloudDatasets);
                 if (!string.IsNullOrEmpty(hierarchyError))
                 {
                     LogError(ResourceStrings.Get(37350) + hierarchyError, null);
@@ -1011,19 +1011,19 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             // Datasets are grouped by the Description the service reports for each name. Names the
             // service does not list are left out of every group.
-            CleanseDatasets newAddressDatasets = ExtractServiceDataSetDescription(userOptions.Datasets.RelocationDatasets, m_cloudDatasets, ResourceStrings.Get(57855));
-            CleanseDatasets newOccupierDatasets = ExtractServiceDataSetDescription(userOptions.Datasets.RelocationDatasets, m_cloudDatasets, ResourceStrings.Get(58850));
-            CleanseDatasets dropDatasets = ExtractServiceDataSetDescription(userOptions.Datasets.SuppressionDatasets, m_cloudDatasets, ResourceStrings.Get(58773));
+            CleanseDatasets newAddressDatasets = ExtractServiceDataSetDescription(userOptions.Params.RelocationDatasets, m_cloudDatasets, ResourceStrings.Get(57855));
+            CleanseDatasets newOccupierDatasets = ExtractServiceDataSetDescription(userOptions.Params.RelocationDatasets, m_cloudDatasets, ResourceStrings.Get(58850));
+            CleanseDatasets dropDatasets = ExtractServiceDataSetDescription(userOptions.Params.DeceasedDatasets, m_cloudDatasets, ResourceStrings.Get(58773));
             // Suppression and attribute datasets with a second description are added to the same
             // drop group as the first.
-            AddServiceDatasets(userOptions.Datasets.SuppressionDatasets, m_cloudDatasets, ResourceStrings.Get(58783), dropDatasets);
-            AddServiceDatasets(userOptions.Datasets.AttributeDatasets, m_cloudDatasets, ResourceStrings.Get(58808), dropDatasets);
-            List<OutputField> outputFields = userOptions.Output.DataFileOptions.Fields;
+            AddServiceDatasets(userOptions.Params.DeceasedDatasets, m_cloudDatasets, ResourceStrings.Get(58783), dropDatasets);
+            AddServiceDatasets(userOptions.Params.MoverDatasets, m_cloudDatasets, ResourceStrings.Get(58808), dropDatasets);
+            List<OutputField> outputFields = userOptions.Output.OutputOptions.OutputFields;
             // Relocation needs RelocateId in the output, plus the address fields for new addresses
             // and SwiftName for new occupiers. Health checks skip these field checks.
-            if (!userOptions.Datasets.HealthCheck)
+            if (!userOptions.Params.Healthcheck)
             {
-                if (newAddressDatasets.Items.Any() || newOccupierDatasets.Items.Any())
+                if (newAddressDatasets.Datasets.Any() || newOccupierDatasets.Datasets.Any())
                 {
                     if (!ContainsField(outputFields, SystemFields.RelocateId))
                     {
@@ -1032,40 +1032,40 @@ namespace SydaVan.Engine.Cleanse.Api
                         NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                         return m_exitCode;
                     }
-                    if (newAddressDatasets.Items.Any() && !HasSwiftAddressFields(outputFields))
+                    if (newAddressDatasets.Datasets.Any() && !HasSwiftAddressFields(outputFields))
                     {
                         LogError(ResourceStrings.Get(60053), null);
                         m_exitCode = CleanseExitCode.SwiftAddressMissing;
                         NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                         return m_exitCode;
                     }
-                    if (newOccupierDatasets.Items.Any() && !ContainsField(outputFields, SystemFields.SwiftName))
+                    if (newOccupierDatasets.Datasets.Any() && !ContainsField(outputFields, SystemFields.SwiftName))
                     {
                         LogError(SystemFields.SwiftName + ResourceStrings.Get(58987), null);
                         m_exitCode = CleanseExitCode.SwiftNameMissing;
                         NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                         return m_exitCode;
                     }
-                    if (m_userOptions.Datasets.SuppressionDatasets.Items.Any())
+                    if (m_userOptions.Params.DeceasedDatasets.Datasets.Any())
                     {
                         foreach (SystemField systemField in SystemFields.AttributeFields)
                         {
-                            if (systemField.Mandatory && !HasDatasetFields(systemField, m_userOptions.Datasets.SuppressionDatasets.Items))
+                            if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.DeceasedDatasets.Datasets))
                             {
-                                LogError(systemField.Name + ResourceStrings.Get(60914), null);
+                                LogError(systemField.FieldName + ResourceStrings.Get(60914), null);
                                 m_exitCode = CleanseExitCode.SwiftFieldMissing;
                                 NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                                 return CleanseExitCode.SwiftFieldMissing;
                             }
                         }
                     }
-                    if (m_userOptions.Datasets.AttributeDatasets.Items.Any())
+                    if (m_userOptions.Params.MoverDatasets.Datasets.Any())
                     {
                         foreach (SystemField systemField in SystemFields.AttributeFields)
                         {
-                            if (systemField.Mandatory && !HasDatasetFields(systemField, m_userOptions.Datasets.AttributeDatasets.Items))
+                            if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.MoverDatasets.Datasets))
                             {
-                                LogError(systemField.Name + ResourceStrings.Get(60745), null);
+                                LogError(systemField.FieldName + ResourceStrings.Get(60745), null);
                                 m_exitCode = CleanseExitCode.SwiftFieldMissing;
                                 NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                                 return CleanseExitCode.SwiftFieldMissing;
@@ -1076,18 +1076,18 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             // For Cleanse jobs, suppression needs a SuppressId field and relocation needs a
             // RelocateId field in the output.
-            if (!userOptions.Datasets.HealthCheck && userOptions.Datasets.JobType == JobType.Cleanse)
+            if (!userOptions.Params.Healthcheck && userOptions.Params.JobType == JobType.Flag)
             {
-                if (dropDatasets.Items.Any() && !userOptions.Output.DataFileOptions.HasSuppressIdField)
+                if (dropDatasets.Datasets.Any() && !userOptions.Output.OutputOptions.ContainsField(SystemFields.SuppressId))
                 {
                     LogError(ResourceStrings.Get(60702), null);
                     m_exitCode = CleanseExitCode.SuppressIdMissing;
                     NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                     return m_exitCode;
                 }
-                if (newAddressDatasets.Items.Any() || newOccupierDatasets.Items.Any())
+                if (newAddressDatasets.Datasets.Any() || newOccupierDatasets.Datasets.Any())
                 {
-                    if (!userOptions.Output.DataFileOptions.HasRelocateIdField)
+                    if (!userOptions.Output.OutputOptions.ContainsField(SystemFields.RelocateId))
                     {
                         LogError(ResourceStrings.Get(60666), null);
                         m_exitCode = CleanseExitCode.SuppressIdMissing;
@@ -1096,26 +1096,26 @@ namespace SydaVan.Engine.Cleanse.Api
                     }
                 }
             }
-            List<List<int>> projectIndexes = GetProjectIndexes(userOptions.InputFiles, outputFields);
+            List<List<int>> projectIndexes = GetProjectIndexes(userOptions.Inputs, outputFields);
             m_processDuration = new ProcessDuration(DateTime.Now);
-            bool flag = userOptions.Datasets.JobType == JobType.Flag;
+            bool flag = userOptions.Params.JobType == JobType.Flag;
             int projectIndex = 0;
             StringCounter counters = null;
             // This reader's FileCounts feed the statistics XML on every exit path below, including
             // after an exception.
-            ChunkReaderFileList reader = new ChunkReaderFileList(userOptions.InputFiles, null, ChunkSize);
+            ChunkReaderFileList reader = new ChunkReaderFileList(userOptions.Inputs, null, ChunkSize);
             try
             {
                 IProcess process = GetProcess(WebHelper, jobRequest, userOptions, DatasetsInPass.All, parallel, ChunkSize, m_outputAudit, projectIndex, ResourceStrings.Get(61354), newOccupierDatasets, newAddressDatasets, dropDatasets);
-                process.Datasets = dropDatasets;
-                ProcessStatus status = await process.Run(reader);
-                counters = process.Counters;
+                process.DropDataSets = dropDatasets;
+                ProcessStatus status = await process.RunProcess(reader);
+                counters = process.ReportSummary;
                 // The number of records read is stored in m_parallel, which the summary XML writes
                 // out.
-                m_parallel = reader.RecordCount;
-                ProcessingStatus = process.Status;
-                SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(61354), process.JobId, jobRequest.Datasets));
-                if (process.Completed && status.Status == ProcessEnum.FinishedOk)
+                m_parallel = reader.TotalInputProgress;
+                ProcessingStatus = process.ProcessingStatus;
+                SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(61354), process.ProjectReference, jobRequest.DataSets));
+                if (process.ProcessingStatus.Status == ProcessEnum.FinishedOk && status.Status == ProcessEnum.FinishedOk)
                 {
                     // Splits the main-pass output into four files, each record going to exactly
                     // one of them: new occupiers to m_outputXml, new addresses to m_analysisFile,
@@ -1124,26 +1124,26 @@ namespace SydaVan.Engine.Cleanse.Api
                     SplitOutput(m_outputAudit, m_outputXml, m_analysisFile, m_auditBase, m_projectFile);
                     // Branch 1: new occupiers were found and new-address datasets are selected.
                     // Only the new-occupier file is run again against the new-address datasets.
-                    if (process.NewOccupierCount > 0 && newAddressDatasets.Items.Count > 0)
+                    if (process.NewOccupierMatches > 0 && newAddressDatasets.Datasets.Count > 0)
                     {
                         projectIndex++;
-                        JobRequest relocationRequest = CopyJobRequest(jobRequest, newAddressDatasets.Items, ResourceStrings.Get(62023));
+                        JobRequest relocationRequest = JobSubmitter.FilterDatasets(jobRequest, newAddressDatasets.Datasets, ResourceStrings.Get(62023));
                         IProcess relocationProcess = GetProcess(WebHelper, relocationRequest, userOptions, DatasetsInPass.Relocation, parallel, ChunkSize, m_deduplicationFile, projectIndex, ResourceStrings.Get(62048), newOccupierDatasets, newAddressDatasets, dropDatasets);
                         List<FileAlias> relocationInput = new List<FileAlias>();
                         relocationInput.Add(new FileAlias(m_outputXml, ResourceStrings.Get(61966)));
                         ChunkReader relocationReader = new ChunkReader(relocationInput, null, 200);
-                        ProcessStatus relocationStatus = await relocationProcess.Run(relocationReader);
-                        ProcessingStatus = relocationProcess.Status;
-                        SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(62048), relocationProcess.JobId, relocationRequest.Datasets));
+                        ProcessStatus relocationStatus = await relocationProcess.RunProcess(relocationReader);
+                        ProcessingStatus = relocationProcess.ProcessingStatus;
+                        SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(62048), relocationProcess.ProjectReference, relocationRequest.DataSets));
                         if (relocationStatus.Status == ProcessEnum.FinishedOk)
                         {
                             // Counters are merged only from passes that finished OK, so failed
                             // passes add nothing to the statistics.
-                            counters?.Merge(relocationProcess.Counters);
+                            counters?.Append(relocationProcess.ReportSummary);
                             int dupeAddresses = SplitRelocatedAddresses(m_deduplicationFile, m_dupeOccupiersOut, m_reportFilepath);
                             List<FileAlias> outputFiles = new List<FileAlias>();
                             outputFiles.Add(new FileAlias(m_reportFilepath, ResourceStrings.Get(61966)));
-                            if (process.NewAddressCount > 0)
+                            if (process.NewAddressMatches > 0)
                             {
                                 ApplyNewAddresses(m_analysisFile, m_mergeOut);
                                 outputFiles.Add(new FileAlias(m_mergeOut, ResourceStrings.Get(63319)));
@@ -1155,50 +1155,50 @@ namespace SydaVan.Engine.Cleanse.Api
                             // With drop datasets, the relocation outputs are suppressed next.
                             // Clean and suppressed files from the main pass are passed through
                             // unchanged.
-                            if (dropDatasets.Items.Count > 0)
+                            if (dropDatasets.Datasets.Count > 0)
                             {
                                 projectIndex++;
                                 List<FileAlias> passThroughFiles = new List<FileAlias>();
-                                if (process.CleanCount > 0)
+                                if (process.NoMatches > 0)
                                 {
                                     passThroughFiles.Add(new FileAlias(m_projectFile, ResourceStrings.Get(63064)));
                                 }
                                 // Suppressed records are dropped from the output when HitsOnly is
                                 // set.
-                                if (process.SuppressedCount > 0 && !process.HitsOnly)
+                                if (process.SuppressMatches > 0 && !process.DropSuppressions)
                                 {
                                     passThroughFiles.Add(new FileAlias(m_auditBase, ResourceStrings.Get(63087)));
                                 }
-                                JobRequest suppressRequest = CopyJobRequest(jobRequest, dropDatasets.Items, ResourceStrings.Get(63102));
+                                JobRequest suppressRequest = JobSubmitter.FilterDatasets(jobRequest, dropDatasets.Datasets, ResourceStrings.Get(63102));
                                 IProcess suppressProcess = await ProcessRun(outputFiles, suppressRequest, dropDatasets, userOptions, projectIndexes, parallel, passThroughFiles, projectIndex, newOccupierDatasets, newAddressDatasets, dropDatasets);
-                                if (suppressProcess.Status.Status == ProcessEnum.FinishedOk)
+                                if (suppressProcess.ProcessingStatus.Status == ProcessEnum.FinishedOk)
                                 {
-                                    counters?.Merge(suppressProcess.Counters);
+                                    counters?.Append(suppressProcess.ReportSummary);
                                 }
-                                ProcessingStatus = suppressProcess.Status;
+                                ProcessingStatus = suppressProcess.ProcessingStatus;
                             }
                             else
                             {
-                                if (process.CleanCount > 0)
+                                if (process.NoMatches > 0)
                                 {
                                     outputFiles.Add(new FileAlias(m_projectFile, ResourceStrings.Get(62976)));
                                 }
                                 projectIndex++;
                                 OutputProgressEventArgs progress = new OutputProgressEventArgs();
                                 progress.Project = projectIndex;
-                                WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Datasets.HitsOnly, JobType.Flag, projectIndexes, userOptions.Output.DataFileOptions, flag, projectIndex);
+                                WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Params.HitsOnly, JobType.Flag, projectIndexes, userOptions.Output.OutputOptions, flag, projectIndex);
                             }
                         }
                     }
-                    else if (dropDatasets.Items.Count > 0 && (process.NewOccupierCount > 0 || process.NewAddressCount > 0))
+                    else if (dropDatasets.Datasets.Count > 0 && (process.NewOccupierMatches > 0 || process.NewAddressMatches > 0))
                     {
                         // Having both new occupiers and new addresses is rejected on this branch.
-                        if (process.NewOccupierCount > 0 && process.NewAddressCount > 0)
+                        if (process.NewOccupierMatches > 0 && process.NewAddressMatches > 0)
                         {
                             throw new Exception(ResourceStrings.Get(62985));
                         }
                         List<FileAlias> inputFiles;
-                        if (process.NewOccupierCount <= 0)
+                        if (process.NewOccupierMatches <= 0)
                         {
                             inputFiles = new List<FileAlias>();
                             inputFiles.Add(new FileAlias(m_mergeOut, ResourceStrings.Get(63019)));
@@ -1208,11 +1208,11 @@ namespace SydaVan.Engine.Cleanse.Api
                             inputFiles = new List<FileAlias>();
                             inputFiles.Add(new FileAlias(m_reportFilepath, ResourceStrings.Get(58850)));
                         }
-                        if (process.NewOccupierCount > 0)
+                        if (process.NewOccupierMatches > 0)
                         {
                             ApplyNewOccupiers(m_outputXml, m_reportFilepath);
                         }
-                        else if (process.NewAddressCount > 0)
+                        else if (process.NewAddressMatches > 0)
                         {
                             ApplyNewAddresses(m_analysisFile, m_mergeOut);
                         }
@@ -1220,41 +1220,41 @@ namespace SydaVan.Engine.Cleanse.Api
                         {
                             throw new Exception(ResourceStrings.Get(63039));
                         }
-                        JobRequest suppressRequest = CopyJobRequest(jobRequest, dropDatasets.Items, ResourceStrings.Get(63102));
+                        JobRequest suppressRequest = JobSubmitter.FilterDatasets(jobRequest, dropDatasets.Datasets, ResourceStrings.Get(63102));
                         List<FileAlias> passThroughFiles = new List<FileAlias>();
-                        if (process.CleanCount > 0)
+                        if (process.NoMatches > 0)
                         {
                             passThroughFiles.Add(new FileAlias(m_projectFile, ResourceStrings.Get(63064)));
                         }
-                        if (process.SuppressedCount > 0 && !process.HitsOnly)
+                        if (process.SuppressMatches > 0 && !process.DropSuppressions)
                         {
                             passThroughFiles.Add(new FileAlias(m_auditBase, ResourceStrings.Get(63087)));
                         }
                         projectIndex++;
                         IProcess suppressProcess = await ProcessRun(inputFiles, suppressRequest, dropDatasets, userOptions, projectIndexes, parallel, passThroughFiles, projectIndex, newOccupierDatasets, newAddressDatasets, dropDatasets);
-                        if (suppressProcess.Status.Status == ProcessEnum.FinishedOk)
+                        if (suppressProcess.ProcessingStatus.Status == ProcessEnum.FinishedOk)
                         {
-                            counters?.Merge(suppressProcess.Counters);
+                            counters?.Append(suppressProcess.ReportSummary);
                         }
-                        ProcessingStatus = suppressProcess.Status;
+                        ProcessingStatus = suppressProcess.ProcessingStatus;
                     }
                     else
                     {
                         List<FileAlias> outputFiles = new List<FileAlias>();
-                        if (process.SuppressedCount > 0 && !process.HitsOnly)
+                        if (process.SuppressMatches > 0 && !process.DropSuppressions)
                         {
                             outputFiles.Add(new FileAlias(m_auditBase, ResourceStrings.Get(63087)));
                         }
-                        if (process.CleanCount > 0)
+                        if (process.NoMatches > 0)
                         {
                             outputFiles.Add(new FileAlias(m_projectFile, ResourceStrings.Get(63064)));
                         }
-                        if (process.NewOccupierCount > 0)
+                        if (process.NewOccupierMatches > 0)
                         {
                             ApplyNewOccupiers(m_outputXml, m_reportFilepath);
                             outputFiles.Add(new FileAlias(m_reportFilepath, ResourceStrings.Get(61966)));
                         }
-                        if (process.NewAddressCount > 0)
+                        if (process.NewAddressMatches > 0)
                         {
                             ApplyNewAddresses(m_analysisFile, m_mergeOut);
                             outputFiles.Add(new FileAlias(m_mergeOut, ResourceStrings.Get(63319)));
@@ -1262,44 +1262,44 @@ namespace SydaVan.Engine.Cleanse.Api
                         projectIndex++;
                         OutputProgressEventArgs progress = new OutputProgressEventArgs();
                         progress.Project = projectIndex;
-                        WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Datasets.HitsOnly, userOptions.Datasets.JobType, projectIndexes, userOptions.Output.DataFileOptions, flag, projectIndex);
+                        WriteOutput(progress, outputFiles, m_downloadPath, userOptions.Params.HitsOnly, userOptions.Params.JobType, projectIndexes, userOptions.Output.OutputOptions, flag, projectIndex);
                     }
                 }
             }
             catch (Exception ex)
             {
                 ProcessingStatus.Status = ProcessEnum.Exception;
-                ProcessingStatus.Exception = ex;
+                ProcessingStatus.ExceptionClass = ex;
                 LogError(ResourceStrings.Get(63906), ex);
-                ProcessingStatus.Message = ResourceStrings.Get(63831) + ex.Message;
+                ProcessingStatus.ErrorMessage = ResourceStrings.Get(63831) + ex.Message;
             }
             if (ProcessingStatus.Status == ProcessEnum.FinishedOk)
             {
                 // Every selected dataset gets an entry, with 0 if it had no hits, so each one
                 // appears in the statistics. Flag jobs skip this step unless they are health
                 // checks.
-                if (!flag || userOptions.Datasets.HealthCheck)
+                if (!flag || userOptions.Params.Healthcheck)
                 {
                     m_swiftSuppressedCounters = counters;
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.SuppressionDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.DeceasedDatasets.Datasets)
                     {
-                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Name))
+                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Code))
                         {
-                            m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                            m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                         }
                     }
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.AttributeDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.MoverDatasets.Datasets)
                     {
-                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Name))
+                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Code))
                         {
-                            m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                            m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                         }
                     }
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.RelocationDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.RelocationDatasets.Datasets)
                     {
-                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Name))
+                        if (!m_swiftSuppressedCounters.Counts.ContainsKey(dataset.Code))
                         {
-                            m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                            m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                         }
                     }
                 }
@@ -1307,7 +1307,7 @@ namespace SydaVan.Engine.Cleanse.Api
             m_processDuration.EndTime = DateTime.Now;
             // Temporary files are removed before the final output and stats are written. Those
             // files are not in the removal list.
-            if (systemSettings.ClearTempFiles)
+            if (systemSettings.DeleteInterimFiles)
             {
                 try
                 {
@@ -1328,37 +1328,37 @@ namespace SydaVan.Engine.Cleanse.Api
                 case ProcessEnum.FinishedOk:
                     ProcessingStatus.Status = ProcessEnum.FinishedOk;
                     LogInfo(string.Format(ResourceStrings.Get(63750), m_processDuration.Duration));
-                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.FileCounts);
+                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.InputFiles);
                     CreateReport(m_downloadPath);
                     NLogger.Info(string.Format(ResourceStrings.Get(46054), (int)CleanseExitCode.Success));
                     return CleanseExitCode.Success;
                 case ProcessEnum.Exception:
                     LogInfo(string.Format(ResourceStrings.Get(63750), m_processDuration.Duration));
-                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.FileCounts);
+                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.InputFiles);
                     CreateReport(m_downloadPath);
-                    if (systemSettings.RenameOnError && File.Exists(m_downloadPath))
+                    if (systemSettings.RenameOutputOnError && File.Exists(m_downloadPath))
                     {
                         MoveFile(m_downloadPath, userOptions.Output.FailedFilename);
                     }
-                    LogError(ProcessingStatus.Exception.Message, ProcessingStatus.Exception);
+                    LogError(ProcessingStatus.ExceptionClass.Message, ProcessingStatus.ExceptionClass);
                     NLogger.Info(string.Format(ResourceStrings.Get(46054), (int)CleanseExitCode.UnexpectedErrorInBatchProcessor));
                     return CleanseExitCode.UnexpectedErrorInBatchProcessor;
                 case ProcessEnum.ApplicationError:
                     LogInfo(string.Format(ResourceStrings.Get(63750), m_processDuration.Duration));
-                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.FileCounts);
+                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.InputFiles);
                     CreateReport(m_downloadPath);
-                    if (systemSettings.RenameOnError && File.Exists(m_downloadPath))
+                    if (systemSettings.RenameOutputOnError && File.Exists(m_downloadPath))
                     {
                         MoveFile(m_downloadPath, userOptions.Output.FailedFilename);
                     }
-                    LogError(ProcessingStatus.Message, null);
+                    LogError(ProcessingStatus.ErrorMessage, null);
                     NLogger.Info(string.Format(ResourceStrings.Get(46054), (int)CleanseExitCode.UnexpectedErrorInBatchProcessor));
                     return CleanseExitCode.UnexpectedErrorInBatchProcessor;
                 case ProcessEnum.UserCancelled:
                     LogInfo(string.Format(ResourceStrings.Get(63750), m_processDuration.Duration));
-                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.FileCounts);
+                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.InputFiles);
                     CreateReport(m_downloadPath);
-                    if (systemSettings.RenameOnCancel && File.Exists(m_downloadPath))
+                    if (systemSettings.RenameOutputOnCancel && File.Exists(m_downloadPath))
                     {
                         MoveFile(m_downloadPath, userOptions.Output.FailedFilename);
                     }
@@ -1366,9 +1366,9 @@ namespace SydaVan.Engine.Cleanse.Api
                     return CleanseExitCode.UserCancelled;
                 default:
                     LogInfo(string.Format(ResourceStrings.Get(63750), m_processDuration.Duration));
-                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.FileCounts);
+                    WriteXmlStats(ResourceStrings.Get(63806), PathWithoutExtension(m_downloadPath), m_swiftSuppressedCounters, partnerName, reader.InputFiles);
                     CreateReport(m_downloadPath);
-                    if (systemSettings.RenameOnError && File.Exists(m_downloadPath))
+                    if (systemSettings.RenameOutputOnError && File.Exists(m_downloadPath))
                     {
                         MoveFile(m_downloadPath, userOptions.Output.FailedFilename);
                     }
@@ -1452,7 +1452,7 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static void SetNewOccupier(OutputRecord record)
         {
-            record.OutputName = new string[] { record.NewOccupierMatches[0].Name };
+            record.OutputName = new string[] { record.NewOccupierMatches[0].NewOccupier };
         }
 
         private static void ApplyNewOccupiers(string inputFile, string outputFile)
@@ -1468,9 +1468,9 @@ namespace SydaVan.Engine.Cleanse.Api
                     SetNewOccupier(record);
                     count++;
                 }
-                // A fixed suffix is appended to RecordIndex on every record copied, whether or not
+                // A fixed suffix is appended to URNString on every record copied, whether or not
                 // a new occupier was applied.
-                record.RecordIndex = record.RecordIndex + ResourceStrings.Get(61791);
+                record.URNString = record.URNString + ResourceStrings.Get(61791);
                 Serializer.SerializeWithLengthPrefix(output, record, PrefixStyle.Base128, 1);
             }
             input.Close();
@@ -1543,26 +1543,26 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static void AddServiceDatasets(CleanseDatasets userSpecifiedDataSets, List<DatasetResponse> swiftCoreDataSets, string serviceDescription, CleanseDatasets targetDataSets)
         {
-            foreach (CleanseDataset dataset in userSpecifiedDataSets.Items)
+            foreach (CleanseDataset dataset in userSpecifiedDataSets.Datasets)
             {
-                DatasetResponse response = swiftCoreDataSets.Find(item => item.Name == dataset.Name);
-                if (response == null || response.Description != serviceDescription)
+                DatasetResponse response = swiftCoreDataSets.Find(item => item.DataSetId == dataset.Code);
+                if (response == null || response.DatasetServiceDescription != serviceDescription)
                 {
                     continue;
                 }
-                targetDataSets.Items.Add(dataset);
+                targetDataSets.Datasets.Add(dataset);
             }
         }
 
         public static CleanseDatasets ExtractServiceDataSetDescription(CleanseDatasets userSpecifiedDataSets, List<DatasetResponse> swiftCoreDataSets, string serviceDescription)
         {
             CleanseDatasets datasets = new CleanseDatasets();
-            foreach (CleanseDataset dataset in userSpecifiedDataSets.Items)
+            foreach (CleanseDataset dataset in userSpecifiedDataSets.Datasets)
             {
-                DatasetResponse response = swiftCoreDataSets.Find(item => item.Name == dataset.Name);
-                if (response != null && response.Description == serviceDescription)
+                DatasetResponse response = swiftCoreDataSets.Find(item => item.DataSetId == dataset.Code);
+                if (response != null && response.DatasetServiceDescription == serviceDescription)
                 {
-                    datasets.Items.Add(dataset);
+                    datasets.Datasets.Add(dataset);
                 }
             }
             return datasets;
@@ -1573,14 +1573,14 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static void SetMatchLevel(CleanseDatasets datasets, MatchLevel matchLevel)
         {
-            foreach (CleanseDataset dataset in datasets.Items)
+            foreach (CleanseDataset dataset in datasets.Datasets)
             {
-                if (dataset.MatchLevel == matchLevel)
+                if (dataset.Level == matchLevel)
                 {
                     continue;
                 }
-                string message = string.Format(ResourceStrings.Get(64179), dataset.DisplayName, dataset.MatchLevel, matchLevel);
-                dataset.MatchLevel = matchLevel;
+                string message = string.Format(ResourceStrings.Get(64179), dataset.Description, dataset.Level, matchLevel);
+                dataset.Level = matchLevel;
                 AuditMessageReceived?.Invoke(null, new AuditMessageEventArgs(message));
                 Console.WriteLine(message);
             }
@@ -1718,7 +1718,7 @@ namespace SydaVan.Engine.Cleanse.Api
             CleanseSystemSettings systemSettings;
             try
             {
-                systemSettings = CleanseSystemSettings.Load(SettingsFileName);
+                systemSettings = CleanseSystemSettings.FromXmlFile(SettingsFileName);
             }
             catch (Exception ex)
             {
@@ -1746,9 +1746,9 @@ namespace SydaVan.Engine.Cleanse.Api
                 return CleanseExitCode.NoParametersDefined;
             }
             string optionsFile = args[0];
-            if (!Path.IsPathRooted(optionsFile) && !File.Exists(optionsFile) && File.Exists(Path.Combine(systemSettings.Directories.OptionsDirectory, optionsFile)))
+            if (!Path.IsPathRooted(optionsFile) && !File.Exists(optionsFile) && File.Exists(Path.Combine(systemSettings.Directories.ProjectDefinitions, optionsFile)))
             {
-                optionsFile = Path.Combine(systemSettings.Directories.OptionsDirectory, optionsFile);
+                optionsFile = Path.Combine(systemSettings.Directories.ProjectDefinitions, optionsFile);
                 Console.WriteLine(ResourceStrings.Get(19744) + optionsFile + ResourceStrings.Get(20868));
                 AuditMessageReceived?.Invoke(null, new AuditMessageEventArgs(ResourceStrings.Get(19744) + optionsFile + ResourceStrings.Get(20868)));
             }
@@ -1764,7 +1764,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 // The file is validated before loading, so schema errors are reported as
                 // UserParameterFileError.
                 UserOptionsCleanse.Validate(optionsFile);
-                userOptions = UserOptionsCleanse.Load(optionsFile);
+                userOptions = UserOptionsCleanse.FromXmlFile(optionsFile);
             }
             catch (Exception ex)
             {
@@ -1784,17 +1784,17 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             // Match levels from switches are applied after all switches are parsed and override
             // the levels in the options file.
-            if (matchLevels.Relocation.IsSet)
+            if (matchLevels.ReLocation.Specified)
             {
-                SetMatchLevel(userOptions.Datasets.RelocationDatasets, matchLevels.Relocation.Level);
+                SetMatchLevel(userOptions.Params.RelocationDatasets, matchLevels.ReLocation.Level);
             }
-            if (matchLevels.Attribute.IsSet)
+            if (matchLevels.Mover.Specified)
             {
-                SetMatchLevel(userOptions.Datasets.AttributeDatasets, matchLevels.Attribute.Level);
+                SetMatchLevel(userOptions.Params.MoverDatasets, matchLevels.Mover.Level);
             }
-            if (matchLevels.Suppression.IsSet)
+            if (matchLevels.Deceased.Specified)
             {
-                SetMatchLevel(userOptions.Datasets.SuppressionDatasets, matchLevels.Suppression.Level);
+                SetMatchLevel(userOptions.Params.DeceasedDatasets, matchLevels.Deceased.Level);
             }
             try
             {
@@ -1871,8 +1871,8 @@ namespace SydaVan.Engine.Cleanse.Api
                     LogError(ResourceStrings.Get(53190) + fileRootSwitch + ResourceStrings.Get(53212) + argument, null);
                     return CleanseExitCode.InvalidCharacterInFileRoot;
                 }
-                userOptions.Output.DataFileOptions.FileRoot = argument.Substring(fileRootSwitch.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.FileRoot, argument);
+                userOptions.Output.OutputOptions.FileRoot = argument.Substring(fileRootSwitch.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.FileRoot, argument);
             }
             else if (IsSwitch(m_switchOutputDirectory))
             {
@@ -1886,7 +1886,7 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 // The result of the options switch is returned directly, skipping the final
                 // Success.
-                return ParseOptionsSwitch(argument, ref userOptions);
+                return ParseOptionsSwitch(systemSettings, argument, ref userOptions, matchLevels);
             }
             else if (IsSwitch(m_switchClient))
             {
@@ -1895,51 +1895,51 @@ namespace SydaVan.Engine.Cleanse.Api
             }
             else if (IsSwitch(m_switchJobRef))
             {
-                userOptions.Output.Project.JobRef = argument.Substring(m_switchJobRef.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.JobRef, argument);
+                userOptions.Output.Project.Id = argument.Substring(m_switchJobRef.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.Id, argument);
             }
             else if (IsSwitch(m_switchJobRefAlt))
             {
-                userOptions.Output.Project.JobRef = argument.Substring(m_switchJobRefAlt.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.JobRef, argument);
+                userOptions.Output.Project.Id = argument.Substring(m_switchJobRefAlt.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.Id, argument);
             }
             else if (IsSwitch(m_switchTitle))
             {
-                userOptions.Output.Project.Title = argument.Substring(m_switchTitle.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.Title, argument);
+                userOptions.Output.Project.Description = argument.Substring(m_switchTitle.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.Project.Description, argument);
             }
             else if (IsSwitch(m_switchSqlServer))
             {
-                userOptions.Output.DataFileOptions.Connection.Server = argument.Substring(m_switchSqlServer.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Connection.Server, argument);
+                userOptions.Output.OutputOptions.SqlServerOptions.Server = argument.Substring(m_switchSqlServer.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.SqlServerOptions.Server, argument);
             }
             else if (IsSwitch(m_switchSqlDatabase))
             {
-                userOptions.Output.DataFileOptions.Connection.Database = argument.Substring(m_switchSqlDatabase.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Connection.Database, argument);
+                userOptions.Output.OutputOptions.SqlServerOptions.Database = argument.Substring(m_switchSqlDatabase.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.SqlServerOptions.Database, argument);
             }
             else if (IsSwitch(m_switchSqlTable))
             {
-                userOptions.Output.DataFileOptions.Connection.Table = argument.Substring(m_switchSqlTable.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Connection.Table, argument);
+                userOptions.Output.OutputOptions.SqlServerOptions.Table = argument.Substring(m_switchSqlTable.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.SqlServerOptions.Table, argument);
             }
             else if (IsSwitch(m_switchSqlUser))
             {
-                userOptions.Output.DataFileOptions.Connection.User = argument.Substring(m_switchSqlUser.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Connection.User, argument);
+                userOptions.Output.OutputOptions.SqlServerOptions.UserId = argument.Substring(m_switchSqlUser.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.SqlServerOptions.UserId, argument);
             }
             else if (IsSwitch(m_switchSqlPassword))
             {
-                userOptions.Output.DataFileOptions.Connection.Password = argument.Substring(m_switchSqlPassword.Length);
-                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Connection.Password, argument);
+                userOptions.Output.OutputOptions.SqlServerOptions.Password = argument.Substring(m_switchSqlPassword.Length);
+                LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.SqlServerOptions.Password, argument);
             }
             else if (IsSwitch(m_switchOutputFormat))
             {
                 OutputFileFormat format;
                 if (Enum.TryParse(argument.Substring(m_switchOutputFormat.Length), true, out format))
                 {
-                    userOptions.Output.DataFileOptions.Format = format;
-                    LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.DataFileOptions.Format, argument);
+                    userOptions.Output.OutputOptions.Format = format;
+                    LogOptionParsed(ResourceStrings.Get(53214), userOptions.Output.OutputOptions.Format, argument);
                 }
                 else
                 {
@@ -1952,8 +1952,8 @@ namespace SydaVan.Engine.Cleanse.Api
                 MatchLevel level;
                 if (Enum.TryParse(argument.Substring(m_switchRelocationLevel.Length), true, out level))
                 {
-                    matchLevels.Relocation.IsSet = true;
-                    matchLevels.Relocation.Level = level;
+                    matchLevels.ReLocation.Specified = true;
+                    matchLevels.ReLocation.Level = level;
                     LogOptionParsed(ResourceStrings.Get(53214), level, argument);
                 }
                 else
@@ -1967,8 +1967,8 @@ namespace SydaVan.Engine.Cleanse.Api
                 MatchLevel level;
                 if (Enum.TryParse(argument.Substring(m_switchAttributeLevel.Length), true, out level))
                 {
-                    matchLevels.Attribute.IsSet = true;
-                    matchLevels.Attribute.Level = level;
+                    matchLevels.Mover.Specified = true;
+                    matchLevels.Mover.Level = level;
                     LogOptionParsed(ResourceStrings.Get(53214), level, argument);
                 }
                 else
@@ -1982,8 +1982,8 @@ namespace SydaVan.Engine.Cleanse.Api
                 MatchLevel level;
                 if (Enum.TryParse(argument.Substring(m_switchSuppressionLevel.Length), true, out level))
                 {
-                    matchLevels.Suppression.IsSet = true;
-                    matchLevels.Suppression.Level = level;
+                    matchLevels.Deceased.Specified = true;
+                    matchLevels.Deceased.Level = level;
                     LogOptionParsed(ResourceStrings.Get(53214), level, argument);
                 }
                 else
@@ -2024,7 +2024,7 @@ namespace SydaVan.Engine.Cleanse.Api
                     return CleanseExitCode.DirectoryNotFound;
                 }
             }
-            userOptions.Output.DataFileOptions.OutputDirectory = directory;
+            userOptions.Output.OutputOptions.Folder = directory;
             return CleanseExitCode.Success;
         }
 
@@ -2049,18 +2049,18 @@ namespace SydaVan.Engine.Cleanse.Api
             writer.WriteStartElement(ResourceStrings.Get(49452));
             writer.WriteElementString(ResourceStrings.Get(49467), ResourceStrings.Get(49357));
             writer.WriteElementString(ResourceStrings.Get(49354), m_userOptions.Output.Project.Client);
-            writer.WriteElementString(ResourceStrings.Get(49361), m_userOptions.Output.Project.Title);
-            writer.WriteElementString(ResourceStrings.Get(49374), m_userOptions.Output.Project.JobRef);
-            bool healthCheck = m_userOptions.Datasets.HealthCheck;
+            writer.WriteElementString(ResourceStrings.Get(49361), m_userOptions.Output.Project.Description);
+            writer.WriteElementString(ResourceStrings.Get(49374), m_userOptions.Output.Project.Id);
+            bool healthCheck = m_userOptions.Params.Healthcheck;
             writer.WriteElementString(ResourceStrings.Get(49369), healthCheck.ToString());
-            writer.WriteElementString(ResourceStrings.Get(49389), m_userOptions.Datasets.JobType.ToString());
-            if (m_userOptions.Datasets.HealthCheck)
+            writer.WriteElementString(ResourceStrings.Get(49389), m_userOptions.Params.JobType.ToString());
+            if (m_userOptions.Params.Healthcheck)
             {
                 writer.WriteElementString(ResourceStrings.Get(49397), ResourceStrings.Get(49395));
             }
             else
             {
-                writer.WriteElementString(ResourceStrings.Get(49397), m_userOptions.Datasets.JobType.ToString());
+                writer.WriteElementString(ResourceStrings.Get(49397), m_userOptions.Params.JobType.ToString());
             }
             writer.WriteEndElement();
         }
@@ -2072,27 +2072,27 @@ namespace SydaVan.Engine.Cleanse.Api
             if (m_processDuration != null)
             {
                 writer.WriteStartElement(ResourceStrings.Get(49311));
-                writer.WriteElementString(ResourceStrings.Get(49313), m_processDuration.StartTimeText);
-                writer.WriteElementString(ResourceStrings.Get(49323), m_processDuration.EndTimeText);
-                writer.WriteElementString(ResourceStrings.Get(49331), m_processDuration.GetElapsed(m_processDuration));
-                writer.WriteElementString(ResourceStrings.Get(49220), m_processDuration.EndTimeText);
+                writer.WriteElementString(ResourceStrings.Get(49313), m_processDuration.Start);
+                writer.WriteElementString(ResourceStrings.Get(49323), m_processDuration.End);
+                writer.WriteElementString(ResourceStrings.Get(49331), m_processDuration.HoursMinutesSecondsString());
+                writer.WriteElementString(ResourceStrings.Get(49220), m_processDuration.End);
                 writer.WriteEndElement();
             }
             writer.WriteElementString(ResourceStrings.Get(49217), m_parallel.ToString());
             writer.WriteElementString(ResourceStrings.Get(49236), m_outputRecords.ToString());
             writer.WriteElementString(ResourceStrings.Get(49240), ProcessingStatus.Status.ToString());
-            writer.WriteElementString(ResourceStrings.Get(49255), ProcessingStatus.Message);
-            if (ProcessingStatus.Exception != null)
+            writer.WriteElementString(ResourceStrings.Get(49255), ProcessingStatus.ErrorMessage);
+            if (ProcessingStatus.ExceptionClass != null)
             {
-                writer.WriteElementString(ResourceStrings.Get(49268), ProcessingStatus.Exception.Message);
+                writer.WriteElementString(ResourceStrings.Get(49268), ProcessingStatus.ExceptionClass.Message);
             }
             writer.WriteStartElement(ResourceStrings.Get(49156));
             foreach (SwiftCorePass pass in SwiftCorePasses)
             {
                 writer.WriteStartElement(ResourceStrings.Get(49155));
-                writer.WriteElementString(ResourceStrings.Get(49160), pass.JobId.ToString());
+                writer.WriteElementString(ResourceStrings.Get(49160), pass.Id.ToString());
                 writer.WriteElementString(ResourceStrings.Get(49170), pass.Description);
-                string datasetNames = pass.Datasets.Aggregate("", (current, dataset) => current + ResourceStrings.Get(22352) + dataset.Name);
+                string datasetNames = pass.Datasets.Aggregate("", (current, dataset) => current + ResourceStrings.Get(22352) + dataset.DataSetId);
                 writer.WriteElementString(ResourceStrings.Get(49190), datasetNames);
                 writer.WriteEndElement();
             }
@@ -2135,7 +2135,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 foreach (KeyValuePair<string, int> datasetEntry in counters.Counts.OrderBy(entry => entry.Value))
                 {
                     LogInfo(string.Format(ResourceStrings.Get(50109), datasetEntry.Key, datasetEntry.Value));
-                    CleanseDataset dataset = m_userOptions.Datasets.Find(datasetEntry.Key);
+                    CleanseDataset dataset = m_userOptions.Params.GetDatasetByCode(datasetEntry.Key);
                     if (dataset == null)
                     {
                         LogError(ResourceStrings.Get(49989) + datasetEntry.Key + ResourceStrings.Get(50022), null);
@@ -2143,10 +2143,10 @@ namespace SydaVan.Engine.Cleanse.Api
                     textWriter.WriteLine(string.Format(ResourceStrings.Get(50368), datasetEntry.Key, datasetEntry.Value));
                     writer.WriteStartElement(ResourceStrings.Get(50376));
                     writer.WriteElementString(ResourceStrings.Get(50384), datasetEntry.Key);
-                    writer.WriteElementString(ResourceStrings.Get(50404), dataset == null ? null : dataset.MatchLevel.ToString());
-                    DatasetResponse response = m_cloudDatasets.FirstOrDefault(item => item.Name == datasetEntry.Key);
-                    writer.WriteElementString(ResourceStrings.Get(50415), response == null ? datasetEntry.Key : response.Title);
-                    writer.WriteElementString(ResourceStrings.Get(50410), dataset == null ? null : dataset.Order.ToString());
+                    writer.WriteElementString(ResourceStrings.Get(50404), dataset == null ? null : dataset.Level.ToString());
+                    DatasetResponse response = m_cloudDatasets.FirstOrDefault(item => item.DataSetId == datasetEntry.Key);
+                    writer.WriteElementString(ResourceStrings.Get(50415), response == null ? datasetEntry.Key : response.DataSetDisplayName);
+                    writer.WriteElementString(ResourceStrings.Get(50410), dataset == null ? null : dataset.Priority.ToString());
                     writer.WriteElementString(ResourceStrings.Get(50419), datasetEntry.Value.ToString());
                     writer.WriteEndElement();
                 }
@@ -2233,56 +2233,56 @@ namespace SydaVan.Engine.Cleanse.Api
             {
                 progress.Message = ResourceStrings.Get(51110);
                 CysalinOutputWriter writer = new CysalinOutputWriter(outputOptions);
-                int suppressIdIndex = outputOptions.IndexOfField(SystemFields.SuppressId);
-                int relocateIdIndex = outputOptions.IndexOfField(SystemFields.RelocateId);
-                int dupeFlagIndex = outputOptions.IndexOfField(SystemFields.DupeFlag);
-                int sequenceIndex = outputOptions.IndexOfField(SystemFields.Sequence);
-                int address1Index = outputOptions.IndexOfField(SystemFields.SwiftAddress1);
-                int address2Index = outputOptions.IndexOfField(SystemFields.SwiftAddress2);
-                int address3Index = outputOptions.IndexOfField(SystemFields.SwiftAddress3);
-                int address4Index = outputOptions.IndexOfField(SystemFields.SwiftAddress4);
-                int address5Index = outputOptions.IndexOfField(SystemFields.SwiftAddress5);
-                int address6Index = outputOptions.IndexOfField(SystemFields.SwiftAddress6);
-                int address7Index = outputOptions.IndexOfField(SystemFields.SwiftAddress7);
-                int address8Index = outputOptions.IndexOfField(SystemFields.SwiftAddress8);
-                int address9Index = outputOptions.IndexOfField(SystemFields.SwiftAddress9);
-                int swiftNameIndex = outputOptions.IndexOfField(SystemFields.SwiftName);
+                int suppressIdIndex = outputOptions.GetFieldIndex(SystemFields.SuppressId);
+                int relocateIdIndex = outputOptions.GetFieldIndex(SystemFields.RelocateId);
+                int dupeFlagIndex = outputOptions.GetFieldIndex(SystemFields.AOFlag);
+                int sequenceIndex = outputOptions.GetFieldIndex(SystemFields.Sequence);
+                int address1Index = outputOptions.GetFieldIndex(SystemFields.SwiftA1);
+                int address2Index = outputOptions.GetFieldIndex(SystemFields.SwiftA2);
+                int address3Index = outputOptions.GetFieldIndex(SystemFields.SwiftA3);
+                int address4Index = outputOptions.GetFieldIndex(SystemFields.SwiftA4);
+                int address5Index = outputOptions.GetFieldIndex(SystemFields.SwiftA5);
+                int address6Index = outputOptions.GetFieldIndex(SystemFields.SwiftA6);
+                int address7Index = outputOptions.GetFieldIndex(SystemFields.SwiftA7);
+                int address8Index = outputOptions.GetFieldIndex(SystemFields.SwiftA8);
+                int address9Index = outputOptions.GetFieldIndex(SystemFields.SwiftA9);
+                int swiftNameIndex = outputOptions.GetFieldIndex(SystemFields.SwiftName);
                 int[] attributeIndexes = new int[SystemFields.AttributeFields.Count];
                 for (int index = 0; index < SystemFields.AttributeFields.Count; index++)
                 {
-                    attributeIndexes[index] = outputOptions.IndexOfField(SystemFields.AttributeFields[index].Name);
+                    attributeIndexes[index] = outputOptions.GetFieldIndex(SystemFields.AttributeFields[index].FieldName);
                 }
                 // Starting counts at zero here replaces any counts from earlier passes for the
                 // selected datasets.
                 if (countDatasets)
                 {
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.SuppressionDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.DeceasedDatasets.Datasets)
                     {
-                        m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                        m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                     }
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.AttributeDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.MoverDatasets.Datasets)
                     {
-                        m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                        m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                     }
-                    foreach (CleanseDataset dataset in m_userOptions.Datasets.RelocationDatasets.Items)
+                    foreach (CleanseDataset dataset in m_userOptions.Params.RelocationDatasets.Datasets)
                     {
-                        m_swiftSuppressedCounters.Set(dataset.Name, 0);
+                        m_swiftSuppressedCounters.Counts[dataset.Code] = 0;
                     }
                 }
                 writer.Open(outputFile);
                 FileCount outputCount = new FileCount(Path.GetFileName(outputFile), 0, null);
                 progress.OutputFiles.Add(outputCount);
-                bool enforceLengths = EnforcesFieldLength(m_userOptions.Output.DataFileOptions.Format);
+                bool enforceLengths = EnforcesFieldLength(m_userOptions.Output.OutputOptions.Format);
                 foreach (FileAlias alias in inputFiles)
                 {
-                    progress.InputFiles.Add(new FileCount(alias.Description, 0, null));
+                    progress.InputFiles.Add(new FileCount(alias.Alias, 0, null));
                 }
                 try
                 {
                     int fileIndex = 0;
                     foreach (FileAlias alias in inputFiles)
                     {
-                        FileStream input = File.OpenRead(alias.FilePath);
+                        FileStream input = File.OpenRead(alias.Filename);
                         FileCount inputCount = progress.InputFiles[fileIndex];
                         int records = 0;
                         while (input.Position < input.Length)
@@ -2314,34 +2314,34 @@ namespace SydaVan.Engine.Cleanse.Api
                                 string reportKey = "";
                                 if (record.SuppressMatches.Any())
                                 {
-                                    m_swiftSuppressedCounters.Increment(record.SuppressMatches[0].Id);
-                                    reportKey = record.SuppressMatches[0].Id;
+                                    m_swiftSuppressedCounters.Add(record.SuppressMatches[0].DatasetId);
+                                    reportKey = record.SuppressMatches[0].DatasetId;
                                 }
                                 string attributeValue = "";
                                 if (record.AttributeMatches.Any())
                                 {
-                                    m_swiftSuppressedCounters.Increment(record.AttributeMatches[0].Value);
-                                    reportKey = record.AttributeMatches[0].Value;
-                                    attributeValue = record.AttributeMatches[0].Value;
+                                    m_swiftSuppressedCounters.Add(record.AttributeMatches[0].DatasetId);
+                                    reportKey = record.AttributeMatches[0].DatasetId;
+                                    attributeValue = record.AttributeMatches[0].DatasetId;
                                 }
-                                if (record.NewAddressMatches.Any() && record.DupeFlag != 'O' && record.NewAddressMatches[0].Id != attributeValue)
+                                if (record.NewAddressMatches.Any() && record.DupeFlag != 'O' && record.NewAddressMatches[0].DatasetId != attributeValue)
                                 {
-                                    m_swiftSuppressedCounters.Increment(record.NewAddressMatches[0].Id);
-                                    reportKey = AppendValue(reportKey, record.NewAddressMatches[0].Id);
+                                    m_swiftSuppressedCounters.Add(record.NewAddressMatches[0].DatasetId);
+                                    reportKey = AppendValue(reportKey, record.NewAddressMatches[0].DatasetId);
                                 }
                                 if (record.NewOccupierMatches.Any() && record.DupeFlag != 'A')
                                 {
-                                    m_swiftSuppressedCounters.Increment(record.NewOccupierMatches[0].Id);
-                                    reportKey = AppendValue(reportKey, record.NewOccupierMatches[0].Id);
+                                    m_swiftSuppressedCounters.Add(record.NewOccupierMatches[0].DatasetId);
+                                    reportKey = AppendValue(reportKey, record.NewOccupierMatches[0].DatasetId);
                                 }
                                 // Report keys join the hit ids, so a record with a suppression and
                                 // a new occupier counts under a combined key; a record with no
                                 // hits counts under an empty key.
-                                m_swiftReportCounters.Increment(reportKey);
+                                m_swiftReportCounters.Add(reportKey);
                             }
                             // One entry per output field, holding the input column or -1 for a
                             // generated field. It is indexed by the record's source file.
-                            List<int> columns = projectIndexes[record.FileIndex];
+                            List<int> columns = projectIndexes[record.InputFileIndex];
                             int column = 0;
                             if (record.OutputAddress != null && record.OutputAddress.Length > SystemFields.SwiftAddressFields)
                             {
@@ -2353,40 +2353,40 @@ namespace SydaVan.Engine.Cleanse.Api
                             {
                                 foreach (int inputIndex in columns)
                                 {
-                                    int maxLength = m_userOptions.Output.DataFileOptions.Fields[column].Length;
+                                    int maxLength = m_userOptions.Output.OutputOptions.OutputFields[column].Len;
                                     if (inputIndex == -1)
                                     {
                                         if (column == suppressIdIndex)
                                         {
-                                            if (jobType != JobType.Cleanse || (!record.SuppressMatches.Any() && !record.AttributeMatches.Any()))
+                                            if (jobType != JobType.Flag || (!record.SuppressMatches.Any() && !record.AttributeMatches.Any()))
                                             {
-                                                writer.WriteField("");
+                                                writer.AppendFieldValue("");
                                             }
                                             else if (record.SuppressMatches.Count > 0)
                                             {
-                                                writer.WriteField(record.SuppressMatches[0].Id);
+                                                writer.AppendFieldValue(record.SuppressMatches[0].DatasetId);
                                                 // Record numbers are 1-based because m_outputRecords
                                                 // is only incremented after EndRecord.
-                                                CheckFieldLength(enforceLengths, record.SuppressMatches[0].Id, maxLength, m_outputRecords + 1);
+                                                CheckFieldLength(enforceLengths, record.SuppressMatches[0].DatasetId, maxLength, m_outputRecords + 1);
                                             }
                                             else if (record.AttributeMatches.Count > 0)
                                             {
                                                 // An attribute value that is also the new-address id
                                                 // is left to the RelocateId column and not repeated
                                                 // here.
-                                                if (record.NewAddressMatches.Any() && record.NewAddressMatches[0].Id == record.AttributeMatches[0].Value)
+                                                if (record.NewAddressMatches.Any() && record.NewAddressMatches[0].DatasetId == record.AttributeMatches[0].DatasetId)
                                                 {
-                                                    writer.WriteField("");
+                                                    writer.AppendFieldValue("");
                                                 }
                                                 else
                                                 {
-                                                    writer.WriteField(record.AttributeMatches[0].Value);
-                                                    CheckFieldLength(enforceLengths, record.AttributeMatches[0].Value, maxLength, m_outputRecords + 1);
+                                                    writer.AppendFieldValue(record.AttributeMatches[0].DatasetId);
+                                                    CheckFieldLength(enforceLengths, record.AttributeMatches[0].DatasetId, maxLength, m_outputRecords + 1);
                                                 }
                                             }
                                             else
                                             {
-                                                writer.WriteField("");
+                                                writer.AppendFieldValue("");
                                             }
                                         }
                                         else if (column == relocateIdIndex)
@@ -2394,7 +2394,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                             string relocateId = "";
                                             if (record.NewAddressMatches.Any())
                                             {
-                                                relocateId = record.NewAddressMatches[0].Id;
+                                                relocateId = record.NewAddressMatches[0].DatasetId;
                                             }
                                             if (record.NewOccupierMatches.Any())
                                             {
@@ -2402,19 +2402,19 @@ namespace SydaVan.Engine.Cleanse.Api
                                                 // separator that is trimmed when there is no
                                                 // new-address id. For example, only an occupier id X
                                                 // gives X.
-                                                relocateId = (relocateId + ResourceStrings.Get(50929)).Trim() + record.NewOccupierMatches[0].Id;
+                                                relocateId = (relocateId + ResourceStrings.Get(50929)).Trim() + record.NewOccupierMatches[0].DatasetId;
                                             }
-                                            writer.WriteField(relocateId);
+                                            writer.AppendFieldValue(relocateId);
                                             CheckFieldLength(enforceLengths, relocateId, maxLength, m_outputRecords + 1);
                                         }
                                         else if (column == dupeFlagIndex)
                                         {
-                                            writer.WriteField(record.DupeFlag.ToString().Trim());
+                                            writer.AppendFieldValue(record.DupeFlag.ToString().Trim());
                                         }
                                         else if (column == sequenceIndex)
                                         {
-                                            writer.WriteField(record.Sequence);
-                                            CheckFieldLength(enforceLengths, record.Sequence, maxLength, m_outputRecords + 1);
+                                            writer.AppendFieldValue(record.Sequence.ToString());
+                                            CheckFieldLength(enforceLengths, record.Sequence.ToString(), maxLength, m_outputRecords + 1);
                                         }
                                         else if (column == address1Index)
                                         {
@@ -2454,8 +2454,8 @@ namespace SydaVan.Engine.Cleanse.Api
                                         }
                                         else if (column == swiftNameIndex)
                                         {
-                                            string swiftName = record.SwiftName;
-                                            writer.WriteField(swiftName);
+                                            string swiftName = record.FullOutputName();
+                                            writer.AppendFieldValue(swiftName);
                                             CheckFieldLength(enforceLengths, swiftName, maxLength, m_outputRecords + 1);
                                         }
                                         else
@@ -2463,24 +2463,24 @@ namespace SydaVan.Engine.Cleanse.Api
                                             int attributeIndex = Array.IndexOf(attributeIndexes, column);
                                             if (attributeIndex == -1)
                                             {
-                                                writer.WriteField("");
+                                                writer.AppendFieldValue("");
                                             }
                                             else
                                             {
-                                                string attributeName = SystemFields.AttributeFields[attributeIndex].AttributeName;
+                                                string attributeName = SystemFields.AttributeFields[attributeIndex].AttributeSource;
                                                 string attributeValue = "";
                                                 foreach (AttributeMatch match in record.AttributeMatches)
                                                 {
-                                                    if (match.Name.ToLower() == attributeName.ToLower())
+                                                    if (match.Key.ToLower() == attributeName.ToLower())
                                                     {
                                                         // Uses the first value of the first attribute match
                                                         // whose name equals the field's attribute name,
                                                         // ignoring case.
-                                                        attributeValue = match.Values[0];
+                                                        attributeValue = match.Value[0];
                                                         break;
                                                     }
                                                 }
-                                                writer.WriteField(attributeValue);
+                                                writer.AppendFieldValue(attributeValue);
                                                 CheckFieldLength(enforceLengths, attributeValue, maxLength, m_outputRecords + 1);
                                             }
                                         }
@@ -2488,12 +2488,12 @@ namespace SydaVan.Engine.Cleanse.Api
                                     else
                                     {
                                         string value = record.InputData[inputIndex];
-                                        writer.WriteField(value);
+                                        writer.AppendFieldValue(value);
                                         CheckFieldLength(enforceLengths, value, maxLength, m_outputRecords + 1);
                                     }
                                     column++;
                                 }
-                                writer.EndRecord();
+                                writer.Write();
                                 m_outputRecords++;
                                 // Progress is raised every 1024 written records, for example at
                                 // 1024, 2048 and so on, and again after each file.
@@ -2509,7 +2509,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                 }
                             }
                             NLogger.Debug("");
-                            NLogger.Debug(ResourceStrings.Get(50931), record.RecordIndex, record.SwiftName, record.SwiftAddress);
+                            NLogger.Debug(ResourceStrings.Get(50931), record.URNString, record.FullOutputName(), record.OutputAddress);
                             if (record.SuppressMatches.Count == 0 && record.AttributeMatches.Count == 0)
                             {
                                 NLogger.Debug(ResourceStrings.Get(50823));
@@ -2519,11 +2519,11 @@ namespace SydaVan.Engine.Cleanse.Api
                                 NLogger.Debug(ResourceStrings.Get(50835), 1);
                                 foreach (SuppressMatch match in record.SuppressMatches)
                                 {
-                                    NLogger.Debug(ResourceStrings.Get(50856), match.Id);
+                                    NLogger.Debug(ResourceStrings.Get(50856), match.DatasetId);
                                 }
                                 if (record.AttributeMatches.Any())
                                 {
-                                    NLogger.Debug(ResourceStrings.Get(50856), record.AttributeMatches[0].Value);
+                                    NLogger.Debug(ResourceStrings.Get(50856), record.AttributeMatches[0].DatasetId);
                                 }
                             }
                             if (record.NewAddressMatches.Count == 0)
@@ -2535,7 +2535,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                 NLogger.Debug(ResourceStrings.Get(50796), record.NewAddressMatches.Count);
                                 foreach (NewAddressMatch match in record.NewAddressMatches)
                                 {
-                                    NLogger.Debug(ResourceStrings.Get(50701), match.Id);
+                                    NLogger.Debug(ResourceStrings.Get(50701), match.DatasetId);
                                 }
                             }
                             if (record.NewOccupierMatches.Count == 0)
@@ -2547,7 +2547,7 @@ namespace SydaVan.Engine.Cleanse.Api
                                 NLogger.Debug(ResourceStrings.Get(51670), record.NewOccupierMatches.Count);
                                 foreach (NewOccupierMatch match in record.NewOccupierMatches)
                                 {
-                                    NLogger.Debug(ResourceStrings.Get(51696), match.Id);
+                                    NLogger.Debug(ResourceStrings.Get(51696), match.DatasetId);
                                 }
                             }
                         }
@@ -2581,11 +2581,11 @@ namespace SydaVan.Engine.Cleanse.Api
         {
             if (address != null && address.Length > index)
             {
-                writer.WriteField(address[index]);
+                writer.AppendFieldValue(address[index]);
                 CheckFieldLength(enforceLengths, address[index], maxLength, recordNumber);
                 return;
             }
-            writer.WriteField("");
+            writer.AppendFieldValue("");
         }
 
         /// <summary>
@@ -2653,7 +2653,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 return;
             }
             string pdfName = Path.ChangeExtension(xmlName, ResourceStrings.Get(52637));
-            string error = GenerateReport(xmlName, m_systemSettings.Directories.XslDirectory, ResourceStrings.Get(52634), pdfName);
+            string error = GenerateReport(xmlName, m_systemSettings.Directories.Xsl, ResourceStrings.Get(52634), pdfName);
             if (error == null)
             {
                 LogInfo(ResourceStrings.Get(52649) + Path.GetFileName(pdfName) + ResourceStrings.Get(52669));
@@ -2675,7 +2675,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 NLogger.Info(ResourceStrings.Get(52601) + xslDirectory);
                 NLogger.Info(ResourceStrings.Get(52511) + xslFile);
                 NLogger.Info(ResourceStrings.Get(52528) + outputFilepath);
-                generator.Generate(xmlName, xslDirectory, xslFile, outputFilepath);
+                generator.GenerateReport(xmlName, xslDirectory, xslFile, outputFilepath);
                 return null;
             }
             catch (Exception ex)

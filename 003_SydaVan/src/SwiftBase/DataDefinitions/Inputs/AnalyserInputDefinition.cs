@@ -66,6 +66,12 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
         public bool ODBC_DBCS { get; set; } = false;
 
         /// <summary>
+        /// A mandatory input may not be empty; an empty input that is not mandatory is only
+        /// reported.
+        /// </summary>
+        public bool Mandatory { get; set; }
+
+        /// <summary>
         /// The name of the file used by this input class. Please note for server side definitions this will
         /// be the name of the server.
         /// </summary>
@@ -323,6 +329,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
         {
             AnalyserInputDefinition retItem = new AnalyserInputDefinition();
             retItem.Name = _name;
+            retItem.Mandatory = Mandatory;
             retItem.quantity = _quantity;
             retItem.order = _order;
             retItem.type = _type;

@@ -36,6 +36,15 @@ namespace SydaVan.SwiftBase.DataDefinitions.Output
             set { _outputOptions = value; }
         }
 
+        /// <summary>
+        /// Where the output file of a failed or cancelled run is moved when the settings ask for
+        /// it: the file root with "_failed" added, in the output folder.
+        /// </summary>
+        public string FailedFilename
+        {
+            get { return System.IO.Path.Combine(OutputOptions.Folder ?? "", (OutputOptions.FileRoot ?? "") + "_failed"); }
+        }
+
         #endregion
 
         /// <summary>
