@@ -1115,7 +1115,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 m_parallel = reader.TotalInputProgress;
                 ProcessingStatus = process.ProcessingStatus;
                 SwiftCorePasses.Add(new SwiftCorePass(ResourceStrings.Get(61354), process.ProjectReference, jobRequest.DataSets));
-                if (process.ProcessingStatus.Status == ProcessEnum.FinishedOk && status.Status == ProcessEnum.FinishedOk)
+                if (process.MultiplePasses && status.Status == ProcessEnum.FinishedOk)
                 {
                     // Splits the main-pass output into four files, each record going to exactly
                     // one of them: new occupiers to m_outputXml, new addresses to m_analysisFile,
