@@ -9,8 +9,8 @@ namespace SydaVan.SwiftBase.DataDefinitions.Enums
     public static class FileEnums
     {
         /// <summary>
-        /// The wizard's FileFormat list, in the same order and with the same values, followed by
-        /// the two database formats it lacks.
+        /// Every input format, the wizard's FileFormat ones included, in the same order and with
+        /// the same values; the callers of FileFormat use this one.
         /// </summary>
         public enum Format
         {

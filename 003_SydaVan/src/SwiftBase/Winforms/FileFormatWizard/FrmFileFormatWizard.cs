@@ -1125,9 +1125,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             // is Delimited or CSVDelimited. Tab and pipe formats count as not delimited in this
             // comparison, even though IsVariableFieldDelimitedFormat treats them as variable.
             string strFormat = mctrAnalyser.inputs[0].format;
-            // This compares against FileFormat names, while SetBaseFormatObjects parses the same
-            // string as FileEnums.Format.
-            bool blnDelimited = strFormat == FileFormat.Delimited.ToString() || strFormat == FileFormat.CSVDelimited.ToString();
+            bool blnDelimited = strFormat == FileEnums.Format.Delimited.ToString() || strFormat == FileEnums.Format.CSVDelimited.ToString();
             if (blnDelimited != rbVariableFieldDelimited.Checked)
             {
                 mctrAnalyser.inputs[0].FormatChanged = true;
