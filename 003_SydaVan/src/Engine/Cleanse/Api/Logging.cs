@@ -14,8 +14,16 @@ namespace SydaVan.Engine.Cleanse.Api
 
 		public static void LogMetadata(string title, Guid projectRef, JobRequest options, bool exportEnabled)
 		{
-			_log.Info("{0}: job {1}, type {2}, ref {3}, client {4}, datasets {5}, export {6}", title, projectRef, options?.JobType, options?.JobRef, options?.ClientName,
-				options?.DataSets == null ? "" : string.Join(", ", options.DataSets.Select(dataset => dataset.DataSetId + " " + dataset.MatchLevel)), exportEnabled);
+			_log.Info("{0}: job {1}, {2}, export {3}", title, projectRef, Describe(options), exportEnabled);
+		}
+
+		/// <summary>
+		/// The request's type, reference, client and datasets with their match levels.
+		/// </summary>
+		internal static string Describe(JobRequest request)
+		{
+			return string.Format("type {0}, ref {1}, client {2}, datasets {3}", request?.JobType, request?.JobRef, request?.ClientName,
+				request?.DataSets == null ? "" : string.Join(", ", request.DataSets.Select(dataset => dataset.DataSetId + " " + dataset.MatchLevel)));
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using NLog;
 using SydaVan.IWebSuppressClient.Models;
 
@@ -14,8 +13,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
 		public static void LogCreateProject(string title, Guid projectRef, JobRequest request, string processOptions)
 		{
-			_log.Info("{0}: project {1}, type {2}, ref {3}, client {4}, datasets {5}, options {6}", title, projectRef, request?.JobType, request?.JobRef, request?.ClientName,
-				request?.DataSets == null ? "" : string.Join(", ", request.DataSets.Select(dataset => dataset.DataSetId + " " + dataset.MatchLevel)), processOptions);
+			_log.Info("{0}: project {1}, {2}, options {3}", title, projectRef, Logging.Describe(request), processOptions);
 		}
 	}
 }
