@@ -49,13 +49,15 @@ internal class CleanseProgram
         // The current directory is set to the executable's folder before the run, so relative
         // paths inside the project resolve against it rather than the launch directory.
         Directory.SetCurrentDirectory(workingFolder);
+        // The licence file and the PDF toolkit are found in the executable's folder.
+        CleanseApi.ExePath = workingFolder;
 
         CleanseApi.OutputProgress += OnOutputProgress;
         CleanseApi.ProjectProgress += OnProjectProgress;
 
         try
         {
-            Task<CleanseExitCode> task = CleanseApi.RunAsync(args);
+            Task<CleanseExitCode> task = CleanseApi.Run(args);
             task.Wait();
             CleanseExitCode exitCode = task.Result;
             if (exitCode != CleanseExitCode.Success)
@@ -68,7 +70,7 @@ internal class CleanseProgram
         }
         finally
         {
-            // Flushes NLog targets on the way out, including when RunAsync throws.
+            // Flushes NLog targets on the way out, including when Run throws.
             NLog.LogManager.Shutdown();
         }
     }
