@@ -2645,8 +2645,7 @@ namespace SydaVan.Engine.Cleanse.Api
         /// </summary>
         private static void CreateReport(string outputFile)
         {
-            string xmlName = XmlStatsFilename(outputFile);
-            xmlName = Path.ChangeExtension(xmlName, ResourceStrings.Get(52733));
+            string xmlName = PathWithoutExtension(outputFile) + ResourceStrings.Get(50063);
             if (!File.Exists(xmlName))
             {
                 LogInfo(ResourceStrings.Get(52730) + Path.GetFileName(xmlName) + ResourceStrings.Get(52622));
