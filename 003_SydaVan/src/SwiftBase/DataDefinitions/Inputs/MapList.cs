@@ -109,6 +109,25 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 			return addressFields;
 		}
 
+		/// <summary>
+		/// Every source column that one of the lists maps, each once, in list then map order.
+		/// </summary>
+		public static List<string> MapListToColumnList(List<MapList> mappingList)
+		{
+			List<string> columns = new List<string>();
+			foreach (MapList ml in mappingList)
+			{
+				foreach (Map mapping in ml.Maps)
+				{
+					if (!string.IsNullOrEmpty(mapping?.SourceField) && !columns.Contains(mapping.SourceField.Trim()))
+					{
+						columns.Add(mapping.SourceField.Trim());
+					}
+				}
+			}
+			return columns;
+		}
+
 		public static List<string> GetCygnusAddressFields(List<MapList> mappingList)
 		{
 			List<string> addressFields = new List<string>();
