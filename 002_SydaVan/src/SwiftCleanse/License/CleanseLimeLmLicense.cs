@@ -65,6 +65,14 @@ namespace SydaVan.SwiftCleanse.License
                 return _activation.NotGenuine;
             }
         }
+        /// <summary>
+        /// A trial build is named with the trial prefix, which frmActivate takes off the name it
+        /// shows.
+        /// </summary>
+        public bool IsTrial
+        {
+            get { return Application.ProductName.StartsWith(SydaVan.Engine.Cleanse.Common.CleanseConstants.TRIAL_LICENSE_PREFIX); }
+        }
         public bool RetryVerification()
         {
             if (IsFloating)

@@ -12,7 +12,7 @@ namespace SydaVan.SwiftBase.Engine
             return string.IsNullOrEmpty(value);
         }
 
-        public static string AlternateLabel() => "Alternative matches";
+        public static string AlternateLabel() => "Records sent";
 
         public static string DedupeSummaryNodeColumn1() => "Input";
 
@@ -46,7 +46,7 @@ namespace SydaVan.SwiftBase.Engine
 
         public static string MessageStopProcess() => "The cleanse is stopping.";
 
-        public static string NormalLabel() => "Exact matches";
+        public static string NormalLabel() => "Input records";
 
         public static string SummaryCountColumn() => "Count";
 

@@ -64,6 +64,8 @@ namespace SydaVan.Engine.Cleanse.Params
 
         public string ResourceUpdatePath { get; set; }
 
+        public RestoreQueue RestoreQueue { get; set; } = new RestoreQueue( );
+
         /// <summary>
         /// Hidden from the property grid but still saved to and loaded from XML.
         /// </summary>

@@ -53,6 +53,14 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
             get { return _mapMethod; }
             set { _mapMethod = value; }
         }
+
+        /// <summary>
+        /// A copy whose values can change without changing these; the field names are shared.
+        /// </summary>
+        public InputsSystemSettings Clone()
+        {
+            return (InputsSystemSettings)MemberwiseClone();
+        }
     }
 
 }

@@ -36,6 +36,8 @@ namespace SydaVan.SwiftBase.DataDefinitions.Output
             set { _outputOptions = value; }
         }
 
+        public CensusPrefixOptions CensusPrefixOptions { get; set; } = new CensusPrefixOptions();
+
         /// <summary>
         /// Where the output file of a failed or cancelled run is moved when the settings ask for
         /// it: the file root with "_failed" added, in the output folder.
