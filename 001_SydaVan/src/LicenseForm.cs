@@ -491,13 +491,16 @@ internal partial class LicenseForm : Office2007Form
     }
 
     /// <summary>
-    /// The numbers run from worst to best outcome.
+    /// The numbers run from worst to best outcome; ServiceUnavailable, added last, says nothing of
+    /// the credentials.
     /// </summary>
     public enum ValidationOutcome
     {
         Rejected = 0,
         Expired = 1,
         Accepted = 2,
+        // Set by the main window when the service itself can't be reached.
+        ServiceUnavailable = 3,
 
     }
     public class ValidationResult

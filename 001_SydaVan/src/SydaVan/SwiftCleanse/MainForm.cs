@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using System.Xml;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
+using SydaVan.Engine.Cleanse.Api;
 using SydaVan.Engine.Cleanse.Params;
 using SydaVan.Engine.Cleanse.Params.Enums;
 using SydaVan.IWebSuppressClient;
@@ -26,6 +27,7 @@ using SydaVan.WebSuppressClient;
 using wyDay.Controls;
 using wyDay.TF;
 using ButtonX = DevComponents.DotNetBar.ButtonX;
+using UpdateType = wyDay.Controls.UpdateType;
 
 namespace SydaVan.SwiftCleanse
 {
@@ -110,7 +112,7 @@ namespace SydaVan.SwiftCleanse
             _defaultOptions = new CleanseDefaultOptions();
             _userOptions = new UserOptionsCleanse();
             _coreSettingsForm = new frmSwiftCoreSettings();
-            _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.NotAuthenticated };
+            _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Rejected };
             _firstLoad = true;
             _is64BitProcess = true;
             _blinkTimer = new System.Windows.Forms.Timer { Interval = 1000 };
@@ -127,7 +129,7 @@ namespace SydaVan.SwiftCleanse
         private void FillApplicationParamsFromStartupConnectionStringIfNecessary()
         {
             FillFromSystemSettingsIfNecessary();
-            _systemSettings = File.Exists(_systemSettingsFile) ? CleanseSystemSettings.Load(_systemSettingsFile) : new CleanseSystemSettings();
+            _systemSettings = File.Exists(_systemSettingsFile) ? CleanseSystemSettings.FromXmlFile(_systemSettingsFile) : new CleanseSystemSettings();
         }
 
         /// <summary>
@@ -166,7 +168,7 @@ namespace SydaVan.SwiftCleanse
 
         private void FillFromPartnerConnectionStringIfNecessary()
         {
-            _defaultOptions = File.Exists(_defaultOptionsFile) ? CleanseDefaultOptions.Load(_defaultOptionsFile) : new CleanseDefaultOptions();
+            _defaultOptions = File.Exists(_defaultOptionsFile) ? CleanseDefaultOptions.FromXmlFile(_defaultOptionsFile) : new CleanseDefaultOptions();
         }
 
         /// <summary>
@@ -192,11 +194,11 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private void PopulateAuxControlsFromCoreSettings()
         {
-            _userOptions.ApplicationParams = _defaultOptions.ApplicationParams.Clone();
-            ucCleanseSpecific.LoadParams(_userOptions.ApplicationParams, _defaultOptions.Datasets);
+            _userOptions.Params = _defaultOptions.Params.Clone();
+            ucCleanseSpecific.ObjectToDisplay(_userOptions.Params, _defaultOptions.MatchLevels);
             _userOptions.Output = _defaultOptions.Output.Clone();
             userControlSuppressOutput.LoadOutput(_userOptions.Output);
-            _userOptions.InputFiles.Clear();
+            _userOptions.Inputs.Clear();
         }
 
         /// <summary>
@@ -225,6 +227,8 @@ namespace SydaVan.SwiftCleanse
             ucCleanseSpecific.ApplicationName = _applicationName;
             _is64BitProcess = Environment.Is64BitProcess;
             _applicationFolder = Path.GetDirectoryName(Application.ExecutablePath);
+            // The engine finds the licence file and the PDF toolkit in the program's folder.
+            CleanseApi.ExePath = _applicationFolder;
             // The data root mirrors the install path with the program-files segment swapped for
             // the program-data one, plus the install folder's name.
             string dataRoot = _applicationFolder == null
@@ -247,23 +251,23 @@ namespace SydaVan.SwiftCleanse
                 return;
             }
 
-            _serviceEndPoint = _systemSettings.ServiceEndPoint;
+            _serviceEndPoint = _systemSettings.Service;
             SelectEndPointCredentials();
-            userControlDefineInputs.DataFolder = _systemSettings.Paths.InputFolder;
-            userControlDefineInputs.InputFolder = _systemSettings.Paths.LookupFolder;
+            userControlDefineInputs.DataFolder = _systemSettings.Directories.DataInput;
+            userControlDefineInputs.InputFolder = _systemSettings.Directories.DataInput;
             userControlDefineInputs.ValidateOnLoad = false;
-            userControlSuppressOutput.DefaultOutputFolder = _systemSettings.Paths.OutputFolder;
-            userControlSuppressOutput.ParametersFolder = _systemSettings.Paths.JobFolder;
+            userControlSuppressOutput.DefaultOutputFolder = _systemSettings.Directories.DataOutput;
+            userControlSuppressOutput.ParametersFolder = _systemSettings.Directories.ProjectDefinitions;
             userControlSuppressOutput.DedupeOutput = true;
-            userControlDedupeGenerate.DataFolder = _dataFolder;
+            userControlDedupeGenerate.ConfigLocation = _dataFolder;
             ConfigureUpdater();
             SetTitleForEndPoint(_serviceEndPoint);
-            _proxy = _systemSettings.ProxySettings.CreateWebProxy();
-            _proxyAddress = _systemSettings.ProxySettings.Address;
+            _proxy = _systemSettings.Proxy.HttpClientWebProxy();
+            _proxyAddress = _systemSettings.Proxy.Server;
             _credentialStorePath = Path.Combine(_dataFolder, StringTable.LookupString(17305));
             _credentialTester = new CredentialTester(_credentialStorePath, _proxy);
             _serviceMonitor = new ServiceMonitor(_credentialStorePath, _proxy);
-            WebSuppressService.Configure(_serviceEndPoint, _webServiceUser, _webServicePassword, _proxy);
+            CleanseApi.UpdateHelper(_serviceEndPoint, _webServiceUser, _webServicePassword, _proxy);
         }
 
         /// <summary>
@@ -281,34 +285,34 @@ namespace SydaVan.SwiftCleanse
                     permissions = _license?.Permissions;
                     // A missing license or missing permissions gives null here, and
                     // GetValueOrDefault turns that into false, which denies test endpoints.
-                    if (!(permissions?.AllowTestEndPoints).GetValueOrDefault()) {
+                    if (!(permissions?.SuperUser).GetValueOrDefault()) {
                         MessageBox.Show(StringTable.LookupString(17274), _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         _serviceEndPoint = ServiceEndPoint.Live;
-                        _webServiceUser = _license?.Permissions?.LiveUserName;
-                        _webServicePassword = _license?.Permissions?.LivePassword;
+                        _webServiceUser = _license?.Permissions?.ProductionClientID;
+                        _webServicePassword = _license?.Permissions?.ProductionSecret;
                         return false;
                     }
 
-                    _webServiceUser = _license?.Permissions?.DevUserName;
-                    _webServicePassword = _license?.Permissions?.DevPassword;
+                    _webServiceUser = _license?.Permissions?.DevClientID;
+                    _webServicePassword = _license?.Permissions?.DevSecret;
                     return true;
                 case ServiceEndPoint.UAT:
                     permissions = _license?.Permissions;
-                    if (!(permissions?.AllowTestEndPoints).GetValueOrDefault()) {
+                    if (!(permissions?.SuperUser).GetValueOrDefault()) {
                         MessageBox.Show(StringTable.LookupString(17202), _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         _serviceEndPoint = ServiceEndPoint.Live;
-                        _webServiceUser = _license?.Permissions?.LiveUserName;
-                        _webServicePassword = _license?.Permissions?.LivePassword;
+                        _webServiceUser = _license?.Permissions?.ProductionClientID;
+                        _webServicePassword = _license?.Permissions?.ProductionSecret;
                         return false;
                     }
 
-                    _webServiceUser = _license?.Permissions?.UatUserName;
-                    _webServicePassword = _license?.Permissions?.UatPassword;
+                    _webServiceUser = _license?.Permissions?.UatClientID;
+                    _webServicePassword = _license?.Permissions?.UatSecret;
                     return true;
             }
 
-            _webServiceUser = _license?.Permissions?.LiveUserName;
-            _webServicePassword = _license?.Permissions?.LivePassword;
+            _webServiceUser = _license?.Permissions?.ProductionClientID;
+            _webServicePassword = _license?.Permissions?.ProductionSecret;
             return true;
         }
 
@@ -319,7 +323,7 @@ namespace SydaVan.SwiftCleanse
         private void topCoreCloudRestoreQueue_OnCheckIfQueueExists_Callback(IRestoreSettings restoreSettings)
         {
             _datasets = restoreSettings.Datasets;
-            ucCleanseSpecific.Datasets = _datasets;
+            ucCleanseSpecific.DataSets = _datasets;
             _queueExists = restoreSettings.QueueExists;
             ucCleanseSpecific.QueueExists = _queueExists;
         }
@@ -327,7 +331,7 @@ namespace SydaVan.SwiftCleanse
         private void topCoreCloudRestoreQueue_OnCheckIfQueueExists_Callback(List<DatasetResponse> datasets, bool queueExists)
         {
             _datasets = datasets;
-            ucCleanseSpecific.Datasets = _datasets;
+            ucCleanseSpecific.DataSets = _datasets;
             _queueExists = queueExists;
             ucCleanseSpecific.QueueExists = _queueExists;
         }
@@ -367,11 +371,11 @@ namespace SydaVan.SwiftCleanse
 
         private string GetLogoFolder()
         {
-            if (string.IsNullOrEmpty(_systemSettings.Paths.LogoFolder)) {
+            if (string.IsNullOrEmpty(_systemSettings.Directories.Images)) {
                 return StringTable.LookupString(17016);
             }
 
-            return _systemSettings.Paths.LogoFolder;
+            return _systemSettings.Directories.Images;
         }
 
         /// <summary>
@@ -445,8 +449,8 @@ namespace SydaVan.SwiftCleanse
 
         private string GetReportTemplateFolder()
         {
-            if (!string.IsNullOrEmpty(_systemSettings.Paths.ReportTemplateFolder)) {
-                return _systemSettings.Paths.ReportTemplateFolder;
+            if (!string.IsNullOrEmpty(_systemSettings.Directories.Xsl)) {
+                return _systemSettings.Directories.Xsl;
             }
             return StringTable.LookupString(31370);
         }
@@ -501,7 +505,7 @@ namespace SydaVan.SwiftCleanse
                 }
 
                 process.StartInfo.Arguments = UpdateCommandParser.SILENTCHECK;
-                process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.ProxySettings.ToCommandLine();
+                process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.Proxy.CommandLine();
                 process.EnableRaisingEvents = true;
                 if (process.Start()) {
                     process.WaitForExit();
@@ -559,7 +563,7 @@ namespace SydaVan.SwiftCleanse
 
                 var process = new Process();
                 process.StartInfo.FileName = _updaterPath;
-                process.StartInfo.Arguments = _systemSettings.ProxySettings.ToCommandLine();
+                process.StartInfo.Arguments = _systemSettings.Proxy.CommandLine();
                 process.Start();
                 return;
             }
@@ -607,14 +611,14 @@ namespace SydaVan.SwiftCleanse
             var process = new Process();
             process.StartInfo.FileName = _updaterPath;
             process.StartInfo.Arguments = UpdateCommandParser.ShowMessageIfAlreadyRunning;
-            process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.ProxySettings.ToCommandLine();
+            process.StartInfo.Arguments = process.StartInfo.Arguments + " " + _systemSettings.Proxy.CommandLine();
             process.Start();
         }
 
         /// <summary>
         /// Startup order matters here. Credentials are tested first. The restore dialog and the
         /// resource check run only when the test authenticates. Monitoring starts for any outcome
-        /// except NotAuthenticated, which includes ServiceUnavailable. The UI is re-enabled in the
+        /// except Rejected (not authenticated). The UI is re-enabled in the
         /// finally block, even when the test throws.
         /// </summary>
         private async void MainForm_Shown(object sender, EventArgs e)
@@ -626,9 +630,9 @@ namespace SydaVan.SwiftCleanse
                 try {
                     result = await TestCredentialsAsync();
                     ShowValidationState(result);
-                    if (result.Outcome == LicenseForm.ValidationOutcome.Authenticated) {
-                        var restoreSettings = new RestoreSettings();
-                        restoreSettings.ServiceEndPoint = _serviceEndPoint;
+                    if (result.Outcome == LicenseForm.ValidationOutcome.Accepted) {
+                        var restoreSettings = new frmSwiftCoreSettings();
+                        restoreSettings.Service = _serviceEndPoint;
                         restoreSettings.Font = Font;
                         // The dialog is centred horizontally on the form and placed just below the
                         // tool strip. For example, a form 837 wide and a dialog 400 wide give an
@@ -644,14 +648,14 @@ namespace SydaVan.SwiftCleanse
                     Application.UseWaitCursor = false;
                 }
             } catch {
-                result = new LicenseForm.ValidationResult(LicenseForm.ValidationOutcome.NotAuthenticated);
-                string hint = string.IsNullOrEmpty(_systemSettings.ProxySettings.Server) ? "" : StringTable.LookupString(18788);
+                result = new LicenseForm.ValidationResult(LicenseForm.ValidationOutcome.Rejected);
+                string hint = string.IsNullOrEmpty(_systemSettings.Proxy.Server) ? "" : StringTable.LookupString(18788);
                 MessageBox.Show(StringTable.LookupString(17968) + hint, StringTable.LookupString(18025), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
 
-            // If the catch above ran, result is NotAuthenticated, so no monitor is started after a
+            // If the catch above ran, result is Rejected, so no monitor is started after a
             // failed test.
-            if (result.Outcome != LicenseForm.ValidationOutcome.NotAuthenticated) {
+            if (result.Outcome != LicenseForm.ValidationOutcome.Rejected) {
                 StartMonitoring();
             }
 
@@ -660,7 +664,7 @@ namespace SydaVan.SwiftCleanse
             if (_systemSettings.FirstLaunch) {
                 _systemSettings.FirstLaunch = false;
                 try {
-                    _systemSettings.Save(_systemSettingsFile);
+                    _systemSettings.ToXmlFile(_systemSettingsFile);
                 } catch {
                     MessageBox.Show(StringTable.LookupString(18004) + _dataFolder);
                 }
@@ -700,7 +704,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private async void ChangeServiceEndPoint(ServiceEndPoint endPoint)
         {
-            if (endPoint == _serviceEndPoint && !(_proxyAddress != _systemSettings.ProxySettings.Address)) {
+            if (endPoint == _serviceEndPoint && !(_proxyAddress != _systemSettings.Proxy.Server)) {
                 return;
             }
 
@@ -712,38 +716,38 @@ namespace SydaVan.SwiftCleanse
                 return;
             }
 
-            ucCleanseSpecific.ClearDatasets();
+            ucCleanseSpecific.BeforeSwitchService();
             PopulateAuxControlsFromCoreSettings();
-            _coreSettingsForm.ServiceEndPoint = endPoint;
+            _coreSettingsForm.Service = endPoint;
             SetTitleForEndPoint(endPoint);
             try {
                 // The proxy objects and the clients that hold them are rebuilt only when the
                 // address changed. Otherwise the existing tester and monitor are kept.
-                if (_systemSettings.ProxySettings.Address != _proxyAddress) {
-                    _proxy = _systemSettings.ProxySettings.CreateWebProxy();
-                    _proxyAddress = _systemSettings.ProxySettings.Address;
+                if (_systemSettings.Proxy.Server != _proxyAddress) {
+                    _proxy = _systemSettings.Proxy.HttpClientWebProxy();
+                    _proxyAddress = _systemSettings.Proxy.Server;
                     _credentialTester = new CredentialTester(_credentialStorePath, _proxy);
                     _serviceMonitor = new ServiceMonitor(_credentialStorePath, _proxy);
-                    _license.SetProxySettings(_systemSettings.ProxySettings);
+                    _license.SetProxy(_systemSettings.Proxy);
                 }
 
                 // The service must be configured with the new endpoint, credentials and proxy
                 // before the test. Otherwise the test would run against the old settings.
-                WebSuppressService.Configure(_serviceEndPoint, _webServiceUser, _webServicePassword, _proxy);
+                CleanseApi.UpdateHelper(_serviceEndPoint, _webServiceUser, _webServicePassword, _proxy);
                 var result = await TestCredentialsAsync();
                 ShowValidationState(result);
-                if (result.Outcome == LicenseForm.ValidationOutcome.Authenticated) {
+                if (result.Outcome == LicenseForm.ValidationOutcome.Accepted) {
                     _coreSettingsForm.ShowDialog();
                     topCoreCloudRestoreQueue_OnCheckIfQueueExists_Callback(_coreSettingsForm);
                 }
 
                 // This starts a new monitor without stopping a running one; StartMonitoring is
                 // called directly here and not through StartMonitoringIfStopped.
-                if (result.Outcome != LicenseForm.ValidationOutcome.NotAuthenticated) {
+                if (result.Outcome != LicenseForm.ValidationOutcome.Rejected) {
                     StartMonitoring();
                 }
             } catch {
-                string hint = string.IsNullOrEmpty(_systemSettings.ProxySettings.Server) ? "" : StringTable.LookupString(18450);
+                string hint = string.IsNullOrEmpty(_systemSettings.Proxy.Server) ? "" : StringTable.LookupString(18450);
                 MessageBox.Show(StringTable.LookupString(19546) + hint, StringTable.LookupString(21334), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
@@ -760,10 +764,10 @@ namespace SydaVan.SwiftCleanse
 
         private void LicenceTypeChanged(object sender, LicenceType licenceType)
         {
-            _systemSettings.LicenceType = licenceType;
-            _license.IsFloating = _systemSettings.LicenceType == LicenceType.Float;
+            _systemSettings.LmLicenceType = licenceType;
+            _license.IsFloating = _systemSettings.LmLicenceType == LicenceType.Float;
             try {
-                _systemSettings.Save(_systemSettingsFile);
+                _systemSettings.ToXmlFile(_systemSettingsFile);
             } catch (Exception) {
                 MessageBox.Show(string.Format(StringTable.LookupString(7218), licenceType), StringTable.LookupString(7259), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -777,19 +781,20 @@ namespace SydaVan.SwiftCleanse
                 form.LogoSize = new Size(308, 64);
             }
 
-            form.CurrentValidation = _validationResult;
+            form.CurrentResult = _validationResult;
             form.ShowDialog();
         }
 
         /// <summary>
-        /// The report file sits next to the output file with a changed extension. A null error
-        /// means success, and the report is opened.
+        /// The report is made from the stats file beside the output file, and sits next to the
+        /// output file with a changed extension. A null error means success, and the report is
+        /// opened.
         /// </summary>
         protected override void mmRegenerateReport_Click(object sender, EventArgs e)
         {
-            string outputFile = Path.GetFullPath(_userOptions.Output.GetOutputFile(_systemSettings.Paths.OutputFolder));
+            string outputFile = Path.GetFullPath(ProcessOutput.OutputFilename(_userOptions.Output, _systemSettings.Directories.DataOutput));
             string reportFile = Path.ChangeExtension(outputFile, StringTable.LookupString(7238));
-            string error = CleanseReport.Regenerate(outputFile, _systemSettings.Paths.ReportTemplateFolder, StringTable.LookupString(8125), reportFile);
+            string error = CleanseApi.GenerateReport(CleanseApi.XmlStatsFilename(outputFile), _systemSettings.Directories.Xsl, StringTable.LookupString(8125), reportFile);
             if (error == null) {
                 Process.Start(reportFile);
                 return;
@@ -819,9 +824,9 @@ namespace SydaVan.SwiftCleanse
             }
 
             PopulateAuxControlsFromCoreSettings();
-            _defaultOptions.CopyTo(_userOptions);
-            userControlDefineInputs.InputFiles = _userOptions.InputFiles;
-            userControlSuppressOutput.RefreshFields(true, _userOptions.InputFiles);
+            _defaultOptions.CopyOptions(_userOptions);
+            userControlDefineInputs.SetInputs(_userOptions.Inputs);
+            userControlSuppressOutput.RefreshFields(true, _userOptions.Inputs);
         }
 
         protected override void mmResetToDefaults_Click(object sender, EventArgs e)
@@ -833,8 +838,8 @@ namespace SydaVan.SwiftCleanse
 
         private void LoadJob(List<InputDataFileCleanse> inputFiles, ApplicationParams applicationParams, Output theOutput)
         {
-            userControlDefineInputs.InputFiles = inputFiles;
-            ucCleanseSpecific.LoadParams(applicationParams, null);
+            userControlDefineInputs.SetInputs(inputFiles);
+            ucCleanseSpecific.ObjectToDisplay(applicationParams, null);
             userControlSuppressOutput.LoadOutput(theOutput);
         }
 
@@ -842,25 +847,24 @@ namespace SydaVan.SwiftCleanse
         {
             openFileDialog.RestoreDirectory = true;
             openFileDialog.Multiselect = false;
-            openFileDialog.InitialDirectory = _systemSettings.Paths.JobFolder;
+            openFileDialog.InitialDirectory = _systemSettings.Directories.ProjectDefinitions;
             openFileDialog.Filter = Resources.JobFileFilter;
             if (DialogResult.OK != openFileDialog.ShowDialog()) {
                 return;
             }
 
             try {
-                // The job file is upgraded in place before it is loaded, so older files load in
-                // the current format.
-                UserOptionsCleanse.Upgrade(openFileDialog.FileName);
-                _userOptions = UserOptionsCleanse.Load(openFileDialog.FileName);
+                // The file is checked to be a job file before it is loaded.
+                UserOptionsCleanse.Validate(openFileDialog.FileName);
+                _userOptions = UserOptionsCleanse.FromXmlFile(openFileDialog.FileName);
                 if (_userOptions == null) {
                     MessageBox.Show(StringTable.LookupString(5465), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     _userOptions = new UserOptionsCleanse();
                     return;
                 }
 
-                userControlSuppressOutput.RefreshFields(false, _userOptions.InputFiles);
-                LoadJob(_userOptions.InputFiles, _userOptions.ApplicationParams, _userOptions.Output);
+                userControlSuppressOutput.RefreshFields(false, _userOptions.Inputs);
+                LoadJob(_userOptions.Inputs, _userOptions.Params, _userOptions.Output);
             } catch (Exception ex) {
                 MessageBox.Show(Resources.JobLoadFailed + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -868,14 +872,14 @@ namespace SydaVan.SwiftCleanse
             // Validation still runs after a failed load. In that case the controls keep what they
             // held before.
             int tabIndex = 0;
-            if (userControlDefineInputs.ValidateInputs()) {
+            if (userControlDefineInputs.IsValid()) {
                 tabIndex++;
-                if (ucCleanseSpecific.ValidateSettings()) {
+                if (ucCleanseSpecific.DisplayOptionsValid()) {
                     tabIndex++;
                     if (userControlSuppressOutput.ValidateOutput(_userOptions.Output)) {
                         tabIndex++;
-                        userControlDedupeGenerate.LoadUserOptions(_userOptions);
-                        userControlDedupeGenerate.RefreshSummary();
+                        userControlDedupeGenerate.UserOptions = _userOptions;
+                        userControlDedupeGenerate.DisplayOptionsSummary(_userOptions);
                     }
                 }
             }
@@ -898,7 +902,7 @@ namespace SydaVan.SwiftCleanse
             var editor = new DefaultsEditor();
             editor.Text = Resources.SystemSettingsTitle;
             editor.SelectedObject = _systemSettings;
-            if (_license.Permissions.IsAdministrator) {
+            if (_license.Permissions.SuperUser) {
                 editor.HiddenCategories = null;
             } else {
                 editor.HiddenCategories = new string[] { StringTable.LookupString(5341) };
@@ -917,11 +921,11 @@ namespace SydaVan.SwiftCleanse
 
                 // The endpoint change is started but not awaited, so the save below runs before
                 // the new credentials are tested.
-                if (_systemSettings.ServiceEndPoint != _serviceEndPoint || _proxyAddress != _systemSettings.ProxySettings.Address) {
-                    ChangeServiceEndPoint(_systemSettings.ServiceEndPoint);
+                if (_systemSettings.Service != _serviceEndPoint || _proxyAddress != _systemSettings.Proxy.Server) {
+                    ChangeServiceEndPoint(_systemSettings.Service);
                 }
 
-                _systemSettings.Save(_systemSettingsFile);
+                _systemSettings.ToXmlFile(_systemSettingsFile);
             } catch (Exception) {
                 MessageBox.Show(string.Format(Resources.SaveSettingsFailed, _systemSettingsFile), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -938,7 +942,7 @@ namespace SydaVan.SwiftCleanse
             }
 
             try {
-                _defaultOptions.Save(_defaultOptionsFile);
+                CleanseDefaultOptions.ToXmlFile(_defaultOptions, _defaultOptionsFile);
                 MessageBox.Show(Resources.DefaultOptionsSaved, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             } catch (Exception) {
                 MessageBox.Show(string.Format(Resources.SaveDefaultOptionsFailed, _defaultOptionsFile), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -951,31 +955,27 @@ namespace SydaVan.SwiftCleanse
                 userControlDedupeGenerate.SystemSettings = _systemSettings;
             }
 
-            userControlDedupeGenerate.SaveForLater(this);
+            userControlDedupeGenerate.SaveDefinition(this);
         }
 
         /// <summary>
-        /// On the generate tab this runs the cleanse, after confirmation unless
-        /// RunWithoutConfirmation is set. On other tabs it moves one step forward through the gate.
+        /// On the generate tab this runs the cleanse, after confirmation when
+        /// CleanseRunConfirmation is set. On other tabs it moves one step forward through the gate.
         /// A running cleanse only beeps.
         /// </summary>
         private void buxNext_Click(object sender, EventArgs e)
         {
             if (superTabControl.SelectedTab == tabGenerate) {
-                if (userControlDedupeGenerate.IsRunning) {
+                if (userControlDedupeGenerate.IsBusy) {
                     SystemSounds.Beep.Play();
                     return;
                 }
 
-                if (_systemSettings.RunWithoutConfirmation) {
-                    if (!userControlDedupeGenerate.RunCleanse()) {
-                        userControlDedupeGenerate.ShowRunErrors();
-                        return;
-                    }
-                } else if (MessageBox.Show(StringTable.LookupString(10605), StringTable.LookupString(10411), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
-                           && !userControlDedupeGenerate.RunCleanse()) {
-                    userControlDedupeGenerate.ShowRunErrors();
-                    return;
+                // The run's errors are shown in the panel's log as the run ends.
+                if (!_systemSettings.CleanseRunConfirmation) {
+                    userControlDedupeGenerate.KickOffProcessing();
+                } else if (MessageBox.Show(StringTable.LookupString(10605), StringTable.LookupString(10411), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
+                    userControlDedupeGenerate.KickOffProcessing();
                 }
             } else {
                 superTabControl.SelectedTabIndex = superTabControl.SelectedTabIndex + 1;
@@ -1005,9 +1005,9 @@ namespace SydaVan.SwiftCleanse
                 return false;
             }
 
-            if (!_userOptions.ApplicationParams.IsDedupeOnly) {
-                // A default MatchLevel is the only level that adds the match flag.
-                if (_userOptions.ApplicationParams.MatchLevel == default && !userControlSuppressOutput.HasMatchFlag(_userOptions.Output)) {
+            if (!_userOptions.Params.Healthcheck) {
+                // Only a flag job adds the match flag.
+                if (_userOptions.Params.JobType == JobType.Flag && !userControlSuppressOutput.HasMatchFlag(_userOptions.Output)) {
                     userControlSuppressOutput.AddMatchFlag(_userOptions.Output);
                 }
 
@@ -1015,8 +1015,9 @@ namespace SydaVan.SwiftCleanse
                     userControlSuppressOutput.AddUrn(_userOptions.Output);
                 }
 
-                CleanseDatasets addressDatasets = CleanseDatasets.Filter(_userOptions.ApplicationParams.Datasets, _datasets, StringTable.LookupString(10882));
-                CleanseDatasets flagDatasets = CleanseDatasets.Filter(_userOptions.ApplicationParams.Datasets, _datasets, StringTable.LookupString(10780));
+                var selectedDatasets = new CleanseDatasets { Datasets = _userOptions.Params.SelectedDatasets().ToList() };
+                CleanseDatasets addressDatasets = CleanseApi.ExtractServiceDataSetDescription(selectedDatasets, _datasets, StringTable.LookupString(10882));
+                CleanseDatasets flagDatasets = CleanseApi.ExtractServiceDataSetDescription(selectedDatasets, _datasets, StringTable.LookupString(10780));
                 if (addressDatasets.Datasets.Any()) {
                     // Address fields are numbered from 1 to SwiftAddressFields inclusive.
                     for (int fieldNumber = 1; fieldNumber <= SystemFields.SwiftAddressFields; fieldNumber++) {
@@ -1030,29 +1031,28 @@ namespace SydaVan.SwiftCleanse
                     userControlSuppressOutput.AddDatasetFlag(_userOptions.Output);
                 }
 
-                // Attribute datasets and enhancement datasets are both checked against the same
-                // AttributeFields list.
-                if (_userOptions.ApplicationParams.AttributeDatasets.Datasets.Any()) {
+                // All the datasets chosen and the relocation (enhancement) datasets are both checked
+                // against the same AttributeFields list.
+                if (selectedDatasets.Datasets.Any()) {
                     foreach (SystemField field in SystemFields.AttributeFields) {
-                        if (field.IsDatasetDependent) {
-                            AddFieldForSelectedDatasets(field, _userOptions.ApplicationParams.AttributeDatasets.Datasets);
+                        if (field.DataSets != null) {
+                            AddFieldForSelectedDatasets(field, selectedDatasets.Datasets);
                         }
                     }
                 }
 
-                if (_userOptions.ApplicationParams.EnhancementDatasets.Datasets.Any()) {
+                if (_userOptions.Params.RelocationDatasets.Datasets.Any()) {
                     foreach (SystemField field in SystemFields.AttributeFields) {
-                        if (field.IsDatasetDependent) {
-                            AddFieldForSelectedDatasets(field, _userOptions.ApplicationParams.EnhancementDatasets.Datasets);
+                        if (field.DataSets != null) {
+                            AddFieldForSelectedDatasets(field, _userOptions.Params.RelocationDatasets.Datasets);
                         }
                     }
                 }
             }
 
-            userControlDedupeGenerate.SetOutputs(_userOptions.InputFiles, _userOptions.Output, _userOptions.ApplicationParams.DedupeLevel, _userOptions.ApplicationParams.ReportLevel);
             userControlDedupeGenerate.UserOptions = _userOptions;
             userControlDedupeGenerate.SystemSettings = _systemSettings;
-            userControlDedupeGenerate.RefreshSummary();
+            userControlDedupeGenerate.DisplayOptionsSummary(_userOptions);
             return true;
         }
 
@@ -1062,12 +1062,12 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private void AddFieldForSelectedDatasets(SystemField field, List<CleanseDataset> datasets)
         {
-            string[] datasetNames = field.DatasetNames;
+            string[] datasetNames = field.DataSets;
             for (int index = 0; index < datasetNames.Length; index++) {
                 string datasetName = datasetNames[index];
-                if (datasets.Find(dataset => dataset.Name == datasetName) != null
-                    && !userControlSuppressOutput.HasField(_userOptions.Output, field.Name)) {
-                    userControlSuppressOutput.AddField(_userOptions.Output, field.Name);
+                if (datasets.Find(dataset => dataset.Code == datasetName) != null
+                    && !userControlSuppressOutput.HasField(_userOptions.Output, field.FieldName)) {
+                    userControlSuppressOutput.AddField(_userOptions.Output, field.FieldName);
                     return;
                 }
             }
@@ -1079,12 +1079,12 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private bool ValidateSpecificSettings()
         {
-            if (!ucCleanseSpecific.ValidateSettings()) {
+            if (!ucCleanseSpecific.DisplayOptionsValid()) {
                 SystemSounds.Beep.Play();
                 return false;
             }
 
-            _userOptions.ApplicationParams = ucCleanseSpecific.GetParams();
+            _userOptions.Params = ucCleanseSpecific.DisplayToObject();
             return true;
         }
 
@@ -1097,19 +1097,19 @@ namespace SydaVan.SwiftCleanse
         {
             // A running cleanse sets Cancel but does not return. The branches below can reset
             // Cancel, and the final check decides the outcome.
-            if (userControlDedupeGenerate.IsRunning) {
+            if (userControlDedupeGenerate.IsBusy) {
                 SystemSounds.Beep.Play();
                 e.Cancel = true;
             }
 
             if (e.OldValue == tabDefineInputs) {
-                if (!userControlDefineInputs.ValidateInputs()) {
+                if (!userControlDefineInputs.IsValid()) {
                     SystemSounds.Beep.Play();
                     e.Cancel = true;
                 } else {
                     // The specific settings are refreshed from the inputs before they are
                     // validated, so they reflect the current file list.
-                    ucCleanseSpecific.RefreshInputs(_userOptions.InputFiles, _userOptions.ApplicationParams);
+                    ucCleanseSpecific.UpdateInputs(_userOptions.Inputs, _userOptions.Params);
                     if (e.NewValue == tabOutput) {
                         e.Cancel = !ValidateSpecificSettings();
                         if (e.Cancel) {
@@ -1177,9 +1177,9 @@ namespace SydaVan.SwiftCleanse
 
         private void userControlDefineInputs_InputsChanged()
         {
-            _userOptions.InputFiles = userControlDefineInputs.InputFiles;
-            ucCleanseSpecific.RefreshInputs(_userOptions.InputFiles, _userOptions.ApplicationParams);
-            userControlSuppressOutput.RefreshFields(false, _userOptions.InputFiles);
+            _userOptions.Inputs = userControlDefineInputs.GetInputs();
+            ucCleanseSpecific.UpdateInputs(_userOptions.Inputs, _userOptions.Params);
+            userControlSuppressOutput.RefreshFields(false, _userOptions.Inputs);
         }
 
         /// <summary>
@@ -1187,7 +1187,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         protected override string LocalUpdatePath()
         {
-            openFileDialog.InitialDirectory = _systemSettings.Paths.UpdateFolder;
+            openFileDialog.InitialDirectory = _systemSettings.Directories.LocalUpdate;
             openFileDialog.FileName = "";
             openFileDialog.RestoreDirectory = true;
             openFileDialog.Multiselect = false;
@@ -1210,17 +1210,17 @@ namespace SydaVan.SwiftCleanse
 
         protected override bool UpdateLocally()
         {
-            return _systemSettings.UpdateMode == SydaVan.Engine.Cleanse.Params.Enums.Update.Local;
+            return _systemSettings.Update == SydaVan.Engine.Cleanse.Params.Enums.Update.Local;
         }
 
         protected override bool UpdateFromBeta()
         {
-            return _systemSettings.UpdateMode == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta;
+            return _systemSettings.Update == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta;
         }
 
         protected override bool UpdateFromLive()
         {
-            return _systemSettings.UpdateMode == SydaVan.Engine.Cleanse.Params.Enums.Update.Live;
+            return _systemSettings.Update == SydaVan.Engine.Cleanse.Params.Enums.Update.Live;
         }
 
         /// <summary>
@@ -1229,28 +1229,28 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         protected override string GetServerFile()
         {
-            if (_systemSettings.UpdateMode == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta) {
+            if (_systemSettings.Update == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta) {
                 return StringTable.LookupString(10876);
             }
 
-            if (_systemSettings.UpdateMode == default) {
+            if (_systemSettings.Update == default) {
                 return StringTable.LookupString(11679);
             }
 
-            throw new InvalidOperationException(string.Format(StringTable.LookupString(11714), _systemSettings.UpdateMode));
+            throw new InvalidOperationException(string.Format(StringTable.LookupString(11714), _systemSettings.Update));
         }
 
         protected override string GetUpdatePath()
         {
-            if (_systemSettings.UpdateMode == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta) {
+            if (_systemSettings.Update == SydaVan.Engine.Cleanse.Params.Enums.Update.Beta) {
                 return StringTable.LookupString(11524);
             }
 
-            if (_systemSettings.UpdateMode == default) {
+            if (_systemSettings.Update == default) {
                 return StringTable.LookupString(11472);
             }
 
-            throw new InvalidOperationException(string.Format(StringTable.LookupString(11809), _systemSettings.UpdateMode));
+            throw new InvalidOperationException(string.Format(StringTable.LookupString(11809), _systemSettings.Update));
         }
 
         /// <summary>
@@ -1279,8 +1279,8 @@ namespace SydaVan.SwiftCleanse
                 GetUpdatePath(),
                 StringTable.LookupString(52763)
             });
-            if (!string.IsNullOrEmpty(_systemSettings.ProxySettings.Address)) {
-                automaticUpdater.wyUpdateCommandline = string.Concat(automaticUpdater.wyUpdateCommandline, StringTable.LookupString(56756), _systemSettings.ProxySettings.Address);
+            if (!string.IsNullOrEmpty(_systemSettings.Proxy.Server)) {
+                automaticUpdater.wyUpdateCommandline = string.Concat(automaticUpdater.wyUpdateCommandline, StringTable.LookupString(56756), _systemSettings.Proxy.Server);
             }
 
             automaticUpdater.Enabled = true;
@@ -1313,17 +1313,17 @@ namespace SydaVan.SwiftCleanse
         private void ShowValidationState(LicenseForm.ValidationResult result)
         {
             switch (result.Outcome) {
-                case LicenseForm.ValidationOutcome.NotAuthenticated:
+                case LicenseForm.ValidationOutcome.Rejected:
                     SetConnectionStatus(Resources.StatusNotAuthenticated, StringTable.LookupString(56794));
-                    _validationResult.Outcome = LicenseForm.ValidationOutcome.NotAuthenticated;
+                    _validationResult.Outcome = LicenseForm.ValidationOutcome.Rejected;
                     break;
                 case LicenseForm.ValidationOutcome.ServiceUnavailable:
                     SetConnectionStatus(Resources.StatusUnavailable, StringTable.LookupString(56692));
                     _validationResult.Outcome = LicenseForm.ValidationOutcome.ServiceUnavailable;
                     break;
-                case LicenseForm.ValidationOutcome.Authenticated:
+                case LicenseForm.ValidationOutcome.Accepted:
                     SetConnectionStatus(Resources.StatusAuthenticated, StringTable.LookupString(53666));
-                    _validationResult.Outcome = LicenseForm.ValidationOutcome.Authenticated;
+                    _validationResult.Outcome = LicenseForm.ValidationOutcome.Accepted;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -1354,15 +1354,15 @@ namespace SydaVan.SwiftCleanse
             while (true) {
                 try {
                     LicenseForm.ValidationResult result;
-                    bool available = await Task.Run(() => _serviceMonitor.IsAvailableAsync(_serviceEndPoint));
+                    bool available = await Task.Run(() => _serviceMonitor.IsServiceAvailable(_serviceEndPoint));
                     if (!available) {
                         result = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.ServiceUnavailable };
                     } else {
                         CredentialTesterResult test = await Task.Run<CredentialTesterResult>(RunCredentialTest);
-                        if (test.ResultCode != CredentialTesterResultCode.Authenticated) {
-                            result = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.NotAuthenticated };
+                        if (test.Code != CredentialTesterResultCode.Authenticated) {
+                            result = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Rejected };
                         } else {
-                            result = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Authenticated };
+                            result = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Accepted };
                         }
                     }
 
@@ -1372,10 +1372,10 @@ namespace SydaVan.SwiftCleanse
                     progress?.Report(result);
 
                     // The wait is taken as one-second steps so that cancellation is seen within
-                    // about a second. With MonitorIntervalSeconds = 60 the loop sleeps 60 times,
+                    // about a second. With StatusInterval = 60 the loop sleeps 60 times,
                     // and StopMonitoring ends the loop at the next step. A value of zero or less
                     // skips the wait, and the next check starts at once.
-                    for (int elapsed = 0; elapsed < _systemSettings.MonitorIntervalSeconds; elapsed++) {
+                    for (int elapsed = 0; elapsed < _systemSettings.StatusInterval; elapsed++) {
                         try {
                             // A cancelled token makes Task.Delay throw TaskCanceledException. That
                             // exception is caught here and ends the monitor quietly, so it never
@@ -1452,18 +1452,18 @@ namespace SydaVan.SwiftCleanse
         private void BlinkTimer_Tick(object sender, EventArgs e)
         {
             if (_blinkState.Outcome == LicenseForm.ValidationOutcome.ServiceUnavailable) {
-                _blinkState.Outcome = LicenseForm.ValidationOutcome.Authenticated;
+                _blinkState.Outcome = LicenseForm.ValidationOutcome.Accepted;
                 ShowValidationState(_blinkState);
                 return;
             }
 
-            if (_blinkState.Outcome == LicenseForm.ValidationOutcome.Authenticated) {
-                _blinkState.Outcome = LicenseForm.ValidationOutcome.NotAuthenticated;
+            if (_blinkState.Outcome == LicenseForm.ValidationOutcome.Accepted) {
+                _blinkState.Outcome = LicenseForm.ValidationOutcome.Rejected;
                 ShowValidationState(_blinkState);
                 return;
             }
 
-            if (_blinkState.Outcome == LicenseForm.ValidationOutcome.NotAuthenticated) {
+            if (_blinkState.Outcome == LicenseForm.ValidationOutcome.Rejected) {
                 _blinkState.Outcome = LicenseForm.ValidationOutcome.ServiceUnavailable;
                 ShowValidationState(_blinkState);
             }
@@ -1472,7 +1472,7 @@ namespace SydaVan.SwiftCleanse
         /// <summary>
         /// The blink runs only for the length of the test. StopStatusBlink comes before the real
         /// outcome is stored, so the last blink frame never overwrites the result. Any outcome
-        /// other than Authenticated is recorded as NotAuthenticated.
+        /// other than Authenticated is recorded as Rejected.
         /// </summary>
         private async Task<LicenseForm.ValidationResult> TestCredentialsAsync()
         {
@@ -1482,10 +1482,10 @@ namespace SydaVan.SwiftCleanse
             // exception.
             CredentialTesterResult result = await Task.Run<CredentialTesterResult>(RunCredentialTest);
             StopStatusBlink();
-            if (result.ResultCode != CredentialTesterResultCode.Authenticated) {
-                _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.NotAuthenticated };
+            if (result.Code != CredentialTesterResultCode.Authenticated) {
+                _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Rejected };
             } else {
-                _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Authenticated };
+                _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Accepted };
             }
 
             return _validationResult;
@@ -1510,19 +1510,19 @@ namespace SydaVan.SwiftCleanse
                     _license?.Deactivate();
                 }
 
-                if (_systemSettings.LicenceType == LicenceType.Float) {
+                if (_systemSettings.LmLicenceType == LicenceType.Float) {
                     try {
                         // On a recheck the license already held is reused, so the hourly timer
                         // does not create a new lease each time.
                         if (!isReCheck) {
-                            _license = CleanseLimeLmLicense.Create(true, _systemSettings.LicenceKey, _systemSettings.ProxySettings,
+                            _license = new CleanseLimeLmLicense(true, _systemSettings.ActivatedOffline, _systemSettings.Proxy,
                                 Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), StringTable.LookupString(53698)));
                             if (_license == null) {
                                 MessageBox.Show(StringTable.LookupString(53630), _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return false;
                             }
 
-                            _license.SaveLicenseFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), StringTable.LookupString(53698)));
+                            _license.GetLease(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), StringTable.LookupString(53698)));
                         }
 
                         if (_license == null) {
@@ -1532,12 +1532,12 @@ namespace SydaVan.SwiftCleanse
 
                         // Only a successful lease with unexpired permissions returns straight
                         // away. Every other lease state falls through to the query box.
-                        if (_license.LeaseResult.Succeeded) {
+                        if (_license.TurboFloat.HasLease()) {
                             if (_license.Permissions == null) {
                                 reason = StringTable.LookupString(53418);
-                            } else if (_license.Permissions.IsExpired) {
+                            } else if (_license.Permissions.LicenceExpired) {
                                 reason = StringTable.LookupString(53300);
-                            } else if (_license.Permissions.IsExpired) {
+                            } else if (_license.Permissions.LicenceExpired) {
                                 reason = StringTable.LookupString(61295);
                             } else {
                                 return true;
@@ -1563,8 +1563,8 @@ namespace SydaVan.SwiftCleanse
                             return false;
                         }
 
-                        bool isFloating = _systemSettings.LicenceType == LicenceType.Float;
-                        if (!isFloating && _license.Permissions != null && !_license.Permissions.AllowStandalone) {
+                        bool isFloating = _systemSettings.LmLicenceType == LicenceType.Float;
+                        if (!isFloating && _license.Permissions != null && !_license.Permissions.Licensed) {
                             reason = StringTable.LookupString(58048);
                         }
 
@@ -1580,11 +1580,11 @@ namespace SydaVan.SwiftCleanse
                         return false;
                     }
 
-                    _license = queryBox.License;
-                    _systemSettings.LicenceKey = queryBox.LicenceKey;
-                    _systemSettings.Save(_systemSettingsFile);
+                    _license = queryBox.LimeLMLicense;
+                    _systemSettings.ActivatedOffline = queryBox.ActivatedOffline;
+                    _systemSettings.ToXmlFile(_systemSettingsFile);
                 } else {
-                    _license = CleanseLimeLmLicense.Create(false, _systemSettings.LicenceKey, _systemSettings.ProxySettings,
+                    _license = new CleanseLimeLmLicense(false, _systemSettings.ActivatedOffline, _systemSettings.Proxy,
                         Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), StringTable.LookupString(53698)));
                     if (_license == null) {
                         MessageBox.Show(StringTable.LookupString(64266), _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -1592,17 +1592,17 @@ namespace SydaVan.SwiftCleanse
                     }
 
                     // A trial in its last day is accepted only if Validate succeeds.
-                    if (_license.IsActivated && _license.IsTrial && _license.Activation != null && _license.Activation.DaysLeft < 1) {
-                        if (_license.Validate()) {
+                    if (_license.IsActivated && _license.IsTrial && _license.Activation != null && _license.Activation.GraceDaysLeft < 1) {
+                        if (_license.RetryVerification()) {
                             return true;
                         }
 
                         reason = StringTable.LookupString(64332);
                     } else if (_license.IsRevoked) {
                         reason = StringTable.LookupString(65390);
-                    } else if (_license.IsInGracePeriod && _license.Permissions != null && _license.Permissions.GraceDaysLeft > 0d) {
+                    } else if (_license.InternetError && _license.Permissions != null && _license.Activation.GraceDaysLeft > 0d) {
                         try {
-                            if (_license.Validate()) {
+                            if (_license.RetryVerification()) {
                                 return true;
                             }
 
@@ -1611,15 +1611,15 @@ namespace SydaVan.SwiftCleanse
                             MessageBox.Show(ex.Message, _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             return false;
                         }
-                    } else if (!_license.IsActivated || _license.Permissions == null || _license.Activation == null || _license.Activation.IsExpired) {
+                    } else if (!_license.IsActivated || _license.Permissions == null || _license.Activation == null || _license.Permissions.LicenceExpired) {
                         reason = _applicationName + StringTable.LookupString(62615);
                     } else if (!_license.IsGenuine) {
                         if (_license.IsTrial && _license.Activation != null) {
-                            if (_license.Validate()) {
+                            if (_license.RetryVerification()) {
                                 return true;
                             }
 
-                            int trialDaysLeft = _license.Activation.TrialDaysLeft;
+                            int trialDaysLeft = _license.Activation.GraceDaysLeft;
                             if (trialDaysLeft > 0) {
                                 reason = string.Format(StringTable.LookupString(35011), trialDaysLeft);
                                 MessageBox.Show(reason, _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1634,11 +1634,11 @@ namespace SydaVan.SwiftCleanse
                     // Validate fails but trial days remain, the user is warned and the app
                     // continues.
                     if (_license.IsTrial && _license.Activation != null) {
-                        if (_license.Validate()) {
+                        if (_license.RetryVerification()) {
                             return true;
                         }
 
-                        int daysLeft = _license.Activation.TrialDaysLeft;
+                        int daysLeft = _license.Activation.GraceDaysLeft;
                         if (daysLeft > 0) {
                             reason = string.Format(StringTable.LookupString(35011), daysLeft);
                             MessageBox.Show(reason, _applicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1651,7 +1651,7 @@ namespace SydaVan.SwiftCleanse
                     if (_license.IsActivated && reason == "") {
                         if (_license.Permissions == null) {
                             reason = StringTable.LookupString(35763);
-                        } else if (_license.Permissions.IsExpired) {
+                        } else if (_license.Permissions.LicenceExpired) {
                             reason = StringTable.LookupString(34163);
                         } else if (!_license.IsGenuine) {
                             reason = StringTable.LookupString(37819);
@@ -1659,8 +1659,8 @@ namespace SydaVan.SwiftCleanse
                             verified = true;
                         }
                     } else if (reason == "") {
-                        bool isFloating = _systemSettings.LicenceType == LicenceType.Float;
-                        if (!isFloating && _license.Permissions != null && !_license.Permissions.AllowStandalone) {
+                        bool isFloating = _systemSettings.LmLicenceType == LicenceType.Float;
+                        if (!isFloating && _license.Permissions != null && !_license.Permissions.Licensed) {
                             reason = StringTable.LookupString(58048);
                         }
 
@@ -1677,9 +1677,9 @@ namespace SydaVan.SwiftCleanse
                             return false;
                         }
 
-                        _license = queryBox.License;
-                        _systemSettings.LicenceKey = queryBox.LicenceKey;
-                        _systemSettings.Save(_systemSettingsFile);
+                        _license = queryBox.LimeLMLicense;
+                        _systemSettings.ActivatedOffline = queryBox.ActivatedOffline;
+                        _systemSettings.ToXmlFile(_systemSettingsFile);
                     }
                 }
             } catch (Exception ex) {
@@ -1689,7 +1689,7 @@ namespace SydaVan.SwiftCleanse
 
             // This save is reached only when no early return happened. Its exceptions are not
             // caught here.
-            _systemSettings.Save(_systemSettingsFile);
+            _systemSettings.ToXmlFile(_systemSettingsFile);
             return verified;
         }
 
@@ -1700,7 +1700,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (userControlDedupeGenerate.IsRunning) {
+            if (userControlDedupeGenerate.IsBusy) {
                 MessageBox.Show(
                     string.Concat(StringTable.LookupString(38061), Resources.CleanseInProgress, StringTable.LookupString(38142)),
                     Application.ProductName,
@@ -1711,7 +1711,7 @@ namespace SydaVan.SwiftCleanse
             }
 
             if (e.CloseReason == CloseReason.UserClosing) {
-                if (_systemSettings.ConfirmOnExit && MessageBox.Show(StringTable.LookupString(37974), Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.No) {
+                if (_systemSettings.ConfirmExit && MessageBox.Show(StringTable.LookupString(37974), Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.No) {
                     e.Cancel = true;
                     return;
                 }
@@ -1904,7 +1904,7 @@ namespace SydaVan.SwiftCleanse
             panelGenerate.TabItem = tabGenerate;
 
             userControlDedupeGenerate.ApplicationName = null;
-            userControlDedupeGenerate.DataFolder = null;
+            userControlDedupeGenerate.ConfigLocation = null;
             userControlDedupeGenerate.Dock = DockStyle.Fill;
             userControlDedupeGenerate.Location = new Point(0, 0);
             userControlDedupeGenerate.Name = StringTable.LookupString(85902);
@@ -2003,7 +2003,7 @@ namespace SydaVan.SwiftCleanse
 
         private Task<CredentialTesterResult> RunCredentialTest()
         {
-            return _credentialTester.TestAsync(_serviceEndPoint, _webServiceUser, _webServicePassword);
+            return _credentialTester.Test(_serviceEndPoint, _webServiceUser, _webServicePassword);
         }
 
         /// <summary>

@@ -44,6 +44,11 @@ namespace SydaVan.SwiftCleanse
         public string ApplicationName { get; set; }
 
         /// <summary>
+        /// Whether the service keeps a queue of earlier work for this client.
+        /// </summary>
+        public bool QueueExists { get; set; }
+
+        /// <summary>
         /// Compares the name exactly against the two special set names, with no change of case.
         /// </summary>
         private bool IsSpecialSet(string name)
@@ -135,7 +140,8 @@ namespace SydaVan.SwiftCleanse
             DevComponents.DotNetBar.Controls.ComboBoxEx cmb = cmbMatchLevel;
 
             // Special sets only offer the Surname match level. Every other dataset gets all
-            // MatchLevel values in enum order. A null name is not special.
+            // MatchLevel values in enum order. A null name is not special. Each level is shown by
+            // its description, which is what CleanseFormBinder reads back.
             if (this.IsSpecialSet(name))
             {
                 cmb.Items.Add(SydaVan.Engine.Cleanse.Params.Enums.MatchLevel.Surname.ToString());
@@ -144,7 +150,7 @@ namespace SydaVan.SwiftCleanse
             {
                 foreach (var matchLevel in Enum.GetValues(typeof(SydaVan.Engine.Cleanse.Params.Enums.MatchLevel)))
                 {
-                    cmb.Items.Add(matchLevel.ToString());
+                    cmb.Items.Add(((SydaVan.Engine.Cleanse.Params.Enums.MatchLevel)matchLevel).GetDescription());
                 }
             }
             
@@ -199,11 +205,11 @@ namespace SydaVan.SwiftCleanse
                     foreach (var dataset in dataSets)
                     {
                         // This one dataset name is never offered as a choice.
-                        if (dataset.Name != StringTable.LookupString(18395))
+                        if (dataset.DataSetId != StringTable.LookupString(18395))
                         {
                             DevComponents.DotNetBar.Controls.CheckBoxX chkDataset = new DevComponents.DotNetBar.Controls.CheckBoxX();
-                            chkDataset.Text = dataset.DisplayName;
-                            chkDataset.Name = dataset.Name;
+                            chkDataset.Text = dataset.DataSetDisplayName;
+                            chkDataset.Name = dataset.DataSetId;
                             chkDataset.CheckedChanged += new EventHandler(this.cbDataset_CheckedChanged);
                             chkDataset.AutoSize = true;
                             toolTip.SetToolTip(chkDataset, chkDataset.Name);
@@ -215,11 +221,11 @@ namespace SydaVan.SwiftCleanse
                                 chkDataset.Checked = true;
                             }
 
-                            DevComponents.DotNetBar.Controls.ComboBoxEx mlCmb = CreateComboMatchLevel(dataset.Name);
+                            DevComponents.DotNetBar.Controls.ComboBoxEx mlCmb = CreateComboMatchLevel(dataset.DataSetId);
                             // The category decides the tab, the tick handler and the Tag. The move
                             // buttons and AddToOrderList later compare Tag types, so every dataset
                             // that can reach the order list needs a non-null Tag.
-                            if (dataset.CategoryName == StringTable.LookupString(18374) || dataset.CategoryName == StringTable.LookupString(18380))
+                            if (dataset.DatasetServiceDescription == StringTable.LookupString(18374) || dataset.DatasetServiceDescription == StringTable.LookupString(18380))
                             {
                                 chkDataset.CheckedChanged += new EventHandler(this.ChkIfEmptyItem_CheckedChanged);
 
@@ -235,7 +241,7 @@ namespace SydaVan.SwiftCleanse
                                 intSelectOnlyIfEmptyY++;
 
                             }
-                            else if (dataset.CategoryName == StringTable.LookupString(18236))
+                            else if (dataset.DatasetServiceDescription == StringTable.LookupString(18236))
                             {
                                 chkDataset.CheckedChanged += new EventHandler(this.ChkSelectOnlyItem_CheckedChanged);
 
@@ -246,12 +252,12 @@ namespace SydaVan.SwiftCleanse
                                 this.grpSelectOnlyCategories.Controls.Add(mlCmb);
                                 intSelectOnlyCategoriesY++;
                             }
-                            else if (dataset.CategoryName == StringTable.LookupString(23232) || dataset.CategoryName == StringTable.LookupString(23082))
+                            else if (dataset.DatasetServiceDescription == StringTable.LookupString(23232) || dataset.DatasetServiceDescription == StringTable.LookupString(23082))
                             {
                                 chkDataset.CheckedChanged += new EventHandler(this.ChkSuppressItem_CheckedChanged);
 
                                 chkDataset.Location = new System.Drawing.Point(5, intYPos + (intSuppressY * 33));
-                                if (dataset.CategoryName == StringTable.LookupString(23082))
+                                if (dataset.DatasetServiceDescription == StringTable.LookupString(23082))
                                 {
                                     chkDataset.Tag = new DatasetCategoryNewOccupier();
                                 }
@@ -269,7 +275,7 @@ namespace SydaVan.SwiftCleanse
                             {
                                 // Datasets in any other category get no row and are only logged,
                                 // so they can never be ticked or ordered.
-                                Log.Logger.Debug(chkDataset.Text);
+                                NLog.LogManager.GetCurrentClassLogger().Debug(chkDataset.Text);
                             }
                         }
                     }
@@ -285,7 +291,7 @@ namespace SydaVan.SwiftCleanse
                     while (i < this.listPanelItems.Items.Count)
                     {
                         string itemName = this.listPanelItems.Items[i].ToString();
-                        if (this.dataSets.Find(dataset => dataset.DisplayName == itemName) != null)
+                        if (this.dataSets.Find(dataset => dataset.DataSetDisplayName == itemName) != null)
                         {
                             this.listPanelItems.Items.RemoveAt(i);
                         }
@@ -441,13 +447,14 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         public void ObjectToDisplay(ApplicationParams applicationParams, MatchLevelDefaults levelDefaults = null)
         {
-            this.setDisplayComboBoxValue(this.cmbJobType, applicationParams.JobType.ToString());
-            this.chkConvertSelected.Checked = applicationParams.ShouldConvertSetSelected;
-            // The combined summary option is only kept for PrepareTable jobs. For any other job
-            // type it is forced off.
-            if (applicationParams.JobType == JobType.PrepareTable)
+            // The combo lists the job types in the enum's order, so the type is set by position.
+            this.cmbJobType.SelectedIndex = (int)applicationParams.JobType;
+            this.chkConvertSelected.Checked = applicationParams.Healthcheck;
+            // The hits-only option is only kept for Flag jobs. For any other job type it is forced
+            // off.
+            if (applicationParams.JobType == JobType.Flag)
             {
-                this.chkCreateCombinedSummaryFile.Checked = applicationParams.ShouldCreateCombinedSummaryFile;
+                this.chkCreateCombinedSummaryFile.Checked = applicationParams.HitsOnly;
             }
             else
             {
@@ -455,28 +462,28 @@ namespace SydaVan.SwiftCleanse
             }
 
             // Clear any ticked boxes
-            grpSelectOnlyIfEmpty.ClearCheckboxes();
-            grpSelectOnlyCategories.ClearCheckboxes();
-            grpSuppressCategories.ClearCheckboxes();
+            CleanseFormBinder.UncheckAll(grpSelectOnlyIfEmpty);
+            CleanseFormBinder.UncheckAll(grpSelectOnlyCategories);
+            CleanseFormBinder.UncheckAll(grpSuppressCategories);
 
-            grpSelectOnlyIfEmpty.SetChecked(applicationParams.EmptyOccOnly);
-            grpSelectOnlyCategories.SetChecked(applicationParams.SelectCategoriesOnly);
-            grpSuppressCategories.SetChecked(applicationParams.SuppressCategories);
+            CleanseFormBinder.SyncCheckBoxes(grpSelectOnlyIfEmpty, applicationParams.DeceasedDatasets);
+            CleanseFormBinder.SyncCheckBoxes(grpSelectOnlyCategories, applicationParams.MoverDatasets);
+            CleanseFormBinder.SyncCheckBoxes(grpSuppressCategories, applicationParams.RelocationDatasets);
             
             // Clear listbox
             this.listPanelItems.Items.Clear();
 
             //get all relevant settings for this job
-            foreach (CleanseDataset settings in applicationParams.Datasets)
+            foreach (CleanseDataset settings in applicationParams.SelectedDatasets())
             {
-                CheckBoxX displayCheckbox = getDisplayCheckBoxControlByName(settings.Name);
+                CheckBoxX displayCheckbox = getDisplayCheckBoxControlByName(settings.Code);
 
                 // An unknown saved dataset is reported and skipped, and loading carries on with
                 // the rest. A known checkbox without a matching combo is treated as corrupt state
                 // and throws.
                 if (displayCheckbox == null)
                 {
-                    System.Windows.Forms.MessageBox.Show("Could not get the dataset " + settings.Name + " to display - is this dataset valid?", this.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    System.Windows.Forms.MessageBox.Show("Could not get the dataset " + settings.Code + " to display - is this dataset valid?", this.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
@@ -484,16 +491,16 @@ namespace SydaVan.SwiftCleanse
                     // the placement rules rather than the order in which it was saved.
                     this.AddToOrderList(displayCheckbox);
                     //get the control the different category is displayed on so we can update the match level
-                    ComboBoxEx displayComboBox = getDisplayControlByName(settings.Name);
+                    ComboBoxEx displayComboBox = getDisplayControlByName(settings.Code);
                     if (displayComboBox == null)
                     {
-                        throw new ApplicationException("Could not find combobox with match level for " + settings.Name);
+                        throw new ApplicationException("Could not find combobox with match level for " + settings.Code);
                     }
 
                     //assign the values to the display controls
                     if (levelDefaults == null)
                     {
-                        this.setDisplayComboBoxValue(displayComboBox, settings.MatchLevel.ToString());
+                        this.setDisplayComboBoxValue(displayComboBox, settings.Level.GetDescription());
                     }
 
                 }
@@ -502,9 +509,9 @@ namespace SydaVan.SwiftCleanse
             // This runs after the loop so the defaults override whatever the combos held.
             if (levelDefaults != null)
             {
-                this.grpSelectOnlyIfEmpty.ApplyMatchDefaults(levelDefaults.EmptyOnly);
-                this.grpSelectOnlyCategories.ApplyMatchDefaults(levelDefaults.SelectAnyThatAre);
-                this.grpSuppressCategories.ApplyMatchDefaults(levelDefaults.SuppressCategories);
+                CleanseFormBinder.ApplyMatchLevel(this.grpSelectOnlyIfEmpty, levelDefaults.DeceasedMatchLevel);
+                CleanseFormBinder.ApplyMatchLevel(this.grpSelectOnlyCategories, levelDefaults.MoverMatchLevel);
+                CleanseFormBinder.ApplyMatchLevel(this.grpSuppressCategories, levelDefaults.RelocationMatchLevel);
             }
 
         }
@@ -529,19 +536,19 @@ namespace SydaVan.SwiftCleanse
         {
             ApplicationParams applicationParams = new ApplicationParams();
 
-            // The job type is read back by parsing the combo text as a JobType name, so the combo
-            // items must match the enum names.
-            applicationParams.JobType = (JobType)Enum.Parse(typeof(JobType), this.cmbJobType.Text);
-            applicationParams.ShouldConvertSetSelected = this.chkConvertSelected.Checked;
-            applicationParams.ShouldCreateCombinedSummaryFile = (applicationParams.JobType == JobType.PrepareTable) ? this.chkCreateCombinedSummaryFile.Checked : false;
+            // The job type is read back by position, the combo listing the types in the enum's
+            // order.
+            applicationParams.JobType = (JobType)this.cmbJobType.SelectedIndex;
+            applicationParams.Healthcheck = this.chkConvertSelected.Checked;
+            applicationParams.HitsOnly = (applicationParams.JobType == JobType.Flag) ? this.chkCreateCombinedSummaryFile.Checked : false;
 
             // The order from the list is handed to each group so the saved datasets keep the
             // user's sequence.
             List<string> sequences = this.GetSequenceOfChecked();
 
-            this.grpSelectOnlyIfEmpty.GetChecked(applicationParams.EmptyOccOnly, sequences, this.dataSets);
-            this.grpSelectOnlyCategories.GetChecked(applicationParams.SelectCategoriesOnly, sequences, this.dataSets);
-            this.grpSuppressCategories.GetChecked(applicationParams.SuppressCategories, sequences, this.dataSets);
+            CleanseFormBinder.ApplyDatasetSelections(this.grpSelectOnlyIfEmpty, applicationParams.DeceasedDatasets, sequences, this.dataSets);
+            CleanseFormBinder.ApplyDatasetSelections(this.grpSelectOnlyCategories, applicationParams.MoverDatasets, sequences, this.dataSets);
+            CleanseFormBinder.ApplyDatasetSelections(this.grpSuppressCategories, applicationParams.RelocationDatasets, sequences, this.dataSets);
 
             return applicationParams;
         }
@@ -933,7 +940,7 @@ namespace SydaVan.SwiftCleanse
         {
             for (int i = 0; i < dataSets.Count; i++)
             {
-                if (dataSets[i].DisplayName == strDataset)
+                if (dataSets[i].DataSetDisplayName == strDataset)
                 {
                     return i;
                 }
@@ -1343,8 +1350,8 @@ namespace SydaVan.SwiftCleanse
 
         private void cmbCmbJobType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The combined summary option is only shown for one job type, matching the
-            // PrepareTable rule on load and save.
+            // The hits-only option is only shown for one job type, matching the Flag rule on load
+            // and save.
             this.chkCreateCombinedSummaryFile.Visible = this.cmbJobType.Text == StringTable.LookupString(28879);
         }
 

@@ -80,6 +80,12 @@ namespace SydaVan.SwiftCleanse
         private string lastProjectProgress = "";
         private string lastOutputProgress = "";
 
+        /// <summary>
+        /// The engine reports no error counts with a project's progress, so its error group
+        /// stays empty.
+        /// </summary>
+        private static readonly List<FileCount> NoCounts = new List<FileCount>();
+
         public UserControlDedupeGenerate()
         {
             InitializeComponent();
@@ -111,10 +117,10 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private void ShowInPreview(object sender, EventArgs e)
         {
-            string outputDirectory = Path.GetFullPath(Definition.GetOutputDirectoryFromOptions(UserOptions.Output, SystemSettings.Folders.OutputDirectory));
-            string outputFile = FileSupport.ConstructFilePath(outputDirectory, FixedCleanseFileNames.CleanseOutputFilename);
+            string outputDirectory = Path.GetFullPath(Definition.GetOutputDirectoryFromOptions(UserOptions.Output, SystemSettings.Directories.DataOutput));
+            string outputFile = ProcessOutput.OutputFilename(UserOptions.Output, SystemSettings.Directories.DataOutput);
 
-            if (SystemSettings.Output.OutputFileType != FileTypes.TabDelimited)
+            if (UserOptions.Output.OutputOptions.FieldDelimiter != "\t")
             {
                 if (!File.Exists(outputFile))
                 {
@@ -128,7 +134,7 @@ namespace SydaVan.SwiftCleanse
                 return;
             }
 
-            string error = Definition.ConvertForPreview(outputDirectory, SystemSettings.Folders.TempDirectory,
+            string error = Definition.ConvertForPreview(outputDirectory, Path.GetTempPath(),
                 FixedFilenameComponents.SpreadsheetExtension, outputFile);
 
             // A null result from the conversion means it worked. Any other value is the error text
@@ -269,7 +275,7 @@ namespace SydaVan.SwiftCleanse
 
             try
             {
-                Task<CleanseExitCode> task = CysalinApi.RunCleanseProjectAsync(param.Options, param.Settings);
+                Task<CleanseExitCode> task = CleanseApi.Run(param.Options, param.Settings);
 
                 // Wait wraps a failure from the task in an AggregateException. The real cause is
                 // therefore an inner exception, which RunWorkerCompleted walks through.
@@ -297,24 +303,24 @@ namespace SydaVan.SwiftCleanse
             // A handler is added only when the event has no subscribers. Repeated runs then reuse
             // one handler instead of logging each message twice. If another subscriber already
             // exists, this control's handler is not added.
-            if (CysalinApi.AuditMessageReceived == null)
+            if (CleanseApi.AuditMessageReceived == null)
             {
-                CysalinApi.AuditMessageReceived += new AuditMessageReceivedHandler(BW_Progress);
+                CleanseApi.AuditMessageReceived += new AuditMessageReceivedHandler(BW_Progress);
             }
 
-            if (CysalinApi.CleanseCancelled == null)
+            if (CleanseApi.CleanseCancelled == null)
             {
-                CysalinApi.CleanseCancelled += new CleanseCancelledHandler(TestForCancellation);
+                CleanseApi.CleanseCancelled += new CleanseCancelledHandler(TestForCancellation);
             }
 
-            if (CysalinApi.ProjectProgress == null)
+            if (CleanseApi.ProjectProgress == null)
             {
-                CysalinApi.ProjectProgress += new ProjectProgressHandler(Api_ProjectProgress);
+                CleanseApi.ProjectProgress += new ProjectProgressHandler(Api_ProjectProgress);
             }
 
-            if (CysalinApi.OutputProgress == null)
+            if (CleanseApi.OutputProgress == null)
             {
-                CysalinApi.OutputProgress += new OutputProgressHandler(Api_OutputProgress);
+                CleanseApi.OutputProgress += new OutputProgressHandler(Api_OutputProgress);
             }
 
             ModuleFunctions.SleepAndKeepWorking(ParentForm);
@@ -441,13 +447,13 @@ namespace SydaVan.SwiftCleanse
         }
 
         /// <summary>
-        /// Top-level tree nodes are indexed by e.Index. When the index equals the node count, a new
+        /// Top-level tree nodes are indexed by e.Project. When the index equals the node count, a new
         /// node is added. Any other index updates the existing node. Its children are a summary
         /// group at 0 and a message group at 1.
         /// </summary>
         private Node SetOutputProgress(OutputProgressEventArgs e)
         {
-            if (_AdvTree1.Nodes.Count == e.Index)
+            if (_AdvTree1.Nodes.Count == e.Project)
             {
                 if (_AdvTree1.Nodes.Count > 0)
                 {
@@ -455,7 +461,7 @@ namespace SydaVan.SwiftCleanse
                     _AdvTree1.Nodes[_AdvTree1.Nodes.Count - 1].Expanded = false;
                 }
 
-                var n = new Node(e.OutputTitle);
+                var n = new Node(e.Message);
 
                 n.Expanded = true;
 
@@ -464,12 +470,12 @@ namespace SydaVan.SwiftCleanse
                 n.Nodes.Add(AddNodeParent());
                 n.Nodes.Add(AddNodeParent3());
 
-                foreach (FileCount f in e.SummaryRecordCount)
+                foreach (FileCount f in e.InputFiles)
                 {
                     AddNode(n.Nodes[0].Nodes, f.Description, f.Records.ToString());
                 }
 
-                foreach (FileCount f in e.DedupingSummaryCounts)
+                foreach (FileCount f in e.OutputFiles)
                 {
                     AddNode(n.Nodes[1].Nodes, f.Description, f.Records.ToString());
                 }
@@ -479,7 +485,7 @@ namespace SydaVan.SwiftCleanse
             else
             {
                 //***Output Summary
-                Node node = _AdvTree1.Nodes[e.Index];
+                Node node = _AdvTree1.Nodes[e.Project];
 
                 //***Summary
                 foreach (Node f in node.Nodes[0].Nodes)
@@ -487,8 +493,8 @@ namespace SydaVan.SwiftCleanse
                     // Rows with a Tag are matched by Id. Rows without one are matched by their
                     // description.
                     FileCount count = f.Tag == null
-                        ? FindByDescription(f.Text, e.SummaryRecordCount)
-                        : FindById((string)f.Tag, e.SummaryRecordCount);
+                        ? FindByDescription(f.Text, e.InputFiles)
+                        : FindById((string)f.Tag, e.InputFiles);
 
                     if (count == null)
                     {
@@ -508,7 +514,7 @@ namespace SydaVan.SwiftCleanse
 
                 foreach (Node f in nodeParent.Nodes)
                 {
-                    FileCount count = FindByDescription(f.Text, e.DedupingSummaryCounts);
+                    FileCount count = FindByDescription(f.Text, e.OutputFiles);
 
                     if (count == null)
                     {
@@ -521,7 +527,7 @@ namespace SydaVan.SwiftCleanse
                 }
                 
                 //***Deduping Summary report
-                foreach (FileCount f in e.DedupingSummaryCounts)
+                foreach (FileCount f in e.OutputFiles)
                 {
                     if (FindNode(nodeParent, f.Description) == null)
                     {
@@ -556,25 +562,25 @@ namespace SydaVan.SwiftCleanse
                 n.Nodes.Add(AddNodeParent2());
                 n.Nodes.Add(AddNodeParent3());
 
-                foreach (FileCount f in e.DedupeSummaryCounts)
+                foreach (FileCount f in e.Messages)
                 {
                     // The Id is stored in Tag so later updates match by Id even if the description
                     // text changes.
-                    AddNode(n.Nodes[0].Nodes, f.Description, f.Records.ToString()).Tag = f.Id;
+                    AddNode(n.Nodes[0].Nodes, f.Description, f.Records.ToString()).Tag = f.FilePath;
                 }
 
                 // A value of -1 means the count does not apply, and no row is created for it.
-                if (e.ExactCount != -1)
+                if (e.InputRecords != -1)
                 {
-                    AddNode(n.Nodes[1].Nodes, Strings.NormalLabel(), e.ExactCount.ToString());
+                    AddNode(n.Nodes[1].Nodes, Strings.NormalLabel(), e.InputRecords.ToString());
                 }
 
-                if (e.AlternativeCount != -1)
+                if (e.SentRecords != -1)
                 {
-                    AddNode(n.Nodes[1].Nodes, Strings.AlternateLabel(), e.AlternativeCount.ToString());
+                    AddNode(n.Nodes[1].Nodes, Strings.AlternateLabel(), e.SentRecords.ToString());
                 }
 
-                foreach (FileCount f in e.SummaryRecordCount)
+                foreach (FileCount f in NoCounts)
                 {
                     AddNode(n.Nodes[2].Nodes, f.Description, f.Records.ToString());
                 }
@@ -591,8 +597,8 @@ namespace SydaVan.SwiftCleanse
                 foreach (Node f in summaryNode.Nodes)
                 {
                     FileCount count = f.Tag == null
-                        ? FindByDescription(f.Text, e.DedupeSummaryCounts)
-                        : FindById((string)f.Tag, e.DedupeSummaryCounts);
+                        ? FindByDescription(f.Text, e.Messages)
+                        : FindById((string)f.Tag, e.Messages);
 
                     if (count != null && f.Cells[1].Text != count.Records.ToString())
                     {
@@ -601,11 +607,11 @@ namespace SydaVan.SwiftCleanse
                 }
 
                 //***Dedupe summary report
-                foreach (FileCount f in e.DedupeSummaryCounts)
+                foreach (FileCount f in e.Messages)
                 {
                     if (FindNode(summaryNode, f.Description) == null)
                     {
-                        AddNode(node.Nodes[0].Nodes, f.Description, f.Records.ToString()).Tag = f.Id;
+                        AddNode(node.Nodes[0].Nodes, f.Description, f.Records.ToString()).Tag = f.FilePath;
                     }
                 }
 
@@ -615,23 +621,23 @@ namespace SydaVan.SwiftCleanse
                 //***Exact masters
                 Node subNode1A = nodeParent.Nodes[0];
 
-                if (subNode1A.Cells[1].Text != e.ExactCount.ToString())
+                if (subNode1A.Cells[1].Text != e.InputRecords.ToString())
                 {
-                    subNode1A.Cells[1].Text = e.ExactCount.ToString();
+                    subNode1A.Cells[1].Text = e.InputRecords.ToString();
                 }
 
                 Node subNode2A = nodeParent.Nodes[1];
 
-                if (subNode2A.Cells[1].Text != e.AlternativeCount.ToString())
+                if (subNode2A.Cells[1].Text != e.SentRecords.ToString())
                 {
-                    subNode2A.Cells[1].Text = e.AlternativeCount.ToString();
+                    subNode2A.Cells[1].Text = e.SentRecords.ToString();
                 }
 
                 Node errorNode = node.Nodes[2];
 
                 foreach (Node f in errorNode.Nodes)
                 {
-                    FileCount count = FindByDescription(f.Text, e.SummaryRecordCount);
+                    FileCount count = FindByDescription(f.Text, NoCounts);
 
                     if (count == null)
                     {
@@ -643,7 +649,7 @@ namespace SydaVan.SwiftCleanse
                     }
                 }
 
-                foreach (FileCount f in e.SummaryRecordCount)
+                foreach (FileCount f in NoCounts)
                 {
                     if (FindNode(errorNode, f.Description) == null)
                     {
@@ -670,7 +676,7 @@ namespace SydaVan.SwiftCleanse
 
         private static FileCount FindById(string id, IEnumerable<FileCount> counts)
         {
-            return counts.FirstOrDefault(c => c.Id == id);
+            return counts.FirstOrDefault(c => c.FilePath == id);
         }
 
         /// <summary>
@@ -712,7 +718,7 @@ namespace SydaVan.SwiftCleanse
 
         private void ShowMicroAnalysis(object sender, EventArgs e)
         {
-            string outputDirectory = Definition.GetOutputDirectoryFromOptions(UserOptions.Output, SystemSettings.Folders.OutputDirectory);
+            string outputDirectory = Definition.GetOutputDirectoryFromOptions(UserOptions.Output, SystemSettings.Directories.DataOutput);
 
             LaunchFile(outputDirectory, Strings.DialogMessageAnalysisIssue());
         }
@@ -739,7 +745,7 @@ namespace SydaVan.SwiftCleanse
                 return "";
             }
 
-            if (Strings.Isnull(UserOptions.Output.Project.Description) && Strings.Isnull(UserOptions.Output.Project.Name))
+            if (Strings.Isnull(UserOptions.Output.Project.Description) && Strings.Isnull(UserOptions.Output.Project.Client))
             {
                 return "";
             }
@@ -751,27 +757,27 @@ namespace SydaVan.SwiftCleanse
                 defaultInput = UserOptions.Output.Project.Description;
             }
 
-            if (!Strings.Isnull(UserOptions.Output.Project.Version))
+            if (!Strings.Isnull(UserOptions.Output.Project.Id))
             {
                 if (defaultInput == "")
                 {
-                    defaultInput = UserOptions.Output.Project.Version;
+                    defaultInput = UserOptions.Output.Project.Id;
                 }
                 else
                 {
-                    defaultInput = defaultInput + ", " + UserOptions.Output.Project.Version;
+                    defaultInput = defaultInput + ", " + UserOptions.Output.Project.Id;
                 }
             }
 
-            if (!Strings.Isnull(UserOptions.Output.Project.Name))
+            if (!Strings.Isnull(UserOptions.Output.Project.Client))
             {
                 if (defaultInput == "")
                 {
-                    defaultInput = UserOptions.Output.Project.Name;
+                    defaultInput = UserOptions.Output.Project.Client;
                 }
                 else
                 {
-                    defaultInput = defaultInput + ", " + UserOptions.Output.Project.Name;
+                    defaultInput = defaultInput + ", " + UserOptions.Output.Project.Client;
                 }
             }
 
@@ -792,7 +798,7 @@ namespace SydaVan.SwiftCleanse
 
         private void _bwAdvancedSettings_Click(object sender, EventArgs e)
         {
-            _saveDialog.InitialDirectory = SystemSettings.Folders.UserDefinitionsDirectory;
+            _saveDialog.InitialDirectory = SystemSettings.Directories.ProjectDefinitions;
             _saveDialog.FileName = GetOutputDescription();
             _saveDialog.DefaultExt = ".xml";
 
@@ -804,7 +810,7 @@ namespace SydaVan.SwiftCleanse
 
             try
             {
-                UserOptions.SaveToFile(_saveDialog.FileName);
+                UserOptionsCleanse.ToXmlFile(UserOptions, _saveDialog.FileName);
 
                 // The file name is shown in Text only after a successful save.
                 Text = Application.ProductName + " - " + Path.GetFileName(_saveDialog.FileName);
@@ -821,17 +827,17 @@ namespace SydaVan.SwiftCleanse
 
         public void DisplayOptionsSummary(UserOptionsCleanse options)
         {
-            ConfigurationDisplayer.DisplayOptionsSummary(_userControlSummary1, options.Inputs, options.Output, options.Parameters.Headers, options.Parameters.Options);
+            _userControlSummary1.DisplayOptionsSummary(options.Inputs, options.Output, options.Params.DictionaryHeaders(), options.Params.ToDictionaries());
         }
 
         public void DisplayOptionsSummary(List<InputDataFileCleanse> inputs, SydaVan.SwiftBase.DataDefinitions.Output.Output output, Dictionary<string, string> paramOptions)
         {
-            ConfigurationDisplayer.DisplayOptionsSummary(_userControlSummary1, inputs, output, paramOptions);
+            _userControlSummary1.DisplayOptionsSummary(inputs, output, paramOptions);
         }
         
         public void DisplayOptionsSummary(List<InputDataFileCleanse> inputs, SydaVan.SwiftBase.DataDefinitions.Output.Output output, List<string> paramOptionHeaders, List<Dictionary<string, string>> paramOptions)
         {
-            ConfigurationDisplayer.DisplayOptionsSummary(_userControlSummary1, inputs, output, paramOptionHeaders, paramOptions);
+            _userControlSummary1.DisplayOptionsSummary(inputs, output, paramOptionHeaders, paramOptions);
         }
         #endregion
         

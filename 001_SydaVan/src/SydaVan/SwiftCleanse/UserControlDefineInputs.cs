@@ -4,14 +4,11 @@ using System.ComponentModel;
 using System.Data.Odbc;
 using System.IO;
 using System.Windows.Forms;
-using SydaVan.SwiftBase.Enums;
 using SydaVan.SwiftBase.DataDefinitions.Enums;
-using SydaVan.SwiftBase.DataDefinitions.FileAnalyser.Enums;
 using SydaVan.SwiftBase.DataDefinitions.FileFormatWizard;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.ODBC;
 using SydaVan.SwiftBase.Helpers;
-using SydaVan.SwiftBase.Helpers.Logging;
 using SydaVan.SwiftBase.InputFileAnalysis.Exceptions;
 using SydaVan.SwiftBase.Readers;
 using SydaVan.SwiftBase.Readers.Exceptions;
@@ -58,30 +55,30 @@ namespace SydaVan.SwiftCleanse
                 {
                     throw new NullReferenceException("InputsCleanse.ObjVal: input is null");
                 }
-                if (input.InpFile == null)
+                if (input.FileDetails == null)
                 {
                     oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NoInputFile,
                         oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (input.InpFileDef == null)
+                if (input.Definition == null)
                 {
-                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NoFileDefinition + " " + input.InpFile.filename,
+                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NoFileDefinition + " " + input.FileDetails.FileName,
                         oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (input.InpFileDef.RdrOptions == null)
+                if (input.Definition.fields.Count == 0)
                 {
-                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NoRdrOptions + " " + input.InpFile.filename,
+                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NoRdrOptions + " " + input.FileDetails.FileName,
                         oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 // Status is stored as a string, so Enum.Parse throws if it is not a name of
                 // inputFileStatus.
-                if ((inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.InpFileDef.Status.ToString()) != inputFileStatus.FullyDefined)
+                if ((inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.Definition.Status.ToString()) != inputFileStatus.FullyDefined)
                 {
-                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NotFullDefine + " " + input.InpFile.filename,
+                    oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_NotFullDefine + " " + input.FileDetails.FileName,
                         oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
@@ -116,19 +113,19 @@ namespace SydaVan.SwiftCleanse
             foreach (var input in this.inputs)
             {
                 // Stays -1 when the column count cannot be worked out, for example because
-                // RdrOptions is missing; the error is swallowed so one bad input does not stop the
+                // no definition is set; the error is swallowed so one bad input does not stop the
                 // grid load.
                 int fieldCount = -1;
                 try
                 {
-                    fieldCount = oFileFormatDataDefinition.GetNumberOfColumns(input.InpFileDef.RdrOptions);
+                    fieldCount = input.Definition.fields.Count;
                 }
                 catch { }
                 // The Tag refers to the same object as the list entry, so edits made through the
                 // Tag change inputs too.
-                this.AddFile(input.InpFile.filename, input.InpFile.filesize, input.InpFile.location,
-                input.InpFileDef.Extension, (inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.InpFileDef.Status.ToString()), 
-                    input.InpFileDef.RowCount, fieldCount).Tag = input;
+                this.AddFile(input.FileDetails.FileName, input.FileDetails.Size, input.FileDetails.Path,
+                input.Definition.type, (inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.Definition.Status.ToString()), 
+                    input.Definition.quantity, fieldCount).Tag = input;
             }
         }
         /// <summary>
@@ -163,60 +160,24 @@ namespace SydaVan.SwiftCleanse
                     try
                     {
                         // Clone system files, otherwise any change to values in the CleanseOptionsForm will result in these changes taking place first time when Continue is clicked..
-                        frm.systemSettings = this.systemSettings.Clone();
-                        frm.dataDirectory = "//aaa";
-                        frm.inputFileMask = this.systemSettings.InputFileMask;
-                        frm.displayInputsSourceFileSelectionPanel = false;
-                        if (_displayWizardButtonPicker)
-                        {
-                            frm.EnableCloudButtonPicker();
-                        }
+                        frm.InputSettings = this.systemSettings.Clone();
                         if (_addNameMappings)
                         {
-                            frm.AddNameMappings();
+                            frm.AddNameMaps();
                         }
                         if (_addAddressMappings)
                         {
-                            frm.AddAddressMappings();
+                            frm.AddAddressMaps();
                         }
-                        // This replaces the dataDirectory value set above before the wizard is
-                        // shown.
-                        frm.dataDirectory = systemSettings.InputDirectory; 
                         // Joins location (column 3) and file name (column 0) with a backslash, for
                         // example "C:\data" and "in.csv" give "C:\data\in.csv".
-                        frm.startDataFilename = lv.Rows[rowIndex].Cells[3].Value + "\\" + lv.Rows[rowIndex].Cells[0].Value;
+                        frm.FilePath = lv.Rows[rowIndex].Cells[3].Value + "\\" + lv.Rows[rowIndex].Cells[0].Value;
                         frm.StartPosition = FormStartPosition.CenterParent;
-                        var fileFormats = Enum.GetValues(typeof(Format));
-                        // Each setting is mapped to its position in Enum.GetValues order and used
-                        // as the combo index, so the combo items must follow the enum order.
-                        // Enum.Parse throws on a name the enum lacks; an index of -1 leaves the
-                        // combo as it is.
-                        var formatIndex = Array.IndexOf(fileFormats, Enum.Parse(typeof(Format), (systemSettings.SourceDataFormat.ToString())));
-                        if (formatIndex != -1)
-                            frm.cboFileFormat.SelectedIndex = formatIndex;
-                        var fixedWidthFormats = Enum.GetValues(typeof(FileFixedWidthFormatting));
-                        var fwfIndex = Array.IndexOf(fixedWidthFormats, Enum.Parse(typeof(FileFixedWidthFormatting), (systemSettings.SourceDataFlatLineType)));
-                        if (fwfIndex != -1)
-                            frm.cboFileFormatFixedWidthFormat.SelectedIndex = fwfIndex;
-                        var flatLayouts = Enum.GetValues(typeof(FileFlatFormat));
-                        var flatLayoutIndex = Array.IndexOf(flatLayouts, Enum.Parse(typeof(FileFlatFormat), systemSettings.SourceDataLayout.ToString()));
-                        if (flatLayoutIndex != -1)
-                            frm.cboFileFormatFlatLayouts.SelectedIndex = flatLayoutIndex;
-                        var sqlServerAuthMethods = Enum.GetValues(typeof(SQLServerAuthenticationMethod));
-                        var sqlServerAuthenticationMethodIndex = Array.IndexOf(sqlServerAuthMethods, Enum.Parse(typeof(SQLServerAuthenticationMethod), systemSettings.SourceDataSQLServerLoginType));
-                        if (sqlServerAuthenticationMethodIndex != -1)
-                            frm.cboSQuserAuthMethod.SelectedIndex = sqlServerAuthenticationMethodIndex;
-                        frm.txtSQuserName.Text = systemSettings.SourceDataSQLServerLoginName;
-                        frm.txtSQpassword.Text = systemSettings.SourceDataSQLServerLoginPwd;
-                        var dataEncryptMethods = Enum.GetValues(typeof(SQLEncryptionMethod));
-                        var databaseEncryptMethodsIndex = Array.IndexOf(dataEncryptMethods, Enum.Parse(typeof(SQLEncryptionMethod), systemSettings.SourceODBCEncryption));
-                        if (databaseEncryptMethodsIndex != -1)
-                            frm.cboSQencryption.SelectedIndex = databaseEncryptMethodsIndex;
-                        frm.oParent = this;
-                        // The names include the selected input's own format name.
+                        // The other inputs' mappings are shown beside this one's.
                         foreach (var inp in this.inputs)
                         {
-                            frm.UsedInputFormatNames.Add(inp.InpFileDef.FormatName);
+                            if (inp != lvItm.Tag)
+                                frm.AddExistingMapping(inp.Mapping);
                         }
                         var selectedInput = (InputDataFileCleanse)lvItm.Tag;
                         try
@@ -224,7 +185,7 @@ namespace SydaVan.SwiftCleanse
                             frm.ShowInTaskbar = false;
                             // If setup throws either exception below, the method returns without
                             // showing the wizard. The finally block still disposes the form.
-                            frm.SetupFileAndDefintion(selectedInput.InpFileDef.FormatName, selectedInput.InpFile, selectedInput.InpFileDef.RdrOptions);
+                            frm.SetFormatObjects(selectedInput.Mapping, selectedInput.Definition, selectedInput.ParserNameFieldOptions);
                         }
                         catch (FieldCountConflictException ex)
                         {
@@ -236,14 +197,13 @@ namespace SydaVan.SwiftCleanse
                             MessageBoxDisplay.ShowExclamation("It's likely the with the chosen input file wizard options, the input does not appear to comply to the set record size. Please check and try running Analyse file once more.", oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox);
                             return;
                         }
-                        frm.wizardInitialised = true;
                         frm.Text = oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox;
                         // On any result other than OK the input is left unchanged.
                         if (DialogResult.OK != frm.ShowDialog())
                             return;
-                        selectedInput.InpFileDef.RdrOptions = frm.BuildReadOptions();
-                        selectedInput.InpFileDef.RecordLayout = frm.BuildFileLayout();
-                        selectedInput.InpFileDef.FieldIndexDelimiter = frm.BuildIndexDelimiters();
+                        selectedInput.Definition = frm.InputDefiniton;
+                        selectedInput.Mapping = frm.GetMaps();
+                        selectedInput.ParserNameFieldOptions = frm.ParserNameOptions;
                         // Writes back by grid index, which relies on the grid and the list being
                         // aligned.
                         inputs[lvItm.Index] = selectedInput;
@@ -251,15 +211,14 @@ namespace SydaVan.SwiftCleanse
                         // Column 9 is set alongside the status update so both cells show
                         // FullyDefined.
                         lv.Rows[rowIndex].Cells[9].Value = inputFileStatus.FullyDefined.ToString();
-                        selectedInput.InpFileDef.Status = inputFileStatus.FullyDefined.ToString();
+                        selectedInput.Definition.Status = inputFileStatus.FullyDefined.ToString();
                         if (InputsChanged != null)
                             InputsChanged();
                         UpdateStatusLabel();
                         string includeFirstRow = "";
-                        // The header flag is the string "T", not a bool.
-                        if (selectedInput.InpFileDef.RdrOptions.firstRowIsHeader == "T")
+                        if (selectedInput.Definition.header_rec)
                             includeFirstRow = " and contains header row";
-                        this.lblInputFileIcon.Image = oMiscHandler.GetDisplayIcon(selectedInput.InpFileDef.RdrOptions.inputSourceType.ToString() + includeFirstRow, Resources.ResourceHandler.LoadIcon.Folder);
+                        this.lblInputFileIcon.Text = selectedInput.Definition.format + includeFirstRow;
                     }
                     finally
                     {
@@ -280,45 +239,39 @@ namespace SydaVan.SwiftCleanse
 
             // Build file definition
             var fileDefinition = new AnalyserInputDefinition();
-            fileDefinition.FormatName = input.InpFile.filename;
+            fileDefinition.Name = input.FileDetails.FileName;
             fileDefinition.Status = inputFileStatus.AnalysisInProgress.ToString();
-            fileDefinition.AnalysisRowGuid = guid;
-            fileDefinition.ODBCDataSource = odbcDef.ODBCConnectionString;
-            fileDefinition.ODBCRestrictColumns =  odbcDef.ODBCRestrictColumns;
-            fileDefinition.ODBCSelectColumns = odbcDef.ODBCSelectColumns;
-            fileDefinition.ODBCStatement = odbcDef.ODBCStatement;
-            fileDefinition.ODBCMapProperty = (int)odbcDef.ODBCExtractionType;
-            fileDefinition.ODBCURL = odbcDef.ODBCURL;
-            fileDefinition.ODBCRestartColumn = odbcDef.ODBCRestartColumn;
-            fileDefinition.ODBCRestartFromValue = odbcDef.ODBCRestartFromValue;
-            input.InpFileDef = fileDefinition;
+            fileDefinition.Guid = guid;
+            fileDefinition.odbcConnectionString = odbcDef.ConnectionString;
+            fileDefinition.odbcExtractionType = (int)odbcDef.ExtractType;
+            input.Definition = fileDefinition;
 
             DataGridViewRow lvItm;
             if (odbcDef.DataSourceType == ODBCDataType.SQL)
             {
                 // The label shows either the statement or the DSN, for example FormatTypeName
                 // "Main" gives "Main SQL: select * from t".
-                input.InpFile.filename = ((odbcDef.ODBCExtractionType == ODBCExtractionType.SqlStatment)
-                   ? odbcDef.FormatTypeName + " SQL: " + odbcDef.ODBCStatement
-                   : odbcDef.FormatTypeName + " DSN: " + odbcDef.ODBCDataSource);
-                input.InpFileDef.odbcDataSourceConnection = odbcDef.ODBCConnectionString;
-                input.InpFile.filesize = 0;
-                input.InpFile.location = odbcDef.ODBCConnectionString;
+                input.FileDetails.FileName = ((odbcDef.ExtractType == ODBCExtractionType.SqlStatment)
+                   ? odbcDef.FileFormat + " SQL: " + odbcDef.ExtractionCriteria
+                   : odbcDef.FileFormat + " DSN: " + odbcDef.DatabaseName);
+                input.Definition.odbcConnectionString = odbcDef.ConnectionString;
+                input.FileDetails.Size = 0;
+                input.FileDetails.Path = odbcDef.ConnectionString;
 
-                lvItm = this.AddFile(input.InpFile.filename, 0, odbcDef.ODBCConnectionString, "SQL/ODBC", inputFileStatus.AnalysisInProgress, guid);
+                lvItm = this.AddFile(input.FileDetails.FileName, 0, odbcDef.ConnectionString, "SQL/ODBC", inputFileStatus.AnalysisInProgress, guid);
             }
             else
             {
-                input.InpFileDef.odbcDataSourceConnection = odbcDef.ODBCFileMask;
-                FileInfo fileInfo = new FileInfo(odbcDef.ODBCFileMask);
+                input.Definition.odbcConnectionString = odbcDef.Filepath;
+                FileInfo fileInfo = new FileInfo(odbcDef.Filepath);
                 // The grid shows size in KB by integer division, for example 5000 bytes shows 4,
                 // while filesize keeps the byte count.
                 lvItm = this.AddFile(fileInfo.Name, fileInfo.Length / 1024, fileInfo.DirectoryName, fileInfo.Extension, inputFileStatus.AnalysisInProgress, guid);
-                input.InpFile.filename = fileInfo.Name;
-                input.InpFile.filesize = fileInfo.Length;
-                input.InpFile.location = fileInfo.DirectoryName;
+                input.FileDetails.FileName = fileInfo.Name;
+                input.FileDetails.Size = fileInfo.Length;
+                input.FileDetails.Path = fileInfo.DirectoryName;
             }
-            input.InpFileDef.AnalysisStartDate = DateTime.Now;
+            input.Definition.Timestamp = DateTime.Now;
             this.inputs.Add(input);
             lvItm.Selected = true;
             lvItm.Tag = input;
@@ -329,7 +282,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         protected override void AddToListViewAndAnalyse(string filename)
         {
-            var guid = General.CreateGUID();
+            var guid = Guid.NewGuid();
             AddFileAndReturnListviewRow(filename, guid);
             AnalyseGridFile(filename, guid);
         }
@@ -345,18 +298,18 @@ namespace SydaVan.SwiftCleanse
             // FileInfo.Length throws if the file does not exist.
             DataGridViewRow lvItm = this.AddFile(fileInfo.Name, fileInfo.Length / 1024, fileInfo.DirectoryName, fileInfo.Extension, inputFileStatus.AnalysisInProgress, guid);
             InputDataFileCleanse input = new InputDataFileCleanse();
-            input.InpFile.filename = fileInfo.Name;
-            input.InpFile.filesize = fileInfo.Length;
-            input.InpFile.location = fileInfo.DirectoryName;
-            input.InpFileDef = new AnalyserInputDefinition();
+            input.FileDetails.FileName = fileInfo.Name;
+            input.FileDetails.Size = fileInfo.Length;
+            input.FileDetails.Path = fileInfo.DirectoryName;
+            input.Definition = new AnalyserInputDefinition();
             // The full file path is kept in odbcDataSourceConnection, the same field ODBC inputs
             // use for their source.
-            input.InpFileDef.odbcDataSourceConnection = Path.Combine(input.InpFile.location, input.InpFile.filename);
-            input.InpFileDef.FormatName = input.InpFile.filename;
-            input.InpFileDef.Status = inputFileStatus.AnalysisInProgress.ToString();
-            input.InpFileDef.AnalysisRowGuid = guid;
-            input.InpFileDef.Extension = fileInfo.Extension;
-            input.InpFileDef.AnalysisStartDate = DateTime.Now;
+            input.Definition.odbcConnectionString = Path.Combine(input.FileDetails.Path, input.FileDetails.FileName);
+            input.Definition.Name = input.FileDetails.FileName;
+            input.Definition.Status = inputFileStatus.AnalysisInProgress.ToString();
+            input.Definition.Guid = guid;
+            input.Definition.type = fileInfo.Extension;
+            input.Definition.Timestamp = DateTime.Now;
             this.inputs.Add(input);
             lvItm.Selected = true;
             lvItm.Tag = input;
@@ -383,7 +336,7 @@ namespace SydaVan.SwiftCleanse
             }
             // Get the details from the given row.
             var lvDetails = (InputDataFileCleanse)inputs[rowIndex];
-            if (lvDetails.InpFileDef == null)
+            if (lvDetails.Definition == null)
             {
                 return;
             }
@@ -398,7 +351,7 @@ namespace SydaVan.SwiftCleanse
             }
             if (this.saveExampleFileFileDialog.FileName != "")
             {
-                lvDetails.SaveToFile(this.saveExampleFileFileDialog.FileName);
+                InputDataFileCleanse.ToXmlFile(lvDetails, this.saveExampleFileFileDialog.FileName);
             }
         }
         protected override void GetFileDefinition(int rowIndex)
@@ -423,13 +376,13 @@ namespace SydaVan.SwiftCleanse
                     throw new ArgumentException("Attempted to update label in ADD/Edit for item:" + this.inputs.Count + " of list. Currently selected:" + rowIndex);
                 }
                 // Load the selected file definition and update the ListView.
-                var nfd = InputDataFileCleanse.LoadFromFile(this.openExampleFileFileDialog.FileName);
+                var nfd = InputDataFileCleanse.FromXmlFile(this.openExampleFileFileDialog.FileName);
                 // A definition is applied only when the loaded file passes the format checks;
                 // otherwise a message is shown and nothing changes.
-                if (this.MatchInputFileDefinitions(nfd.InpFileDef, inputs[rowIndex].InpFileDef))
+                if (this.MatchInputFileDefinitions(nfd.Definition, inputs[rowIndex].Definition))
                 {
-                    inputs[rowIndex].InpFileDef.FormatName = nfd.InpFile.filename;
-                    var fileFormat = (Format)Enum.Parse(typeof(Format), inputs[rowIndex].InpFileDef.FileFormat);
+                    inputs[rowIndex].Definition.Name = nfd.FileDetails.FileName;
+                    var fileFormat = (Format)Enum.Parse(typeof(Format), inputs[rowIndex].Definition.format);
                     // SQLite, XML and SQL inputs keep their current definition and are only marked
                     // FullyDefined. Other formats replace it with a clone of the loaded
                     // definition. Enum.Parse throws if FileFormat is not a Format name.
@@ -438,15 +391,15 @@ namespace SydaVan.SwiftCleanse
                         case Format.SQLite:
                         case Format.XML:
                         case Format.SQL:
-                            inputs[rowIndex].InpFileDef.Status = inputFileStatus.FullyDefined.ToString();
+                            inputs[rowIndex].Definition.Status = inputFileStatus.FullyDefined.ToString();
                             break;
                         default:
-                            inputs[rowIndex].InpFileDef = nfd.InpFileDef.Clone();
+                            inputs[rowIndex].Definition = nfd.Definition.Clone();
                             break;
                     }
-                    // The delimiter from the loaded file is applied for every format, after any
+                    // The field delimiter from the loaded file is applied for every format, after any
                     // replacement above.
-                    inputs[rowIndex].InpFileDef.FieldIndexDelimiter = SetRowDelimiter(nfd.InpFileDef.FieldIndexDelimiter);
+                    inputs[rowIndex].Definition.seperator = nfd.Definition.seperator;
                     if (InputsChanged != null)
                         InputsChanged();
                     UpdateInputFileStatus(this.listInputs.Rows[rowIndex], inputFileStatus.FullyDefined);
@@ -462,15 +415,15 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         private bool MatchInputFileDefinitions(AnalyserInputDefinition loadedInputDef, AnalyserInputDefinition selectedInputDef)
         {
-            if (loadedInputDef.FileFormat != selectedInputDef.FileFormat)
+            if (loadedInputDef.format != selectedInputDef.format)
             {
                 oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_SameInput, oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (Miscellaneous.CompareNoCase(loadedInputDef.FileFormat, "XML"))
+            if (string.Equals(loadedInputDef.format, "XML", StringComparison.OrdinalIgnoreCase))
             {
-                int loadedInputNoFields = oFileFormatDataDefinition.GetNumberOfColumns(loadedInputDef.RdrOptions);
-                int selectedInputNoFields = oFileFormatDataDefinition.GetNumberOfColumns(selectedInputDef.RdrOptions);
+                int loadedInputNoFields = loadedInputDef.fields.Count;
+                int selectedInputNoFields = selectedInputDef.fields.Count;
                 if (selectedInputNoFields == loadedInputNoFields)
                 {
                     return true;
@@ -479,7 +432,7 @@ namespace SydaVan.SwiftCleanse
                     this.oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (General.ListViewRowRdrOrder(loadedInputDef.RdrOptions) >= General.ListViewRowRdrOrder(selectedInputDef.RdrOptions))
+            if (loadedInputDef.fields.Count >= selectedInputDef.fields.Count)
             {
                 return true;
             }

@@ -1,6 +1,7 @@
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using SydaVan.Engine.Cleanse.Params;
+using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.Output;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -75,52 +76,53 @@ namespace SydaVan.SwiftCleanse
             Node newConfigNode;
             foreach (var inputFileDefinition in inputs)
             {
-                // Columns are the file name, MaxLinesToLoad and ImportFromField.
-                nodeInputs.Nodes.Add(MakeNode(new string[] { inputFileDefinition.SourceData.DataFileName, 
-                    inputFileDefinition.SourceData.DataFileSettings.MaxLinesToLoad.ToString(),
-                    inputFileDefinition.SourceData.DataFileSettings.ImportFromField.ToString()
+                // Columns are the file name, its record count and its format.
+                nodeInputs.Nodes.Add(MakeNode(new string[] { inputFileDefinition.FileDetails.FileName, 
+                    inputFileDefinition.Definition.quantity ?? "",
+                    inputFileDefinition.Definition.format ?? ""
                 }));
 
-                var texts = inputFileDefinition.DataFileReaderConfiguration.GetParameters();
-                newConfigNode = MakeNode(new string[] { inputFileDefinition.SourceData.DataFileName });
+                var texts = AnalyserInputDefinition.ToStringList(inputFileDefinition.Definition);
+                newConfigNode = MakeNode(new string[] { inputFileDefinition.FileDetails.FileName });
                 nodeProcessOptions.Nodes.Add(newConfigNode);
                 foreach (var option in texts)
                 {
                     newConfigNode.Nodes.Add(MakeNode(new string[] { option.Key, option.Value }));
                 }
-                newConfigNode = MakeNode(new string[] { inputFileDefinition.SourceData.DataFileName });
+                newConfigNode = MakeNode(new string[] { inputFileDefinition.FileDetails.FileName });
                 nodeInputMaps.Nodes.Add(newConfigNode);
-                foreach (var map in inputFileDefinition.TheMaps)
+                foreach (var map in inputFileDefinition.Mapping.Maps)
                 {
-                    // Each map row shows From, To and Alias as separate columns.
-                    newConfigNode.Nodes.Add(MakeNode(new string[] { map.From.ToString(), map.To.ToString(), map.Alias.ToString() }));
+                    // Each map row shows the source field, the field it maps to and its official
+                    // name as separate columns.
+                    newConfigNode.Nodes.Add(MakeNode(new string[] { map.SourceField ?? "", map.AddressField ?? "", map.OfficialName ?? "" }));
                 }
             }
         }
 
         /// <summary>
-        /// The full output name is split across two rows, e.g. "C:\out\clean.csv" gives Name
-        /// "clean.csv" and Path "C:\out".
+        /// The output's folder and file root give two rows, e.g. "C:\out" and "clean" give Name
+        /// "clean" and Path "C:\out".
         /// </summary>
         private void BuildOutputFileNodes(Output outputData)
         {
-            nodeOutputFile.Nodes.Add(MakeNode(new string[] { "Name", System.IO.Path.GetFileName(outputData.Name) }));
-            nodeOutputFile.Nodes.Add(MakeNode(new string[] { "Path", System.IO.Path.GetDirectoryName(outputData.Name) }));
+            nodeOutputFile.Nodes.Add(MakeNode(new string[] { "Name", outputData.OutputOptions.FileRoot ?? "" }));
+            nodeOutputFile.Nodes.Add(MakeNode(new string[] { "Path", outputData.OutputOptions.Folder ?? "" }));
         }
 
         /// <summary>
-        /// This fills two sections: Other Info from OtherStats and Output Fields from the field
-        /// definitions.
+        /// This fills two sections: Other Info from the output options and Output Fields from the
+        /// output fields.
         /// </summary>
         private void BuildOtherInputIfno(Output output)
         {
-            foreach (var stat in output.OtherStats)
+            foreach (var stat in output.OutputOptions.MainOptionsToDictionary())
             {
-                nodeOtherInfo.Nodes.Add(MakeNode(new string[] { stat.Key, stat.Value }));
+                nodeOtherInfo.Nodes.Add(MakeNode(new string[] { stat.Key, stat.Value ?? "" }));
             }
-            foreach (var field in output.OutputFieldDataOptions.Definitions)
+            foreach (var field in output.OutputOptions.OutputFields)
             {
-                nodeOutputFileFields.Nodes.Add(MakeNode(new string[] { field.CleanField, field.FieldSize.ToString(), field.Transform }));
+                nodeOutputFileFields.Nodes.Add(MakeNode(new string[] { field.FieldName, field.Len.ToString(), field.Description ?? "" }));
             }
         }
 
@@ -148,9 +150,9 @@ namespace SydaVan.SwiftCleanse
             {
                 // The empty second cell keeps header rows at the same two-column shape as their
                 // key/value children.
-                int index = nodeParamOptions.Nodes.Add(MakeNode(new string[] { 
-                            paramOptionHeaders[i],""}));
-                var x = nodeParamOptions.Nodes[index];
+                var x = MakeNode(new string[] { 
+                            paramOptionHeaders[i],""});
+                nodeParamOptions.Nodes.Add(x);
                 foreach (var paramOption in paramOptions[i])
                 {
                     x.Nodes.Add(MakeNode(new string[] { paramOption.Key, paramOption.Value }));

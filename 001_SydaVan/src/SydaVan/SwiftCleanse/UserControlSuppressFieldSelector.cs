@@ -67,9 +67,9 @@ namespace SydaVan.SwiftCleanse
 			_listViewSelected_SystemNames.Items.Clear();
 			foreach (OutputField var in outputFields)
 				{
-				var listItem = new ListViewItem(var.OutputHeading);
-				listItem.SubItems.Add(var.X9PrecisionValue.ToString());
-				listItem.SubItems.Add(var.Comment);
+				var listItem = new ListViewItem(var.FieldName);
+				listItem.SubItems.Add(var.Len.ToString());
+				listItem.SubItems.Add(var.Description);
 				_listViewSelected_SystemNames.Items.Add(listItem);
 				}
 			UpdateSystemFieldNamesDisplay();
@@ -93,7 +93,7 @@ namespace SydaVan.SwiftCleanse
 				if (inFile == null)
 					throw new NullReferenceException(StringTable.LookupString(25877));
 
-				if (inFile.InputFile == null)
+				if (inFile.Definition == null)
 					continue;
 
 				// The index goes up only when nothing was removed, because RemoveAt shifts the
@@ -148,27 +148,27 @@ namespace SydaVan.SwiftCleanse
 				if (inFile == null)
 					throw new NullReferenceException("inFile was null reference in UpdateDisplayToFieldSource");
 
-				if (inFile.InputFile == null)
+				if (inFile.Definition == null)
 					{
 					continue;
 					}
 
-				for (int i = 0; i < inFile.InputFile.Fields.Count; i++)
+				for (int i = 0; i < inFile.Definition.fields.Count; i++)
 					{
-					FileDefinitionField fileDefinitionField = inFile.InputFile.Fields[i];
+					FileDefinitionField fileDefinitionField = inFile.Definition.fields[i];
 
 					//See if this entry is already visible in the output field table
-					int ndxList1 = NextFileFieldItemNumber(fileDefinitionField.FieldName);
+					int ndxList1 = NextFileFieldItemNumber(fileDefinitionField.name);
 					if (ndxList1 != -1)
 						{
 						// Tag on a selected item holds the field's position in
 						// _requiredFieldForMapField, or -1 when the name is absent there;
 						// FieldItemComparer and GetIndex order items by this Tag.
 						_listViewSelected_SystemNames.Items[ndxList1].Tag =
-							_requiredFieldForMapField.IndexOf(fileDefinitionField.FieldName.Trim());
+							_requiredFieldForMapField.IndexOf(fileDefinitionField.name.Trim());
 						continue;
 						}
-					int ndxList2 = FindSystemFieldNamesIndex(fileDefinitionField.FieldName);
+					int ndxList2 = FindSystemFieldNamesIndex(fileDefinitionField.name);
 					if (ndxList2 != -1)
 						{
 						ListViewItem existingItem = _listViewAvailHeadings_FieldName.Items[ndxList2];
@@ -177,25 +177,25 @@ namespace SydaVan.SwiftCleanse
 						// file reports -1 it stays UNSPECIFIED for good.
 						if (existingItem.SubItems[1].Text != UNSPECIFIED)
 							{
-							if (fileDefinitionField.X9Precision == -1)
+							if (fileDefinitionField.len == -1)
 								existingItem.SubItems[1].Text = UNSPECIFIED;
 							else
-								existingItem.SubItems[1].Text = Max(int.Parse(existingItem.SubItems[1].Text), fileDefinitionField.X9Precision).ToString();
+								existingItem.SubItems[1].Text = Max(int.Parse(existingItem.SubItems[1].Text), fileDefinitionField.len).ToString();
 							}
 						}
 					else
 						{
-						ListViewItem lvItem = new ListViewItem(fileDefinitionField.FieldName);
+						ListViewItem lvItem = new ListViewItem(fileDefinitionField.name);
 
-						string x9PrecValue = fileDefinitionField.X9Precision != -1
-							? fileDefinitionField.X9Precision.ToString()
+						string x9PrecValue = fileDefinitionField.len != -1
+							? fileDefinitionField.len.ToString()
 							: UNSPECIFIED;
 
 						lvItem.SubItems.Add(x9PrecValue);
 						lvItem.SubItems.Add(_sourceFieldToken);
 
 						_listViewAvailHeadings_FieldName.Items.Add(lvItem);
-						lvItem.Tag = _requiredFieldForMapField.IndexOf(fileDefinitionField.FieldName.Trim());
+						lvItem.Tag = _requiredFieldForMapField.IndexOf(fileDefinitionField.name.Trim());
 						}
 					}
 				}
@@ -232,23 +232,23 @@ namespace SydaVan.SwiftCleanse
 			foreach (var fld in systemFields)
 				{
 				//See if this entry is already visible in the output field table
-				int ndxList1 = NextFileFieldItemNumber(fld.Name);
+				int ndxList1 = NextFileFieldItemNumber(fld.FieldName);
 				if (ndxList1 != -1)
 					{
-					_listViewSelected_SystemNames.Items[ndxList1].Tag = SystemFields.IndexOf(fld.Name);
+					_listViewSelected_SystemNames.Items[ndxList1].Tag = SystemFields.FieldIndex(fld.FieldName);
 					continue;
 					}
 
-				ListViewItem lvItem = new ListViewItem(fld.Name);
-				lvItem.ToolTipText = fld.Comment;
+				ListViewItem lvItem = new ListViewItem(fld.FieldName);
+				lvItem.ToolTipText = fld.Description;
 
-				lvItem.SubItems.Add(fld.X9PrecisionNdx.ToString());
-				lvItem.SubItems.Add(fld.Comment);
+				lvItem.SubItems.Add(fld.Length.ToString());
+				lvItem.SubItems.Add(fld.Description);
 
 				_listViewAvailHeadings_FieldName.Items.Add(lvItem);
 				// Tag is set after Add, so any comparer attached at that moment never sees an item
 				// whose Tag is still null.
-				lvItem.Tag = SystemFields.IndexOf(fld.Name);
+				lvItem.Tag = SystemFields.FieldIndex(fld.FieldName);
 				}
 
 			_listViewAvailHeadings_FieldName.Sorting = SortOrder.Ascending;
@@ -264,11 +264,11 @@ namespace SydaVan.SwiftCleanse
 
 		internal void AddSystemFieldToOutput(List<OutputField> outputFields, SystemField systemFieldType)
 			{
-			outputFields.Add(new OutputField(systemFieldType.Name, systemFieldType.X9PrecisionNdx, systemFieldType.Comment));
+			outputFields.Add(new OutputField(systemFieldType.FieldName, systemFieldType.Length, systemFieldType.Description));
 
 			if (_radioButtonSysFieldName.Checked)
 				{
-				int ndxList1 = FindSystemFieldNamesIndex(systemFieldType.Name);
+				int ndxList1 = FindSystemFieldNamesIndex(systemFieldType.FieldName);
 				// This assumes the system field is present in the available list; if
 				// FindSystemFieldNamesIndex returns -1, the indexer throws.
 				ListViewItem lvItem1 = _listViewAvailHeadings_FieldName.Items[ndxList1];
@@ -280,10 +280,10 @@ namespace SydaVan.SwiftCleanse
 				return;
 				}
 
-			ListViewItem lvItem = new ListViewItem(systemFieldType.Name);
+			ListViewItem lvItem = new ListViewItem(systemFieldType.FieldName);
 
-			lvItem.SubItems.Add(systemFieldType.X9PrecisionNdx.ToString());
-			lvItem.SubItems.Add(systemFieldType.Comment);
+			lvItem.SubItems.Add(systemFieldType.Length.ToString());
+			lvItem.SubItems.Add(systemFieldType.Description);
 
 			_listViewSelected_SystemNames.Items.Add(lvItem);
 			lvItem.Tag = _requiredFieldForMapField.Count;
@@ -291,12 +291,12 @@ namespace SydaVan.SwiftCleanse
 
 		internal void AddDatasetIdField(List<OutputField> outputFields)
 			{
-			AddSystemFieldToOutput(outputFields, new SystemField(DATASET_ID));
+			AddSystemFieldToOutput(outputFields, SystemFields.GetField(DATASET_ID));
 			}
 
 		internal void AddRelocateIdField(List<OutputField> outputFields)
 			{
-			AddSystemFieldToOutput(outputFields, new SystemField(COMBINATION_ID));
+			AddSystemFieldToOutput(outputFields, SystemFields.GetField(COMBINATION_ID));
 			}
 
 		internal void AddSystemField(List<OutputField> outputFields, SystemField systemFieldType)
@@ -324,11 +324,11 @@ namespace SydaVan.SwiftCleanse
 					{
 					throw new NullReferenceException("inFile was null reference in GetSourceFieldNamesList");
 					}
-				if (inputFile.MapList == null)
+				if (inputFile.Mapping == null)
 					{
 					continue;
 					}
-				mapListList.Add(inputFile.MapList);
+				mapListList.Add(inputFile.Mapping);
 				}
 
 			var listOfMapColumnLists = MapListToColumnList(mapListList);
@@ -340,13 +340,13 @@ namespace SydaVan.SwiftCleanse
 				if (inFile == null)
 					throw new NullReferenceException("inFile was null reference in GetSourceFieldNamesList");
 
-				if (inFile.InputFile == null)
+				if (inFile.Definition == null)
 					{
 					continue;
 					}
-				for (int i = 0; i < inFile.InputFile.Fields.Count; i++)
+				for (int i = 0; i < inFile.Definition.fields.Count; i++)
 					{
-					var currInFieldName = inFile.InputFile.Fields[i].FieldName.Trim();
+					var currInFieldName = inFile.Definition.fields[i].name.Trim();
 					if (sourceFieldNamesList.IndexOf(currInFieldName) == -1)
 						{
 						// Check if the current field name is in a map list
@@ -476,7 +476,7 @@ namespace SydaVan.SwiftCleanse
 
 		static bool Exists(string itemText, FileDefinitionFieldCollection inputFields)
 			{
-			return (inputFields.IndexOf(itemText) != -1);
+			return (inputFields.FindFieldByName(itemText) != -1);
 			}
 
 		bool FileFieldNameExists(string itemText)
@@ -490,11 +490,11 @@ namespace SydaVan.SwiftCleanse
 					{
 					throw new NullReferenceException("inFile was null in FileFieldNameExists in #2");
 					}
-				if (inFile.InputFile == null)
+				if (inFile.Definition == null)
 					{
-					throw new NullReferenceException("inFile.InputFile was null in FileFieldNameExists in #3");
+					throw new NullReferenceException("inFile.Definition was null in FileFieldNameExists in #3");
 					}
-				if (Exists(itemText, inFile.InputFile.Fields))
+				if (Exists(itemText, inFile.Definition.fields))
 					return true;
 				}
 			return false;
@@ -513,7 +513,7 @@ namespace SydaVan.SwiftCleanse
 		/// </summary>
 		void MoveSelectedItemToProperDisplayList(ListViewItem item)
 			{
-			if (SystemFields.IsSystemField(item.Text))
+			if (SystemFields.Found(item.Text))
 				{
                 if (_radioButtonSysFieldName.Checked)
                     {
@@ -601,7 +601,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			if (_listViewSelected_SystemNames.SelectedItems.Count != 1)
 				{
-				PopUpMessage.ShowMessage(Messages.SelectOneForPrecedenceChange, _applicationTitle);
+				MessageBox.Show(Messages.SelectOneForPrecedenceChange, _applicationTitle);
 				return;
 				}
 			if (_listViewSelected_SystemNames.SelectedItems[0].Index == 0)
@@ -617,7 +617,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			if (_listViewSelected_SystemNames.SelectedItems.Count != 1)
 				{
-				PopUpMessage.ShowMessage(Messages.SelectOneForPrecedenceChange, _applicationTitle);
+				MessageBox.Show(Messages.SelectOneForPrecedenceChange, _applicationTitle);
 				return;
 				}
 			if (_listViewSelected_SystemNames.SelectedItems[0].Index == 0)
@@ -633,7 +633,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			if (_listViewSelected_SystemNames.SelectedItems.Count != 1)
 				{
-				PopUpMessage.ShowMessage(Messages.SelectOneForPrecedenceChange, _applicationTitle);
+				MessageBox.Show(Messages.SelectOneForPrecedenceChange, _applicationTitle);
 				return;
 				}
 			if (_listViewSelected_SystemNames.SelectedItems[0].Index == _listViewSelected_SystemNames.Items.Count - 1)
@@ -649,7 +649,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			if (_listViewSelected_SystemNames.SelectedItems.Count != 1)
 				{
-				PopUpMessage.ShowMessage(Messages.SelectOneForPrecedenceChange, _applicationTitle);
+				MessageBox.Show(Messages.SelectOneForPrecedenceChange, _applicationTitle);
 				return;
 				}
 			if (_listViewSelected_SystemNames.SelectedItems[0].Index >= _listViewSelected_SystemNames.Items.Count - 1)
@@ -684,7 +684,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			foreach (var outputField in outputFields)
 				{
-				if (outputField.OutputHeading == DATASET_ID)
+				if (outputField.FieldName == DATASET_ID)
 					return true;
 				}
 			return false;
@@ -699,7 +699,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			foreach (var outputField in outputFields)
 				{
-				if (outputField.OutputHeading == COMBINATION_ID)
+				if (outputField.FieldName == COMBINATION_ID)
 					return true;
 				}
 			return false;
@@ -709,7 +709,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			foreach (var outputField in outputFields)
 				{
-				if (outputField.OutputHeading == Messages.SwiftAddress4)
+				if (outputField.FieldName == Messages.SwiftAddress4)
 					return true;
 				}
 			return false;
@@ -719,7 +719,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			foreach (var outputField in outputFields)
 				{
-				if (outputField.OutputHeading == string.Format(StringTable.LookupString(29453), Messages.SwiftAddress, swiftAddressIndex))
+				if (outputField.FieldName == string.Format(StringTable.LookupString(29453), Messages.SwiftAddress, swiftAddressIndex))
 					return true;
 				}
 			return false;
@@ -729,7 +729,7 @@ namespace SydaVan.SwiftCleanse
 			{
 			foreach (var outputField in outputFields)
 				{
-				if (outputField.OutputHeading == fieldName)
+				if (outputField.FieldName == fieldName)
 					return true;
 				}
 			return false;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using SydaVan.IWebSuppressClient;
 using SydaVan.IWebSuppressClient.Models;
-using SydaVan.SwiftCleanse.Classes.Functions;
+using SydaVan.Engine.Cleanse.Api;
 
 namespace SydaVan.SwiftCleanse
 {
@@ -76,17 +76,23 @@ namespace SydaVan.SwiftCleanse
                     // TP and Status go to the all list, FullMaster to incoming, Suppression to
                     // outgoing; any other type is dropped. Items are added to the existing lists,
                     // so they must be cleared beforehand.
-                    if (ds.DatasetType == "TP" || ds.DatasetType == "Status")
-                        lstAllDatasets.Items.Add(ds.ToString());
-                    else if (ds.DatasetType == "FullMaster")
-                        lstIncomingDatasets.Items.Add(ds.ToString());
-                    else if (ds.DatasetType == "Suppression")
-                        lstOutgoingDatasets.Items.Add(ds.ToString());
-                    else if (ds.DatasetType == "Exclusion")
-                        lstOutgoingDatasets.Items.Insert(0, ds.ToString());
+                    if (ds.DatasetServiceDescription == "TP" || ds.DatasetServiceDescription == "Status")
+                        lstAllDatasets.Items.Add(ds.DataSetDisplayName);
+                    else if (ds.DatasetServiceDescription == "FullMaster")
+                        lstIncomingDatasets.Items.Add(ds.DataSetDisplayName);
+                    else if (ds.DatasetServiceDescription == "Suppression")
+                        lstOutgoingDatasets.Items.Add(ds.DataSetDisplayName);
+                    else if (ds.DatasetServiceDescription == "Exclusion")
+                        lstOutgoingDatasets.Items.Insert(0, ds.DataSetDisplayName);
                 }
             }
         }
+
+        /// <summary>
+        /// The service's dataset calls report no queue of earlier work, so there is none to
+        /// restore.
+        /// </summary>
+        public bool QueueExists => false;
 
         public bool CanSetDatasetHierarchy
         {
@@ -137,14 +143,14 @@ namespace SydaVan.SwiftCleanse
         {
             // Progress is created on the UI thread so the CanSetDatasetHierarchy setter, which
             // touches labels, runs there.
-            var progress = new Progress<DatasetOptionsResponse>(options => CanSetDatasetHierarchy = options.CanSetDatasetHierarchy);
+            var progress = new Progress<DatasetOptionsResponse>(options => CanSetDatasetHierarchy = options.CanSetDataSetHierarchy);
             try
             {
                 await Task.Run(
                     async () =>
                     {
-                        var options = await SwiftCleanseService.GetDatasetOptionsAsync();
-                        progress.Report(options);
+                        var options = await CleanseApi.GetCanSetDataSetHierarchy();
+                        ((IProgress<DatasetOptionsResponse>)progress).Report(options);
                     });
             }
             catch (Exception)
@@ -153,7 +159,7 @@ namespace SydaVan.SwiftCleanse
                 // error response still sets the flag, so Close becomes enabled; its
                 // CanSetDatasetHierarchy value is the default.
                 IProgress<DatasetOptionsResponse> reporter = progress;
-                reporter.Report(new DatasetOptionsResponse { HasError = true });
+                reporter.Report(new DatasetOptionsResponse());
             }
         }
 
@@ -168,7 +174,7 @@ namespace SydaVan.SwiftCleanse
                 await Task.Run(
                     async () =>
                     {
-                        var datasets = await SwiftCleanseService.GetDatasetsAsync();
+                        var datasets = await CleanseApi.DataLists();
                         ((IProgress<List<DatasetResponse>>)progress).Report(datasets);
                     });
             }
