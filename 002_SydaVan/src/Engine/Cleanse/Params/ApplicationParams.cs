@@ -106,7 +106,7 @@ namespace SydaVan.Engine.Cleanse.Params
             for ( int i = 0; i < ds.Count( ); i++ )
             {
                 CleanseDataset item = ds[ i ];
-                @result[ $"Dataset {i + 1}" ] = $"{item.Code} ({item.Level.GetDescription( )}";
+                @result[ $"Dataset {i + 1}" ] = $"{item.Code} ({item.Level.GetDescription( )})";
             }
 
             return @result;
