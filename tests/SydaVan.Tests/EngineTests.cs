@@ -19,6 +19,7 @@ namespace SydaVan.Tests
     // The rules a batch job rests on, through CleanseApi's own calls. The switch prefixes are hidden
     // strings and come out as "s" + id (stubs/HiddenStrings): s53738 is the file root, s53612 the
     // client and s53592 the file of further switches.
+    [Collection(nameof(CleanseApi))]
     public class EngineTests
     {
         private readonly string _folder = TestFolder.Create();

@@ -147,48 +147,5 @@ namespace SydaVan.Tests
         {
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
-
-        /// <summary>
-        /// Answers the modal dialogs that the forms open on this thread, as a user would: a message
-        /// box is read and confirmed, a file dialog is accepted with the name it offers.
-        /// </summary>
-        private sealed class ModalDialogs : IDisposable
-        {
-            private readonly Timer _timer = new Timer { Interval = 50 };
-            private readonly HashSet<Form> _answered = new HashSet<Form>();
-
-            public List<string> Messages { get; } = new List<string>();
-
-            public int FileDialogs { get; private set; }
-
-            public ModalDialogs()
-            {
-                _timer.Tick += (sender, e) => Answer();
-                _timer.Start();
-            }
-
-            private void Answer()
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && _answered.Add(f)).ToArray())
-                {
-                    if (dialog.GetType().Name == "MessageBoxForm")
-                    {
-                        // Mono draws the message itself and keeps its text in this field.
-                        Messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
-                        dialog.DialogResult = DialogResult.OK;
-                    }
-                    else if (dialog.GetType().Name == "DialogForm")
-                    {
-                        FileDialogs++;
-                        ((Button)dialog.AcceptButton).PerformClick();
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Dispose();
-            }
-        }
     }
 }
