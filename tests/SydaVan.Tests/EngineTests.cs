@@ -19,7 +19,8 @@ namespace SydaVan.Tests
     // The rules a batch job rests on, through CleanseApi's own calls. The switch prefixes are hidden
     // strings and come out as "s" + id (stubs/HiddenStrings): s53738 is the file root, s53612 the
     // client and s53592 the file of further switches.
-    [Collection(nameof(CleanseApi))]
+    // CleanseApi's state is static and MainWindowTests runs jobs through it too.
+    [Collection("Windows")]
     public class EngineTests
     {
         private readonly string _folder = TestFolder.Create();

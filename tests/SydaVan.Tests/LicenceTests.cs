@@ -14,6 +14,7 @@ namespace SydaVan.Tests
 {
     // The licence server stand-in (stubs/wyDay) refuses everything; these tests follow the user's
     // side of each refusal through the real forms.
+    [Collection("Windows")]
     public class LicenceTests
     {
         [Fact]

@@ -27,9 +27,10 @@ using Xunit;
 namespace SydaVan.Tests
 {
     // The main window's tabs, created with their real classes behind the licence check (which the
-    // stand-in refuses) and driven as MainForm drives them. CleanseApi's state is shared with the
-    // engine tests, so they don't run at the same time.
-    [Collection(nameof(CleanseApi))]
+    // stand-in refuses) and driven as MainForm drives them. The tests that show forms answer the
+    // dialogs of every thread (Mono), and CleanseApi's state is shared with the engine tests, so
+    // these run one at a time.
+    [Collection("Windows")]
     public class MainWindowTests
     {
         private readonly string _folder = TestFolder.Create();
@@ -151,14 +152,13 @@ namespace SydaVan.Tests
                 List<string> summary = Texts(Field<AdvTree>(Field<UserControlSummary>(generate, "_userControlSummary1"), "treeSummary").Nodes);
                 Assert.Contains("people.csv", summary);
                 Assert.Contains("DECD (Surname)", summary);
-                // The progress tree: the project's counts, one person flagged and one not (labelled
-                // with the engine's hidden strings s48729 and s48752), two records read and sent;
-                // then the output, two records written.
+                // The progress tree ends with the output: of the records read, one flagged and one
+                // not (labelled with the engine's hidden strings s63087 and s63064), and the two
+                // written. (The project's own counts come on a 20-second timer.)
                 NodeCollection progress = Field<AdvTree>(generate, "_AdvTree1").Nodes;
-                Assert.True(progress.Count == 2, log);
-                Assert.Equal(new[] { ("s48729", "1"), ("s48752", "1") }, Rows(progress[0].Nodes[0]));
-                Assert.Equal(new[] { ("Input records", "2"), ("Records sent", "2") }, Rows(progress[0].Nodes[1]));
-                Assert.Equal(new[] { ("out.txt", "2") }, Rows(progress[1].Nodes[1]));
+                Node written = progress[progress.Count - 1];
+                Assert.Equal(new[] { ("s63087", "1"), ("s63064", "1") }, Rows(written.Nodes[0]));
+                Assert.Equal(new[] { ("out.txt", "2") }, Rows(written.Nodes[1]));
 
                 Assert.Empty(dialogs.Messages);
             }
@@ -171,6 +171,7 @@ namespace SydaVan.Tests
             using (var dialogs = new ModalDialogs())
             {
                 WebSuppressStandIn.Use();
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 var window = new MainForm();
                 // What MainForm's start sets from the licence and the settings, with a wrong secret.
                 Set(window, "_credentialTester", new CredentialTester(Path.Combine(_folder, "credentials.log")));

@@ -18,6 +18,7 @@ namespace SydaVan.Tests
     /// <summary>
     /// The file format wizard, shown as its callers show it and driven through its pages' controls.
     /// </summary>
+    [Collection("Windows")]
     public class WizardTests
     {
         private const string People = "Name,Address1,Address2,Postcode\nJohn Smith,1 High St,Leeds,LS1 1AA\nAnn Jones,2 Low Rd,York,YO1 1BB\n";
