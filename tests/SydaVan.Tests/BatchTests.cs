@@ -22,7 +22,7 @@ namespace SydaVan.Tests
     // s50073, each an s50376 with its code in s50384 and its count in s50419; records written in
     // s49287/s49236) and the PDF <root>s50063.s52637. A flag job reads a new address under the
     // attribute key s43472, which the stand-in's data gives as one line.
-    [Collection(nameof(CleanseApi))]
+    [Collection("Windows")]
     public class BatchTests
     {
         private static readonly DirectoryInfo Bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
