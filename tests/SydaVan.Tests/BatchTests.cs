@@ -26,7 +26,7 @@ namespace SydaVan.Tests
     public class BatchTests
     {
         private static readonly DirectoryInfo Bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-        private static readonly string Root = Bin.Parent.Parent.Parent.Parent.Parent.FullName;
+        internal static readonly string Root = Bin.Parent.Parent.Parent.Parent.Parent.FullName;
         private readonly string _folder = TestFolder.Create();
         private readonly string _output;
         private readonly CleanseSystemSettings _settings;

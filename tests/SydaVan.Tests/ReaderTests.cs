@@ -4,6 +4,9 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using MySql.Data.MySqlClient;
+using SydaVan.Engine.Cleanse.Api;
+using SydaVan.Engine.Cleanse.Api.Records;
+using SydaVan.Engine.Cleanse.Params;
 using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.ODBC;
 using SydaVan.SwiftBase.Readers;
@@ -92,6 +95,30 @@ namespace SydaVan.Tests
             Assert.Equal(2, reader.GetTotalRecords());
             Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
+        }
+
+        [Fact]
+        public void JobInputFromSqliteGivesEveryRecordWithItsNameAndAddress()
+        {
+            string folder = TestFolder.Create();
+            using (var connection = new SQLiteConnection($"Data Source={Path.Combine(folder, "people.db")}"))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE customers (Ref TEXT, Name TEXT, Address1 TEXT, Address2 TEXT, Address3 TEXT, Postcode TEXT); INSERT INTO customers VALUES ('A1', 'Albert Fictitious', '12 Acacia Avenue', 'Mockford', '', 'ZZ1 1AA'), ('A2', 'Jane Ordinary', '1 Real Street', 'Leeds', '', 'ZZ1 3CD')", connection).ExecuteNonQuery();
+            }
+            // The example's flag job, its input moved into an SQLite table.
+            InputDataFileCleanse input = UserOptionsCleanse.FromXmlFile(Path.Combine(BatchTests.Root, "example", "batch", "jobs", "flag.xml")).Inputs[0];
+            input.FileDetails.Path = folder;
+            input.FileDetails.FileName = "people.db";
+            input.Definition.format = "SQLite";
+            input.Definition.header_rec = false;
+            input.Definition.table = "customers";
+            input.Definition.odbcExtractionType = (int)ODBCExtractionType.Table;
+
+            List<OutputRecord> records = new ChunkReaderFileList(new List<InputDataFileCleanse> { input }, null, 10).Chunks().SelectMany(chunk => chunk).ToList();
+
+            Assert.Equal(new[] { "Albert Fictitious", "Jane Ordinary" }, records.Select(record => string.Join("|", record.OutputName)));
+            Assert.Equal(new[] { "12 Acacia Avenue|Mockford||ZZ1 1AA", "1 Real Street|Leeds||ZZ1 3CD" }, records.Select(record => string.Join("|", record.OutputAddress)));
         }
 
         /// <summary>

@@ -62,11 +62,12 @@ namespace SydaVan.SwiftBase.Readers
                         _ODBC = new ODBCreader(odbcDefinition, _HeaderRecord);
 
                         // The header for database sources comes from the file definition's fields,
-                        // in their listed order, not from the source itself.
+                        // in their listed order, with their lengths, not from the source itself.
                         _HeaderRecord = new HeaderRecord();
                         foreach (FileDefinitionField field in fileDefinition.fields)
                         {
                             this._HeaderRecord.Values.Add(field.name);
+                            this._HeaderRecord.Lengths.Add(field.len);
                         }
                         break;
                     }
