@@ -165,7 +165,10 @@ namespace WebSuppressService
                 DatasetRow row = set.Rows.FirstOrDefault(r => person.Matches(r.Person, request.MatchLevel));
                 if (row == null) continue;
                 kindsHit.Add(set.Definition.Kind);
-                hits.Add(new ChunkDownloadDataSetsResponse { DatasetId = request.DataSetId, MatchLevel = request.MatchLevel, Attributes = row.Attributes });
+                // Each job type gets its own key for the new address or occupier, not the other's.
+                bool flag = string.Equals(job.JobType, "Flag", StringComparison.OrdinalIgnoreCase);
+                var attributes = row.Attributes.Where(a => flag ? a.Key != NewAddressKey && a.Key != NewOccupierKey : a.Key != set.Definition.FlagKey).ToList();
+                hits.Add(new ChunkDownloadDataSetsResponse { DatasetId = request.DataSetId, MatchLevel = request.MatchLevel, Attributes = attributes });
                 if (set.Definition.Kind == "Suppress" && string.Equals(job.JobType, "Suppress", StringComparison.OrdinalIgnoreCase)) break;
             }
             return hits;

@@ -80,6 +80,11 @@ namespace WebSuppressService
         /// <summary>Suppress, NewAddress or NewOccupier.</summary>
         public string Kind { get; set; }
         public string File { get; set; }
+        /// <summary>
+        /// The attribute key that a Flag job reads this dataset's new address or new occupier
+        /// under; a Suppress job reads Dataset.NewAddressKey or Dataset.NewOccupierKey.
+        /// </summary>
+        public string FlagKey { get; set; }
     }
 
     public class ChunkDownloadKeyValueResponse

@@ -21,7 +21,8 @@ namespace SydaVan.Tests
     // the output <root>.csv stand the log <root>.s23928, the stats <root>s50063 (datasets under
     // s50073, each an s50376 with its code in s50384 and its count in s50419; records written in
     // s49287/s49236) and the PDF <root>s50063.s52637. A flag job reads a new address under the
-    // attribute key s43472, which the stand-in's data gives as one line.
+    // attribute key s43472, which the stand-in's data gives as one line, and a new occupier under
+    // s44359.
     [Collection("Windows")]
     public class BatchTests
     {
@@ -59,17 +60,19 @@ namespace SydaVan.Tests
         }
 
         [Fact]
-        public async Task FlagJobMarksTheDeceasedAndGoneAwayAndCarriesTheNewAddress()
+        public async Task FlagJobMarksTheDeceasedAndGoneAwayAndCarriesTheNewAddressAndOccupier()
         {
             Assert.Equal(CleanseExitCode.Success, await CleanseApi.Run(new[] { "flag.xml" }, _settings));
 
             Dictionary<string, Dictionary<string, string>> rows = Rows("flag.csv");
-            Assert.Equal(new[] { "A1", "A2", "A3", "A4", "A5", "A6" }, rows.Keys.OrderBy(key => key));
-            Assert.Equal(new[] { "DECD", "GONE", "", "", "DECD", "" }, rows.Keys.OrderBy(key => key).Select(key => rows[key]["_SuppressId"]));
+            Assert.Equal(new[] { "A1", "A2", "A3", "A4", "A5", "A6", "A7" }, rows.Keys.OrderBy(key => key));
+            Assert.Equal(new[] { "DECD", "GONE", "", "", "DECD", "", "" }, rows.Keys.OrderBy(key => key).Select(key => rows[key]["_SuppressId"]));
             Assert.Equal("3 Surmise Gardens Fictonbury ZZ9 4LM", rows["A3"]["Address1"]);
             Assert.Equal("NADR", rows["A3"]["_RelocateId"]);
             Assert.Equal(new[] { "1 Real Street", "" }, new[] { rows["A4"]["Address1"], rows["A4"]["_RelocateId"] });
-            AssertStats("flag", 6, ("DECD", 2), ("GONE", 1), ("NADR", 1));
+            // A1 (also deceased) and A7 live at addresses with a new occupier: one count each.
+            Assert.Equal("Mr Ignatius Freshman", rows["A7"]["Name"]);
+            AssertStats("flag", 7, ("DECD", 2), ("GONE", 1), ("NADR", 1), ("NOCC", 2));
         }
 
         [Fact]
@@ -78,9 +81,9 @@ namespace SydaVan.Tests
             Assert.Equal(CleanseExitCode.Success, await CleanseApi.Run(new[] { "suppress.xml" }, _settings));
 
             Dictionary<string, Dictionary<string, string>> rows = Rows("suppress.csv");
-            Assert.Equal(new[] { "A3", "A4", "A6" }, rows.Keys.OrderBy(key => key));
+            Assert.Equal(new[] { "A3", "A4", "A6", "A7" }, rows.Keys.OrderBy(key => key));
             Assert.Equal(new[] { "3 Surmise Gardens", "Fictonbury", "ZZ9 4LM", "NADR" }, new[] { "Address1", "Address2", "Address3", "_RelocateId" }.Select(name => rows["A3"][name]));
-            AssertStats("suppress", 3, ("DECD", 2), ("GONE", 1), ("NADR", 1));
+            AssertStats("suppress", 4, ("DECD", 2), ("GONE", 1), ("NADR", 1));
         }
 
         [Fact]
@@ -91,7 +94,7 @@ namespace SydaVan.Tests
             Assert.Equal(CleanseExitCode.Success, await CleanseApi.Run(new[] { "flag.xml" }, _settings));
 
             Assert.False(File.Exists(Path.Combine(_output, "flag.csv")));
-            AssertStats("flag", 0, ("DECD", 2), ("GONE", 1), ("NADR", 1));
+            AssertStats("flag", 0, ("DECD", 2), ("GONE", 1), ("NADR", 1), ("NOCC", 2));
         }
 
         [Fact]
