@@ -73,6 +73,12 @@ namespace SydaVan.Tests
             // A1 (also deceased) and A7 live at addresses with a new occupier: one count each.
             Assert.Equal("Mr Ignatius Freshman", rows["A7"]["Name"]);
             AssertStats("flag", 7, ("DECD", 2), ("GONE", 1), ("NADR", 1), ("NOCC", 2));
+
+            // The main window's Regenerate report: its stylesheet is StringTable.LookupString(8125).
+            File.Copy(Path.Combine(_settings.Directories.Xsl, "s52634"), Path.Combine(_settings.Directories.Xsl, "s8125"));
+            string pdf = Path.Combine(_output, "regenerated.pdf");
+            Assert.Null(CleanseApi.GenerateReport(CleanseApi.XmlStatsFilename(Path.Combine(_output, "flag.csv")), _settings.Directories.Xsl, "s8125", pdf));
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
         }
 
         [Fact]

@@ -1698,7 +1698,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
         public static string XmlStatsFilename(string baseFile)
         {
-            return PathWithoutExtension(baseFile) + ResourceStrings.Get(64040);
+            return PathWithoutExtension(baseFile) + ResourceStrings.Get(50063);
         }
 
         #endregion
