@@ -167,6 +167,33 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void ADefinitionLoadedOntoANewRowBringsItsMappingAndNameOption()
+        {
+            // A message box or file dialog that a tab opens is answered, as a user would.
+            using (var dialogs = new ModalDialogs())
+            {
+                var inputs = Show(new UserControlDefineInputs());
+                inputs.SetInputs(Job().Inputs);
+                DataGridView grid = Field<DataGridView>(inputs, "listInputs");
+                // Save definition on the defined row; the same file added again; Load definition on it.
+                dialogs.FileName = Path.Combine(_folder, "people.exampleCASX");
+                Field<Button>(inputs, "btnSaveDefinition").PerformClick();
+                dialogs.FileName = Path.Combine(_folder, "people.csv");
+                Field<Button>(inputs, "btnAddFile").PerformClick();
+                dialogs.FileName = Path.Combine(_folder, "people.exampleCASX");
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Field<Button>(inputs, "btnLoadDefinition").PerformClick();
+
+                InputDataFileCleanse loaded = inputs.GetInputs()[1];
+                Assert.Equal(inputFileStatus.FullyDefined.ToString(), loaded.Definition.Status);
+                Assert.Equal("Name", loaded.Mapping[MapList.NameToken]?.SourceField);
+                Assert.Equal(ParseNameFrom.NameField, loaded.ParserNameFieldOptions.SourceOfName);
+                Assert.Equal(3, dialogs.FileDialogs);
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
+        [Fact]
         public void TheCredentialsTestReportsAWrongSecret()
         {
             // A message box or file dialog that a tab opens is answered, as a user would.

@@ -8,7 +8,8 @@ namespace SydaVan.Tests
 {
     /// <summary>
     /// Answers the modal dialogs that the forms open on this thread, as a user would: a message
-    /// box is read and confirmed, a file dialog is accepted with the name it offers.
+    /// box is read and confirmed, a file dialog is accepted with the name it offers, or with
+    /// FileName when that is set.
     /// </summary>
     internal sealed class ModalDialogs : IDisposable
     {
@@ -18,6 +19,8 @@ namespace SydaVan.Tests
         public List<string> Messages { get; } = new List<string>();
 
         public int FileDialogs { get; private set; }
+
+        public string FileName { get; set; }
 
         public ModalDialogs()
         {
@@ -38,6 +41,12 @@ namespace SydaVan.Tests
                 else if (dialog.GetType().Name == "DialogForm")
                 {
                     FileDialogs++;
+                    if (FileName != null)
+                    {
+                        // Mono's file dialog: its owner keeps the name box the accept button reads.
+                        object owner = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = FileName;
+                    }
                     ((Button)dialog.AcceptButton).PerformClick();
                 }
             }

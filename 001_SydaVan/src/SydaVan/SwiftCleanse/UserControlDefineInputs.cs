@@ -397,9 +397,11 @@ namespace SydaVan.SwiftCleanse
                             inputs[rowIndex].Definition = nfd.Definition.Clone();
                             break;
                     }
-                    // The field delimiter from the loaded file is applied for every format, after any
-                    // replacement above.
+                    // The field delimiter, mapping and name options from the loaded file are applied
+                    // for every format, after any replacement above.
                     inputs[rowIndex].Definition.seperator = nfd.Definition.seperator;
+                    inputs[rowIndex].Mapping = nfd.Mapping;
+                    inputs[rowIndex].ParserNameFieldOptions = nfd.ParserNameFieldOptions;
                     if (InputsChanged != null)
                         InputsChanged();
                     UpdateInputFileStatus(this.listInputs.Rows[rowIndex], inputFileStatus.FullyDefined);
