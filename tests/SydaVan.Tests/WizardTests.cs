@@ -61,6 +61,8 @@ namespace SydaVan.Tests
             Assert.Equal("Address1", maps[MapList.AddressPrefixToken + 1].SourceField);
             Assert.Equal("Address2", maps[MapList.AddressPrefixToken + 2].SourceField);
             Assert.Equal(3, maps.FieldsMapped);
+            // The name page's default, with the name field mapped: one the cleanse engine reads.
+            Assert.Equal(ParseNameFrom.NameField, wizard.ParserNameOptions.SourceOfName);
         }
 
         [Fact]
@@ -154,7 +156,8 @@ namespace SydaVan.Tests
 
         /// <summary>
         /// The wizard as a caller opens it: on a file analysed by SimpleFileAnalyser, its fields
-        /// numbered, with the name and address rows to map to and the names auto-mapping knows.
+        /// numbered, with the name and address rows to map to, the names auto-mapping knows and a
+        /// new input's name options.
         /// </summary>
         private static FrmFileFormatWizard Wizard(string file)
         {
@@ -179,7 +182,7 @@ namespace SydaVan.Tests
             wizard.AddNameMaps();
             wizard.AddAddressMaps();
             wizard.FilePath = file;
-            wizard.SetFormatObjects(new MapList(), definition);
+            wizard.SetFormatObjects(new MapList(), definition, new NameOptions());
             return wizard;
         }
 

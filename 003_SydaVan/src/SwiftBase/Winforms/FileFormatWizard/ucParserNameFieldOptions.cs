@@ -9,8 +9,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
     /// <summary>
     /// The name options page of the file format wizard: where the names are parsed from, one
     /// choice per ParseNameFrom value. A choice is offered only when the fields it reads are
-    /// mapped (the Has* flags); the choice that is not parsing is refused when ForceNameOption is
-    /// set.
+    /// mapped (the Has* flags); the choice that is not parsing is not offered when ForceNameOption
+    /// is set. The engine reads only the name field or the title, forename, surname and affix
+    /// fields, so the other choices are refused.
     /// </summary>
     public class ucParserNameFieldOptions : UserControl
     {
@@ -72,7 +73,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
         /// <summary>
         /// Where the chosen source is not offered, the default source is chosen instead, if that
-        /// one is offered.
+        /// one is offered. Where the choice is still refused, the name field is chosen if it is
+        /// mapped, else the title, forename, surname and affix fields.
         /// </summary>
         public void ApplyDefaults()
         {
@@ -80,13 +82,17 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
             {
                 _choices[(int)_defaultValues.SourceOfName].Checked = true;
             }
+            if (!IsValid(out _))
+            {
+                _choices[(int)(HasName ? ParseNameFrom.NameField : ParseNameFrom.TFSXFields)].Checked = true;
+            }
         }
 
         public bool IsValid(out string issue)
         {
-            if (Chosen() == ParseNameFrom.NullField && ForceNameOption)
+            if (Chosen() == ParseNameFrom.NullField || Chosen() == ParseNameFrom.MostComplete)
             {
-                issue = "Choose where the names are parsed from.";
+                issue = "Choose where the names are parsed from: the name field or the title, forename, surname and affix fields.";
                 return false;
             }
             if (!_choices[(int)Chosen()].Enabled)
