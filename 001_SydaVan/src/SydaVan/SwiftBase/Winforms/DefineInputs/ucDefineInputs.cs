@@ -7,20 +7,22 @@ using SydaVan.SwiftBase.DataDefinitions.Inputs;
 using SydaVan.SwiftBase.DataDefinitions.ODBC;
 using SydaVan.SwiftBase.Helpers;
 using SydaVan.SwiftBase.InputFileAnalysis.File;
+using SydaVan.SwiftBase.InputFileAnalysis.ODBC;
 using SydaVan.SwiftBase.Readers.KBCSV;
+using SydaVan.SwiftBase.Winforms.ODBCWizard;
 
 namespace SydaVan.SwiftBase.Winforms.DefineInputs
 {
     /// <summary>
-    /// The define-inputs page: a grid of the input files with buttons to add, remove, define
-    /// (file wizard) and save or load an input's definition. Each row's Tag is the input it
+    /// The define-inputs page: a grid of the input files and databases with buttons to add, remove,
+    /// define (file wizard) and save or load an input's definition. Each row's Tag is the input it
     /// shows; the derived page keeps the inputs and does the work behind the buttons.
     /// </summary>
     public class ucDefineInputs : UserControl
     {
         /// <summary>Columns of listInputs.</summary>
         protected const int ColumnName = 0, ColumnSize = 1, ColumnType = 2, ColumnFolder = 3, ColumnRecords = 4, ColumnFields = 5,
-            ColumnId = 7, ColumnStatus = 8, ColumnDefinition = 9;
+            ColumnId = 7, ColumnStatus = 8, ColumnDefinition = 9, ColumnMessage = 10;
 
         protected DataGridView listInputs;
         protected OpenFileDialog openInputFileDialog;
@@ -29,6 +31,7 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
         protected Label lblInputFileIcon;
         protected Label lblStatus;
         protected Button btnAddFile;
+        protected Button btnAddDatabase;
         protected Button btnRemove;
         protected Button btnWizard;
         protected Button btnSaveDefinition;
@@ -178,6 +181,59 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
             }
         }
 
+        /// <summary>
+        /// As AnalyseGridFile for a database source: its fields, their widths and its records go
+        /// into the definition of the row's input; a failure shows AnalysedFailed and the
+        /// analyser's message.
+        /// </summary>
+        private void AnalyseGridOdbc(ODBCDefinition odbcDef, Guid guid)
+        {
+            DataGridViewRow row = listInputs.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => guid.Equals(r.Cells[ColumnId].Value));
+            var input = row?.Tag as InputFileDefinition;
+            if (input == null)
+            {
+                return;
+            }
+
+            void Failed(string message)
+            {
+                input.Definition.Status = inputFileStatus.AnalysedFailed.ToString();
+                row.Cells[ColumnMessage].Value = message;
+                UpdateInputFileStatus(row, inputFileStatus.AnalysedFailed);
+            }
+
+            var analyser = new OdbcAnalyserWrapper(guid, odbcDef);
+            analyser.FinishedProc += result =>
+            {
+                if (result.AnalysisResult != FileAnalysisResult.AnalysedOK)
+                {
+                    Failed(result.ErrorMessage);
+                    return;
+                }
+                AnalyserInputDefinition definition = input.Definition;
+                definition.format = odbcDef.DataSourceType.ToString();
+                definition.quantity = result.Records.ToString();
+                definition.fields.Clear();
+                for (int i = 0; i < result.MaxLengths.Count; i++)
+                {
+                    definition.fields.Add(new FileDefinitionField { name = result.Fields[i], len = result.MaxLengths[i] });
+                }
+                definition.Status = inputFileStatus.AnalysedOk.ToString();
+                row.Cells[ColumnRecords].Value = definition.quantity;
+                row.Cells[ColumnFields].Value = definition.fields.Count;
+                UpdateInputFileStatus(row, inputFileStatus.AnalysedOk);
+            };
+            try
+            {
+                analyser.Go();
+            }
+            catch (Exception ex)
+            {
+                // The wrapper lets the readers' other exceptions through (a connection error).
+                Failed(ex.Message);
+            }
+        }
+
         #endregion
 
         #region Members of the derived page
@@ -245,6 +301,29 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
             UpdateStatusLabel();
         }
 
+        private void btnAddDatabase_Click(object sender, EventArgs e)
+        {
+            using (var form = new frmSqlServerSource())
+            {
+                if (form.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                if (!AllowMultipleFiles)
+                {
+                    while (listInputs.Rows.Count > 0)
+                    {
+                        RemoveGridAndRowData(0);
+                    }
+                }
+                ODBCDefinition definition = form.Definition;
+                var guid = Guid.NewGuid();
+                AddOdbcInput(definition, guid);
+                AnalyseGridOdbc(definition, guid);
+            }
+            UpdateStatusLabel();
+        }
+
         private void btnRemove_Click(object sender, EventArgs e)
         {
             if (SelectedRowIndex != -1)
@@ -280,10 +359,11 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
             SuspendLayout();
 
             btnAddFile = AddButton("btnAddFile", "Add file...", 6, btnAddFile_Click);
-            btnRemove = AddButton("btnRemove", "Remove", 122, btnRemove_Click);
-            btnWizard = AddButton("btnWizard", "File wizard...", 238, (s, e) => RunFileWizard(SelectedRowIndex));
-            btnSaveDefinition = AddButton("btnSaveDefinition", "Save definition...", 354, (s, e) => SaveFileDefinition(SelectedRowIndex));
-            btnLoadDefinition = AddButton("btnLoadDefinition", "Load definition...", 470, (s, e) => GetFileDefinition(SelectedRowIndex));
+            btnAddDatabase = AddButton("btnAddDatabase", "Add database...", 122, btnAddDatabase_Click);
+            btnRemove = AddButton("btnRemove", "Remove", 238, btnRemove_Click);
+            btnWizard = AddButton("btnWizard", "File wizard...", 354, (s, e) => RunFileWizard(SelectedRowIndex));
+            btnSaveDefinition = AddButton("btnSaveDefinition", "Save definition...", 470, (s, e) => SaveFileDefinition(SelectedRowIndex));
+            btnLoadDefinition = AddButton("btnLoadDefinition", "Load definition...", 586, (s, e) => GetFileDefinition(SelectedRowIndex));
 
             listInputs.Name = "listInputs";
             listInputs.AllowUserToAddRows = false;
@@ -301,7 +381,6 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
             }
             listInputs.Columns[ColumnId].Visible = false;
             listInputs.Columns[6].Visible = false;
-            listInputs.Columns[10].Visible = false;
 
             openInputFileDialog.Title = "Add an input file";
             saveExampleFileFileDialog.Filter = "Input definitions (*.exampleCASX)|*.exampleCASX";
