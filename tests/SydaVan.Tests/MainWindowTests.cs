@@ -192,6 +192,33 @@ namespace SydaVan.Tests
             }
         }
 
+        [Fact]
+        public void TheDatabaseEntryAddsASqlServerInputThatFailsWhenTheServerCannotBeReached()
+        {
+            // A message box or file dialog that a tab opens is answered, as a user would.
+            using (var dialogs = new ModalDialogs())
+            {
+                var inputs = Show(new UserControlDefineInputs());
+                // The user types a server that does not answer (a closed port), a database and a table.
+                dialogs.Other = form =>
+                {
+                    Field<ComboBox>(form, "cboServer").Text = "127.0.0.1,1";
+                    Field<ComboBox>(form, "cboDatabase").Text = "sales";
+                    Field<TextBox>(form, "txtExtraction").Text = "people";
+                    ((Button)form.AcceptButton).PerformClick();
+                };
+                Field<Button>(inputs, "btnAddDatabase").PerformClick();
+
+                DataGridViewRow row = Field<DataGridView>(inputs, "listInputs").Rows.Cast<DataGridViewRow>().Single();
+                Assert.Equal(("SQL DSN: sales", "SQL/ODBC"), (row.Cells[0].Value, row.Cells[2].Value));
+                Assert.Equal(inputFileStatus.AnalysedFailed.ToString(), row.Cells[8].Value);
+                Assert.StartsWith("Error getting total records:", (string)row.Cells[10].Value);
+                Assert.Equal(inputFileStatus.AnalysedFailed.ToString(), inputs.GetInputs().Single().Definition.Status);
+
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
         private void UseService()
         {
             WebSuppressStandIn.Use();

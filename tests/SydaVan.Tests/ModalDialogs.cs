@@ -19,6 +19,9 @@ namespace SydaVan.Tests
 
         public int FileDialogs { get; private set; }
 
+        /// <summary>Fills in and closes any other dialog, as the user would.</summary>
+        public Action<Form> Other { get; set; }
+
         public ModalDialogs()
         {
             _timer.Tick += (sender, e) => Answer();
@@ -39,6 +42,10 @@ namespace SydaVan.Tests
                 {
                     FileDialogs++;
                     ((Button)dialog.AcceptButton).PerformClick();
+                }
+                else
+                {
+                    Other?.Invoke(dialog);
                 }
             }
         }
