@@ -22,6 +22,9 @@ namespace SydaVan.Tests
 
         public string FileName { get; set; }
 
+        /// <summary>Fills in and closes any other dialog, as the user would.</summary>
+        public Action<Form> Other { get; set; }
+
         public ModalDialogs()
         {
             _timer.Tick += (sender, e) => Answer();
@@ -48,6 +51,10 @@ namespace SydaVan.Tests
                         ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = FileName;
                     }
                     ((Button)dialog.AcceptButton).PerformClick();
+                }
+                else
+                {
+                    Other?.Invoke(dialog);
                 }
             }
         }
