@@ -352,10 +352,10 @@ internal partial class LicenseForm : Office2007Form
             xnBody.AppendChild(xnSecondFooter);
 
             XmlDocument oSourceDoc = new XmlDocument();
-            // FirstInfoText and SecondInfoText must each hold well-formed XML with a root element,
-            // or LoadXml throws. Nothing here catches that; the finally block only restores the
-            // cursor and the clipboard is left untouched.
-            oSourceDoc.LoadXml(this.FirstInfoText);
+            // FirstInfoText and SecondInfoText name the two settings files, each of well-formed XML
+            // with a root element, or Load throws. Nothing here catches that; the finally block only
+            // restores the cursor and the clipboard is left untouched.
+            oSourceDoc.Load(this.FirstInfoText);
             // Imported documents go under the root, after the body, so the copied XML holds the
             // built skeleton first and then both settings documents.
             XmlNode xnFirstImport = oDoc.ImportNode(oSourceDoc.DocumentElement, true);
@@ -363,7 +363,7 @@ internal partial class LicenseForm : Office2007Form
 
             // Reloading oSourceDoc does not affect the node imported above, because ImportNode
             // made a deep copy owned by oDoc.
-            oSourceDoc.LoadXml(this.SecondInfoText);
+            oSourceDoc.Load(this.SecondInfoText);
             XmlNode xnSecondImport = oDoc.ImportNode(oSourceDoc.DocumentElement, true);
             xeRoot.AppendChild(xnSecondImport);
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar.Controls;
 using NLog;
@@ -21,6 +22,7 @@ using SydaVan.SwiftBase.DataDefinitions.Output;
 using SydaVan.SwiftBase.DataDefinitions.Output.Enums;
 using SydaVan.SwiftBase.Winforms.DefineInputs;
 using SydaVan.SwiftCleanse;
+using SydaVan.SwiftCleanse.License;
 using SydaVan.WebSuppressClient;
 using Xunit;
 
@@ -242,6 +244,30 @@ namespace SydaVan.Tests
                 Assert.StartsWith("Error getting total records:", (string)row.Cells[10].Value);
                 Assert.Equal(inputFileStatus.AnalysedFailed.ToString(), inputs.GetInputs().Single().Definition.Status);
 
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
+        [Fact]
+        public void TheAboutBoxCopiesBothSettingsDocuments()
+        {
+            // A message box or file dialog that a tab opens is answered, as a user would.
+            using (var dialogs = new ModalDialogs())
+            {
+                // MainForm's two settings files, and its About box made as mmAbout_Click makes it.
+                CleanseSystemSettings settings = Settings();
+                string settingsFile = Path.Combine(_folder, "CleanseSystemSettings.xml"), optionsFile = Path.Combine(_folder, "CleanseDefaultOptions.xml");
+                settings.ToXmlFile(settingsFile);
+                CleanseDefaultOptions.ToXmlFile(new CleanseDefaultOptions(), optionsFile);
+                var license = new CleanseLimeLmLicense(false, false, settings.Proxy, Path.Combine(_folder, "Licence.dat"));
+                var form = new LicenseForm(ref settings, new frmSwiftCoreSettings(), settingsFile, optionsFile, ServiceEndPoint.Live, license, "id", "secret", (s, t) => { });
+                form.Show();
+                Clipboard.SetText("before");
+
+                Field<Button>(form, "btnResetWaitTimeMinutes").PerformClick();
+
+                // The built skeleton, then both settings documents.
+                Assert.Equal(new[] { "s22411", "CleanseSystemSettings", "CleanseDefaultOptions" }, XElement.Parse(Clipboard.GetText()).Elements().Select(element => element.Name.LocalName));
                 Assert.Empty(dialogs.Messages);
             }
         }

@@ -88,9 +88,7 @@ namespace SydaVan.SwiftCleanse.Updates.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Indicates the various pieces of software that can be downloaded via Swift Cleanse&apos;s automatic update mechanism. 
-        /// 
-        ///To download one or more pieces of software, select them and click Install.
+        ///   Looks up a localized string similar to Hide completed.
         /// </summary>
         internal static string ResourceTextOne {
             get {
@@ -99,7 +97,7 @@ namespace SydaVan.SwiftCleanse.Updates.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cancel the download of software by Swift Cleanse&apos;s automatic update mechanism. 
+        ///   Looks up a localized string similar to Show all.
         /// </summary>
         internal static string ResourceTextTwo {
             get {
