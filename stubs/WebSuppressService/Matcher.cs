@@ -158,6 +158,8 @@ namespace WebSuppressService
             var person = new NamedPerson(p.Forename1, p.Forename2, p.Surname, p.AddressLines());
             var hits = new List<ChunkDownloadDataSetsResponse>();
             var kindsHit = new HashSet<string>();
+            // Each job type gets its own key for the new address or occupier, not the other's.
+            bool flag = string.Equals(job.JobType, "Flag", StringComparison.OrdinalIgnoreCase);
             foreach (DataSetRequestResponse request in job.DataSets)
             {
                 Dataset set = sets[request.DataSetId];
@@ -165,8 +167,6 @@ namespace WebSuppressService
                 DatasetRow row = set.Rows.FirstOrDefault(r => person.Matches(r.Person, request.MatchLevel));
                 if (row == null) continue;
                 kindsHit.Add(set.Definition.Kind);
-                // Each job type gets its own key for the new address or occupier, not the other's.
-                bool flag = string.Equals(job.JobType, "Flag", StringComparison.OrdinalIgnoreCase);
                 var attributes = row.Attributes.Where(a => flag ? a.Key != NewAddressKey && a.Key != NewOccupierKey : a.Key != set.Definition.FlagKey).ToList();
                 hits.Add(new ChunkDownloadDataSetsResponse { DatasetId = request.DataSetId, MatchLevel = request.MatchLevel, Attributes = attributes });
                 if (set.Definition.Kind == "Suppress" && string.Equals(job.JobType, "Suppress", StringComparison.OrdinalIgnoreCase)) break;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -163,22 +164,31 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
                 definition.format = analyser.FileFormat == KBFileFormat.Fxd ? "FlatFixed" : "CSVDelimited";
                 definition.seperator = analyser.FieldSeperator.ToString();
                 definition.Encoding = Encoding.UTF8;
-                definition.quantity = analyser.TotalRecords.ToString();
-                definition.fields.Clear();
-                for (int i = 0; i < analyser.MaximumFieldLenghts.Count; i++)
-                {
-                    definition.fields.Add(new FileDefinitionField { name = "Field_" + (i + 1), len = analyser.MaximumFieldLenghts[i] });
-                }
-                definition.Status = inputFileStatus.AnalysedOk.ToString();
-                row.Cells[ColumnRecords].Value = definition.quantity;
-                row.Cells[ColumnFields].Value = definition.fields.Count;
-                UpdateInputFileStatus(row, inputFileStatus.AnalysedOk);
+                ShowAnalysed(row, definition, analyser.TotalRecords.ToString(), analyser.MaximumFieldLenghts.Select((len, i) => new FileDefinitionField { name = "Field_" + (i + 1), len = len }));
             }
             catch (Exception)
             {
                 input.Definition.Status = inputFileStatus.AnalysedFailed.ToString();
                 UpdateInputFileStatus(row, inputFileStatus.AnalysedFailed);
             }
+        }
+
+        /// <summary>
+        /// The analysed records and fields go into the definition of the row's input; the row shows
+        /// them and AnalysedOk.
+        /// </summary>
+        private void ShowAnalysed(DataGridViewRow row, AnalyserInputDefinition definition, string quantity, IEnumerable<FileDefinitionField> fields)
+        {
+            definition.quantity = quantity;
+            definition.fields.Clear();
+            foreach (FileDefinitionField field in fields)
+            {
+                definition.fields.Add(field);
+            }
+            definition.Status = inputFileStatus.AnalysedOk.ToString();
+            row.Cells[ColumnRecords].Value = definition.quantity;
+            row.Cells[ColumnFields].Value = definition.fields.Count;
+            UpdateInputFileStatus(row, inputFileStatus.AnalysedOk);
         }
 
         /// <summary>
@@ -210,18 +220,8 @@ namespace SydaVan.SwiftBase.Winforms.DefineInputs
                     Failed(result.ErrorMessage);
                     return;
                 }
-                AnalyserInputDefinition definition = input.Definition;
-                definition.format = odbcDef.DataSourceType.ToString();
-                definition.quantity = result.Records.ToString();
-                definition.fields.Clear();
-                for (int i = 0; i < result.MaxLengths.Count; i++)
-                {
-                    definition.fields.Add(new FileDefinitionField { name = result.Fields[i], len = result.MaxLengths[i] });
-                }
-                definition.Status = inputFileStatus.AnalysedOk.ToString();
-                row.Cells[ColumnRecords].Value = definition.quantity;
-                row.Cells[ColumnFields].Value = definition.fields.Count;
-                UpdateInputFileStatus(row, inputFileStatus.AnalysedOk);
+                input.Definition.format = odbcDef.DataSourceType.ToString();
+                ShowAnalysed(row, input.Definition, result.Records.ToString(), result.MaxLengths.Select((len, i) => new FileDefinitionField { name = result.Fields[i], len = len }));
             };
             try
             {
