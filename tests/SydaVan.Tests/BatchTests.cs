@@ -26,15 +26,13 @@ namespace SydaVan.Tests
     [Collection("Windows")]
     public class BatchTests
     {
-        private static readonly DirectoryInfo Bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-        internal static readonly string Root = Bin.Parent.Parent.Parent.Parent.Parent.FullName;
         private readonly string _folder = TestFolder.Create();
         private readonly string _output;
         private readonly CleanseSystemSettings _settings;
 
         public BatchTests()
         {
-            CopyFolder(Path.Combine(Root, "example", "batch"), _folder);
+            TestFolder.Copy(Path.Combine(TestFolder.Root, "example", "batch"), _folder);
             string app = Path.Combine(_folder, "app");
             _output = Path.Combine(_folder, "output");
             Directory.CreateDirectory(_output);
@@ -52,10 +50,10 @@ namespace SydaVan.Tests
                 });
             }
 
-            LogManager.Configuration = new XmlLoggingConfiguration(Path.Combine(Root, "CleanseProgram", "NLog.config"));
+            LogManager.Configuration = new XmlLoggingConfiguration(Path.Combine(TestFolder.Root, "CleanseProgram", "NLog.config"));
             WebSuppressStandIn.Use();
             CleanseApi.Testing = true;
-            CleanseApi.ExePath = Bin.FullName;
+            CleanseApi.ExePath = TestFolder.Bin.FullName;
             Assert.Equal(CleanseExitCode.Success, CleanseApi.UpdateHelper(ServiceEndPoint.Live, WebSuppressStandIn.ClientId, WebSuppressStandIn.ClientSecret));
         }
 
@@ -143,18 +141,6 @@ namespace SydaVan.Tests
             UserOptionsCleanse options = UserOptionsCleanse.FromXmlFile(file);
             edit(options);
             UserOptionsCleanse.ToXmlFile(options, file);
-        }
-
-        private static void CopyFolder(string source, string target)
-        {
-            foreach (string directory in Directory.GetDirectories(source, "*", SearchOption.AllDirectories))
-            {
-                Directory.CreateDirectory(directory.Replace(source, target));
-            }
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                File.Copy(file, file.Replace(source, target), true);
-            }
         }
     }
 }

@@ -107,7 +107,7 @@ namespace SydaVan.Tests
                 new SQLiteCommand("CREATE TABLE customers (Ref TEXT, Name TEXT, Address1 TEXT, Address2 TEXT, Address3 TEXT, Postcode TEXT); INSERT INTO customers VALUES ('A1', 'Albert Fictitious', '12 Acacia Avenue', 'Mockford', '', 'ZZ1 1AA'), ('A2', 'Jane Ordinary', '1 Real Street', 'Leeds', '', 'ZZ1 3CD')", connection).ExecuteNonQuery();
             }
             // The example's flag job, its input moved into an SQLite table.
-            InputDataFileCleanse input = UserOptionsCleanse.FromXmlFile(Path.Combine(BatchTests.Root, "example", "batch", "jobs", "flag.xml")).Inputs[0];
+            InputDataFileCleanse input = UserOptionsCleanse.FromXmlFile(Path.Combine(TestFolder.Root, "example", "batch", "jobs", "flag.xml")).Inputs[0];
             input.FileDetails.Path = folder;
             input.FileDetails.FileName = "people.db";
             input.Definition.format = "SQLite";

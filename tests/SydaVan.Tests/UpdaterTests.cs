@@ -72,7 +72,7 @@ namespace SydaVan.Tests
         [Fact]
         public void CatalogueEntriesWhoseVersionRangeExcludesThisVersionAreDropped()
         {
-            DataTable downloads = ReadCatalogue(Path.Combine(Root, "example", "updater", "share", "s15439")).Tables["s8582"];
+            DataTable downloads = ReadCatalogue(Path.Combine(TestFolder.Root, "example", "updater", "share", "s15439")).Tables["s8582"];
             downloads.Rows.Add("1", "later.7z", "10", "", "", "true", "9.0");
             downloads.Rows.Add("1", "earlier.7z", "10", "", "", "true", "", "0.9");
             object[] arguments = { downloads };
@@ -82,31 +82,16 @@ namespace SydaVan.Tests
             Assert.Equal("reports.7z", Assert.Single(((DataTable)arguments[0]).Select())["s8848"]);
         }
 
-        // tests/SydaVan.Tests/bin/<configuration>/net48 -> the repository
-        private static readonly DirectoryInfo Bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-
-        private static readonly string Root = Bin.Parent.Parent.Parent.Parent.Parent.FullName;
-
         /// <summary>A copy of example/updater, with Updater.exe and its assemblies in app/ when asked.</summary>
         private static string CopyExample(bool withUpdater = false)
         {
             string folder = TestFolder.Create();
-            CopyFolder(Path.Combine(Root, "example", "updater"), folder);
+            TestFolder.Copy(Path.Combine(TestFolder.Root, "example", "updater"), folder);
             if (withUpdater)
             {
-                CopyFolder(Path.Combine(Root, "Updater", "bin", Bin.Parent.Name, Bin.Name), Path.Combine(folder, "app"));
+                TestFolder.Copy(Path.Combine(TestFolder.Root, "Updater", "bin", TestFolder.Bin.Parent.Name, TestFolder.Bin.Name), Path.Combine(folder, "app"));
             }
             return folder;
-        }
-
-        private static void CopyFolder(string from, string to)
-        {
-            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(to, file.Substring(from.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target, true);
-            }
         }
 
         private static Updates ReadCatalogue(string file)

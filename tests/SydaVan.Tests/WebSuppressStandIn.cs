@@ -30,9 +30,8 @@ namespace SydaVan.Tests
             listener.Stop();
 
             // tests/SydaVan.Tests/bin/<configuration>/net48 -> stubs/WebSuppressService/bin/<configuration>/net48
-            var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-            string root = bin.Parent.Parent.Parent.Parent.Parent.FullName;
-            string exe = Path.Combine(root, "stubs", "WebSuppressService", "bin", bin.Parent.Name, bin.Name, "WebSuppressService.exe");
+            DirectoryInfo bin = TestFolder.Bin;
+            string exe = Path.Combine(TestFolder.Root, "stubs", "WebSuppressService", "bin", bin.Parent.Name, bin.Name, "WebSuppressService.exe");
             var process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} {ClientId} {ClientSecret}")
             {
                 UseShellExecute = false,
