@@ -100,33 +100,46 @@ namespace SydaVan.Engine.Cleanse.Api
             this.ChunkSize = chunkSize;
 
             this.csv = CsvReader.Unpack(this.path, Encoding.Default);
-            this.csv.SetDelimiter('|');
-
-            int i = 0;
-            int addressNumber;
-            foreach (string column in this.csv.ReadLine().InputData)
+            try
             {
-                if (column.StartsWith("~", StringComparison.Ordinal))
+                this.csv.SetDelimiter('|');
+
+                int i = 0;
+                int addressNumber;
+                foreach (string column in this.csv.ReadLine().InputData)
                 {
-                    // The number after "~" is only checked for being an integer. Addresses keep
-                    // their column order, not numeric order.
-                    if (int.TryParse(column.Substring(1), out addressNumber))
+                    if (column.StartsWith("~", StringComparison.Ordinal))
                     {
-                        this.addrIndexes.Add(i);
+                        // The number after "~" is only checked for being an integer. Addresses keep
+                        // their column order, not numeric order.
+                        if (int.TryParse(column.Substring(1), out addressNumber))
+                        {
+                            this.addrIndexes.Add(i);
+                        }
                     }
-                }
-                else if (column == "&Title" || column == "&Forename" || column == "&Surname" || column == "&Affix")
-                {
-                    // A &Title column switches the name source to NameField; without one it stays
-                    // TFSXFields.
-                    if (column == "&Title")
+                    else if (column == "&Title" || column == "&Forename" || column == "&Surname" || column == "&Affix")
                     {
-                        this.parseType = ParseNameFrom.NameField;
+                        // A &Title column switches the name source to NameField; without one it stays
+                        // TFSXFields.
+                        if (column == "&Title")
+                        {
+                            this.parseType = ParseNameFrom.NameField;
+                        }
+                        this.nameIndexes.Add(i);
                     }
-                    this.nameIndexes.Add(i);
+                    i++;
                 }
-                i++;
             }
+            catch
+            {
+                this.CloseReader();
+                throw;
+            }
+        }
+
+        private void CloseReader()
+        {
+            this.csv.Dispose();
         }
 
         public IEnumerable<IOChunk> Chunks()
@@ -137,70 +150,84 @@ namespace SydaVan.Engine.Cleanse.Api
             this.CurrentInputName = this.path;
             int recordsInChunk = 0;
             this.totalInputProgress = 0;
-            // There is no reopen here, so a second call to Chunks() continues from where the
-            // reader stopped, not from the start. currentInputProgress is also not reset.
-            DataRecord record = this.csv.GetNextRecord();
-            while (record != null)
+            // There is no reopen here, so a second call to Chunks() after an abandoned enumeration
+            // continues from where the reader stopped, not from the start; the reader is closed
+            // once the records run out or reading fails. currentInputProgress is also not reset.
+            bool paused = false;
+            try
             {
-                // Filtered-out rows still count toward progress, so RecordNumber matches the row
-                // position in the file even when rows are skipped.
-                this.totalInputProgress++;
-                this.currentInputProgress++;
-
-                if (this.filter != null)
+                DataRecord record = this.csv.GetNextRecord();
+                while (record != null)
                 {
-                    // ElementAt throws if the row has fewer fields than FieldIndex + 1.
-                    string sourceVal = record.InputData.ElementAt(this.filter.FieldIndex);
-                    if (sourceVal != this.filter.FieldValue && this.filter.Action == FilterAction.Include)
+                    // Filtered-out rows still count toward progress, so RecordNumber matches the row
+                    // position in the file even when rows are skipped.
+                    this.totalInputProgress++;
+                    this.currentInputProgress++;
+
+                    if (this.filter != null)
                     {
-                        record = this.csv.GetNextRecord();
-                        continue;
+                        // ElementAt throws if the row has fewer fields than FieldIndex + 1.
+                        string sourceVal = record.InputData.ElementAt(this.filter.FieldIndex);
+                        if (sourceVal != this.filter.FieldValue && this.filter.Action == FilterAction.Include)
+                        {
+                            record = this.csv.GetNextRecord();
+                            continue;
+                        }
+                        if (this.filter.FieldValue == sourceVal && this.filter.Action == FilterAction.Exclude)
+                        {
+                            record = this.csv.GetNextRecord();
+                            continue;
+                        }
                     }
-                    if (this.filter.FieldValue == sourceVal && this.filter.Action == FilterAction.Exclude)
+
+                    OutputRecord outputRecord;
                     {
-                        record = this.csv.GetNextRecord();
-                        continue;
+                        outputRecord = new OutputRecord();
+
+                        outputRecord.Narrative = this.totalInputProgress.ToString();
+                        outputRecord.RecordNumber = this.totalInputProgress;
+                        outputRecord.InputData = record.InputData.ToArray();
+                        outputRecord.InputIndex = this.currentInputIndex;
+
+                        outputRecord.AddrIndexes = this.addrIndexes;
+                        outputRecord.NameIndexes = this.nameIndexes;
+                        outputRecord.SourceOfName = this.parseType;
                     }
+
+                    // Chunks are released only when the next kept record arrives, so a chunk never
+                    // holds more than chunkSize records. Every chunk built is yielded.
+                    if (recordsInChunk == this.chunkSize)
+                    {
+                        this.chunksBuilt++;
+                        this.chunksYielded++;
+                        paused = true;
+                        yield return chunk;
+                        paused = false;
+
+                        chunk = new IOChunk();
+                        chunk.Insert(outputRecord);
+                        recordsInChunk = 1;
+                    }
+                    else
+                    {
+                        chunk.Insert(outputRecord);
+                        recordsInChunk++;
+                    }
+                    record = this.csv.GetNextRecord();
                 }
-
-                OutputRecord outputRecord;
-                {
-                    outputRecord = new OutputRecord();
-
-                    outputRecord.Narrative = this.totalInputProgress.ToString();
-                    outputRecord.RecordNumber = this.totalInputProgress;
-                    outputRecord.InputData = record.InputData.ToArray();
-                    outputRecord.InputIndex = this.currentInputIndex;
-
-                    outputRecord.AddrIndexes = this.addrIndexes;
-                    outputRecord.NameIndexes = this.nameIndexes;
-                    outputRecord.SourceOfName = this.parseType;
-                }
-
-                // Chunks are released only when the next kept record arrives, so a chunk never
-                // holds more than chunkSize records. Every chunk built is yielded.
-                if (recordsInChunk == this.chunkSize)
+                if (recordsInChunk > 0)
                 {
                     this.chunksBuilt++;
                     this.chunksYielded++;
                     yield return chunk;
-
-                    chunk = new IOChunk();
-                    chunk.Insert(outputRecord);
-                    recordsInChunk = 1;
                 }
-                else
-                {
-                    chunk.Insert(outputRecord);
-                    recordsInChunk++;
-                }
-                record = this.csv.GetNextRecord();
             }
-            if (recordsInChunk > 0)
+            finally
             {
-                this.chunksBuilt++;
-                this.chunksYielded++;
-                yield return chunk;
+                if (!paused)
+                {
+                    this.CloseReader();
+                }
             }
         }
     }
