@@ -103,9 +103,9 @@ namespace SydaVan.SwiftBase.Writers
 
         private string _parseType(string csvfield, int length)
         {
-            // Char's name is placed inside the type keyword. For example, field "Name" with length
-            // 0 gives "Name vch" + Char + "ar(1)".
-            string type = string.Format("{0} vch{1}ar({2})", csvfield, Char.ToString(), _withZero(length));
+            // Char's name is the column type. For example, field "Name" with length 0 and Char
+            // VARCHAR gives "Name VARCHAR(1)".
+            string type = string.Format("{0} {1}({2})", csvfield, Char.ToString(), _withZero(length));
             return type;
         }
 
@@ -147,8 +147,8 @@ namespace SydaVan.SwiftBase.Writers
             _insertParams = new List<SqlParameter>(count);
             for (int i = 0; i < count; ++i)
             {
-                // Every value is sent as VarChar whatever the column's declared character type.
-                _insertParams.Add(new SqlParameter($"{"@"}{Fields[i]}", SqlDbType.VarChar));
+                // Unicode column types named by Char get NVarChar parameters; the others VarChar.
+                _insertParams.Add(new SqlParameter($"{"@"}{Fields[i]}", Char.ToString().StartsWith("N") ? SqlDbType.NVarChar : SqlDbType.VarChar));
             }
 
         }
