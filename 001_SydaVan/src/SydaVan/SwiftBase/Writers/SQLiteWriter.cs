@@ -57,19 +57,19 @@ namespace SydaVan.SwiftBase.Writers
             int count = Fields.Count;
             if (count > 0)
             {
-                destStr = $"{"("}{Fields[0]}{")"}";
-                attValues = $"{"("}{Fields[0]}{")"}";
+                destStr = $"{Fields[0]}";
+                attValues = $"{"("}{Fields[0]}";
                 // Placeholders are positional, so values bind in the same order as Fields.
-                valueParams = "?";
+                valueParams = "(?";
 
                 for (int i = 1; i < count; i++)
                 {
-                    destStr = $"{destStr}{","}{Fields[i]}{")"}";
-                    attValues = $"{attValues}{", "}{Fields[i]}{")"}";
+                    destStr = $"{destStr}{","}{Fields[i]}";
+                    attValues = $"{attValues}{", "}{Fields[i]}";
                     valueParams = $"{valueParams}{",?"}";
                 }
             }
-            _insertSQL = $"{"INSERT INTO "}{TableName}{" "}{attValues}{" VALUES "}{valueParams}{");"}";
+            _insertSQL = $"{"INSERT INTO "}{TableName}{" "}{attValues}{") VALUES "}{valueParams}{");"}";
             using (SQLiteTransaction tran = _sqliteDb.BeginTransaction())
             {
                 using (SQLiteCommand cmd = _sqliteDb.CreateCommand())
