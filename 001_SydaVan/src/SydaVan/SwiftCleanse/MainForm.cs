@@ -1478,10 +1478,14 @@ namespace SydaVan.SwiftCleanse
         {
             StartStatusBlink();
             // The test runs on the thread pool so that the UI, and the blink timer, stay
-            // responsive. If it throws, StopStatusBlink is skipped, and callers catch the
+            // responsive. If it throws, the blink is still stopped, and callers catch the
             // exception.
-            CredentialTesterResult result = await Task.Run<CredentialTesterResult>(RunCredentialTest);
-            StopStatusBlink();
+            CredentialTesterResult result;
+            try {
+                result = await Task.Run<CredentialTesterResult>(RunCredentialTest);
+            } finally {
+                StopStatusBlink();
+            }
             if (result.Code != CredentialTesterResultCode.Authenticated) {
                 _validationResult = new LicenseForm.ValidationResult { Outcome = LicenseForm.ValidationOutcome.Rejected };
             } else {
