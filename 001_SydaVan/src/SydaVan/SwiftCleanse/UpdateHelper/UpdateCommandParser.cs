@@ -37,8 +37,15 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 			Process current = Process.GetCurrentProcess();
 			IEnumerable<Process> processes = Process.GetProcessesByName(current.ProcessName);
 			foreach (Process process in processes)
-				if ((process.Id != current.Id) && string.Equals(process.MainModule.FileName.ToLower(), current.MainModule.FileName.ToLower()))
-					return process;
+				try
+				{
+					if ((process.Id != current.Id) && string.Equals(process.MainModule.FileName.ToLower(), current.MainModule.FileName.ToLower()))
+						return process;
+				}
+				catch (Exception e) when (e is System.ComponentModel.Win32Exception || e is InvalidOperationException)
+				{
+					// Another user's process, or one that has ended, has no readable module.
+				}
 			return null;
 		}
 
@@ -51,8 +58,8 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 				if (args[i][0] == '/')
 				{
 					string thisCmd = args[i].Trim();
-					if (thisCmd.Length > LOGPATH.Length && string.Equals(thisCmd.ToLower().Substring(1, LOGPATH.Length), LOGPATH))
-						logPath = thisCmd.Substring(LOGPATH.Length + 1);
+					if (thisCmd.Length > LOGPATH.Length && string.Equals(thisCmd.ToLower().Substring(0, LOGPATH.Length), LOGPATH))
+						logPath = thisCmd.Substring(LOGPATH.Length);
 				}
 			}
 			return logPath;
@@ -111,7 +118,7 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 
 		private static bool ParseLogPathExists(string path)
 		{
-			if (path.Length > LOGPATH.Length && string.Equals(path.ToLower().Substring(1, LOGPATH.Length), LOGPATH))
+			if (path.Length > LOGPATH.Length && string.Equals(path.ToLower().Substring(0, LOGPATH.Length), LOGPATH))
 			{
 				return true;
 			}
@@ -145,8 +152,8 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 					if (args[i][0] == '/')
 					{
 						string thisCmd = args[i].Trim();
-						if (thisCmd.Length > LOGPATH.Length && string.Equals(thisCmd.ToLower().Substring(1, LOGPATH.Length), LOGPATH))
-							logPath = thisCmd.Substring(LOGPATH.Length + 1);
+						if (thisCmd.Length > LOGPATH.Length && string.Equals(thisCmd.ToLower().Substring(0, LOGPATH.Length), LOGPATH))
+							logPath = thisCmd.Substring(LOGPATH.Length);
 					}
 				}
 
