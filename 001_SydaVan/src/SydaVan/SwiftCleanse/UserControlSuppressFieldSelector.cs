@@ -35,9 +35,9 @@ namespace SydaVan.SwiftCleanse
 			get => _radioButtonSourceName.Visible;
 			set
 				{
-				// Checking the button again when it is already checked does not change the
-				// selection; the source button is only hidden.
-				if (_radioButtonSysFieldName.Checked)
+				// When the source button is hidden while selected, the selection moves to the
+				// system button before the source button is hidden.
+				if (!value && _radioButtonSourceName.Checked)
 					_radioButtonSysFieldName.Checked = true;
 
 				_radioButtonSourceName.Visible = value;
@@ -374,13 +374,13 @@ namespace SydaVan.SwiftCleanse
 		public void DisplayToObject(List<OutputField> outputFields)
 			{
 			// The caller's list is rebuilt from scratch in the on-screen order, so the order of
-			// the selected list is the output order. Column 1 must hold an integer, or
-			// Convert.ToInt32 throws.
+			// the selected list is the output order. Column 1 holds an integer, or the
+			// unspecified placeholder, which is stored as -1.
 			outputFields.Clear();
 			foreach (ListViewItem lvItem in _listViewSelected_SystemNames.Items)
 				{
 				outputFields.Add(new OutputField(lvItem.SubItems[0].Text,
-												Convert.ToInt32(lvItem.SubItems[1].Text),
+												lvItem.SubItems[1].Text == UNSPECIFIED ? -1 : Convert.ToInt32(lvItem.SubItems[1].Text),
 												lvItem.SubItems[2].Text));
 				}
 			}
