@@ -44,7 +44,7 @@ namespace SydaVan.Tests
             string logs = Path.Combine(folder, "logs");
             EditCatalogue(folder, updates => updates.Tables["s16040"].Rows[0][0] = "s16060");
 
-            Assert.Equal(2, RunUpdater(folder, $"/AUTOUPDATE \"//LOGFILENAME{logs}\""));
+            Assert.Equal(2, RunUpdater(folder, $"/AUTOUPDATE \"/LOGFILENAME{logs}\""));
             Assert.NotEmpty(File.ReadAllLines(Path.Combine(logs, "s10167")));
             Assert.True(File.Exists(Path.Combine(folder, "share", "reports.7z")));
         }

@@ -3,6 +3,7 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 	using SydaVan;
 	using SydaVan.Engine.Cleanse.Params;
 	using System;
+	using System.ComponentModel;
 	using System.Diagnostics;
 	using System.IO;
 	using System.Runtime.CompilerServices;
@@ -21,7 +22,7 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 
 		public static readonly string DownloadsFileName = "SwiftCleanseFiles.txt";
 
-		private static readonly string _logFilenameParameter = "/LOGFILENAME";
+		private static readonly string _logFilenameParameter = "LOGFILENAME";
 
 		public static void LogMessage(string logDirectory, string messageString)
 		{
@@ -49,13 +50,29 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 			foreach (Process otherProcess in Process.GetProcessesByName(currentProcess.ProcessName))
 			{
 				if (otherProcess.Id != currentProcess.Id &&
-					string.Equals(otherProcess.MainModule.FileName, currentProcess.MainModule.FileName))
+					string.Equals(ModuleFileNameOrNull(otherProcess), currentProcess.MainModule.FileName))
 				{
 					return otherProcess;
 				}
 			}
 
 			return null;
+		}
+
+		private static string ModuleFileNameOrNull(Process process)
+		{
+			try
+			{
+				return process.MainModule.FileName;
+			}
+			catch (Win32Exception)
+			{
+				return null;
+			}
+			catch (InvalidOperationException)
+			{
+				return null;
+			}
 		}
 
 		public static string LogDirectoryFromArgs(string[] args)
