@@ -60,13 +60,15 @@ namespace SydaVan.Tests
             var done = new ManualResetEventSlim();
             downloader.RunWorkerCompleted += (sender, e) => { result = e.Result; done.Set(); };
 
-            downloader.RunWorkerAsync(new LocalDownLoaderArgs(archive, archive, xsl, (int)new FileInfo(archive).Length));
+            string temporary = Path.Combine(folder, "reports.7z");
+            downloader.RunWorkerAsync(new LocalDownLoaderArgs(archive, temporary, xsl, (int)new FileInfo(archive).Length));
 
             Assert.True(done.Wait(30000));
             Assert.Null(result as Exception);
             Assert.Equal(DownloadAction.DownloadActionAllDone, downloader.Action);
             Assert.Contains("<xsl:stylesheet", File.ReadAllText(Path.Combine(xsl, "s52634")));
-            Assert.False(File.Exists(archive));
+            Assert.True(File.Exists(archive));
+            Assert.False(File.Exists(temporary));
         }
 
         [Fact]

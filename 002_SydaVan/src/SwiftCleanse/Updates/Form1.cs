@@ -567,6 +567,7 @@ namespace SydaVan.SwiftCleanse.Updates
             try
             {
                 string sPath = systemSettings.Directories.DownloadTempDirectory ?? Path.GetTempPath();
+                bool systemTemp = systemSettings.Directories.DownloadTempDirectory == null;
                 if (!Directory.Exists(sPath))
                 {
                     return;
@@ -576,6 +577,10 @@ namespace SydaVan.SwiftCleanse.Updates
                 for (int i = 0; i < fiList.Length; i++)
                 {
                     FileInfo fi = fiList[i];
+                    if (systemTemp && !IsUpdateFile(fi.Name))
+                    {
+                        continue;
+                    }
                     try
                     {
                         fi.Delete();
@@ -597,6 +602,23 @@ namespace SydaVan.SwiftCleanse.Updates
             {
                 ReportDeleteError(exc);
             }
+        }
+
+        /// <summary>
+        /// Determines whether the file name belongs to an update row.
+        /// </summary>
+        /// <param name="name">The file name.</param>
+        /// <returns><c>true</c> if a row has this file name.</returns>
+        private bool IsUpdateFile(string name)
+        {
+            foreach (DataGridViewRow row in dgUpdates.Rows)
+            {
+                if (Convert.ToString(row.Cells[colShortName].Value) == name)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -1051,6 +1073,12 @@ namespace SydaVan.SwiftCleanse.Updates
 
             if (string.IsNullOrEmpty(destinationFolder))
             {
+                activeDownloads.Remove(id);
+                if (activeDownloads.Count == 0)
+                {
+                    EnableIdleButtons();
+                    FreeLock();
+                }
                 row.Cells[colAction].Value = StringTable.Get(13139);
                 DataGridViewCell statusCell = row.Cells[colStatus];
                 DataGridViewCellStyle style = new DataGridViewCellStyle();
@@ -1129,7 +1157,8 @@ namespace SydaVan.SwiftCleanse.Updates
                 Directory.CreateDirectory(destinationFolder);
             }
 
-            LocalDownLoaderArgs downloadArgs = new LocalDownLoaderArgs(filename, filename, destinationFolder, size);
+            string tempDirectory = systemSettings.Directories.DownloadTempDirectory ?? Path.GetTempPath();
+            LocalDownLoaderArgs downloadArgs = new LocalDownLoaderArgs(filename, Path.Combine(tempDirectory, Path.GetFileName(fileName)), destinationFolder, size);
 
             downloader.RunWorkerCompleted += new RunWorkerCompletedEventHandler(LocalDownloadCompleted);
             downloader.ProgressChanged += new ProgressChangedEventHandler(LocalDownloadStatus);

@@ -97,6 +97,8 @@ namespace SydaVan.SwiftCleanse.Updates
             this.ReportProgress(0, STR_Preparing_Cleanse_Resources);
             try
             {
+                //ローカルのファイルを一時ファイルにコピー
+                File.Copy(DownloadArgs.SourceFile, DownloadArgs.DestTempFile, true);
                 if (System.IO.Path.GetExtension(DownloadArgs.DestTempFile).ToLower() == ".exe" || System.IO.Path.GetExtension(DownloadArgs.DestTempFile).ToLower() == ".7z")
                     Unzip();
                 else
