@@ -86,6 +86,7 @@ namespace SydaVan.SwiftCleanse.Updates
         private int _ReadWriteTimeout;
         private long _TotalBytesDownloaded;
         private volatile bool _Completed;
+        private volatile Exception _DownloadError;
 
         public bool Cancelled
         {
@@ -138,6 +139,7 @@ namespace SydaVan.SwiftCleanse.Updates
         protected override void OnDoWork(DoWorkEventArgs e)
         {
             this._Completed = false;
+            this._DownloadError = null;
             this.HttpArgs = (HttpDownLoaderArgs)e.Argument;
             this.myUri = HttpArgs.SourceUri;
             this.myDestinationFile = HttpArgs.DestTempFile;
@@ -174,6 +176,12 @@ namespace SydaVan.SwiftCleanse.Updates
                             return;
                         }
                         Thread.Sleep(100);
+                    }
+                    if (this._DownloadError != null)
+                    {
+                        this.ReportProgress(0, STR_Unexpected_error);
+                        e.Result = this._DownloadError;
+                        return;
                     }
                     ReportProgress(100, STR_Installing_Latest_Cleanse_Online_Installer);
                     e.Result = true;
@@ -243,6 +251,7 @@ namespace SydaVan.SwiftCleanse.Updates
         }
         private void InternalDownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            _DownloadError = e.Error;
             _Completed = true;
         }
     }
