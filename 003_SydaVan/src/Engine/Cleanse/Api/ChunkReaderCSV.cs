@@ -86,9 +86,9 @@ namespace SydaVan.Engine.Cleanse.Api
                 if (_filter != null)
                 {
                     string test = dr.Values[_filter.FieldIndex];
-                    // Include skips records whose field starts with FieldValue, and Exclude skips
+                    // Include skips records whose field does not start with FieldValue, and Exclude skips
                     // exact matches only; a record too short for FieldIndex throws.
-                    if (test.StartsWith(_filter.FieldValue) && _filter.Action == FilterAction.Include)
+                    if (!test.StartsWith(_filter.FieldValue) && _filter.Action == FilterAction.Include)
                         continue;
                     if (test == (_filter.FieldValue) && _filter.Action == FilterAction.Exclude)
                         continue;
@@ -116,6 +116,7 @@ namespace SydaVan.Engine.Cleanse.Api
                 c.Add(r);
                 recordsWriten++;
             }
+            _r.Close();
             if (recordsWriten > 0)
             {
                 ChunkSequence++;
