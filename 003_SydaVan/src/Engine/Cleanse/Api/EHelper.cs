@@ -38,8 +38,8 @@ namespace SydaVan.Engine.Cleanse.Api
 		}
 
 		/// <summary>
-		/// Reads once into a fixed buffer. Output beyond 512,000 bytes, or beyond what a single
-		/// Read returns, is not included in the result.
+		/// Reads into a fixed buffer until it is full or the data ends. Output beyond 512,000
+		/// bytes is not included in the result.
 		/// </summary>
 		public static string Expand(byte[] input, Encoding encoding)
 		{
@@ -48,7 +48,10 @@ namespace SydaVan.Engine.Cleanse.Api
 			{
 
 				byte[] buffer = new byte[_bufferSizeInBytes];
-				int readBytes = sr.Read(buffer, 0, buffer.Length);
+				int readBytes = 0;
+				int n;
+				while (readBytes < buffer.Length && (n = sr.Read(buffer, readBytes, buffer.Length - readBytes)) > 0)
+					readBytes += n;
 
 				return encoding.GetString(buffer, 0, readBytes);
 			}
