@@ -75,10 +75,8 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("TablesDirectory error");
 
 			SwiftDirectory.Create(mydocument);
-			// Because the second argument begins with a backslash, Path.Combine discards
-			// mydocument. The result is rooted at the current drive, not under
-			// CommonApplicationData.
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			// The settings file is read from under CommonApplicationData.
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 			return ReadValue(fileName, "Cleanse", @"TablesDirectory");
 		}
 
@@ -89,7 +87,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("DeleteTempFiles error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 
 			return ReadBoolValue(fileName, "Cleanse", @"DeleteTempFiles");
 		}
@@ -101,7 +99,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("DPSInstalled error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 
 			return ReadBoolValue(fileName, "Cleanse", @"DPSInstalled");
 		}
@@ -113,7 +111,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("Singleton error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 
 			return ReadBoolValue(fileName, "Cleanse", @"Singleton");
 		}
@@ -125,7 +123,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("MailsortAccreditation error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 
 			// Unlike the other switches, a missing key here means false.
 			return ReadBoolValue(fileName, "Cleanse", @"MailsortAccreditation", false);
@@ -138,7 +136,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("SuppressCygnusButtons error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 			return ReadBoolValue(fileName, "Cleanse", @"SuppressCygnusButtons");
 		}
 
@@ -149,7 +147,7 @@ namespace SydaVan.Engine.Cleanse.Api
 				throw new Exception("SuppressXmlOutput error");
 
 			SwiftDirectory.Create(mydocument);
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 			return ReadBoolValue(fileName, "Cleanse", @"SuppressXmlOutput");
 		}
 
@@ -161,7 +159,7 @@ namespace SydaVan.Engine.Cleanse.Api
 
 			SwiftDirectory.Create(mydocument);
 
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 			return ReadBoolValue(fileName, "Cleanse", @"SuppressSqliteOutput");
 		}
 
@@ -173,7 +171,7 @@ namespace SydaVan.Engine.Cleanse.Api
 			if (string.IsNullOrEmpty(mydocument))
 				throw new Exception("SingleThreaded error");
 
-			var fileName = Path.Combine(mydocument, @"\SydaVan\Cleanse\Cleanse.ini");
+			var fileName = Path.Combine(mydocument, @"SydaVan\Cleanse\Cleanse.ini");
 			return ReadBoolValue(fileName, "Cleanse", @"SingleThreaded");
 		}
 	}
