@@ -361,7 +361,7 @@ public class ProcessHealthCheck : IProcess {
                                 ++this.reportsReceived;
                                 return chunkReport;
                             }
-                            catch (ApplicationException ex) {
+                            catch (Exception ex) {
                                 this.ProcessingStatus.Status = ProcessEnum.Exception;
                                 this.ProcessingStatus.ExceptionClass = ex;
                                 CleanseLog.Error(string.Format("ApiException: {0}", ex), ex);
@@ -392,7 +392,7 @@ public class ProcessHealthCheck : IProcess {
                     }
 
                     // Waits until every chunk that was sent has a report in the buffer, minus the
-                    // ones skipped for cancellation or failed with an ApplicationException. Null
+                    // ones skipped for cancellation or failed with an exception. Null
                     // replies are not subtracted, because the transform block still passes a null
                     // through to results, so it counts towards results.Count. For example, with 40
                     // sent, 2 cancelled and 1 error, the loop ends once results holds 37 items.
