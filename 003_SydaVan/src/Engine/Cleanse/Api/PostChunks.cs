@@ -161,7 +161,7 @@ namespace SydaVan.Engine.Cleanse.Api
                         Console.WriteLine($"{SentChunks} ");
                     return postResult;
                 }
-                catch (ApplicationException oe)
+                catch (Exception oe)
                 {
                     ProcessingStatus.Status = ProcessEnum.Exception;
                     ProcessingStatus.ExceptionClass = oe;

@@ -394,7 +394,7 @@ namespace SydaVan.Engine.Cleanse.Api
                             }
                             return chunk;
                         }
-                        catch (ApplicationException appErr)
+                        catch (Exception appErr)
                         {
                             this.ProcessingStatus.Status = ProcessEnum.Exception;
                             this.ProcessingStatus.ExceptionClass = appErr;

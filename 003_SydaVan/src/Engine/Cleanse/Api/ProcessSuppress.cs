@@ -300,15 +300,14 @@ namespace SydaVan.Engine.Cleanse.Api
 
     /// <summary>
     /// Writes the surviving records as length-prefixed protobuf messages with field number 1.
-    /// File.OpenWrite does not truncate, so a shorter run leaves stale bytes from an earlier,
-    /// longer file.
+    /// Any existing file is truncated first, so no bytes from an earlier, longer file remain.
     /// </summary>
     private async Task WriteOutput(ISourceBlock<IOChunk> outputData)
     {
       try
       {
         Interlocked.Exchange(ref _chunksWritten, 0);
-        FileStream outputStream = File.OpenWrite(OutputFile);
+        FileStream outputStream = new FileStream(OutputFile, FileMode.Create, FileAccess.Write, FileShare.None);
         try
         {
           while (await outputData.OutputAvailableAsync())
@@ -587,14 +586,14 @@ namespace SydaVan.Engine.Cleanse.Api
 
                              return ioChunkResult;
                            }
-                           catch (ApplicationException exception)
+                           catch (Exception exception)
                            {
                              ProcessingStatus.Status = ProcessEnum.Exception;
                              ProcessingStatus.ExceptionClass = exception;
                              FileLog.Instance.Log(string.Format("Exception downloading chunk {0}", exception), exception);
-                             // failedChunkCount is incremented without Interlocked even though
-                             // chunks run in parallel, unlike the other counters here.
-                             failedChunkCount++;
+                             // failedChunkCount is incremented with Interlocked because chunks
+                             // run in parallel, like the other counters here.
+                             Interlocked.Increment(ref failedChunkCount);
                              return null;
                            }
                          }, transformOptions);
