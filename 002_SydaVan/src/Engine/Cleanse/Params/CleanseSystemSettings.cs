@@ -14,7 +14,7 @@ namespace SydaVan.Engine.Cleanse.Params
     /// </summary>
     [Serializable]
     [Browsable(true)]
-    [TypeConverter(typeof(CleanseSystemSettings) )]
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class CleanseSystemSettings
     {
         private bool _activatedOnline = false;

@@ -13,7 +13,7 @@ namespace SydaVan.Engine.Cleanse.Params
 	/// </summary>
 	[Serializable]
 	[Browsable(true)]
-	[TypeConverter(typeof(CleanseSystemSettings))]
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class CleanseSystemSettings
 	{
 		#region Members
