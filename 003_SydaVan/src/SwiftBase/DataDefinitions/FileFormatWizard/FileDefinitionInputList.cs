@@ -47,15 +47,13 @@ namespace SydaVan.SwiftBase.DataDefinitions.FileFormatWizard
         }
 
         /// <summary>
-        /// Encodes the text as ASCII before parsing, so any character above 127 becomes '?' before
-        /// the XML reader sees it.
+        /// Reads the text through a StringReader, so the encoding named in the XML declaration
+        /// is not applied to it.
         /// </summary>
         public static FileDefinitionInputList FromXmlString(string xmlString)
         {
             XmlSerializer serialiser = new XmlSerializer(typeof(FileDefinitionInputList));
-            ASCIIEncoding encoding = new ASCIIEncoding();
-            byte[] byteArray = encoding.GetBytes(xmlString);
-            MemoryStream reader = new MemoryStream(byteArray);
+            StringReader reader = new StringReader(xmlString);
             FileDefinitionInputList retval = (FileDefinitionInputList)serialiser.Deserialize(reader);
             return (retval);
         }

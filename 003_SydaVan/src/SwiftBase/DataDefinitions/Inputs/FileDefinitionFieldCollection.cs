@@ -158,10 +158,9 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 		{
 			XmlSerializer serialiser = new XmlSerializer(typeof(FileDefinitionFieldCollection));
 
-			// ASCII encoding turns any non-ASCII character in the XML into '?' before it is
-			// parsed.
-			var byteArray = Encoding.ASCII.GetBytes(xmlString);
-			var stream = new MemoryStream(byteArray);
+			// The text is read through a StringReader, so the encoding named in the XML
+			// declaration is not applied to it.
+			var stream = new StringReader(xmlString);
 			FileDefinitionFieldCollection read = (FileDefinitionFieldCollection)serialiser.Deserialize(stream);
 			FileDefinitionFieldCollection ans = read;
 			return ans;
