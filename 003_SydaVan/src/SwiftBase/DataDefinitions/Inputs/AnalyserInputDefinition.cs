@@ -412,10 +412,11 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
                 info.Add("Input Code Page", theDefinition.CodePage.ToString());
                 info.Add("Input Confidence", theDefinition.EncodingConfidence.ToString("f"));
 
-                // Enum.Parse is case-sensitive here and throws when format is null or is not a
-                // Format member name.
-                SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format e =
-                    (SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format)Enum.Parse(typeof(SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format), theDefinition.format);
+                // Parsing is case-sensitive; a null format or one that is not a Format member name
+                // is treated as NotDefined.
+                SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format e;
+                if (!Enum.TryParse(theDefinition.format, out e))
+                    e = SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.NotDefined;
                 switch (e)
                 {
                     case SydaVan.SwiftBase.DataDefinitions.Enums.FileEnums.Format.NotDefined:
@@ -505,10 +506,9 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
         public static AnalyserInputDefinition FromXmlString(string xmlString)
         {
             XmlSerializer xs = new XmlSerializer(typeof(AnalyserInputDefinition));
-            // The string is encoded as UTF-8 bytes before deserializing. An XML declaration naming
-            // another encoding may conflict with those bytes.
-            byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(xmlString);
-            MemoryStream ms = new MemoryStream(byteArray);
+            // The text is read through a StringReader, so the encoding named in the XML
+            // declaration is not applied to it.
+            StringReader ms = new StringReader(xmlString);
             AnalyserInputDefinition rtn = (AnalyserInputDefinition)xs.Deserialize(ms);
             return rtn;
         }
