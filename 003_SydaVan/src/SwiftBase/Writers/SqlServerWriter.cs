@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using SydaVan.SwiftBase.DataDefinitions.Output.Enums;
 using SydaVan.SwiftBase.Readers;
+using SydaVan.SwiftBase.DataDefinitions.ODBC;
 
 namespace SydaVan.SwiftBase.Writers
 {
@@ -66,7 +67,7 @@ namespace SydaVan.SwiftBase.Writers
         {
             var cs = (string.IsNullOrWhiteSpace(UserId) || string.IsNullOrWhiteSpace(Password)) ?
                 $"Data Source={this.Server};Initial Catalog = {this.DatabaseName};Integrated Security = True" :
-                $"Data Source={this.Server};Initial Catalog = {this.DatabaseName};User ID = {this.UserId}; Password = {this.Password};";
+                $"Data Source={this.Server};Initial Catalog = {this.DatabaseName};User ID = {ODBCDefinition.QuoteConnectionValue(this.UserId)}; Password = {ODBCDefinition.QuoteConnectionValue(this.Password)};";
             return cs;
         }
 

@@ -85,11 +85,13 @@ namespace SydaVan.SwiftBase.Writers
             }
             else
             {
-                connectionString = $"{"Server="}{Server}{";Database="}{DatabaseName}{";User ID="}{UserId}{";Password="}{Password}{";"}";
+                connectionString = $"{"Server="}{Server}{";Database="}{DatabaseName}{";User ID="}{Quote(UserId)}{";Password="}{Quote(Password)}{";"}";
             }
 
             return connectionString;
         }
+
+        private static string Quote(string value) => SydaVan.SwiftBase.DataDefinitions.ODBC.ODBCDefinition.QuoteConnectionValue(value);
 
         /// <summary>
         /// A length of 0 becomes 1, so a column size of zero is never emitted; any other value is

@@ -175,7 +175,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.ODBC
                         // Username switches Integrated Security off.
                         if (Username != "")
                         {
-                            m_connectionstring = string.Format(@"Server={0};Database={1};User Id={2};Password={3};connection timeout={4};", ServerName, DatabaseName, Username, Password, Timeout);
+                            m_connectionstring = string.Format(@"Server={0};Database={1};User Id={2};Password={3};connection timeout={4};", ServerName, DatabaseName, QuoteConnectionValue(Username), QuoteConnectionValue(Password), Timeout);
                         }
                         else
                         {
@@ -190,7 +190,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.ODBC
                     case ODBCDataType.MySQL:
                         // The MySQL string omits the timeout and always includes UID and password,
                         // even when they are empty.
-                        m_connectionstring = string.Format(@"Server={0}; database={1}; UID={2}; password={3}", ServerName, DatabaseName, Username, Password);
+                        m_connectionstring = string.Format(@"Server={0}; database={1}; UID={2}; password={3}", ServerName, DatabaseName, QuoteConnectionValue(Username), QuoteConnectionValue(Password));
                         break;
                     default:
                         break;
@@ -199,6 +199,13 @@ namespace SydaVan.SwiftBase.DataDefinitions.ODBC
                 return m_connectionstring;
             }
             set { m_connectionstring = value; }
+        }
+
+        internal static string QuoteConnectionValue(string value)
+        {
+            if (string.IsNullOrEmpty(value)) return value;
+            if (value.IndexOfAny(new[] { ';', '=', '"', '\'' }) < 0 && value.Trim() == value) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
