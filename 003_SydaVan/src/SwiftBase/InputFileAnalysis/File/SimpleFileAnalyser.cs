@@ -22,6 +22,7 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
         private bool _checkForUnicode = true;
 
         private TextReader _reader;
+        private string _csv;
         private const int RecordsToDetermineDelimitedConst = 1000;
         private const int RecordsToDetermineDelimiterConst = 1000;
         private const int FLAT_REFRESH_ROW_COUNT = 25000;
@@ -147,7 +148,9 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
         {
             // A null string throws a plain Exception whose message is only the parameter name.
             if (csv == null) throw new Exception(nameof(csv));
-            return new SimpleFileAnalyser(new StringReader(csv));
+            var analyser = new SimpleFileAnalyser(new StringReader(csv));
+            analyser._csv = csv;
+            return analyser;
         }
 
         public SimpleFileAnalyser(Stream stream): this(stream, System.Text.Encoding.UTF8)
@@ -280,13 +283,10 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
             {
                 for (var si = 0; si < counts[j].Length; si++)
                 {
-                    if (counts[j][si] > maxcounts[j])
+                    if (maxcounts[j] < 0 || counts[j][si] > counts[j][maxcounts[j]])
                     {
-                        // The check compares against the previous best index, not the previous
-                        // best count. For the histogram {0:5, 3:2, 4:7}, slot 0 (5 > -1) sets 0,
-                        // slot 3 is skipped (2 > 0 is true, so it sets 3), and slot 4 sets 4 (7 >
-                        // 3). The result follows the slot index rather than the most frequent
-                        // count.
+                        // The check compares against the count held at the previous best index,
+                        // so the result is the most frequent separator count per line.
                         maxcounts[j] = si; //  count of delimiters per line for each delimiter
                     }
                     
@@ -320,6 +320,11 @@ namespace SydaVan.SwiftBase.InputFileAnalysis.File
 
         private void RewindReader()
         {
+            if (_csv != null && _reader is StringReader)
+            {
+                _reader = new StringReader(_csv);
+                return;
+            }
             (_reader as StreamReader).BaseStream.Seek(0, SeekOrigin.Begin);
             (_reader as StreamReader).DiscardBufferedData();
         }
