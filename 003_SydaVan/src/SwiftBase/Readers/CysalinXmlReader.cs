@@ -219,7 +219,7 @@ namespace SydaVan.SwiftBase.Readers
                 }
                 rowcount++;
             }
-            fXmlReader.Close();
+            CloseReader();
 
             return dataTable;
         }
@@ -454,8 +454,7 @@ namespace SydaVan.SwiftBase.Readers
 
         /// <summary>
         /// Uses a 1-based position and always reads again from the start. A record number at or
-        /// below zero leaves the empty record. A number past the end loops while ReadDataRecord
-        /// keeps returning null without advancing Current.
+        /// below zero leaves the empty record. A number past the end returns null.
         /// </summary>
         public DataRecord ReadRecordNumber(long recordNumber)
         {
@@ -466,6 +465,10 @@ namespace SydaVan.SwiftBase.Readers
                 while (Current < recordNumber)
                 {
                     retRecord = ReadDataRecord();
+                    if (retRecord == null)
+                    {
+                        break;
+                    }
                 }
                 CloseReader();
             }
