@@ -130,7 +130,7 @@ namespace SydaVan.SwiftBase.Readers.KBCSV
             return result;
         }
 
-        public HeaderRecord() { }
+        public HeaderRecord() { this._columnToIndexMap = new Dictionary<string, int>(); }
 
         public HeaderRecord(IEnumerable<string> columns)
           : this(columns, false) { }
