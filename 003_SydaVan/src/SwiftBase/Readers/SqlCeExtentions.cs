@@ -14,7 +14,7 @@ namespace SydaVan.SwiftBase.Readers
 			{
 				result = "";
 			}
-			else if (tableName.Substring(tableName.Length - 1, 1) == "]")
+			else if (tableName.Substring(tableName.Length - 1, 1) != "]")
 			{
 				result = tableName;
 			}
