@@ -73,8 +73,7 @@ namespace SydaVan.SwiftBase.Readers
             private DataTable GetAsDataTableFromDatabase()
             {
                 DataTable dataTable = new DataTable();
-                // This connection is left open in the field after Fill, and the next reader or
-                // ReadDataRecord call uses it.
+                // This connection is kept in the field and is closed once Fill has run.
                 sqlCon = new SqlConnection(SqlDB.GetConnection(odbcDefinition));
                 try
                 {
@@ -88,6 +87,10 @@ namespace SydaVan.SwiftBase.Readers
                 catch (Exception ex)
                 {
                     throw new Exception(string.Format("Error getting database as a Data table:{0}", ex.Message));
+                }
+                finally
+                {
+                    CloseConncetion();
                 }
                 return dataTable;
             }
@@ -170,9 +173,10 @@ namespace SydaVan.SwiftBase.Readers
                 }
                 finally
                 {
-                    // Only the shared recReader is closed here. The local dataReader and its
-                    // connection stay open.
+                    // The shared recReader is closed here, and closing the connection also
+                    // releases the local dataReader.
                     CloseReader();
+                    sqlCon?.Close();
                 }
                 return returnTable;
             }
@@ -226,7 +230,7 @@ namespace SydaVan.SwiftBase.Readers
                             }
                     }
                     sqlCon.Open();
-                    sqlDataReader = sqlCmd.ExecuteReader();
+                    sqlDataReader = sqlCmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
                 catch (Exception ex)
                 {
@@ -289,6 +293,7 @@ namespace SydaVan.SwiftBase.Readers
                         j++;
                     }
                 }
+                sqlDR.Close();
                 CloseReader();
                 return dataTable;
             }
@@ -401,7 +406,7 @@ namespace SydaVan.SwiftBase.Readers
                         result = GetTotalRecords(total_query);
                         break;
                     case ODBCExtractionType.SqlStatment:
-                        total_query = string.Format("Select count(*) from {0}", SqlDB.GetSQL(odbcDefinition));
+                        total_query = string.Format("Select count(*) from ({0}) AS SourceQuery", SqlDB.GetSQL(odbcDefinition));
                         result = GetTotalRecords(total_query);
                         break;
                     case ODBCExtractionType.StoredProc:
@@ -507,9 +512,9 @@ namespace SydaVan.SwiftBase.Readers
             public DataRecord First()
             {
                 recReader = GetDataReader();
-                // The counter is set to 1 before the read, so Current points to the first record
-                // even though ReadDataRecord adds one more.
-                recordcount = 1L;
+                // The counter is set to 0 before the read, so Current points to the first record
+                // once ReadDataRecord adds one.
+                recordcount = 0L;
                 return ReadDataRecord();
             }
             public DataRecord Last()
@@ -549,7 +554,7 @@ namespace SydaVan.SwiftBase.Readers
                 {
                     // The first call after a closed connection opens a new reader. This means
                     // sqlCon must already be set, for example by First, or the null check throws.
-                    if (sqlCon.State == ConnectionState.Closed)
+                    if (sqlCon.State == ConnectionState.Closed || recReader.IsClosed)
                     {
                         recReader = GetDataReader();
                     }
@@ -591,9 +596,9 @@ namespace SydaVan.SwiftBase.Readers
                         var fieldtype = datatype.Normalize();
                         switch (fieldtype)
                         {
-                            case "System.String":
-                            case "System.Char":
-                            case "System.Text":
+                            case "nvarchar":
+                            case "nchar":
+                            case "ntext":
                                 {
                                     // The first column with a matching type name stops the scan,
                                     // so only that one field is reported.
@@ -653,6 +658,8 @@ namespace SydaVan.SwiftBase.Readers
                 }
                 recReader = GetDataReader();
                 FieldName = "Field Name: ";
+                try
+                {
                 if (recReader.Read())
                 {
                 for (int fc = 0; fc < recReader.FieldCount; fc++)
@@ -681,6 +688,11 @@ namespace SydaVan.SwiftBase.Readers
                     }
                 }
             }
+                }
+                finally
+                {
+                    CloseReader();
+                }
             return freturn;
             }
             private List<string> GetDataRow()
@@ -693,7 +705,7 @@ namespace SydaVan.SwiftBase.Readers
                 string strttype = datatype.Normalize();
                 switch (strttype)
                 {
-                    case "System.DateTime":
+                    case "datetime":
                         {
                             if (recReader.GetValue(attrCounter) != null && Convert.ToString(recReader.GetValue(attrCounter)) != "")
                             {
@@ -731,7 +743,7 @@ namespace SydaVan.SwiftBase.Readers
                             }
                             break;
                         }
-                    case "System.DateTimeOffset":
+                    case "datetimeoffset":
                         {
                             if (recReader.GetValue(attrCounter) != null && Convert.ToString(recReader.GetValue(attrCounter)) != "")
                             {
