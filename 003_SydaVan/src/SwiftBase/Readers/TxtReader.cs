@@ -127,6 +127,10 @@ namespace SydaVan.SwiftBase.Readers
         /// <returns>Header Record</returns>
         public HeaderRecord OpenReader()
         {
+            if (fFileReader != null)
+            {
+                fFileReader.Dispose();
+            }
             if (fKBFormat == KBFileFormat.Fxd)
             {
                 fFileReader = new CsvReader(fFileFullPath, fFileDefinition.Encoding, KBFileFormat.Fxd);
@@ -236,7 +240,7 @@ namespace SydaVan.SwiftBase.Readers
         /// </summary>
         public DataRecord ReadRecordNumber(long recordNumber)
         {
-            if (recordNumber < fFileReader.Current)
+            if (recordNumber <= fFileReader.Current)
             {
                 OpenReader();
             }
