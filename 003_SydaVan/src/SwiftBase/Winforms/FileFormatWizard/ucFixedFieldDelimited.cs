@@ -287,9 +287,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
 			foreach ( DataGridViewRow row in dgv.Rows )
 			{
-				// Substring throws when a name is shorter than the prefix. That exception is not
-				// caught here.
-				if ( row.Cells[ 0 ].Value.ToString().Substring( 0, prefix.Length ) == prefix )
+				// Names shorter than the prefix do not match it and are skipped.
+				if ( row.Cells[ 0 ].Value.ToString().StartsWith( prefix, StringComparison.Ordinal ) )
 				{
 					try
 					{
@@ -315,9 +314,10 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
 
 		public void DecreaseFieldLength( int rowIndex )
 		{
-			if ( _Dt.Count <= 1 )
+			if ( _Dt.Count <= 1 || string.IsNullOrEmpty( _Dt[ rowIndex ].SampleData ) )
 			{
 				SystemSounds.Beep.Play();
+				return;
 			}
 
 			string data = FormatFieldName( _Dt[ rowIndex ].SampleData );
