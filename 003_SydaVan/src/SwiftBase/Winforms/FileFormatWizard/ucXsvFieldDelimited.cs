@@ -540,7 +540,7 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                 rowPos = (this.dgFileStructure.CurrentCell.RowIndex + 1);
             }
 
-            while ((rowPos < this.dgFileStructure.RowCount))
+            while ((rowPos < this.dgFileStructure.RowCount) && !this.dgFileStructure.Rows[rowPos].IsNewRow)
             {
                 bool found = false;
                 for (int fPos = 0; (fPos < this.dgFileStructure.Rows[rowPos].Cells.Count); fPos++)
