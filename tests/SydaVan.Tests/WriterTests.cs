@@ -14,7 +14,7 @@ namespace SydaVan.Tests
 {
     public class WriterTests
     {
-        private static readonly string[][] People = { new[] { "Smith", "Leeds" }, new[] { "Jones", "York" } };
+        private static readonly string[][] People = { new[] { "Smith", "Leeds, West Yorkshire" }, new[] { "Jones", "York" } };
 
         [Fact]
         public void DelimitedOutputReadsBackWithItsHeader()

@@ -290,7 +290,16 @@ public class CysalinOutputWriter
                     _buffer.Append(_delimiterFieldEncloser);
                 }
 
-                _buffer.Append(v);
+                // A value holding a non-tab delimiter is quoted, with inner quotes doubled, so the
+                // row keeps its column count.
+                if (_delimiter != "\t" && !string.IsNullOrEmpty(_delimiter) && v != null && v.Contains(_delimiter))
+                {
+                    _buffer.Append("\"").Append(v.Replace("\"", "\"\"")).Append("\"");
+                }
+                else
+                {
+                    _buffer.Append(v);
+                }
 
                 if (_delimiter == "\t" && !string.IsNullOrEmpty(_delimiterFieldEncloser))
                 {
