@@ -133,8 +133,9 @@ namespace SydaVan.SwiftBase.Writers
                 transaction.Commit();
             }
 
-            // Every parameter is sent as VarChar whatever type Char names for the column.
-            this._sqlParameters = this._fields.Select((f, i) => new SqlParameter("@p" + i, SqlDbType.VarChar)).ToList();
+            // Unicode column types named by Char get NVarChar parameters; the others are sent as VarChar.
+            var parameterType = Char.ToString().StartsWith("N", StringComparison.OrdinalIgnoreCase) ? SqlDbType.NVarChar : SqlDbType.VarChar;
+            this._sqlParameters = this._fields.Select((f, i) => new SqlParameter("@p" + i, parameterType)).ToList();
 
             return;
         }
