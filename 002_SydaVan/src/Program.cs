@@ -111,18 +111,18 @@ internal static partial class Program
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1(l_Settingdir, _LogDirPath, l_Settings));
+            Application.Run(new fmUpdates(l_Settingdir, _LogDirPath, l_Settings));
             return;
         }
         if (l_SilentCheck)
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1(true, l_Settingdir, l_Settings));
+            Application.Run(new fmUpdates(true, l_Settingdir, l_Settings));
             return;
         }
 		Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
-        Application.Run(new Form1(l_Settingdir, l_Settings));
+        Application.Run(new fmUpdates(l_Settingdir, l_Settings));
     }
 }

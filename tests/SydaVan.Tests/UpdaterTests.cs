@@ -79,7 +79,7 @@ namespace SydaVan.Tests
             downloads.Rows.Add("1", "earlier.7z", "10", "", "", "true", "", "0.9");
             object[] arguments = { downloads };
 
-            typeof(Form1).GetMethod("ApplyRelevanceToTable", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
+            typeof(fmUpdates).GetMethod("ApplyRelevanceToTable", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
 
             Assert.Equal("reports.7z", Assert.Single(((DataTable)arguments[0]).Select())["s8848"]);
         }

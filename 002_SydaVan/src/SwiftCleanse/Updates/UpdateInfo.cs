@@ -2,7 +2,7 @@ namespace SydaVan.SwiftCleanse.Updates
 {
     /// <summary>
     /// Column names of the update catalogue that the information box reads; size and file name
-    /// are the columns that Form1's grid names.
+    /// are the columns that fmUpdates's grid names.
     /// </summary>
     public static class UpdateInfo
     {

@@ -17,7 +17,7 @@ namespace SydaVan.SwiftCleanse.Updates
     /// <summary>
     /// Main Updates form
     /// </summary>
-    public class Form1 : Office2007Form
+    public class fmUpdates : Office2007Form
     {
         #region Private members
 
@@ -244,14 +244,14 @@ namespace SydaVan.SwiftCleanse.Updates
         #endregion
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Form1"/> class.
+        /// Initializes a new instance of the <see cref="fmUpdates"/> class.
         /// </summary>
         /// <param name="settingsDirectory">The settings directory.</param>
         /// <param name="systemSettings">The system settings.</param>
-        public Form1(string settingsDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
+        public fmUpdates(string settingsDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
         {
-            Form1.systemSettings = systemSettings;
-            Form1.settingsDirectory = settingsDirectory;
+            fmUpdates.systemSettings = systemSettings;
+            fmUpdates.settingsDirectory = settingsDirectory;
 
             InitializeComponent();
 
@@ -263,7 +263,7 @@ namespace SydaVan.SwiftCleanse.Updates
 
                 if (!VerifyTempDirectory())
                 {
-                    MessageBox.Show(string.Concat(StringTable.Get(17340), Form1.systemSettings.Directories.DownloadTempDirectory, StringTable.Get(19715)), StringTable.Get(19789), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(string.Concat(StringTable.Get(17340), fmUpdates.systemSettings.Directories.DownloadTempDirectory, StringTable.Get(19715)), StringTable.Get(19789), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
 
                 CheckLockStatus(this, null);
@@ -280,16 +280,16 @@ namespace SydaVan.SwiftCleanse.Updates
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Form1"/> class.
+        /// Initializes a new instance of the <see cref="fmUpdates"/> class.
         /// </summary>
         /// <param name="silentCheck">if set to <c>true</c> [silent check].</param>
         /// <param name="settingsDirectory">The settings directory.</param>
         /// <param name="systemSettings">The system settings.</param>
-        public Form1(bool silentCheck, string settingsDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
+        public fmUpdates(bool silentCheck, string settingsDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
         {
             downloadBaseAddress = StringTable.Get(18560);
-            Form1.settingsDirectory = settingsDirectory;
-            Form1.systemSettings = systemSettings;
+            fmUpdates.settingsDirectory = settingsDirectory;
+            fmUpdates.systemSettings = systemSettings;
             this.silentCheckFlag = silentCheck;
 
             InitializeComponent();
@@ -333,16 +333,16 @@ namespace SydaVan.SwiftCleanse.Updates
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Form1"/> class for an unattended update.
+        /// Initializes a new instance of the <see cref="fmUpdates"/> class for an unattended update.
         /// </summary>
         /// <param name="settingsDirectory">the settings directory</param>
         /// <param name="logDirectory">the directory of the log file</param>
         /// <param name="systemSettings">The system settings.</param>
-        public Form1(string settingsDirectory, string logDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
+        public fmUpdates(string settingsDirectory, string logDirectory, Engine.Cleanse.Params.CleanseSystemSettings systemSettings)
         {
             downloadBaseAddress = StringTable.Get(13436);
-            Form1.settingsDirectory = settingsDirectory;
-            Form1.systemSettings = systemSettings;
+            fmUpdates.settingsDirectory = settingsDirectory;
+            fmUpdates.systemSettings = systemSettings;
             this.silentCheckFlag = true;
 
             InitializeComponent();
@@ -360,7 +360,7 @@ namespace SydaVan.SwiftCleanse.Updates
 
                 if (!VerifyTempDirectory())
                 {
-                    WriteLog(string.Concat(StringTable.Get(13745), Form1.systemSettings.Directories.DownloadTempDirectory, StringTable.Get(13804)));
+                    WriteLog(string.Concat(StringTable.Get(13745), fmUpdates.systemSettings.Directories.DownloadTempDirectory, StringTable.Get(13804)));
                     Environment.Exit(-1);
                 }
 
@@ -2014,7 +2014,7 @@ namespace SydaVan.SwiftCleanse.Updates
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="FormClosingEventArgs"/> instance containing the event data.</param>
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void fmUpdates_FormClosing(object sender, FormClosingEventArgs e)
         {
             // do we have any downloads still active?
             if (activeDownloads.Count > 0 && MessageBox.Show(StringTable.Get(9548), StringTable.Get(9872), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
@@ -2623,7 +2623,7 @@ namespace SydaVan.SwiftCleanse.Updates
             DataGridViewCellStyle columnHeaderStyle = new DataGridViewCellStyle();
             DataGridViewCellStyle cellStyle = new DataGridViewCellStyle();
             DataGridViewCellStyle rowHeaderStyle = new DataGridViewCellStyle();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(fmUpdates));
             this.btnRefresh = new ButtonX();
             this.btnUpdate = new ButtonX();
             this.dgUpdates = new DataGridViewX();
@@ -2821,7 +2821,7 @@ namespace SydaVan.SwiftCleanse.Updates
             this.tmrLockCheck.Interval = 10000;
             this.tmrLockCheck.Tick += new EventHandler(this.CheckLockStatus);
             //
-            // Form1
+            // fmUpdates
             //
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -2846,7 +2846,7 @@ namespace SydaVan.SwiftCleanse.Updates
             this.Name = StringTable.Get(8278);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = StringTable.Get(8620);
-            this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(this.fmUpdates_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.dgUpdates)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
