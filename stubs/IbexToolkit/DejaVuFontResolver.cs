@@ -1,5 +1,5 @@
 // Stand-in for the IBEX PDF toolkit (Toolkit64.dll / Toolkit.dll), written from its caller
-// 003_SydaVan/src/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part gives PDFsharp
+// SydaVan/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part gives PDFsharp
 // its fonts: on Linux PDFsharp 6 finds none by itself.
 using System;
 using System.Collections.Generic;

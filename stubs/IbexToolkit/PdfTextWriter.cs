@@ -1,5 +1,5 @@
 // Stand-in for the IBEX PDF toolkit (Toolkit64.dll / Toolkit.dll), written from its caller
-// 003_SydaVan/src/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part draws lines of
+// SydaVan/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part draws lines of
 // text onto A4 pages with PDFsharp and saves the PDF.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the IBEX PDF toolkit (Toolkit64.dll / Toolkit.dll), written from its caller
-// 003_SydaVan/src/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. Only the members that the
+// SydaVan/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. Only the members that the
 // caller reaches by reflection are public.
 namespace IbexToolkit
 {

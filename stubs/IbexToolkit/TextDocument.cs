@@ -1,5 +1,5 @@
 // Stand-in for the IBEX PDF toolkit (Toolkit64.dll / Toolkit.dll), written from its caller
-// 003_SydaVan/src/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part turns the
+// SydaVan/Engine/Cleanse/PdfGenerator/PdfReportGenerator.cs. This part turns the
 // transform's output (HTML or plain text) into lines of text.
 using System;
 using System.Collections.Generic;
