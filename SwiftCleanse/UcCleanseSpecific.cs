@@ -215,10 +215,13 @@ namespace SydaVan.SwiftCleanse
                             toolTip.SetToolTip(chkDataset, chkDataset.Name);
 
                             // A dataset already in the order list starts ticked. This is how
-                            // selections survive a reload of the dataset list.
-                            if (this.listPanelItems.Items.Cast<object>().FirstOrDefault(item => item.ToString() == chkDataset.Name) != null)
+                            // selections survive a reload of the dataset list; the flag keeps the
+                            // tick from adding the entry a second time.
+                            if (this.listPanelItems.Items.Cast<object>().FirstOrDefault(item => item.ToString() == chkDataset.Text) != null)
                             {
+                                updatingAllSelect = true;
                                 chkDataset.Checked = true;
+                                updatingAllSelect = false;
                             }
 
                             DevComponents.DotNetBar.Controls.ComboBoxEx mlCmb = CreateComboMatchLevel(dataset.DataSetId);
@@ -291,7 +294,7 @@ namespace SydaVan.SwiftCleanse
                     while (i < this.listPanelItems.Items.Count)
                     {
                         string itemName = this.listPanelItems.Items[i].ToString();
-                        if (this.dataSets.Find(dataset => dataset.DataSetDisplayName == itemName) != null)
+                        if (this.dataSets.Find(dataset => dataset.DataSetDisplayName == itemName) == null)
                         {
                             this.listPanelItems.Items.RemoveAt(i);
                         }
