@@ -618,19 +618,25 @@ namespace SydaVan.SwiftCleanse
                 //***Deduping
                 Node nodeParent = node.Nodes[1];
 
-                //***Exact masters
-                Node subNode1A = nodeParent.Nodes[0];
-
-                if (subNode1A.Cells[1].Text != e.InputRecords.ToString())
+                //***Exact masters (a count of -1 has no row, as above)
+                if (e.InputRecords != -1)
                 {
-                    subNode1A.Cells[1].Text = e.InputRecords.ToString();
+                    Node subNode1A = nodeParent.Nodes[0];
+
+                    if (subNode1A.Cells[1].Text != e.InputRecords.ToString())
+                    {
+                        subNode1A.Cells[1].Text = e.InputRecords.ToString();
+                    }
                 }
 
-                Node subNode2A = nodeParent.Nodes[1];
-
-                if (subNode2A.Cells[1].Text != e.SentRecords.ToString())
+                if (e.SentRecords != -1)
                 {
-                    subNode2A.Cells[1].Text = e.SentRecords.ToString();
+                    Node subNode2A = nodeParent.Nodes[nodeParent.Nodes.Count - 1];
+
+                    if (subNode2A.Cells[1].Text != e.SentRecords.ToString())
+                    {
+                        subNode2A.Cells[1].Text = e.SentRecords.ToString();
+                    }
                 }
 
                 Node errorNode = node.Nodes[2];
@@ -697,7 +703,7 @@ namespace SydaVan.SwiftCleanse
         /// </summary>
         protected void LaunchFile(string filename, string errorMessage)
         {
-            if (File.Exists(filename))
+            if (File.Exists(filename) || Directory.Exists(filename))
             {
                 try
                 {
@@ -856,13 +862,21 @@ namespace SydaVan.SwiftCleanse
 
         /// <summary>
         /// The controls created in InitializeComponent are owned through Controls and are disposed
-        /// by base.Dispose.
+        /// by base.Dispose. The engine's handlers are let go, so the next panel subscribes its own.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+
+            if (disposing)
+            {
+                CleanseApi.AuditMessageReceived -= new AuditMessageReceivedHandler(BW_Progress);
+                CleanseApi.CleanseCancelled -= new CleanseCancelledHandler(TestForCancellation);
+                CleanseApi.ProjectProgress -= new ProjectProgressHandler(Api_ProjectProgress);
+                CleanseApi.OutputProgress -= new OutputProgressHandler(Api_OutputProgress);
             }
 
             base.Dispose(disposing);
