@@ -239,7 +239,6 @@ namespace SydaVan.SwiftCleanse
 
             // Build file definition
             var fileDefinition = new AnalyserInputDefinition();
-            fileDefinition.Name = input.FileDetails.FileName;
             fileDefinition.Status = inputFileStatus.AnalysisInProgress.ToString();
             fileDefinition.Guid = guid;
             fileDefinition.odbcConnectionString = odbcDef.ConnectionString;
@@ -271,6 +270,7 @@ namespace SydaVan.SwiftCleanse
                 input.FileDetails.Size = fileInfo.Length;
                 input.FileDetails.Path = fileInfo.DirectoryName;
             }
+            input.Definition.Name = input.FileDetails.FileName;
             input.Definition.Timestamp = DateTime.Now;
             this.inputs.Add(input);
             lvItm.Selected = true;
@@ -291,11 +291,11 @@ namespace SydaVan.SwiftCleanse
             if (!File.Exists(location))
             {
                 oMessageBoxDisplay.ShowExclamation(oResourceHandler.DefineInputs_UserControlDefineInputs_FileNotFound + " " + location, oResourceHandler.DefineInputs_UserControlDefineInputs_MessageBox, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return null;
             }
 
             FileInfo fileInfo = new FileInfo(location);
             // The grid shows size in KB by integer division, while filesize keeps bytes.
-            // FileInfo.Length throws if the file does not exist.
             DataGridViewRow lvItm = this.AddFile(fileInfo.Name, fileInfo.Length / 1024, fileInfo.DirectoryName, fileInfo.Extension, inputFileStatus.AnalysisInProgress, guid);
             InputDataFileCleanse input = new InputDataFileCleanse();
             input.FileDetails.FileName = fileInfo.Name;
