@@ -146,7 +146,7 @@ namespace SydaVan.Engine.Cleanse.Params
 			new SystemField (SwiftDOB, 8, "Attribute", "", null, false),
 			new SystemField (SwiftDOD, 8, "Attribute", "", null, false),
 			new SystemField (SwiftCOD, 1, "Y / N", "", null, false),
-			new SystemField (SwiftDOM, 6, "Attribute", "", null, false),
+			new SystemField (SwiftDOM, 8, "Attribute", "", null, false),
 			new SystemField (SwiftDOBFormat, 8, "Attribute", "", null, false),
 			new SystemField (SwiftDODFormat, 8, "Attribute", "", null, false),
 			new SystemField (SwiftDOMFormat, 8, "Attribute", "", null, false),
