@@ -258,9 +258,9 @@ namespace SydaVan.Engine.Cleanse.Api
                             // stoppedCount.
                             return null;
                         }
-                        Uri chunkUri = await webHelper.DownloadUriFromReportUri(chunk.ReportUri);
                         try
                         {
+                            Uri chunkUri = await webHelper.DownloadUriFromReportUri(chunk.ReportUri);
                             WM.ChunkDownloadResponse response = await webHelper.PollForChunkResultsAsync(chunkUri, cancelSource.Token);
                             // A null response means the chunk was not found. The text after the
                             // last separator in the URI is logged as the chunk name, and the chunk
