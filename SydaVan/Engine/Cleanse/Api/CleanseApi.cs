@@ -1046,30 +1046,30 @@ namespace SydaVan.Engine.Cleanse.Api
                         NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
                         return m_exitCode;
                     }
-                    if (m_userOptions.Params.DeceasedDatasets.Datasets.Any())
+                }
+                if (m_userOptions.Params.DeceasedDatasets.Datasets.Any())
+                {
+                    foreach (SystemField systemField in SystemFields.AttributeFields)
                     {
-                        foreach (SystemField systemField in SystemFields.AttributeFields)
+                        if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.DeceasedDatasets.Datasets))
                         {
-                            if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.DeceasedDatasets.Datasets))
-                            {
-                                LogError(systemField.FieldName + ResourceStrings.Get(60914), null);
-                                m_exitCode = CleanseExitCode.SwiftFieldMissing;
-                                NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
-                                return CleanseExitCode.SwiftFieldMissing;
-                            }
+                            LogError(systemField.FieldName + ResourceStrings.Get(60914), null);
+                            m_exitCode = CleanseExitCode.SwiftFieldMissing;
+                            NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
+                            return CleanseExitCode.SwiftFieldMissing;
                         }
                     }
-                    if (m_userOptions.Params.MoverDatasets.Datasets.Any())
+                }
+                if (m_userOptions.Params.MoverDatasets.Datasets.Any())
+                {
+                    foreach (SystemField systemField in SystemFields.AttributeFields)
                     {
-                        foreach (SystemField systemField in SystemFields.AttributeFields)
+                        if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.MoverDatasets.Datasets))
                         {
-                            if (systemField.ForceOnOutput && !HasDatasetFields(systemField, m_userOptions.Params.MoverDatasets.Datasets))
-                            {
-                                LogError(systemField.FieldName + ResourceStrings.Get(60745), null);
-                                m_exitCode = CleanseExitCode.SwiftFieldMissing;
-                                NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
-                                return CleanseExitCode.SwiftFieldMissing;
-                            }
+                            LogError(systemField.FieldName + ResourceStrings.Get(60745), null);
+                            m_exitCode = CleanseExitCode.SwiftFieldMissing;
+                            NLogger.Error(string.Format(ResourceStrings.Get(46054), (int)m_exitCode));
+                            return CleanseExitCode.SwiftFieldMissing;
                         }
                     }
                 }
