@@ -132,10 +132,10 @@ namespace SydaVan.WebSuppressClient.Client
 				return null;
 			}
 
-			// An Ok response from PostChunkResponseAsync always holds a PostChunkResult here.
-			// Error responses, such as ContentMissing, still hold the raw string from
-			// PostApiResponse and would fail this cast.
-			return ((PostChunkResult)response.Data).ReportUri;
+			// An Ok response from PostChunkResponseAsync holds a PostChunkResult here. Error
+			// responses, such as ContentMissing, still hold the raw string from PostApiResponse
+			// and give null.
+			return (response.Data as PostChunkResult)?.ReportUri;
 		}
 
 		#endregion
@@ -572,7 +572,7 @@ namespace SydaVan.WebSuppressClient.Client
 		{
 			var response = await PostChunkResponseAsync(jobId, chunkRequest);
 
-			return (PostChunkResult?)response?.Data;
+			return response?.Data as PostChunkResult;
 		}
 	
 		/// <summary>
