@@ -17,7 +17,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 {
 	[Serializable()]
 	[Browsable(true)]
-	[TypeConverter(typeof(FileDefinitionFieldCollection))]
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class FileDefinitionFieldCollection : CollectionBase
 	{
 
@@ -117,8 +117,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 				throw new Exception($"Different number of fields in the file definition ({lengthsToUse.Count} to {Count}");
 			for (int i = 0; i < Count; i++)
 			{
-				if ((this[i] as FileDefinitionField).len < lengthsToUse[i])
-					(this[i] as FileDefinitionField).len = lengthsToUse[i];
+				(this[i] as FileDefinitionField).len = lengthsToUse[i];
 			}
 		}
 

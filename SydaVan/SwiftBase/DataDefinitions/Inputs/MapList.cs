@@ -647,7 +647,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
 	}
 	[Serializable()]
 	[Browsable(true)]
-	[TypeConverter(typeof(Map))]
+	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public partial class Map
 	{
 		private string _sourceField;

@@ -56,7 +56,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
     /// A typed wrapper over CollectionBase. The indexer casts each stored item back to
     /// ParameterDefinition, so anything else placed in the underlying list fails on read.
     /// </summary>
-    [Serializable, Browsable(true), TypeConverter(typeof(ParameterDefinitionCollection))]
+    [Serializable, Browsable(true), TypeConverter(typeof(ExpandableObjectConverter))]
     public class ParameterDefinitionCollection : CollectionBase
     {
 

@@ -42,7 +42,7 @@ namespace SydaVan.SwiftBase.DataDefinitions.Inputs
     /// A typed list of table definitions. The indexer casts on read, so a non-table item in List
     /// throws InvalidCastException there.
     /// </summary>
-    [Serializable, Browsable(true), TypeConverter(typeof(XmlTableDefinitionCollection))]
+    [Serializable, Browsable(true), TypeConverter(typeof(ExpandableObjectConverter))]
     public class XmlTableDefinitionCollection : CollectionBase
     {
         public XmlTableDefinition this[int index]
