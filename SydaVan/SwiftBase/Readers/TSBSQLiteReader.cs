@@ -107,7 +107,7 @@ namespace SydaVan.SwiftBase.Readers
             return result;
         }
 
-        public SQLiteDataReader GetDataReader()
+        public SQLiteDataReader GetDataReader(string query = null)
         {
             SQLiteDataReader rdr = null;
             var cmd = new SQLiteCommand();
@@ -138,8 +138,10 @@ namespace SydaVan.SwiftBase.Readers
                             break;
                     }
 
-                    // Each call opens a new connection and stores it in _connection, replacing the
-                    // earlier one without closing it.
+                    // A query passed in replaces the SQL built from the extraction definition.
+                    sql = query ?? sql;
+                    // Each call closes the earlier connection and opens a new one in _connection.
+                    _connection?.Close();
                     _connection = new SQLiteConnection(_odbcDefinition.ConnectionString);
                     cmd = new SQLiteCommand(sql, _connection);
                     _connection.Open();
@@ -164,10 +166,7 @@ namespace SydaVan.SwiftBase.Readers
         {
             DataRecord curRecord = null;
             DataTable result = new DataTable();
-            // GetDataReader ignores the query argument and always builds its own SQL from the
-            // extraction definition, so the row limit in the query passed in never reaches this
-            // reader.
-            var rdr0 = GetDataReader();
+            var rdr0 = GetDataReader(query);
             // The first reader is only used to learn the column names; with no rows, no columns
             // are added and an empty table is returned.
             if (rdr0.Read())
@@ -180,7 +179,7 @@ namespace SydaVan.SwiftBase.Readers
 
                 // A fresh reader is opened so the row used for the column names is not skipped;
                 // ReadDataRecord closes the reader and the connection when it runs out of rows.
-                _RDR = GetDataReader();
+                _RDR = GetDataReader(query);
                 while ((curRecord = ReadDataRecord()) != null)
                 {
                     DataRow row = result.NewRow();
