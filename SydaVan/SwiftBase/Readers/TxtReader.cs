@@ -133,13 +133,13 @@ namespace SydaVan.SwiftBase.Readers
             }
             if (fKBFormat == KBFileFormat.Fxd)
             {
-                fFileReader = new CsvReader(fFileFullPath, fFileDefinition.Encoding, KBFileFormat.Fxd);
+                fFileReader = new CsvReader(fFileFullPath, fFileDefinition?.Encoding, KBFileFormat.Fxd);
             }
             else
             {
                 if (fKBFormat == KBFileFormat.Xsv)
                 {
-                    fFileReader = new CsvReader(fFileFullPath, fFileDefinition.Encoding, KBFileFormat.Xsv);
+                    fFileReader = new CsvReader(fFileFullPath, fFileDefinition?.Encoding, KBFileFormat.Xsv);
                     fFileReader.ValueSeparator = fSeperator;
                 }
             }
