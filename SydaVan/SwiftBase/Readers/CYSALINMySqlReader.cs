@@ -587,23 +587,23 @@ namespace SydaVan.SwiftBase.Readers
 
             try
             {
-                // Square brackets are stripped from the name before it is placed in SHOW CREATE
-                // PROC.
+                // Square brackets are stripped from the name before the procedure is called with
+                // the definition's parameters.
                 spName = _odbcDefinition.ExtractionCriteria.Replace("[", "");
                 spName = spName.Replace("]", "");
                 _connection = MySqlConnectionHelper.GetMySqlConnection(_odbcDefinition.ConnectionString);
-                MySqlCommand cm = _connection.CreateCommand();
-                cm.CommandText = "SHOW CREATE PROC " + spName;
+                MySqlCommand cm = _CreateSPCommand();
+                cm.CommandText = spName;
                 _connection.Open();
                 // With SchemaOnly, GetSchemaTable describes the result columns, and the
-                // "CreateProcedure" field of each schema row is collected.
+                // "ColumnName" field of each schema row is collected.
                 MySqlDataReader dataReader = cm.ExecuteReader(CommandBehavior.SchemaOnly);
                 DataTable dataTable = null;
 
                 dataTable = dataReader.GetSchemaTable();
                 foreach (DataRow row in dataTable.Rows)
                 {
-                    fieldNames.Add(row.Field<string>("CreateProcedure"));
+                    fieldNames.Add(row.Field<string>("ColumnName"));
                 }
                 _closeConnection();
             }
@@ -952,8 +952,8 @@ namespace SydaVan.SwiftBase.Readers
                 {
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
-                        // Takes the first column of each row.
-                        result.Add(rdr[0].ToString());
+                        // Takes the name column of each row.
+                        result.Add(rdr["TABLE_NAME"].ToString());
                         break;
                     case ODBCExtractionType.StoredProc:
                         result.Add(rdr["Name"].ToString());
@@ -974,14 +974,15 @@ namespace SydaVan.SwiftBase.Readers
             _connection.Open();
 
             MySqlCommand cmd = _connection.CreateCommand();
-            cmd.CommandText = "SHOW PROCEDURE STATUS WHERE Name = '" + MySqlHelper.EscapeString(_odbcDefinition.ExtractionCriteria) + "'";
+            cmd.CommandText = "SELECT PARAMETER_NAME, DATA_TYPE FROM information_schema.parameters WHERE ROUTINE_TYPE = 'PROCEDURE' AND SPECIFIC_NAME = @name ORDER BY ORDINAL_POSITION";
+            cmd.Parameters.AddWithValue("@name", _odbcDefinition.ExtractionCriteria);
 
             List<MySqlParameter> result = new List<MySqlParameter>();
             MySqlDataReader rdr = cmd.ExecuteReader();
             while (rdr.Read())
             {
-                MySqlDbType type = GetMySqlDbType(rdr["Type"].ToString());
-                MySqlParameter newItem = new MySqlParameter(rdr["Param_name"].ToString(), type);
+                MySqlDbType type = GetMySqlDbType(rdr["DATA_TYPE"].ToString());
+                MySqlParameter newItem = new MySqlParameter(rdr["PARAMETER_NAME"].ToString(), type);
                 result.Add(newItem);
             }
 
