@@ -201,6 +201,8 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                         // load the new Insured Data value
                         string t = e.Row.Values[n].Trim();
                         lvDataFields.Items[n].SubItems[1].Text = t;
+                        if (foundIndex != -1)
+                            lvSwiftFields.Items[foundIndex].SubItems[2].Text = t;
                     }
                     else
                     {
@@ -516,16 +518,18 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
                     ListViewItem target = lvSwiftFields.Items[index];
                     target.SubItems[1].Text = map.SourceField;
                     target.SubItems[2].Text = map.ExampleData;
-                    // The mapped image is set only when a data name exists. A preview value is
-                    // still copied for unmapped rows.
+                    // The mapped image is set only when a data name exists and is in the data list.
+                    // A preview value is still copied for unmapped rows.
                     if (map.SourceField != "")
                     {
-                        target.ImageIndex = TargetMappedImage;
                         int sourceIndex = findNodeForDataField(map.SourceField);
                         if (sourceIndex == -1)
                             MessageBox.Show("Unable to find the data file field " + map.SourceField);
                         else
+                        {
+                            target.ImageIndex = TargetMappedImage;
                             lvDataFields.Items[sourceIndex].ImageIndex = SourceMappedImage;
+                        }
                     }
                 }
             }
