@@ -176,14 +176,12 @@ namespace SydaVan.SwiftCleanse.UpdateHelper
 				return true;
 			}
 
-			// These two compare without the leading slash and case-sensitively, unlike the public
-			// constants.
-			if (string.Equals(arg, "SILENTCHECK"))
+			if (string.Equals(arg, SILENTCHECK))
 			{
 				return true;
 			}
 
-			if (string.Equals(arg, "SHOWMESSAGEIFALREADYRUNNING"))
+			if (string.Equals(arg, ShowMessageIfAlreadyRunning))
 			{
 				return true;
 			}
