@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using DevComponents.AdvTree;
+using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using NLog;
 using NLog.Config;
@@ -81,6 +82,13 @@ namespace SydaVan.Tests
                 Assert.Equal((OutputFileFormat.Delimited, _folder, "out", ","), (read.OutputOptions.Format, read.OutputOptions.Folder, read.OutputOptions.FileRoot, read.OutputOptions.FieldDelimiter));
                 Assert.Equal(new[] { ("Name", 30), (SystemFields.SuppressId, 4) }, read.OutputOptions.OutputFields.Select(f => (f.FieldName, f.Len)));
                 Assert.Equal("people.csv", inputs.GetInputs().Single().FileDetails.FileName);
+                // MainForm adds a mover dataset's date of move as wide as its eight-character date.
+                output.AddField(read, SystemFields.SwiftDOM);
+                Assert.Equal(8, read.OutputOptions.OutputFields.Last().Len);
+                // MainForm reloads the service's datasets: the chosen ones stay ticked, in order.
+                specific.DataSets = ServiceDatasets();
+                Assert.Equal(new[] { "Deceased", "New address" }, Field<ListBox>(specific, "listPanelItems").Items.Cast<object>().Select(item => item.ToString()));
+                Assert.True(specific.Controls.Find("DECD", true).OfType<CheckBoxX>().Single().Checked);
 
                 Assert.Empty(dialogs.Messages);
             }
@@ -139,6 +147,13 @@ namespace SydaVan.Tests
             using (var dialogs = new ModalDialogs())
             {
                 UseService();
+                // A panel that ran a job and was closed leaves the engine's progress to the next.
+                var closed = Show(new UserControlDedupeGenerate());
+                closed.UserOptions = new UserOptionsCleanse();
+                closed.SystemSettings = Settings();
+                closed.KickOffProcessing();
+                PumpWhile(() => closed.IsBusy);
+                Field<ButtonX>(closed, "_bwCloseWindow").PerformClick();
                 var generate = Show(new UserControlDedupeGenerate());
                 UserOptionsCleanse job = Job();
                 // A relocation pass would need the new-address output fields; this job flags only.
@@ -165,6 +180,9 @@ namespace SydaVan.Tests
                 Assert.Equal(new[] { ("out.txt", "2") }, Rows(written.Nodes[1]));
 
                 Assert.Empty(dialogs.Messages);
+                // The analysis button opens the output folder, which exists (or says it can't).
+                Field<ButtonX>(generate, "_bwMicroAnalysis").PerformClick();
+                Assert.DoesNotContain(dialogs.Messages, message => message.StartsWith(SydaVan.SwiftBase.Engine.Strings.DialogFileMissingMessage()));
             }
         }
 
@@ -243,6 +261,7 @@ namespace SydaVan.Tests
                 Assert.Equal(inputFileStatus.AnalysedFailed.ToString(), row.Cells[8].Value);
                 Assert.StartsWith("Error getting total records:", (string)row.Cells[10].Value);
                 Assert.Equal(inputFileStatus.AnalysedFailed.ToString(), inputs.GetInputs().Single().Definition.Status);
+                Assert.Equal("SQL DSN: sales", inputs.GetInputs().Single().Definition.Name);
 
                 Assert.Empty(dialogs.Messages);
             }

@@ -95,6 +95,8 @@ namespace SydaVan.Tests
             Assert.Equal(2, reader.GetTotalRecords());
             Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
+            // A preview of one row reads one row.
+            Assert.Single(reader.GetAsDataTable(1).Rows);
         }
 
         [Fact]
@@ -142,7 +144,7 @@ namespace SydaVan.Tests
             using (var connection = new MySqlConnection(definition.ConnectionString))
             {
                 connection.Open();
-                new MySqlCommand("DROP TABLE IF EXISTS people; CREATE TABLE people (name VARCHAR(20), town VARCHAR(20))", connection).ExecuteNonQuery();
+                new MySqlCommand("DROP TABLE IF EXISTS people; CREATE TABLE people (name VARCHAR(20), town VARCHAR(20)); DROP PROCEDURE IF EXISTS people_in; CREATE PROCEDURE people_in() SELECT name, town FROM people", connection).ExecuteNonQuery();
                 foreach (string[] person in People)
                 {
                     var insert = new MySqlCommand("INSERT INTO people VALUES (@name, @town)", connection);
@@ -157,6 +159,10 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
             reader.CloseReader();
+            // The same rows through a stored procedure: its result's field names.
+            definition.ExtractType = ODBCExtractionType.StoredProc;
+            definition.ExtractionCriteria = "people_in";
+            Assert.Equal(new[] { "name", "town" }, new ODBCreader(definition).GetFieldNames());
         }
     }
 }

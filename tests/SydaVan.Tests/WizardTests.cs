@@ -45,6 +45,8 @@ namespace SydaVan.Tests
                 Field<Button>(wizard, "btnUseHeaders").PerformClick();
                 Next(wizard);
                 Field<Button>(Field<ucMappings>(wizard, "ucMapping"), "btnAutoMap").PerformClick();
+                // The mappings page's navigator moves to the next record; the mapped fields show it.
+                Field<Button>(Field<CYSALINNavigator>(Field<ucMappings>(wizard, "ucMapping"), "cysalinNavigator"), "btSBtnFwd").PerformClick();
                 Next(wizard);
                 Finish(wizard);
             });
@@ -57,7 +59,7 @@ namespace SydaVan.Tests
             Assert.Equal(1252, definition.CodePage);
             Assert.Equal(new[] { "Name", "Address1", "Address2", "Postcode" }, definition.fields.Cast<FileDefinitionField>().Select(f => f.name));
             MapList maps = wizard.GetMaps();
-            Assert.Equal("Name", maps[MapList.NameToken].SourceField);
+            Assert.Equal(("Name", "John Smith"), (maps[MapList.NameToken].SourceField, maps[MapList.NameToken].ExampleData));
             Assert.Equal("Address1", maps[MapList.AddressPrefixToken + 1].SourceField);
             Assert.Equal("Address2", maps[MapList.AddressPrefixToken + 2].SourceField);
             Assert.Equal(3, maps.FieldsMapped);
@@ -145,6 +147,29 @@ namespace SydaVan.Tests
             Assert.False(valid);
             Assert.Equal("No address field has been mapped: map at least one address line.", noAddress);
             Assert.Equal("Name", wizard.GetMaps()[MapList.NameToken].SourceField);
+        }
+
+        [Fact]
+        public void ASavedMapOfAColumnTheDataListLacksCanBeRemoved()
+        {
+            // A message box or file dialog that the page opens is answered, as a user would.
+            using (var dialogs = new ModalDialogs())
+            {
+                var mappings = new ucMappings();
+                new Form { Controls = { mappings } }.Show();
+                mappings.AddNameFields();
+                // An XML input's definition: its data list stays empty.
+                var definition = new AnalyserInputDefinition { format = "XML" };
+                definition.fields.Add(new FileDefinitionField { name = "Name" });
+                var maps = new MapList();
+                maps.Maps.Add(new Map("Name", MapList.NameToken, "", ""));
+                mappings.SetupMappingObjects(Write("people.xml", "<people/>"), definition, maps);
+
+                Field<Button>(mappings, "btnRemoveAll").PerformClick();
+
+                Assert.Equal(new[] { "Unable to find the data file field Name" }, dialogs.Messages);
+                Assert.Equal("Name", mappings.GetMappings()[MapList.NameToken].SourceField);
+            }
         }
 
         private static string Write(string name, string text)
