@@ -167,7 +167,7 @@ namespace SydaVan.SwiftBase.Readers
                 MySqlCommand cm = _CreateSPCommand();
                 _connection.Open();
 
-                _mysqlDataReader = cm.ExecuteReader();
+                _mysqlDataReader = cm.ExecuteReader(CommandBehavior.CloseConnection);
 
                 for (int i = 0; i < _mysqlDataReader.FieldCount; i++)
                 {
@@ -220,7 +220,7 @@ namespace SydaVan.SwiftBase.Readers
                 MySqlCommand cm = new MySqlCommand(query, _connection);
                 _connection.Open();
 
-                _mysqlDataReader = cm.ExecuteReader();
+                _mysqlDataReader = cm.ExecuteReader(CommandBehavior.CloseConnection);
                 
                 
                 for (int i=0; i< _mysqlDataReader.FieldCount; i++)
@@ -268,7 +268,7 @@ namespace SydaVan.SwiftBase.Readers
 
                 _connection.Open();
 
-                DataReader = dataCommand.ExecuteReader();
+                DataReader = dataCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
             }
             catch (Exception ex)
@@ -316,7 +316,7 @@ namespace SydaVan.SwiftBase.Readers
                 
                 _connection.Open();
  
-                _dataReader = _command.ExecuteReader();
+                _dataReader = _command.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception ex)
             {
@@ -359,7 +359,7 @@ namespace SydaVan.SwiftBase.Readers
             DataRecord dataRecord = default;
 
             DataTable dataTable = new DataTable();
-            MySqlDataReader dataReader = GetDataReader();
+            MySqlDataReader dataReader = GetDataReader(query);
 
             if (dataReader.Read())
             {
@@ -372,7 +372,7 @@ namespace SydaVan.SwiftBase.Readers
                 // A second reader is opened so that the records copied below start at the first
                 // row, which the name pass above already consumed. It goes into _mysqlDataReader
                 // because ReadDataRecord reads from that field.
-                _mysqlDataReader = GetDataReader();
+                _mysqlDataReader = GetDataReader(query);
                 // Each DataRecord field is placed by position, so the header's field count must
                 // not exceed the number of columns added above.
                 for (int i = 0; i < numrows && (dataRecord = ReadDataRecord()) != null; i++) {
@@ -387,6 +387,7 @@ namespace SydaVan.SwiftBase.Readers
 
             //do NOT close the connection before doing this or we'll lose
             //the connection inside this
+            dataReader.Close();
             CloseReader();
             return dataTable;
         }
@@ -414,6 +415,7 @@ namespace SydaVan.SwiftBase.Readers
                             case "bool":
                                 maxFieldLengths.Add(13);
                                 break;
+                            case "int":
                             case "int32":
                                 maxFieldLengths.Add(7);
                                 break;
@@ -483,7 +485,7 @@ namespace SydaVan.SwiftBase.Readers
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
-                    query = "Select count(*) from " + _odbcDefinition.ExtractionCriteria;
+                    query = "Select count(*) from " + _odbcDefinition.ExtractionCriteria.Replace("@DateFrom", "").Replace("@DateTo", "");
                     result = _GetTotalRecords(query);
                     break;
                 case ODBCExtractionType.SqlStatment:
@@ -786,6 +788,7 @@ namespace SydaVan.SwiftBase.Readers
                     }
                 }
             }
+            CloseReader();
             return result;
 
         }
