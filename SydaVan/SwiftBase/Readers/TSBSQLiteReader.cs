@@ -416,18 +416,14 @@ namespace SydaVan.SwiftBase.Readers
                 List<string> rawfields = ShowNextRecord();
                 result = new DataRecord(_HeaderRecord, rawfields);
 
-                // The reader and connection are closed in the finally block, so the next
-                // ReadDataRecord starts again from the first row, whatever Current says.
+                // The reader stays open, so the next ReadDataRecord goes on from this record.
                 _Current = recordNumber;
             }
             catch (Exception ex)
             {
-                throw new Exception($"Error getting record {recordNumber}::{ex.Message}");
-            }
-            finally
-            {
                 CloseReader();
                 CloseConnection();
+                throw new Exception($"Error getting record {recordNumber}::{ex.Message}");
             }
             return result;
 
