@@ -611,8 +611,9 @@ namespace SydaVan.SwiftBase.Winforms.FileFormatWizard
         /// <param name="e"></param>
         private void dgData_KeyDown(object sender, KeyEventArgs e)
         {
-            // Function-key shortcuts act only while a field-name cell is being edited.
-            if (!dgData.IsCurrentCellInEditMode)
+            // Function-key shortcuts act on a selected field-name cell that is not being edited,
+            // as an edit's text would replace the value set here when it is committed.
+            if (dgData.IsCurrentCellInEditMode)
             {
                 return;
             }
