@@ -95,6 +95,9 @@ namespace SydaVan.Tests
             Assert.Equal(2, reader.GetTotalRecords());
             Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
+            // A record found by its number is followed by the next one.
+            Assert.Equal(People[0], reader.ReadRecordNumber(1).Values);
+            Assert.Equal(People[1], reader.ReadDataRecord().Values);
             // A preview of one row reads one row.
             Assert.Single(reader.GetAsDataTable(1).Rows);
         }
@@ -144,7 +147,7 @@ namespace SydaVan.Tests
             using (var connection = new MySqlConnection(definition.ConnectionString))
             {
                 connection.Open();
-                new MySqlCommand("DROP TABLE IF EXISTS people; CREATE TABLE people (name VARCHAR(20), town VARCHAR(20)); DROP PROCEDURE IF EXISTS people_in; CREATE PROCEDURE people_in() SELECT name, town FROM people", connection).ExecuteNonQuery();
+                new MySqlCommand("DROP TABLE IF EXISTS people; CREATE TABLE people (name VARCHAR(20), town VARCHAR(20)); DROP PROCEDURE IF EXISTS people_in; CREATE PROCEDURE people_in() SELECT name, town FROM people; DROP TABLE IF EXISTS counts; CREATE TABLE counts (n INT); INSERT INTO counts VALUES (5), (300)", connection).ExecuteNonQuery();
                 foreach (string[] person in People)
                 {
                     var insert = new MySqlCommand("INSERT INTO people VALUES (@name, @town)", connection);
@@ -159,6 +162,15 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "name", "town" }, reader.GetFieldNames());
             Assert.Equal(People, ReadAll(reader.ReadDataRecord));
             reader.CloseReader();
+            // After the Unicode check, reading starts at the first record.
+            reader.CheckForUnicodeData();
+            Assert.Equal(People, ReadAll(reader.ReadDataRecord));
+            reader.CloseReader();
+            // A query of its own gives its own columns.
+            Assert.Equal("town", new CYSALINMySqlReader(definition).GetDataTable("SELECT town FROM people", 1).Columns.Cast<System.Data.DataColumn>().Single().ColumnName);
+            // An INT column is as wide as the reader makes any INT, whatever its first value.
+            definition.ExtractionCriteria = "counts";
+            Assert.Equal(new[] { 7 }, new ODBCreader(definition).GetMaxFieldLengths(out long total));
             // The same rows through a stored procedure: its result's field names.
             definition.ExtractType = ODBCExtractionType.StoredProc;
             definition.ExtractionCriteria = "people_in";

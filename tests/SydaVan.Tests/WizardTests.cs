@@ -100,6 +100,10 @@ namespace SydaVan.Tests
                 Field<ucFixedFieldDelimited>(wizard, "ucFixedField").SetFieldLength(0, 10);
                 Next(wizard);
                 DataGridView names = Field<DataGridView>(wizard, "dgData");
+                // F1 on a selected name cell gives it the first address field's name and moves down.
+                names.CurrentCell = names.Rows[0].Cells[0];
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(names, new object[] { new KeyEventArgs(Keys.F1) });
+                Assert.Equal(("C1", 1), (Convert.ToString(names.Rows[0].Cells[0].Value), names.CurrentCell.RowIndex));
                 names.Rows[0].Cells[0].Value = "Name";
                 names.Rows[1].Cells[0].Value = "Town";
                 Next(wizard);
